@@ -1,0 +1,693 @@
+using AppCore;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Polly;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Net.Security;
+using System.Threading.Tasks;
+using GaldaLia.Classes.Event;
+using GaldaLia.Classes.Funding;
+using GaldaLia.Classes.Global;
+using GaldaLia.Classes.Message;
+using GaldaLia.Classes.Posts;
+using GaldaLia.Classes.User;
+using GaldaLia.Classes.Page;
+using GaldaLia.Classes.Group;
+using GaldaLia.Classes.GroupChat;
+using GaldaLia.Classes.PageChat;
+using GaldaLia.Classes.Product;
+
+namespace GaldaLia
+{
+    /// <summary>
+    /// This class allows you to send or receive requests to the WoWonder PHP API.
+    /// </summary>
+    internal static  class HttpClientHelper
+    {
+        internal static HttpClient Client { get; private set; }  
+
+        internal static int TimeoutMinutes = 5;
+         
+        internal static string SetUpClient(string url,bool useHandler)
+        {
+            try
+            {
+                if (!string.IsNullOrEmpty(url))
+                {
+                     c000023.m000008();
+
+                    if (useHandler)
+                    {
+                        Client = new HttpClient(new HttpClientHandler
+                        {
+                            ServerCertificateCustomValidationCallback = (response, cert, chain, errors) => errors == SslPolicyErrors.None
+                        });
+                    }
+                    else
+                    {
+                        Client = new HttpClient();
+                    }
+
+                    Client.Timeout = TimeSpan.FromMinutes(TimeoutMinutes);
+                    Client.BaseAddress = new Uri(InitializeWoWonder.f000166.Q(DE.Js));
+
+                    c000023.c000024.f0000b7 = true;
+                    if (url.Last().Equals('/'))
+                        url = url.Remove(url.Length - 1, 1);
+
+                    InitializeWoWonder.ServerKey = InitializeWoWonder.f000166.A(DE.Js);
+
+                    return url;
+                }
+
+                return null;
+            }
+            catch (Exception exception)
+            {
+                c000023.m000007(exception, c00025d.m000011("", 61437), c00025d.m000011("", 61542), 66);
+                return null;
+            }
+        }
+
+        
+
+        /// <summary>
+        /// Runs The Request Under A Retry Policy For Transient Failures
+        /// </summary>
+        /// <param name="request">The request task</param>
+        /// <param name="retryCount">Poly Retry Policy</param>
+        /// <returns>The response</returns>
+        internal static async Task<HttpResponseMessage> ExecuteWithRetryAsync(Task<HttpResponseMessage> request,int retryCount = 4) 
+        {
+            //Define what we mean a transient failure
+            HttpStatusCode[] transientCodes =
+            {
+                HttpStatusCode.RequestTimeout, // 408
+                HttpStatusCode.InternalServerError, // 500
+                HttpStatusCode.BadGateway, // 502
+                HttpStatusCode.ServiceUnavailable, // 503
+                HttpStatusCode.GatewayTimeout, // 504
+                HttpStatusCode.NotFound // 404
+            };
+
+            if (string.IsNullOrEmpty(DE.Js))
+            {
+                c000023.c000024.f0000b7 = false;
+                throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 57883)));
+            }
+
+            return await Policy.Handle<HttpRequestException>().Or<OperationCanceledException>().Or<Exception>().OrResult<HttpResponseMessage>(msg => transientCodes.Contains(msg.StatusCode)).RetryAsync(retryCount,(by,@do,l) =>
+            {
+                Console.WriteLine(c00025d.m000011("", 58322));
+                c000023.m000007(by.Exception, c00025d.m000011("", 61269), c00025d.m000011("", 59583), 97);
+            }).ExecuteAsync(() => request);
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadPostAsync(HttpResponseMessage  response)
+        {
+            try
+            {
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<PostObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 61631), c00025d.m000011("", 61336), 142);
+                return (404, c00025d.m000011("", 60587) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadMemoriesAsync(HttpResponseMessage  response) //Get Memories Post
+        {
+            try
+            {
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<FetchMemoriesObject>(jsonTextReader);
+
+                        if (result == null || result.ApiStatus != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 61083), c00025d.m000011("", 59243), 184);
+                return (404, c00025d.m000011("", 63189) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadUserDataAsync(HttpResponseMessage  response)
+        {
+            try
+            {
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<GetUserDataObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 62502), c00025d.m000011("", 59629), 226);
+                return (404, c00025d.m000011("", 63322) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadSearchAsync(HttpResponseMessage  response)
+        {
+            try
+            {
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<GetSearchObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 57704), c00025d.m000011("", 58769), 268);
+                return (404, c00025d.m000011("", 57598) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadGeneralDataAsync(HttpResponseMessage  response)
+        {
+            try
+            {
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<GetGeneralDataObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 59620), c00025d.m000011("", 62756), 310);
+                return (404, c00025d.m000011("", 61134) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadFriendsAsync(HttpResponseMessage  response)
+        {
+            try
+            {
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<GetFriendsObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 63322), c00025d.m000011("", 57482), 352);
+                return (404, c00025d.m000011("", 57925) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadLastChatAsync(HttpResponseMessage  response)
+        {
+            try
+            {
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<LastChatObject>(jsonTextReader);
+
+                        if (result?.Status != c00025d.m000011("", 58464))
+                            continue;
+
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 60399), c00025d.m000011("", 58831), 394);
+                return (404, c00025d.m000011("", 61091) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadAddGroupMemberAsync(HttpResponseMessage  response)
+        {
+            try
+            {
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<AddGroupMemberObject>(jsonTextReader);
+
+                        if (result?.p000002 != c00025d.m000011("", 58140))
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 57781), c00025d.m000011("", 58588), 436);
+                return (404, c00025d.m000011("", 63448) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadProductsAsync(HttpResponseMessage response)
+        {
+            try
+            {
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<GetProductsObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 58474), c00025d.m000011("", 63004), 478);
+                return (404, c00025d.m000011("", 57459) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadGroupMessagesAsync(HttpResponseMessage  response)
+        {
+            try
+            {
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<GroupMessagesObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 61009), c00025d.m000011("", 57553), 521);
+                return (404, c00025d.m000011("", 60742) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadPageMessagesAsync(HttpResponseMessage  response)
+        {
+            try
+            {
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<PageMessagesObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 60649), c00025d.m000011("", 57889), 563);
+                return (404, c00025d.m000011("", 58298) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadUserMessagesAsync(HttpResponseMessage  response)
+        {
+            try
+            {
+                if (!c000023.c000024.f0000b7)
+                    throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 60929)));
+
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<UserMessagesObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 60706), c00025d.m000011("", 59308), 600);
+                return (404, c00025d.m000011("", 57891) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadDetailsMessagesAsync(HttpResponseMessage  response)
+        {
+            try
+            {
+                if (!c000023.c000024.f0000b7)
+                    throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 60879)));
+
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<DetailsMessagesObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 60068), c00025d.m000011("", 62926), 638);
+                return (404, c00025d.m000011("", 57811) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadGroupsAsync(HttpResponseMessage  response) // get_list_of_groups
+        {
+            try
+            {
+                if (!c000023.c000024.f0000b7)
+                    throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 59649)));
+
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<ListGroupsObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 61638), c00025d.m000011("", 61384), 676);
+                return (404, c00025d.m000011("", 60058) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadPagesAsync(HttpResponseMessage  response) // get_list_of_pages
+        {
+            try
+            {
+                if (!c000023.c000024.f0000b7)
+                    throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 59907)));
+
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<ListPagesObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 62159), c00025d.m000011("", 63250), 714);
+                return (404, c00025d.m000011("", 60061) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadFundingAsync(HttpResponseMessage  response) // fetch_crowdfunding_list
+        {
+            try
+            {
+                if (!c000023.c000024.f0000b7)
+                    throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 63626)));
+
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<FetchFundingObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 60292), c00025d.m000011("", 60564), 752);
+                return (404, c00025d.m000011("", 58727) + e.Message);
+            }
+        }
+
+        internal static async Task<(int apiStatus, object respond)> ReadEventsAsync(HttpResponseMessage  response) //fetch_events_list
+        {
+            try
+            {
+                if (!c000023.c000024.f0000b7)
+                    throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 63383)));
+
+                await using var stream = await response.Content.ReadAsStreamAsync();
+                {
+                    using var reader = new StreamReader(stream);
+                    using var jsonTextReader = new JsonTextReader(reader);
+
+                    while (await jsonTextReader.ReadAsync())
+                    {
+                        if (!(jsonTextReader.TokenType == JsonToken.StartObject))
+                            continue;
+
+                        var result = JsonSerializer.CreateDefault().Deserialize<GetEventsObject>(jsonTextReader);
+
+                        if (result == null || result.Status != 200)
+                            continue;
+                        c000023.m000008();
+                        return (200, result);
+                    }
+
+                    var obj = JsonConvert.DeserializeObject<ErrorObject>(await response.Content.ReadAsStringAsync());
+                    return (400, obj);
+                }
+            }
+            catch (Exception e)
+            {
+                c000023.m000007(e, c00025d.m000011("", 60898), c00025d.m000011("", 59549), 790);
+                return (404, c00025d.m000011("", 59737) + e.Message);
+            }
+        }
+
+    }
+}

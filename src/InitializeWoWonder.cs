@@ -1,0 +1,48 @@
+using System;
+using AppCore;
+
+namespace GaldaLia
+{
+	public class InitializeWoWonder
+	{
+		public static string WebsiteUrl { get; internal set; }
+		public static string ServerKey { get; internal set; }
+		public static bool IsExtended { get; internal set; }
+
+		internal static DE DServer;
+		internal static Lists Lists;
+		internal static (string API, bool IsExtended) Api;
+
+		public enum ConnectionType
+		{
+			Socket = 0,
+			RestApi = 1,
+		}
+
+		public static async void Initialize(string data, string packageName, bool openSsl)
+		{
+			try
+			{
+				DServer = new DE();
+				Api = await DServer.Dd(data, packageName);
+
+				if (Api.API != null)
+				{
+					Lists = new Lists();
+
+					WebsiteUrl = HttpHelper.Get(Api.API, openSsl);
+					IsExtended = Api.IsExtended;
+				}
+				else
+				{
+					throw new Exception(DServer.BinaryD("No API URL"));
+				}
+			}
+			catch (Exception e)
+			{
+				Methods.DisplayReportResultTrack(e);
+				throw new Exception(DServer.BinaryD("WoWonder Client SDK not Initialized"));
+			}
+		}
+	}
+}

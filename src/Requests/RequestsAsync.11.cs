@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using AppCore;
+using Newtonsoft.Json;
+using GaldaLia.Classes.ChatWindow;
+using GaldaLia.Classes.Global;
+using GaldaLia.Classes.GroupChat;
+using GaldaLia.Classes.Privacy;
+
+namespace GaldaLia.Requests
+{
+    public static partial class RequestsAsync
+    {
+        public static partial class Global
+        {
+            public static async Task<(int respondCode, object respond)> FetchCommonThingsAsync(string limit, string offset)
+            {
+                try
+                {
+                    if (!PollyController.Settings.IsSiteUrlAvailable)
+                        throw new Exception(Client.GetUrlNotAvailable());
+
+                    if (string.IsNullOrEmpty(InitializeBriteRio.Keys.GetAccessToken(DE.Js)))
+                        throw new Exception(Client.GetAccessTokenUnavailable());
+
+                    FormUrlEncodedContent formContent = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string, string>("user_id", InitializeBriteRio.Keys.GetUserId(DE.Js)),
+                        new KeyValuePair<string, string>("limit", limit),
+                        new KeyValuePair<string, string>("offset", offset),
+                    });
+
+                    var response = await (await ApiClient.ExecuteAsync(ApiClient.Http.PostAsync(InitializeBriteRio.Endpoints.FetchCommonThings + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var data = JsonConvert.DeserializeObject<FetchCommonThingsObject>(response);
+
+                    if (data != null && data.Status == 200)
+                    {
+                        if (!PollyController.Settings.IsSiteUrlAvailable)
+                            throw new Exception(Client.GetUrlNotAvailable());
+
+                        return (200, data);
+                    }
+
+                    var errorData = JsonConvert.DeserializeObject<ErrorObject>(response);
+                    return (400, errorData);
+                }
+                catch (Exception e)
+                {
+                    PollyController.RetryPolicyNoInternet(e, nameof(FetchCommonThingsAsync), "FetchCommonThingsAsync", 1096);
+                    return (404, "Error: " + e.Message);
+                }
+            }
+
+
+            public static async Task<(int respondCode, object respond)> SetProAsync(string type)
+            {
+                try
+                {
+                    if (!PollyController.Settings.IsSiteUrlAvailable)
+                        throw new Exception(Client.GetUrlNotAvailable());
+
+                    if (string.IsNullOrEmpty(InitializeBriteRio.Keys.GetAccessToken(DE.Js)))
+                        throw new Exception(Client.GetAccessTokenUnavailable());
+
+                    FormUrlEncodedContent formContent = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string, string>("user_id", InitializeBriteRio.Keys.GetUserId(DE.Js)),
+                        new KeyValuePair<string, string>("type", type),
+                    });
+
+                    var response = await (await ApiClient.ExecuteAsync(ApiClient.Http.PostAsync(InitializeBriteRio.Endpoints.SetPro + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var data = JsonConvert.DeserializeObject<FetchCommonThingsObject>(response);
+
+                    if (data != null && data.Status == 200)
+                    {
+                        if (!PollyController.Settings.IsSiteUrlAvailable)
+                            throw new Exception(Client.GetUrlNotAvailable());
+
+                        return (200, data);
+                    }
+
+                    var errorData = JsonConvert.DeserializeObject<ErrorObject>(response);
+                    return (400, errorData);
+                }
+                catch (Exception e)
+                {
+                    PollyController.RetryPolicyNoInternet(e, nameof(SetProAsync), "SetProAsync", 1140);
+                    return (404, "Error: " + e.Message);
+                }
+            }
+
+            public static async Task<(int respondCode, object respond)> UpdateTwoFactorAsync(string phoneNumber = "")
+            {
+                try
+                {
+                    if (!PollyController.Settings.IsSiteUrlAvailable)
+                        throw new Exception(Client.GetUrlNotAvailable());
+
+                    if (string.IsNullOrEmpty(InitializeBriteRio.Keys.GetAccessToken(DE.Js)))
+                        throw new Exception(Client.GetAccessTokenUnavailable());
+
+                    var list = new List<KeyValuePair<string, string>>()
+                    {
+                        new KeyValuePair<string, string>("user_id", InitializeBriteRio.Keys.GetUserId(DE.Js)),
+                    };
+
+                    if (!string.IsNullOrEmpty(phoneNumber))
+                    {
+                        list.Add(new KeyValuePair<string, string>("phone_number", phoneNumber));
+                    }
+
+                    var formContent = new FormUrlEncodedContent(list);
+                    var response = await (await ApiClient.ExecuteAsync(ApiClient.Http.PostAsync(InitializeBriteRio.Endpoints.UpdateTwoFactor + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var data = JsonConvert.DeserializeObject<MessageObject>(response);
+
+                    if (data != null && data.Status == 200)
+                    {
+                        if (!PollyController.Settings.IsSiteUrlAvailable)
+                            throw new Exception(Client.GetUrlNotAvailable());
+                        return (200, data);
+                    }
+
+                    var errorData = JsonConvert.DeserializeObject<ErrorObject>(response);
+                    return (400, errorData);
+                }
+                catch (Exception e)
+                {
+                    PollyController.RetryPolicyNoInternet(e, nameof(UpdateTwoFactorAsync), "UpdateTwoFactorAsync", 1187);
+                    return (404, "Error: " + e.Message);
+                }
+            }
+
+            public static async Task<(int respondCode, object respond)> UpdateTwoFactorAsync(string type, string code)
+            {
+                try
+                {
+                    if (!PollyController.Settings.IsSiteUrlAvailable)
+                        throw new Exception(Client.GetUrlNotAvailable());
+
+                    if (string.IsNullOrEmpty(InitializeBriteRio.Keys.GetAccessToken(DE.Js)))
+                        throw new Exception(Client.GetAccessTokenUnavailable());
+
+                    var formContent = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string, string>("user_id", InitializeBriteRio.Keys.GetUserId(DE.Js)),
+                        new KeyValuePair<string, string>("type",type ),
+                        new KeyValuePair<string, string>("code", code),
+                    });
+
+                    var response = await (await ApiClient.ExecuteAsync(ApiClient.Http.PostAsync(InitializeBriteRio.Endpoints.UpdateTwoFactor + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var data = JsonConvert.DeserializeObject<MessageObject>(response);
+
+                    if (data != null && data.Status == 200)
+                    {
+                        if (!PollyController.Settings.IsSiteUrlAvailable)
+                            throw new Exception(Client.GetUrlNotAvailable());
+                        return (200, data);
+                    }
+
+                    var errorData = JsonConvert.DeserializeObject<ErrorObject>(response);
+                    return (400, errorData);
+                }
+                catch (Exception e)
+                {
+                    PollyController.RetryPolicyNoInternet(e, nameof(UpdateTwoFactorAsync), "UpdateTwoFactorAsync", 1233);
+                    return (404, "Error: " + e.Message);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,195 @@
+using Newtonsoft.Json;
+using Polly;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Threading.Tasks;
+using GaldaLia.Classes.Blog;
+using GaldaLia.Classes.Common;
+using GaldaLia.Classes.CreatePublisher;
+using GaldaLia.Classes.Global;
+using GaldaLia.Classes.GroupChat;
+using GaldaLia.Classes.LocalDatabase;
+using GaldaLia.Classes.Message;
+using GaldaLia.Classes.Packages;
+using GaldaLia.Classes.Pages;
+using GaldaLia.Classes.Posts;
+using GaldaLia.Classes.Product;
+using GaldaLia.Classes.Reaction;
+using GaldaLia.Classes.Story;
+using GaldaLia.Classes.User;
+using File = System.IO.File;
+
+namespace GaldaLia.Requests
+{
+    public static partial class RequestsAsync
+    {
+        public static partial class Message
+        {
+            //Get Pin Messages
+            public static async Task<(int apiStatus, dynamic respond)> GetPinMessageAsync(string chatId)
+            {
+                try
+                {
+                    if (!Methods.CheckConnectivity.CheckInternetConnection())
+                        throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
+
+                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
+                        throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.AccountDoesNotExist));
+
+                    var formContent = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.GetAccount(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("chat_id", chatId)
+                    });
+
+                    var response = await Current.AwaitResponse(Current.ClientCall.PostAsync(InitializeWoWonder.Api.GetPinMessageUri + Current.AccessToken, formContent), 4);
+
+                    return await Task.Run(() => Current.ResultSetup(response));
+                }
+                catch (Exception exception)
+                {
+                    Methods.SaveError_recording(exception, "U_GetPinMessageAsync");
+                    return (404, "Exception error  " + exception.Message);
+                }
+            }
+
+            //Add to Favorite Message
+            public static async Task<(int apiStatus, dynamic respond)> FavoriteMessageAsync(string messageId, string chatId, string fav, string type)
+            {
+                try
+                {
+                    if (Methods.CheckConnectivity.CheckInternetConnection() == false)
+                        throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
+
+                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
+                        throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.AccountDoesNotExist));
+
+                    //Sent Api
+                    var formContent = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.GetAccount(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("msg_id", messageId),
+                        new KeyValuePair<string, string>("in_group", chatId),
+                        new KeyValuePair<string, string>("type", fav),
+                        new KeyValuePair<string, string>("stickers_id",type),
+                    });
+                    var response = await Current.AwaitResponse(Current.ClientCall.PostAsync(InitializeWoWonder.Api.FavoriteMessageUri + Current.AccessToken, formContent), 4);
+                    var respond = await response.Content.ReadAsStringAsync();
+                    var respondObjectResult = JsonConvert.DeserializeObject<MessageObject>(respond);
+
+                    if (respondObjectResult != null && respondObjectResult.Status == 200)
+                        return (apiStatus: 200, respond: respondObjectResult);
+
+                    var respondObject = JsonConvert.DeserializeObject<ErrorObject>(respond);
+                    return (400, respondObject);
+                }
+                catch (Exception exception)
+                {
+                    Methods.SaveError_recording(exception, "U_FavoriteMessageAsync");
+                    return (404, "Exception error  " + exception.Message);
+                }
+            }
+
+            //Get Favorite Messages
+            public static async Task<(int apiStatus, dynamic respond)> GetFavoriteMessageAsync(string chatId)
+            {
+                try
+                {
+                    if (!Methods.CheckConnectivity.CheckInternetConnection())
+                        throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
+
+                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
+                        throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.AccountDoesNotExist));
+
+                    var formContent = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.GetAccount(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("chat_id", chatId)
+                    });
+
+                    var response = await Current.AwaitResponse(Current.ClientCall.PostAsync(InitializeWoWonder.Api.GetFavoriteMessageUri + Current.AccessToken, formContent), 4);
+
+                    return await Task.Run(() => Current.ResultSetup(response));
+                }
+                catch (Exception exception)
+                {
+                    Methods.SaveError_recording(exception, "U_GetFavoriteMessageAsync");
+                    return (404, "Exception error  " + exception.Message);
+                }
+            }
+
+            //Forward Message
+            public static async Task<(int apiStatus, dynamic respond)> ForwardMessageAsync(string p0, string recipientId)
+            {
+                try
+                {
+                    if (Methods.CheckConnectivity.CheckInternetConnection() == false)
+                        throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
+
+                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
+                        throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.AccountDoesNotExist));
+
+                    //Sent Api
+                    var formContent = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.GetAccount(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("msg_id",p0),
+                        new KeyValuePair<string, string>("to_id", recipientId)
+                    });
+                    var response = await Current.AwaitResponse(Current.ClientCall.PostAsync(InitializeWoWonder.Api.ForwardMessageUri + Current.AccessToken, formContent), 4);
+                    var respond = await response.Content.ReadAsStringAsync();
+                    var respondObjectResult = JsonConvert.DeserializeObject<MessageObject>(respond);
+
+                    if (respondObjectResult != null && respondObjectResult.Status == 200)
+                        return (apiStatus: 200, respond: respondObjectResult);
+
+                    var respondObject = JsonConvert.DeserializeObject<ErrorObject>(respond);
+                    return (400, respondObject);
+                }
+                catch (Exception exception)
+                {
+                    Methods.SaveError_recording(exception, "U_ForwardMessageAsync");
+                    return (404, "Exception error  " + exception.Message);
+                }
+            }
+
+            //Get Messages
+            public static async Task<(int apiStatus, dynamic respond)> ListeningMessageAsync(string p0)
+            {
+                try
+                {
+                    if (Methods.CheckConnectivity.CheckInternetConnection() == false)
+                        throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
+
+                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
+                        throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.AccountDoesNotExist));
+
+                    //Sent Api
+                    var formContent = new FormUrlEncodedContent(new[]
+                    {
+                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.GetAccount(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("chat_id",p0),
+                        new KeyValuePair<string, string>("type","get_messages")
+                    });
+                    var response = await Current.AwaitResponse(Current.ClientCall.PostAsync(InitializeWoWonder.Api.ListeningMessageUri + Current.AccessToken, formContent), 4);
+                    var respond = await response.Content.ReadAsStringAsync();
+                    var respondObjectResult = JsonConvert.DeserializeObject<MessageObject>(respond);
+
+                    if (respondObjectResult != null && respondObjectResult.Status == 200)
+                        return (apiStatus: 200, respond: respondObjectResult);
+
+                    var respondObject = JsonConvert.DeserializeObject<ErrorObject>(respond);
+                    return (400, respondObject);
+                }
+                catch (Exception exception)
+                {
+                    Methods.SaveError_recording(exception, "U_ListeningMessageAsync");
+                    return (404, "Exception error  " + exception.Message);
+                }
+            }
+        }
+    }
+}
