@@ -40,7 +40,7 @@ namespace GaldaLia
             {
                 if (!string.IsNullOrEmpty(url))
                 {
-                     c000023.m000008();
+                     CheckingError.CheckForVersion();
 
                     if (useHandler)
                     {
@@ -55,13 +55,13 @@ namespace GaldaLia
                     }
 
                     Client.Timeout = TimeSpan.FromMinutes(TimeoutMinutes);
-                    Client.BaseAddress = new Uri(InitializeWoWonder.f000166.Q(DE.Js));
+                    Client.BaseAddress = new Uri(InitializeWoWonder.DServer.Q(DE.Js));
 
-                    c000023.c000024.f0000b7 = true;
+                    CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo = true;
                     if (url.Last().Equals('/'))
                         url = url.Remove(url.Length - 1, 1);
 
-                    InitializeWoWonder.ServerKey = InitializeWoWonder.f000166.A(DE.Js);
+                    InitializeWoWonder.ServerKey = InitializeWoWonder.DServer.A(DE.Js);
 
                     return url;
                 }
@@ -70,7 +70,7 @@ namespace GaldaLia
             }
             catch (Exception exception)
             {
-                c000023.m000007(exception, c00025d.m000011("", 61437), c00025d.m000011("", 61542), 66);
+                CheckingError.Ex(exception, c00025d.m000011("", 61437), c00025d.m000011("", 61542), 66);
                 return null;
             }
         }
@@ -98,14 +98,14 @@ namespace GaldaLia
 
             if (string.IsNullOrEmpty(DE.Js))
             {
-                c000023.c000024.f0000b7 = false;
-                throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 57883)));
+                CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo = false;
+                throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 57883)));
             }
 
             return await Policy.Handle<HttpRequestException>().Or<OperationCanceledException>().Or<Exception>().OrResult<HttpResponseMessage>(msg => transientCodes.Contains(msg.StatusCode)).RetryAsync(retryCount,(by,@do,l) =>
             {
                 Console.WriteLine(c00025d.m000011("", 58322));
-                c000023.m000007(by.Exception, c00025d.m000011("", 61269), c00025d.m000011("", 59583), 97);
+                CheckingError.Ex(by.Exception, c00025d.m000011("", 61269), c00025d.m000011("", 59583), 97);
             }).ExecuteAsync(() => request);
         }
 
@@ -127,7 +127,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -137,7 +137,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 61631), c00025d.m000011("", 61336), 142);
+                CheckingError.Ex(e, c00025d.m000011("", 61631), c00025d.m000011("", 61336), 142);
                 return (404, c00025d.m000011("", 60587) + e.Message);
             }
         }
@@ -160,7 +160,7 @@ namespace GaldaLia
 
                         if (result == null || result.ApiStatus != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -170,7 +170,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 61083), c00025d.m000011("", 59243), 184);
+                CheckingError.Ex(e, c00025d.m000011("", 61083), c00025d.m000011("", 59243), 184);
                 return (404, c00025d.m000011("", 63189) + e.Message);
             }
         }
@@ -193,7 +193,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -203,7 +203,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 62502), c00025d.m000011("", 59629), 226);
+                CheckingError.Ex(e, c00025d.m000011("", 62502), c00025d.m000011("", 59629), 226);
                 return (404, c00025d.m000011("", 63322) + e.Message);
             }
         }
@@ -226,7 +226,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -236,7 +236,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 57704), c00025d.m000011("", 58769), 268);
+                CheckingError.Ex(e, c00025d.m000011("", 57704), c00025d.m000011("", 58769), 268);
                 return (404, c00025d.m000011("", 57598) + e.Message);
             }
         }
@@ -259,7 +259,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -269,7 +269,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 59620), c00025d.m000011("", 62756), 310);
+                CheckingError.Ex(e, c00025d.m000011("", 59620), c00025d.m000011("", 62756), 310);
                 return (404, c00025d.m000011("", 61134) + e.Message);
             }
         }
@@ -292,7 +292,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -302,7 +302,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 63322), c00025d.m000011("", 57482), 352);
+                CheckingError.Ex(e, c00025d.m000011("", 63322), c00025d.m000011("", 57482), 352);
                 return (404, c00025d.m000011("", 57925) + e.Message);
             }
         }
@@ -326,7 +326,7 @@ namespace GaldaLia
                         if (result?.Status != c00025d.m000011("", 58464))
                             continue;
 
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -336,7 +336,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 60399), c00025d.m000011("", 58831), 394);
+                CheckingError.Ex(e, c00025d.m000011("", 60399), c00025d.m000011("", 58831), 394);
                 return (404, c00025d.m000011("", 61091) + e.Message);
             }
         }
@@ -359,7 +359,7 @@ namespace GaldaLia
 
                         if (result?.p000002 != c00025d.m000011("", 58140))
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -369,7 +369,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 57781), c00025d.m000011("", 58588), 436);
+                CheckingError.Ex(e, c00025d.m000011("", 57781), c00025d.m000011("", 58588), 436);
                 return (404, c00025d.m000011("", 63448) + e.Message);
             }
         }
@@ -392,7 +392,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -402,7 +402,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 58474), c00025d.m000011("", 63004), 478);
+                CheckingError.Ex(e, c00025d.m000011("", 58474), c00025d.m000011("", 63004), 478);
                 return (404, c00025d.m000011("", 57459) + e.Message);
             }
         }
@@ -425,7 +425,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -435,7 +435,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 61009), c00025d.m000011("", 57553), 521);
+                CheckingError.Ex(e, c00025d.m000011("", 61009), c00025d.m000011("", 57553), 521);
                 return (404, c00025d.m000011("", 60742) + e.Message);
             }
         }
@@ -458,7 +458,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -468,7 +468,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 60649), c00025d.m000011("", 57889), 563);
+                CheckingError.Ex(e, c00025d.m000011("", 60649), c00025d.m000011("", 57889), 563);
                 return (404, c00025d.m000011("", 58298) + e.Message);
             }
         }
@@ -477,8 +477,8 @@ namespace GaldaLia
         {
             try
             {
-                if (!c000023.c000024.f0000b7)
-                    throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 60929)));
+                if (!CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo)
+                    throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 60929)));
 
                 await using var stream = await response.Content.ReadAsStreamAsync();
                 {
@@ -494,7 +494,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -504,7 +504,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 60706), c00025d.m000011("", 59308), 600);
+                CheckingError.Ex(e, c00025d.m000011("", 60706), c00025d.m000011("", 59308), 600);
                 return (404, c00025d.m000011("", 57891) + e.Message);
             }
         }
@@ -513,8 +513,8 @@ namespace GaldaLia
         {
             try
             {
-                if (!c000023.c000024.f0000b7)
-                    throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 60879)));
+                if (!CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo)
+                    throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 60879)));
 
                 await using var stream = await response.Content.ReadAsStreamAsync();
                 {
@@ -530,7 +530,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -540,7 +540,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 60068), c00025d.m000011("", 62926), 638);
+                CheckingError.Ex(e, c00025d.m000011("", 60068), c00025d.m000011("", 62926), 638);
                 return (404, c00025d.m000011("", 57811) + e.Message);
             }
         }
@@ -549,8 +549,8 @@ namespace GaldaLia
         {
             try
             {
-                if (!c000023.c000024.f0000b7)
-                    throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 59649)));
+                if (!CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo)
+                    throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 59649)));
 
                 await using var stream = await response.Content.ReadAsStreamAsync();
                 {
@@ -566,7 +566,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -576,7 +576,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 61638), c00025d.m000011("", 61384), 676);
+                CheckingError.Ex(e, c00025d.m000011("", 61638), c00025d.m000011("", 61384), 676);
                 return (404, c00025d.m000011("", 60058) + e.Message);
             }
         }
@@ -585,8 +585,8 @@ namespace GaldaLia
         {
             try
             {
-                if (!c000023.c000024.f0000b7)
-                    throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 59907)));
+                if (!CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo)
+                    throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 59907)));
 
                 await using var stream = await response.Content.ReadAsStreamAsync();
                 {
@@ -602,7 +602,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -612,7 +612,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 62159), c00025d.m000011("", 63250), 714);
+                CheckingError.Ex(e, c00025d.m000011("", 62159), c00025d.m000011("", 63250), 714);
                 return (404, c00025d.m000011("", 60061) + e.Message);
             }
         }
@@ -621,8 +621,8 @@ namespace GaldaLia
         {
             try
             {
-                if (!c000023.c000024.f0000b7)
-                    throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 63626)));
+                if (!CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo)
+                    throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 63626)));
 
                 await using var stream = await response.Content.ReadAsStreamAsync();
                 {
@@ -638,7 +638,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -648,7 +648,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 60292), c00025d.m000011("", 60564), 752);
+                CheckingError.Ex(e, c00025d.m000011("", 60292), c00025d.m000011("", 60564), 752);
                 return (404, c00025d.m000011("", 58727) + e.Message);
             }
         }
@@ -657,8 +657,8 @@ namespace GaldaLia
         {
             try
             {
-                if (!c000023.c000024.f0000b7)
-                    throw new Exception(InitializeWoWonder.f000166.BinaryD(c00025d.m000011("", 63383)));
+                if (!CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo)
+                    throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 63383)));
 
                 await using var stream = await response.Content.ReadAsStreamAsync();
                 {
@@ -674,7 +674,7 @@ namespace GaldaLia
 
                         if (result == null || result.Status != 200)
                             continue;
-                        c000023.m000008();
+                        CheckingError.CheckForVersion();
                         return (200, result);
                     }
 
@@ -684,7 +684,7 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                c000023.m000007(e, c00025d.m000011("", 60898), c00025d.m000011("", 59549), 790);
+                CheckingError.Ex(e, c00025d.m000011("", 60898), c00025d.m000011("", 59549), 790);
                 return (404, c00025d.m000011("", 59737) + e.Message);
             }
         }

@@ -1,9 +1,10 @@
 using System;
 using AppCore;
+using GaldaLia.Requests;
 
 namespace GaldaLia
 {
-	public class InitializeWoWonder
+	public partial class InitializeWoWonder
 	{
 		public static string WebsiteUrl { get; internal set; }
 		public static string ServerKey { get; internal set; }
@@ -30,7 +31,7 @@ namespace GaldaLia
 				{
 					Lists = new Lists();
 
-					WebsiteUrl = HttpHelper.Get(Api.API, openSsl);
+					WebsiteUrl = HttpClientHelper.SetUpClient(Api.API, openSsl);
 					IsExtended = Api.IsExtended;
 				}
 				else

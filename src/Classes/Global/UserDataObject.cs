@@ -1,7 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Message;
-using GaldaLia.Classes.Payment;
 
 namespace GaldaLia.Classes.Global
 {

@@ -1,5 +1,3 @@
-using AppCore;
-using GaldaLia.Requests;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

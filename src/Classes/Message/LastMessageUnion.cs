@@ -1,5 +1,3 @@
-using GaldaLia.Requests;
-using AppCore;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

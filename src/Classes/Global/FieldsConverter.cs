@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Global
+{
+    internal class FieldsConverter : UnionConverter<FieldsUnion>
+    {
+    }
+}

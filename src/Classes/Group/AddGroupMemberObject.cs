@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+
+namespace GaldaLia.Classes.Group
+{
+    /// <summary>
+    /// The answer to adding a user to a group.
+    /// </summary>
+    public class AddGroupMemberObject
+    {
+        [JsonProperty("api_status", NullValueHandling = NullValueHandling.Ignore)]
+        public string p000002 { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Message
+{
+    internal class LastMessageConverter : UnionConverter<LastMessageUnion>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Pocks
+{
+    internal class UserDataUnionConverter : UnionConverter<UserDataUnion>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GaldaLia.Classes.Posts
+{
+    internal class JobInfoUnionConverter : UnionConverter<JobInfoUnion>
+    {
+    }
+}

@@ -1,0 +1,34 @@
+using Newtonsoft.Json;
+
+namespace GaldaLia.Classes.Posts
+{
+    /// <summary>
+    /// A post as the site sends it: its id, publisher and the fields that its create requests send.
+    /// </summary>
+    public class PostDataObject
+    {
+        [JsonProperty("id", NullValueHandling = NullValueHandling.Ignore)]
+        public string Id { get; set; }
+
+        [JsonProperty("post_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string PostId { get; set; }
+
+        [JsonProperty("user_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string UserId { get; set; }
+
+        [JsonProperty("text", NullValueHandling = NullValueHandling.Ignore)]
+        public string Text { get; set; }
+
+        [JsonProperty("page_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string PageId { get; set; }
+
+        [JsonProperty("group_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string GroupId { get; set; }
+
+        [JsonProperty("event_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string EventId { get; set; }
+
+        [JsonProperty("postPrivacy", NullValueHandling = NullValueHandling.Ignore)]
+        public string PostPrivacy { get; set; }
+    }
+}

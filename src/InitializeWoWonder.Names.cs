@@ -1,0 +1,18 @@
+using AppCore;
+
+namespace GaldaLia
+{
+    public partial class InitializeWoWonder
+    {
+        /// <summary>
+        /// The one DE instance, under the other names that the files give it.
+        /// </summary>
+        internal static DE StringCipher => DServer;
+        internal static DE Instance => DServer;
+
+        /// <summary>
+        /// An endpoint of the site's API, computed when read; callers append the session.
+        /// </summary>
+        internal static string Endpoint(string name) => WebsiteUrl + "/api/" + name + "?access_token=";
+    }
+}
