@@ -26,11 +26,13 @@ namespace GaldaLia.Tests
         [Fact]
         public void InitializeKeepsTheDataAndStopsAtTheLicenceCheck()
         {
+            var client = HttpClientHelper.Client;
+
             InitializeWoWonder.Initialize("{\"url\": \"http://127.0.0.1:5080\", \"server_key\": \"key-1\"}", "app.test", false);
 
             Assert.Equal("http://127.0.0.1:5080", InitializeWoWonder.DServer.Q(DE.Js));
             Assert.Equal("key-1", InitializeWoWonder.DServer.A(DE.Js));
-            Assert.Null(HttpClientHelper.Client);
+            Assert.Same(client, HttpClientHelper.Client);
         }
     }
 }

@@ -1,0 +1,99 @@
+// Stand-in for the social network's web server, which is not here: it listens on 127.0.0.1 with
+// HttpListener, reads each request's form and session, and answers through the route table.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using System.Web;
+using Newtonsoft.Json.Linq;
+
+namespace StandIn
+{
+    public class Server
+    {
+        private readonly HttpListener listener = new HttpListener();
+
+        public Store Store { get; } = new Store();
+        public string Address { get; private set; }
+        public string Data => new JObject { ["url"] = Address, ["server_key"] = "stand-in", ["is_extended"] = false }.ToString(Newtonsoft.Json.Formatting.None);
+
+        public static Server Start(int port)
+        {
+            if (port == 0)
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
+
+            var server = new Server { Address = "http://127.0.0.1:" + port };
+            server.listener.Prefixes.Add(server.Address + "/");
+            server.listener.Start();
+            Task.Run(server.Serve);
+            return server;
+        }
+
+        private async Task Serve()
+        {
+            while (listener.IsListening)
+            {
+                var context = await listener.GetContextAsync();
+                JObject answer;
+                try
+                {
+                    answer = Answer(context.Request);
+                }
+                catch (Exception e)
+                {
+                    answer = Routes.Error(500, e.Message);
+                }
+
+                var body = Encoding.UTF8.GetBytes(answer.ToString());
+                context.Response.ContentType = "application/json";
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+        }
+
+        private JObject Answer(HttpListenerRequest request)
+        {
+            using var reader = new StreamReader(request.InputStream, Encoding.UTF8);
+            var text = reader.ReadToEnd();
+            var parsed = HttpUtility.ParseQueryString(request.ContentType?.StartsWith("application/x-www-form-urlencoded") == true ? text : "");
+            var form = parsed.AllKeys.Where(k => k != null).ToDictionary(k => k, k => parsed[k]);
+
+            var query = request.QueryString;
+            var call = new Call(Store, form, Store.UserOf(query["access_token"] ?? query["hash"] ?? query["user"]));
+            var path = request.Url.AbsolutePath;
+            if (!Routes.Table.TryGetValue(path + "|" + call.Field("type"), out var route) && !Routes.Table.TryGetValue(path, out route))
+                return Routes.Error(404, "Unknown path " + path);
+
+            if (call.UserId == null && !route.Open)
+                return Routes.Error(400, "Invalid or expired session");
+
+            return route.Handle(call);
+        }
+    }
+
+    /// <summary>One request as a route sees it: the store, the form fields and the session's user.</summary>
+    public class Call
+    {
+        public Call(Store store, Dictionary<string, string> form, string userId)
+        {
+            Store = store;
+            Form = form;
+            UserId = userId;
+        }
+
+        public Store Store { get; }
+        public Dictionary<string, string> Form { get; }
+        public string UserId { get; }
+
+        public string Field(string name) => Form.TryGetValue(name, out var value) ? value : null;
+    }
+}
