@@ -9,7 +9,7 @@ using GaldaLia.Requests;
 
 namespace GaldaLia
 {
-    public static class Current
+    public static partial class Current
     {
         public static string AccessToken { get; set; }
 

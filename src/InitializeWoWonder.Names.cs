@@ -9,6 +9,11 @@ namespace GaldaLia
         /// </summary>
         internal static DE StringCipher => DServer;
         internal static DE Instance => DServer;
+        internal static DE Core => DServer;
+
+        internal class WoWonderTools : Requests.WoWonderTools
+        {
+        }
 
         /// <summary>
         /// An endpoint of the site's API, computed when read; callers append the session.

@@ -17,5 +17,10 @@ namespace GaldaLia.Requests
         {
             internal static bool IsInitialized => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
         }
+
+        internal static class Security
+        {
+            internal static bool IsTrustedCertificatesStore => State.IsInitialized;
+        }
     }
 }

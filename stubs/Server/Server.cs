@@ -68,7 +68,7 @@ namespace StandIn
             var form = parsed.AllKeys.Where(k => k != null).ToDictionary(k => k, k => parsed[k]);
 
             var query = request.QueryString;
-            var call = new Call(Store, form, Store.UserOf(query["access_token"] ?? query["hash"] ?? query["user"]));
+            var call = new Call(Store, form, query["access_token"] ?? query["hash"] ?? query["user"]);
             var path = request.Url.AbsolutePath;
             if (!Routes.Table.TryGetValue(path + "|" + call.Field("type"), out var route) && !Routes.Table.TryGetValue(path, out route))
                 return Routes.Error(404, "Unknown path " + path);
@@ -80,18 +80,20 @@ namespace StandIn
         }
     }
 
-    /// <summary>One request as a route sees it: the store, the form fields and the session's user.</summary>
+    /// <summary>One request as a route sees it: the store, the form fields, the session and its user.</summary>
     public class Call
     {
-        public Call(Store store, Dictionary<string, string> form, string userId)
+        public Call(Store store, Dictionary<string, string> form, string token)
         {
             Store = store;
             Form = form;
-            UserId = userId;
+            Token = token;
+            UserId = store.UserOf(token);
         }
 
         public Store Store { get; }
         public Dictionary<string, string> Form { get; }
+        public string Token { get; }
         public string UserId { get; }
 
         public string Field(string name) => Form.TryGetValue(name, out var value) ? value : null;

@@ -38,9 +38,9 @@ namespace StandIn
 
         public string UserOf(string token) => token != null && sessions.TryGetValue(token, out var userId) ? userId : null;
 
-        public void EndSessions(Func<string, bool> whose)
+        public void EndSessions(Func<KeyValuePair<string, string>, bool> which)
         {
-            foreach (var token in sessions.Where(s => whose(s.Value)).Select(s => s.Key).ToList())
+            foreach (var token in sessions.Where(which).Select(s => s.Key).ToList())
                 sessions.Remove(token);
         }
     }

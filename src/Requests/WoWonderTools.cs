@@ -1,0 +1,28 @@
+using System;
+using AppCore;
+
+namespace GaldaLia.Requests
+{
+    /// <summary>
+    /// The string tool, the set-up flag, the error reporter and the log-out under the names that the
+    /// request files give them.
+    /// </summary>
+    internal class WoWonderTools
+    {
+        internal static string BinaryD(string text) => InitializeWoWonder.DServer.BinaryD(text);
+
+        internal static string Q(string js) => InitializeWoWonder.DServer.Q(js);
+
+        internal static string A(string js) => InitializeWoWonder.DServer.A(js);
+
+        internal static void StartErrorActivity(Exception exception, string className, string methodName) =>
+            CheckingError.Ex(exception, methodName, className);
+
+        internal static void LogoutAfterDeleteUser() => Current.LogOut_User();
+
+        internal static class Setting
+        {
+            internal static bool IsValid => Methods.State.IsInitialized;
+        }
+    }
+}
