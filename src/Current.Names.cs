@@ -9,6 +9,12 @@ namespace GaldaLia
         /// </summary>
         internal static DE BriteRioAPiConfigration => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo ? InitializeWoWonder.DServer : null;
 
+        internal static string ServerKey => InitializeWoWonder.ServerKey;
+
+        internal const string ErrorMassageSslPinning = "The library is not set up: its connection to the site is not trusted";
+        internal const string ErrorMassageAccessToken = "The access token is empty: sign in first";
+        internal const string ErorrRequestMessage = "The request failed: ";
+
         /// <summary>
         /// Ends the user's session in the app.
         /// </summary>

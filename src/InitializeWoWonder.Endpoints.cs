@@ -5,12 +5,23 @@ namespace GaldaLia
     /// </summary>
     public partial class InitializeWoWonder
     {
-        internal static class WoWonder_Endpoints
+        internal class WoWonder_Endpoints
         {
+            internal static string SendGift_Api_Url => Endpoint("send-gift");
+            internal static string GetFriends_Api_Url => Endpoint("get-friends");
+            internal static string GetUserContacts_Api_Url => Endpoint("get-user-contacts");
             internal static string Endpoint_IsUserActive => Endpoint("is-user-active");
             internal static string Endpoint_Deleteuser => Endpoint("delete-user");
             internal static string Endpoint_Resend => Endpoint("resend");
             internal static string Endpoint_Resetpassword => Endpoint("reset-password");
+        }
+
+        internal static class WowonderAPI
+        {
+            internal static string UploadToServerApi => Endpoint("upload-to-server");
+            internal static string BlockedUsersApi => Endpoint("blocked-users");
+            internal static string GetSuggestionApi => Endpoint("get-suggestion");
+            internal static string GetCommunityApi => Endpoint("get-community");
         }
 
         internal static class Urls

@@ -10,6 +10,7 @@ namespace GaldaLia
         internal static DE StringCipher => DServer;
         internal static DE Instance => DServer;
         internal static DE Core => DServer;
+        internal static DE Tools => DServer;
 
         internal class WoWonderTools : Requests.WoWonderTools
         {

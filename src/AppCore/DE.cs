@@ -32,6 +32,12 @@ namespace AppCore
             return Task.FromResult((address, JObject.Parse(Js).Value<bool?>("is_extended") == true));
         }
 
+        /// <summary>The user's session.</summary>
+        internal string UserSession(string js) => GaldaLia.Current.AccessToken;
+
+        /// <summary>The signed-in user's id where the library holds one, else empty.</summary>
+        internal string UserId(string js) => CheckingError.ExtractionAndCompare.TrustUserId ?? "";
+
         private static string Field(string js, string name) => string.IsNullOrEmpty(js) ? "" : JObject.Parse(js).Value<string>(name) ?? "";
     }
 }

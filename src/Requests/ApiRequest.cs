@@ -5,11 +5,26 @@ namespace GaldaLia.Requests
 {
     internal static class ApiRequest
     {
+        internal static HttpClient Client => HttpClientHelper.Client;
+
         /// <summary>
         /// Posts a form to the site through the one client, with its retries. The request's name and
         /// session label the call; the session is already in the address.
         /// </summary>
         internal static Task<HttpResponseMessage> PostData(string requestName, string accessToken, string url, HttpContent content) =>
             HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(url, content));
+
+        internal static Task<HttpResponseMessage> PostAsync(string url, HttpContent content) => HttpClientHelper.Client.PostAsync(url, content);
+
+        internal static Task<HttpResponseMessage> GetResponsePostAsync(string url, HttpContent content) => HttpClientHelper.Client.PostAsync(url, content);
+
+        internal static Task<HttpResponseMessage> RetryAsync(Task<HttpResponseMessage> request, int retryCount) =>
+            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
+
+        internal static Task<(int apiStatus, object respond)> GetUsersListFromApi(HttpResponseMessage response) => HttpClientHelper.ReadUserDataAsync(response);
+
+        internal static Task<(int apiStatus, object respond)> GetGeneralDataFromApi(HttpResponseMessage response) => HttpClientHelper.ReadGeneralDataAsync(response);
+
+        internal static Task<(int apiStatus, object respond)> GetFriendsApiAsync(HttpResponseMessage response) => HttpClientHelper.ReadFriendsAsync(response);
     }
 }

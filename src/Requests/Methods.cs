@@ -1,4 +1,5 @@
 using System;
+using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
 using AppCore;
 
@@ -7,11 +8,24 @@ namespace GaldaLia.Requests
     /// <summary>
     /// The names that the request files give the error reporter and the set-up flag.
     /// </summary>
-    internal static class Methods
+    internal class Methods
     {
         internal static void DisplayReportResultTrack(Exception exception, [CallerMemberName] string callerName = "",
             [CallerFilePath] string callerFilePath = "", [CallerLineNumber] int callerLineNumber = 0) =>
             CheckingError.Ex(exception, callerName, callerFilePath, callerLineNumber);
+
+        internal static void DisplayReportResult(Exception exception, string callerName = "", string callerFilePath = "", int callerLineNumber = 0) =>
+            DisplayReportResultTrack(exception, callerName, callerFilePath, callerLineNumber);
+
+        internal static class Network
+        {
+            internal static bool IsConnected => NetworkInterface.GetIsNetworkAvailable();
+        }
+
+        internal static class GlobalConstants
+        {
+            internal static bool DisplayWarningsMessages => State.IsInitialized;
+        }
 
         internal static class State
         {

@@ -7,26 +7,8 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using AppCore;
 using Newtonsoft.Json;
-using GaldaLia.Classes.Article;
-using GaldaLia.Classes.Call;
-using GaldaLia.Classes.Common;
-using GaldaLia.Classes.Event;
-using GaldaLia.Classes.Fund;
-using GaldaLia.Classes.Games;
 using GaldaLia.Classes.Global;
-using GaldaLia.Classes.Group;
-using GaldaLia.Classes.Message;
-using GaldaLia.Classes.Movies;
-using GaldaLia.Classes.NearbyShop;
-using GaldaLia.Classes.Page;
-using GaldaLia.Classes.Products;
-using GaldaLia.Classes.Product;
-using GaldaLia.Classes.Story;
 using GaldaLia.Classes.User;
-using GaldaLia.Classes.UserAddresses;
-using GaldaLia.Classes.UserLocationResolve;
-using GaldaLia.Classes.Verification;
-using GaldaLia.Classes.Vouchers;
 
 namespace GaldaLia.Requests
 {

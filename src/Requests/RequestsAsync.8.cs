@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Group;
 using GaldaLia.Classes.User;
-using GaldaLia.Library;
 using Exception = System.Exception;
 
 namespace GaldaLia.Requests

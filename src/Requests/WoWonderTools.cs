@@ -18,6 +18,13 @@ namespace GaldaLia.Requests
         internal static void StartErrorActivity(Exception exception, string className, string methodName) =>
             CheckingError.Ex(exception, methodName, className);
 
+        internal static void This_is_Error_Exception(Exception exception, string className, string methodName) =>
+            StartErrorActivity(exception, className, methodName);
+
+        internal static bool IsTabDark => Methods.State.IsInitialized;
+
+        internal static string GetApiLink(string name) => InitializeWoWonder.Endpoint(name);
+
         internal static void LogoutAfterDeleteUser() => Current.LogOut_User();
 
         internal static class Setting

@@ -2,6 +2,7 @@
 // (and the form's "type" where one path serves several methods) to a short handler on the store.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace StandIn
@@ -14,7 +15,7 @@ namespace StandIn
             public bool Open; // answers without a session: sign-up, sign-in and their neighbours
         }
 
-        public static readonly Dictionary<string, Route> Table = new Dictionary<string, Route>
+        public static readonly Dictionary<string, Route> Table = Join(UserRoutes, new Dictionary<string, Route>
         {
             ["/api/get-settings"] = new Route { Handle = c => Ok(new JObject { ["config"] = JObject.FromObject(c.Store.Settings) }) },
             ["/api/create-account"] = new Route { Handle = CreateAccount, Open = true },
@@ -28,7 +29,61 @@ namespace StandIn
             ["/api/is-user-active"] = new Route { Handle = IsUserActive, Open = true },
             ["/api/delete-user"] = new Route { Handle = DeleteUser },
             ["/api/delete-token"] = new Route { Handle = c => { c.Store.EndSessions(s => s.Key == c.Token); return Message("Signed out"); } },
-        };
+        });
+
+        private static Dictionary<string, Route> Join(params Dictionary<string, Route>[] areas) =>
+            areas.SelectMany(a => a).ToDictionary(r => r.Key, r => r.Value);
+
+        private static readonly string[] Hidden = { "password", "server_key", "access_token", "sms_code", "email_code", "two_factor_code", "reset_code" };
+
+        /// <summary>A record as the site shows it: its fields without secrets; a user's id also as user_id.</summary>
+        public static JObject Show(Dictionary<string, string> record)
+        {
+            var shown = new JObject();
+            foreach (var field in record.Where(f => !Hidden.Contains(f.Key)))
+                shown[field.Key] = field.Value;
+            return shown;
+        }
+
+        public static JObject ShowUser(Dictionary<string, string> user)
+        {
+            var shown = Show(user);
+            shown["user_id"] = user["id"];
+            return shown;
+        }
+
+        public static JArray List(Call c, IEnumerable<Dictionary<string, string>> records, Func<Dictionary<string, string>, JObject> show = null)
+        {
+            var offset = int.TryParse(c.Field("offset"), out var o) ? o : 0;
+            var limit = int.TryParse(c.Field("limit"), out var l) && l > 0 ? l : int.MaxValue;
+            return new JArray(records.Skip(offset).Take(limit).Select(show ?? Show));
+        }
+
+        /// <summary>Adds a record made of the form's fields, owned by the caller.</summary>
+        public static Dictionary<string, string> Create(Call c, string collection, IDictionary<string, string> extra = null)
+        {
+            var fields = c.Form.Where(f => !Hidden.Contains(f.Key)).ToDictionary(f => f.Key, f => f.Value);
+            foreach (var field in extra ?? new Dictionary<string, string>())
+                fields[field.Key] = field.Value;
+            fields["user_id"] = c.UserId;
+            return c.Store.Add(collection, fields);
+        }
+
+        /// <summary>Adds the link between two ids, or removes it when it stands; answers whether it stands now.</summary>
+        public static bool Toggle(Call c, string collection, string fromField, string from, string toField, string to)
+        {
+            var link = c.Store.All(collection).FirstOrDefault(r => r[fromField] == from && r[toField] == to);
+            if (link != null)
+                return !c.Store.Remove(collection, link);
+            c.Store.Add(collection, new Dictionary<string, string> { [fromField] = from, [toField] = to });
+            return true;
+        }
+
+        public static IEnumerable<string> Linked(Call c, string collection, string fromField, string from, string toField) =>
+            c.Store.All(collection).Where(r => r[fromField] == from).Select(r => r[toField]);
+
+        public static IEnumerable<Dictionary<string, string>> Records(Call c, string collection, IEnumerable<string> ids) =>
+            ids.Select(id => c.Store.Find(collection, "id", id)).Where(r => r != null);
 
         public static JObject Ok(JObject fields)
         {

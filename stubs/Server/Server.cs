@@ -9,6 +9,8 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using System.Web;
+using Microsoft.AspNetCore.WebUtilities;
+using Microsoft.Net.Http.Headers;
 using Newtonsoft.Json.Linq;
 
 namespace StandIn
@@ -62,13 +64,21 @@ namespace StandIn
 
         private JObject Answer(HttpListenerRequest request)
         {
-            using var reader = new StreamReader(request.InputStream, Encoding.UTF8);
-            var text = reader.ReadToEnd();
-            var parsed = HttpUtility.ParseQueryString(request.ContentType?.StartsWith("application/x-www-form-urlencoded") == true ? text : "");
-            var form = parsed.AllKeys.Where(k => k != null).ToDictionary(k => k, k => parsed[k]);
+            var form = new Dictionary<string, string>();
+            var files = new List<(string Name, string FileName, long Size)>();
+            if (request.ContentType?.StartsWith("multipart/form-data") == true)
+                ReadMultipart(request, form, files);
+            else
+            {
+                using var reader = new StreamReader(request.InputStream, Encoding.UTF8);
+                var parsed = HttpUtility.ParseQueryString(request.ContentType?.StartsWith("application/x-www-form-urlencoded") == true ? reader.ReadToEnd() : "");
+                foreach (var key in parsed.AllKeys.Where(k => k != null))
+                    form[key] = parsed[key];
+            }
 
             var query = request.QueryString;
-            var call = new Call(Store, form, query["access_token"] ?? query["hash"] ?? query["user"]);
+            var token = new[] { query["access_token"], query["hash"], query["user"], form.GetValueOrDefault("access_token") }.FirstOrDefault(t => !string.IsNullOrEmpty(t));
+            var call = new Call(Store, form, token) { Files = files };
             var path = request.Url.AbsolutePath;
             if (!Routes.Table.TryGetValue(path + "|" + call.Field("type"), out var route) && !Routes.Table.TryGetValue(path, out route))
                 return Routes.Error(404, "Unknown path " + path);
@@ -77,6 +87,23 @@ namespace StandIn
                 return Routes.Error(400, "Invalid or expired session");
 
             return route.Handle(call);
+        }
+
+        private static void ReadMultipart(HttpListenerRequest request, Dictionary<string, string> form, List<(string Name, string FileName, long Size)> files)
+        {
+            var boundary = HeaderUtilities.RemoveQuotes(MediaTypeHeaderValue.Parse(request.ContentType).Boundary).Value;
+            var reader = new MultipartReader(boundary, request.InputStream);
+            while (reader.ReadNextSectionAsync().GetAwaiter().GetResult() is { } section)
+            {
+                var disposition = ContentDispositionHeaderValue.Parse(section.ContentDisposition);
+                var name = HeaderUtilities.RemoveQuotes(disposition.Name).Value;
+                using var body = new MemoryStream();
+                section.Body.CopyTo(body);
+                if (disposition.FileName.HasValue || disposition.FileNameStar.HasValue)
+                    files.Add((name, HeaderUtilities.RemoveQuotes(disposition.FileName.HasValue ? disposition.FileName : disposition.FileNameStar).Value, body.Length));
+                else
+                    form[name] = Encoding.UTF8.GetString(body.ToArray());
+            }
         }
     }
 
@@ -95,6 +122,7 @@ namespace StandIn
         public Dictionary<string, string> Form { get; }
         public string Token { get; }
         public string UserId { get; }
+        public List<(string Name, string FileName, long Size)> Files { get; init; } = new List<(string Name, string FileName, long Size)>();
 
         public string Field(string name) => Form.TryGetValue(name, out var value) ? value : null;
     }

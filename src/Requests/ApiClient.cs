@@ -1,0 +1,16 @@
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace GaldaLia.Requests
+{
+    /// <summary>
+    /// The HTTP client and its retries under the names that the user settings requests use.
+    /// </summary>
+    internal static class ApiClient
+    {
+        internal static HttpClient Http => HttpClientHelper.Client;
+
+        internal static Task<HttpResponseMessage> RetryAsync(Task<HttpResponseMessage> request, int retryCount) =>
+            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
+    }
+}
