@@ -1,3 +1,5 @@
+using System.Net.Http;
+using System.Threading.Tasks;
 using AppCore;
 
 namespace GaldaLia
@@ -8,6 +10,49 @@ namespace GaldaLia
     internal static class InitializeBriteRio
     {
         internal static DE Core => InitializeWoWonder.DServer;
+        internal static string WebsiteUrl => InitializeWoWonder.WebsiteUrl;
+
+        internal static class Keys
+        {
+            internal static string GetAccessToken(string js) => Current.AccessToken;
+            internal static string GetUserId(string js) => InitializeWoWonder.DServer.UserId(js);
+        }
+
+        internal static class Endpoints
+        {
+            internal static string FetchCommonThings => InitializeWoWonder.Endpoint("fetch-common-things");
+            internal static string SetPro => InitializeWoWonder.Endpoint("set-pro");
+            internal static string UpdateTwoFactor => InitializeWoWonder.Endpoint("update-two-factor");
+        }
+
+        internal static class API
+        {
+            internal const string v1 = "/api/";
+        }
+
+        /// <summary>Endpoint names after WebsiteUrl + API.v1; callers append the session.</summary>
+        internal static class Path
+        {
+            internal static class GlobalPath
+            {
+                internal static class Wallet
+                {
+                    internal const string WithdrawalRequest = "withdrawal-request?access_token=";
+                    internal const string GetPaymentHistory = "get-payment-history?access_token=";
+                }
+
+                internal static class User
+                {
+                    internal const string GetUserData = "get-user-data?access_token=";
+                    internal const string ReportUser = "report-user?access_token=";
+                }
+            }
+        }
+
+        internal static class HttpClientFactory
+        {
+            internal static Task<HttpResponseMessage> PostAsync(string url, HttpContent content) => HttpClientHelper.Client.PostAsync(url, content);
+        }
 
         internal static class ApiUrls
         {

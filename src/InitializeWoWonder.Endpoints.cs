@@ -24,6 +24,29 @@ namespace GaldaLia
             internal static string GetCommunityApi => Endpoint("get-community");
         }
 
+        internal static class WoWonderAPI
+        {
+            internal static string AccessToken(string js) => Current.AccessToken;
+
+            internal static class ApiLinks
+            {
+                internal static string GlobalSearch => Endpoint("global-search");
+                internal static string FetchLastActivities => Endpoint("fetch-last-activities");
+                internal static string PostActionsV2 => Endpoint("post-actions-v2");
+            }
+        }
+
+        internal static class ApiUrls
+        {
+            internal static string SessionsObjectApiUrl => Endpoint("sessions");
+            internal static string AdminWalletObjectApiUrl => Endpoint("admin-wallet");
+        }
+
+        internal static class Endpoints
+        {
+            internal static string AddUserKeys => Endpoint("add-user-keys");
+        }
+
         internal static class Urls
         {
             internal static string CreateAccount => Endpoint("create-account");

@@ -12,6 +12,8 @@ namespace GaldaLia
         internal static DE Core => DServer;
         internal static DE Tools => DServer;
 
+        internal static bool IsStillRuning => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
+
         internal class WoWonderTools : Requests.WoWonderTools
         {
         }

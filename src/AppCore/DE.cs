@@ -32,6 +32,8 @@ namespace AppCore
             return Task.FromResult((address, JObject.Parse(Js).Value<bool?>("is_extended") == true));
         }
 
+        internal string AccessToken => GaldaLia.Current.AccessToken;
+
         /// <summary>The user's session.</summary>
         internal string UserSession(string js) => GaldaLia.Current.AccessToken;
 

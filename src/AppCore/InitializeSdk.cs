@@ -1,5 +1,3 @@
-using GaldaLia;
-
 namespace AppCore
 {
     /// <summary>
@@ -8,6 +6,6 @@ namespace AppCore
     internal static class InitializeSdk
     {
         internal static bool IsLogin => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
-        internal static DE Instance => InitializeWoWonder.DServer;
+        internal static DE Instance => GaldaLia.InitializeWoWonder.DServer;
     }
 }

@@ -10,6 +10,10 @@ namespace GaldaLia.Requests
     {
         internal static HttpClient Http => HttpClientHelper.Client;
 
+        internal static HttpClient Client => HttpClientHelper.Client;
+
+        internal static Task<HttpResponseMessage> ExecuteAsync(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
+
         internal static Task<HttpResponseMessage> RetryAsync(Task<HttpResponseMessage> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
     }

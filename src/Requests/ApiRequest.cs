@@ -18,6 +18,8 @@ namespace GaldaLia.Requests
 
         internal static Task<HttpResponseMessage> GetResponsePostAsync(string url, HttpContent content) => HttpClientHelper.Client.PostAsync(url, content);
 
+        internal static Task<HttpResponseMessage> RequestApiAsync(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
+
         internal static Task<HttpResponseMessage> RetryAsync(Task<HttpResponseMessage> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 

@@ -5,6 +5,8 @@ namespace GaldaLia.Requests
     /// </summary>
     internal static class AppTools
     {
+        internal static string GetLanguageValue(string key) => key;
+
         internal class Methods : Requests.Methods
         {
         }

@@ -48,7 +48,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception exception)
                 {
-                    Methods.DisplayReportResult.SaveError_LOG(exception, _className, _read, 1897);
+                    Methods.DisplayReportResult(exception, _className, _read, 1897);
                     return (404, _textException + exception.Message);
                 }
             }
@@ -86,7 +86,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception exception)
                 {
-                    Methods.DisplayReportResult.SaveError_LOG(exception, _className, _read, 1937);
+                    Methods.DisplayReportResult(exception, _className, _read, 1937);
                     return (404, _textException + exception.Message);
                 }
             }
@@ -125,7 +125,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception exception)
                 {
-                    Methods.DisplayReportResult.SaveError_LOG(exception, _className, _read, 1978);
+                    Methods.DisplayReportResult(exception, _className, _read, 1978);
                     return (404, _textException + exception.Message);
                 }
             }

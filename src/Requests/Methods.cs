@@ -27,6 +27,11 @@ namespace GaldaLia.Requests
             internal static bool DisplayWarningsMessages => State.IsInitialized;
         }
 
+        internal static class TaskState
+        {
+            internal static bool IsRunning => State.IsInitialized;
+        }
+
         internal static class State
         {
             internal static bool IsInitialized => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;

@@ -9,7 +9,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class Global
+        public static partial class Global
         {
             public static async Task<(int apiStatus, object respond)> SetBrowserAsync()
             {

@@ -4,10 +4,8 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using AppCore;
 using Newtonsoft.Json;
-using GaldaLia.Classes.ChatWindow;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.GroupChat;
-using GaldaLia.Classes.Privacy;
 
 namespace GaldaLia.Requests
 {

@@ -10,9 +10,9 @@ using GaldaLia.Classes.User;
 
 namespace GaldaLia.Requests
 {
-    public static class RequestsAsync
+    public static partial class RequestsAsync
     {
-        public static class Global
+        public static partial class Global
         {
             //########################################### SEARCH  ###########################################
             public static async Task<(int apiStatus, object respond)> SearchAsync(Dictionary<string, string> dict)

@@ -21,6 +21,15 @@ namespace GaldaLia.Requests
         internal static void This_is_Error_Exception(Exception exception, string className, string methodName) =>
             StartErrorActivity(exception, className, methodName);
 
+        internal static string GetExceptionText(string text) => text;
+
+        internal static string GetExceptionErrors(PollyWebAPIType type) =>
+            type == PollyWebAPIType.PostRequest ? "The request can't be sent: the library is not set up" : "A required value is empty";
+
+        internal static string ReadData(string js) => Q(js);
+
+        internal static string GetDecryptedUserId(string js) => InitializeWoWonder.DServer.UserId(js);
+
         internal static bool IsTabDark => Methods.State.IsInitialized;
 
         internal static string GetApiLink(string name) => InitializeWoWonder.Endpoint(name);

@@ -38,6 +38,8 @@ namespace StandIn
 
         public string UserOf(string token) => token != null && sessions.TryGetValue(token, out var userId) ? userId : null;
 
+        public List<string> SessionsOf(string userId) => sessions.Where(s => s.Value == userId).Select(s => s.Key).ToList();
+
         public void EndSessions(Func<KeyValuePair<string, string>, bool> which)
         {
             foreach (var token in sessions.Where(which).Select(s => s.Key).ToList())

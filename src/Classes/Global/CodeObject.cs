@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace GaldaLia.Classes.Global
+{
+    public class CodeObject
+    {
+        [JsonProperty("api_status", NullValueHandling = NullValueHandling.Ignore)]
+        public int Status { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Net.NetworkInformation;
+
+namespace InitializeWoWonder
+{
+    internal static class InitializerWoWonder
+    {
+        internal static bool WowonderConnectivitySystem => NetworkInterface.GetIsNetworkAvailable();
+        internal const string ErrorNotWoWonder = "The site can't be reached";
+        internal const string ErrorNotAccess = "The access token is empty: sign in first";
+    }
+}

@@ -1,0 +1,11 @@
+namespace GaldaLia.Requests
+{
+    /// <summary>
+    /// What went wrong before a request was sent, for WoWonderTools.GetExceptionErrors.
+    /// </summary>
+    internal enum PollyWebAPIType
+    {
+        PostRequest,
+        NullStringValue
+    }
+}

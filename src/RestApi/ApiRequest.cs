@@ -1,0 +1,25 @@
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace GaldaLia.RestApi
+{
+    /// <summary>
+    /// Retries, endpoints and the error labels under the names that Requests/Global.2.cs imports.
+    /// </summary>
+    internal static class ApiRequest
+    {
+        internal const string _className = "RequestsAsync.Global";
+        internal const string _read = "Read";
+        internal const string _textException = "Error: ";
+
+        internal static Task<HttpResponseMessage> SendRequestAsync(Task<HttpResponseMessage> request, int retryCount) =>
+            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
+
+        internal static class API_Request
+        {
+            internal static string s_stop_notify => InitializeWoWonder.Endpoint("stop-notify");
+            internal static string s_get_friends_birthday => InitializeWoWonder.Endpoint("get-friends-birthday");
+            internal static string s_check_username => InitializeWoWonder.Endpoint("check-username");
+        }
+    }
+}
