@@ -9,6 +9,11 @@ namespace GaldaLia
         /// </summary>
         internal static DE BriteRioAPiConfigration => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo ? InitializeWoWonder.DServer : null;
 
+        /// <summary>
+        /// The signed-in user's id, which the app sets beside AccessToken (sign-in answers it).
+        /// </summary>
+        public static string UserId { get; set; }
+
         internal static string ServerKey => InitializeWoWonder.ServerKey;
 
         internal const string ErrorMassageSslPinning = "The library is not set up: its connection to the site is not trusted";

@@ -24,6 +24,30 @@ namespace GaldaLia
             internal static string GetCommunityApi => Endpoint("get-community");
         }
 
+        internal static string Post_Actions => Endpoint("post-actions");
+        internal static string Post_Data => Endpoint("post-data");
+        internal static string Global_Post => Endpoint("global-post");
+        internal static string Post_Trending => Endpoint("post-trending");
+
+        internal static class OnWoWonder
+        {
+            internal const string WoWonder_Connection_Not_Available = "No connection to the internet";
+            internal const string WoWonder_Error_AccessToken = "The access token is empty: sign in first";
+        }
+
+        internal static class PostsTypeObject
+        {
+            internal static string Post => Endpoint("post");
+            internal static string HidePost => Endpoint("hide-post");
+        }
+
+        internal static class WRequestType
+        {
+            internal static string PostFetchMemories => Endpoint("fetch-memories");
+            internal static string PostSearchPosts => Endpoint("search-posts");
+            internal static string PostUpdatePostApi => Endpoint("update-post");
+        }
+
         internal static class WoWonderAPI
         {
             internal static string AccessToken(string js) => Current.AccessToken;
@@ -40,6 +64,7 @@ namespace GaldaLia
         {
             internal static string SessionsObjectApiUrl => Endpoint("sessions");
             internal static string AdminWalletObjectApiUrl => Endpoint("admin-wallet");
+            internal static string CheckCommentsLive => Endpoint("check-comments-live");
         }
 
         internal static class Endpoints

@@ -11,11 +11,49 @@ namespace GaldaLia
         internal static DE Instance => DServer;
         internal static DE Core => DServer;
         internal static DE Tools => DServer;
+        internal static DE WoWonderAPi => DServer;
 
         internal static bool IsStillRuning => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
 
         internal class WoWonderTools : Requests.WoWonderTools
         {
+        }
+
+        internal static class IoLogs
+        {
+            internal static void Error(System.Exception exception, string className, string methodName, int line) =>
+                Requests.Methods.DisplayReportResultTrack(exception, methodName, className, line);
+
+            internal static class Network
+            {
+                internal static bool IsConnected => Requests.Methods.Network.IsConnected;
+            }
+        }
+
+        internal static class WTokenKeys
+        {
+            internal const string UserId = nameof(UserId);
+        }
+
+        internal static class WoWonderToolsFactory
+        {
+            internal static string BinaryD(string text) => DServer.BinaryD(text);
+
+            internal static string GetValue(string key) => key == WTokenKeys.UserId ? Current.UserId : null;
+
+            internal static string EncodeString(string key) => GetValue(key);
+        }
+
+        internal static class RequestHandler
+        {
+            internal static System.Net.Http.HttpClient PostData => HttpClientHelper.Client;
+
+            internal static System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> ExecuteAsync(System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> request, int retryCount) =>
+                HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
+
+            internal static System.Threading.Tasks.Task<(int apiStatus, object respond)> ResponsePostsResults(System.Net.Http.HttpResponseMessage response) => HttpClientHelper.ReadMemoriesAsync(response);
+
+            internal static System.Threading.Tasks.Task<(int apiStatus, object respond)> ResponseResults(System.Net.Http.HttpResponseMessage response) => HttpClientHelper.ReadSearchAsync(response);
         }
 
         /// <summary>

@@ -37,8 +37,8 @@ namespace AppCore
         /// <summary>The user's session.</summary>
         internal string UserSession(string js) => GaldaLia.Current.AccessToken;
 
-        /// <summary>The signed-in user's id where the library holds one, else empty.</summary>
-        internal string UserId(string js) => CheckingError.ExtractionAndCompare.TrustUserId ?? "";
+        /// <summary>The signed-in user's id.</summary>
+        internal string UserId(string js) => GaldaLia.Current.UserId;
 
         private static string Field(string js, string name) => string.IsNullOrEmpty(js) ? "" : JObject.Parse(js).Value<string>(name) ?? "";
     }

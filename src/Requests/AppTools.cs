@@ -5,6 +5,10 @@ namespace GaldaLia.Requests
     /// </summary>
     internal static class AppTools
     {
+        internal static bool CheckInternetConnection() => Methods.Network.IsConnected;
+
+        internal static string GetToken() => Current.AccessToken;
+
         internal static string GetLanguageValue(string key) => key;
 
         internal class Methods : Requests.Methods

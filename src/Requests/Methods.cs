@@ -32,6 +32,16 @@ namespace GaldaLia.Requests
             internal static bool IsRunning => State.IsInitialized;
         }
 
+        internal static class AppState
+        {
+            internal static bool IsActive => State.IsInitialized;
+        }
+
+        internal static class AppStatus
+        {
+            internal static bool IsInitialized => State.IsInitialized;
+        }
+
         internal static class State
         {
             internal static bool IsInitialized => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;

@@ -11,7 +11,7 @@ namespace GaldaLia.Requests
     {
         //========================= Posts =============================
 
-        public static class Posts
+        public static partial class Posts
         {
             //Get Posts Actions >> action : 'reactions' , 'post_reactions', 'share' , 'save_post' , 'show_post_stats'
             public static async Task<(int apiStatus, object result)> PostActionsAsync(string postId, string action, string reaction = "", string text = "", string privacyType = "")

@@ -30,6 +30,12 @@ namespace GaldaLia.Requests
 
         internal static string GetDecryptedUserId(string js) => InitializeWoWonder.DServer.UserId(js);
 
+        internal static bool CheckConnectivity() => Methods.Network.IsConnected;
+
+        internal static string GetTranslationByName(string text) => text;
+
+        internal static string GetTimeZone() => System.TimeZoneInfo.Local.Id;
+
         internal static bool IsTabDark => Methods.State.IsInitialized;
 
         internal static string GetApiLink(string name) => InitializeWoWonder.Endpoint(name);

@@ -80,7 +80,8 @@ namespace StandIn
             var token = new[] { query["access_token"], query["hash"], query["user"], form.GetValueOrDefault("access_token") }.FirstOrDefault(t => !string.IsNullOrEmpty(t));
             var call = new Call(Store, form, token) { Files = files };
             var path = request.Url.AbsolutePath;
-            if (!Routes.Table.TryGetValue(path + "|" + call.Field("type"), out var route) && !Routes.Table.TryGetValue(path, out route))
+            // where one path serves several methods, the form's "type" (or "tab") tells them apart
+            if (!Routes.Table.TryGetValue(path + "|" + call.Field("type"), out var route) && !Routes.Table.TryGetValue(path + "|" + call.Field("tab"), out route) && !Routes.Table.TryGetValue(path, out route))
                 return Routes.Error(404, "Unknown path " + path);
 
             if (call.UserId == null && !route.Open)
@@ -101,8 +102,8 @@ namespace StandIn
                 section.Body.CopyTo(body);
                 if (disposition.FileName.HasValue || disposition.FileNameStar.HasValue)
                     files.Add((name, HeaderUtilities.RemoveQuotes(disposition.FileName.HasValue ? disposition.FileName : disposition.FileNameStar).Value, body.Length));
-                else
-                    form[name] = Encoding.UTF8.GetString(body.ToArray());
+                else // a repeated field (poll_options[]) keeps each value, one a line
+                    form[name] = (form.TryGetValue(name, out var before) ? before + "\n" : "") + Encoding.UTF8.GetString(body.ToArray());
             }
         }
     }

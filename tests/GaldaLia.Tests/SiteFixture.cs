@@ -35,6 +35,7 @@ namespace GaldaLia.Tests
             InitializeWoWonder.ServerKey = InitializeWoWonder.DServer.A(DE.Js);
             InitializeWoWonder.WebsiteUrl = Server.Address;
             Current.AccessToken = Session;
+            Current.UserId = User["id"];
         }
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Newtonsoft.Json;
 
 namespace GaldaLia.Classes.Posts
@@ -30,5 +31,32 @@ namespace GaldaLia.Classes.Posts
 
         [JsonProperty("postPrivacy", NullValueHandling = NullValueHandling.Ignore)]
         public string PostPrivacy { get; set; }
+
+        [JsonProperty("feeling_type", NullValueHandling = NullValueHandling.Ignore)]
+        public string FeelingType { get; set; }
+
+        [JsonProperty("feeling", NullValueHandling = NullValueHandling.Ignore)]
+        public string Feeling { get; set; }
+
+        [JsonProperty("location", NullValueHandling = NullValueHandling.Ignore)]
+        public string Location { get; set; }
+
+        [JsonProperty("color_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string ColorId { get; set; }
+
+        [JsonProperty("album_name", NullValueHandling = NullValueHandling.Ignore)]
+        public string AlbumName { get; set; }
+
+        [JsonProperty("parent_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string ParentId { get; set; }
+
+        [JsonProperty("stream_name", NullValueHandling = NullValueHandling.Ignore)]
+        public string StreamName { get; set; }
+
+        [JsonProperty("live_time", NullValueHandling = NullValueHandling.Ignore)]
+        public string LiveTime { get; set; }
+
+        [JsonProperty("poll_options", NullValueHandling = NullValueHandling.Ignore)]
+        public List<PollAnswers> PollOptions { get; set; }
     }
 }
