@@ -14,6 +14,8 @@ namespace GaldaLia
         /// </summary>
         public static string UserId { get; set; }
 
+        internal static string ServerUrl => InitializeWoWonder.WebsiteUrl;
+
         internal static string ServerKey => InitializeWoWonder.ServerKey;
 
         internal const string ErrorMassageSslPinning = "The library is not set up: its connection to the site is not trusted";

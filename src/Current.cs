@@ -35,6 +35,7 @@ namespace GaldaLia
                 switch (settingsObject?.Status)
                 {
                     case 200:
+                        Library.ListUtils.SettingsSiteList = settingsObject;
                         return !Methods.State.IsInitialized ? 
 							throw new Exception(InitializeWoWonder.DServer.BinaryD("WoWonder Client SDK not Initialized")) : 
 							(200, settingsObject);

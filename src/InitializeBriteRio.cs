@@ -10,6 +10,7 @@ namespace GaldaLia
     internal static class InitializeBriteRio
     {
         internal static DE Core => InitializeWoWonder.DServer;
+        internal static DE GlobalMethodsDE => InitializeWoWonder.DServer;
         internal static string WebsiteUrl => InitializeWoWonder.WebsiteUrl;
 
         internal static class Keys
@@ -47,6 +48,20 @@ namespace GaldaLia
                     internal const string ReportUser = "report-user?access_token=";
                 }
             }
+        }
+
+        internal static class PollyContext
+        {
+            internal static HttpClient Client => HttpClientHelper.Client;
+
+            internal static Task<HttpResponseMessage> RunAsync(Task<HttpResponseMessage> request, int retryCount) =>
+                HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
+        }
+
+        internal static class UrlLinkHelper
+        {
+            internal static string Comments => InitializeWoWonder.Endpoint("comments");
+            internal static string CommentReport => InitializeWoWonder.Endpoint("comment-report");
         }
 
         internal static class HttpClientFactory

@@ -65,11 +65,20 @@ namespace GaldaLia
             internal static string SessionsObjectApiUrl => Endpoint("sessions");
             internal static string AdminWalletObjectApiUrl => Endpoint("admin-wallet");
             internal static string CheckCommentsLive => Endpoint("check-comments-live");
+            internal static string DeleteStory => Endpoint("delete-story");
+            internal static string GetUserStories => Endpoint("get-user-stories");
+            internal static string GetStoryById => Endpoint("get-story-by-id");
         }
 
         internal static class Endpoints
         {
             internal static string AddUserKeys => Endpoint("add-user-keys");
+            internal static string GetPostByTypeUrl => Endpoint("get-post-by-type");
+            internal static string GetAlbumsUrl => Endpoint("get-albums");
+            internal static string CreateAlbumUrl => Endpoint("create-album");
+            internal static string CreateAlbum => Endpoint("create-album");
+            internal static string AddImageToAlbumUrl => Endpoint("add-image-to-album");
+            internal static string GetArticles => Endpoint("get-articles");
         }
 
         internal static class Urls

@@ -12,6 +12,11 @@ namespace GaldaLia
         internal static DE Core => DServer;
         internal static DE Tools => DServer;
         internal static DE WoWonderAPi => DServer;
+        internal static DE CoreTools => DServer;
+        internal static DE ConfigWoWonder => DServer;
+        internal static System.Net.Http.HttpClient HttpClientWithWo => HttpClientHelper.Client;
+
+        internal static bool IsExitsToken => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
 
         internal static bool IsStillRuning => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
 

@@ -18,6 +18,9 @@ namespace AppCore
 
         internal string BinaryD(string text, int key) => text;
 
+        /// <summary>An address on the site: its address, "/", then the text as it stands.</summary>
+        internal string WoWonderToApi(string text) => Q(Js) + "/" + text;
+
         internal string Q(string js) => Field(js, "url");
 
         internal string A(string js) => Field(js, "server_key");

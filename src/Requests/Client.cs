@@ -13,11 +13,16 @@ namespace GaldaLia.Requests
         internal const string ExceptionAccessTokenIsEmpty = nameof(ExceptionAccessTokenIsEmpty);
 
         internal static HttpClient GaldaLia => HttpClientHelper.Client;
+        internal static HttpClient HttpClient => HttpClientHelper.Client;
         internal static HttpClient WebClient3 => HttpClientHelper.Client;
         internal static string Json => AppCore.DE.Js;
 
         internal static string GetUrlNotAvailable() => "The site is not available: set the library up first";
         internal static string GetAccessTokenUnavailable() => "The access token is empty: sign in first";
+
+        internal static Task<HttpResponseMessage> ExecuteWithRetry(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
+
+        internal static Task<(int apiStatus, object respond)> GetPostsData(HttpResponseMessage response) => HttpClientHelper.ReadPostAsync(response);
 
         internal static Task<HttpResponseMessage> PostAsync(string url, HttpContent content) => HttpClientHelper.Client.PostAsync(url, content);
 

@@ -1,6 +1,7 @@
 using System;
 using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using AppCore;
 
 namespace GaldaLia.Requests
@@ -16,6 +17,45 @@ namespace GaldaLia.Requests
 
         internal static void DisplayReportResult(Exception exception, string callerName = "", string callerFilePath = "", int callerLineNumber = 0) =>
             DisplayReportResultTrack(exception, callerName, callerFilePath, callerLineNumber);
+
+        internal static void HandleException(Exception exception, [CallerMemberName] string callerName = "") =>
+            DisplayReportResultTrack(exception, callerName);
+
+        internal static bool CheckConnectivity() => Network.IsConnected;
+
+        internal static bool IsVideo(string filePath) => MimeTypeMap.GetMimeType(System.IO.Path.GetExtension(filePath)).StartsWith("video/");
+
+        internal static class CheckInternetStatus
+        {
+            internal static bool Isconnected => Network.IsConnected;
+        }
+
+        internal static class UserDetails
+        {
+            internal static bool IsLogin => State.IsInitialized;
+        }
+
+        internal static class Path
+        {
+            internal static string Api_DomainName => InitializeWoWonder.WebsiteUrl + "/api/";
+            internal const string LikeCommentAPI = "like-comment?access_token=";
+            internal const string GetPostReactionsAPI = "get-post-reactions?access_token=";
+        }
+
+        /// <summary>
+        /// Stand-in for the app's file picker, a device part that is not here: it hands the chosen file
+        /// on as it stands and keeps its name for MediaFileName.
+        /// </summary>
+        internal static class FilePickerAsync
+        {
+            internal static Task<(string, string)> UploadFile_Videos_Api(string filePath)
+            {
+                if (!System.IO.File.Exists(filePath))
+                    return Task.FromResult<(string, string)>(("Error", null));
+                Helpers.MediaFileName.Name = System.IO.Path.GetFileName(filePath);
+                return Task.FromResult(("Success", filePath));
+            }
+        }
 
         internal static class Network
         {

@@ -10,7 +10,6 @@ using GaldaLia.Classes.Comments;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Posts;
 using GaldaLia.Library;
-using GaldaLia.MediaFileHandling;
 
 namespace GaldaLia.Requests
 {

@@ -10,7 +10,6 @@ using AppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Posts;
-using GaldaLia.Classes.User;
 
 namespace GaldaLia.Requests
 {

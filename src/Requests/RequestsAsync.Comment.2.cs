@@ -189,7 +189,7 @@ namespace GaldaLia.Requests
 
                     var respond = await response.Content.ReadAsStringAsync();
                     dynamic jem = JObject.Parse(respond);
-                    var check = jem[""]?.ToString() ?? "";
+                    var check = jem["api_status"]?.ToString() ?? "";
                     if (check == "200") //success
                     {
                         var respondObject = JsonConvert.DeserializeObject<CodeObject>(respond);

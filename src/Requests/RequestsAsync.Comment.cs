@@ -18,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity.IsNetworkAvailable)
+                    if (!Methods.CheckConnectivity())
                     {
                         throw new Exception(FunString.BinaryD(Resources.Strings.InternetIsDead));
                     }
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity.IsNetworkAvailable)
+                    if (!Methods.CheckConnectivity())
                     {
                         throw new Exception(FunString.BinaryD(Resources.Strings.InternetIsDead));
                     }

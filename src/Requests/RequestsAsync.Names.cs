@@ -8,6 +8,8 @@ namespace GaldaLia.Requests
 
         public static partial class Global
         {
+            internal static HttpClient HttpClient => HttpClientHelper.Client;
+
             internal static string Get_boosted_Posts => InitializeWoWonder.Endpoint("get-boosted-posts");
             internal static string Share_posts => InitializeWoWonder.Endpoint("share-posts");
             internal static string PostActions => InitializeWoWonder.Endpoint("post-actions");

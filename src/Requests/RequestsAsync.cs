@@ -7,24 +7,19 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using GaldaLia.Classes.Album;
 using GaldaLia.Classes.Articles;
 using GaldaLia.Classes.Global;
-using GaldaLia.Classes.LiveStream;
-using GaldaLia.Classes.Messages;
 using GaldaLia.Classes.Posts;
-using GaldaLia.Classes.Stories;
-using GaldaLia.Classes.User;
 
 namespace GaldaLia.Requests
 {
-    public static class RequestsAsync
+    public static partial class RequestsAsync
     {
         #region Album
 
-        public static class Album
+        public static partial class Album
         {
-            public static async Task<(int apiStatus, dynamic respond)> CreateAlbumAsync(string postId, ObservableCollection<Attachments> postAttachments)
+            public static async Task<(int apiStatus, dynamic respond)> AddMediaToAlbumPostAsync(string postId, ObservableCollection<Attachments> postAttachments)
             {
                 try
                 {
@@ -151,7 +146,7 @@ namespace GaldaLia.Requests
 
         #region Article
 
-        public static class Article
+        public static partial class Article
         {
             public static async Task<(int apiStatus, dynamic respond)> GetArticlesAsync(string limit = "15", string offset = "0",
                 string category = "", string userId = "", string articleId = "")

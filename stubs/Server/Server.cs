@@ -73,7 +73,7 @@ namespace StandIn
                 using var reader = new StreamReader(request.InputStream, Encoding.UTF8);
                 var parsed = HttpUtility.ParseQueryString(request.ContentType?.StartsWith("application/x-www-form-urlencoded") == true ? reader.ReadToEnd() : "");
                 foreach (var key in parsed.AllKeys.Where(k => k != null))
-                    form[key] = parsed[key];
+                    form[key] = parsed.GetValues(key).Last(); // a field sent twice counts once
             }
 
             var query = request.QueryString;

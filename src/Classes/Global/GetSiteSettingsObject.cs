@@ -13,5 +13,8 @@ namespace GaldaLia.Classes.Global
 
         [JsonProperty("config", NullValueHandling = NullValueHandling.Ignore)]
         public Dictionary<string, string> Config { get; set; }
+
+        [JsonIgnore]
+        public string Language => Config?.GetValueOrDefault("language");
     }
 }

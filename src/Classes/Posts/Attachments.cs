@@ -6,6 +6,9 @@ namespace GaldaLia.Classes.Posts
     public class Attachments
     {
         public string FileUrl { get; set; }
+
+        /// <summary>The file's path under the name that the album requests read.</summary>
+        public string PostFilePath { get => FileUrl; set => FileUrl = value; }
         public string TypeAttachment { get; set; }
         public Attachments Thumb { get; set; }
     }

@@ -56,6 +56,9 @@ namespace GaldaLia.Classes.Posts
         [JsonProperty("live_time", NullValueHandling = NullValueHandling.Ignore)]
         public string LiveTime { get; set; }
 
+        [JsonProperty("album_photos", NullValueHandling = NullValueHandling.Ignore)]
+        public List<string> AlbumPhotos { get; set; }
+
         [JsonProperty("poll_options", NullValueHandling = NullValueHandling.Ignore)]
         public List<PollAnswers> PollOptions { get; set; }
     }
