@@ -79,10 +79,24 @@ namespace GaldaLia
             internal static string CreateAlbum => Endpoint("create-album");
             internal static string AddImageToAlbumUrl => Endpoint("add-image-to-album");
             internal static string GetArticles => Endpoint("get-articles");
+            internal static string JoinGroup => Endpoint("join-group");
+            internal static string GetGroupData => Endpoint("get-group-data");
+            internal static string UpdateGroupData => Endpoint("update-group-data");
+        }
+
+        internal static class Link
+        {
+            internal static string GetGroupJoinRequests_api => Endpoint("get-group-join-requests");
+            internal static string GetGroupMembers_api => Endpoint("get-group-members");
+            internal static string GetNotInGroupMembers_api => Endpoint("get-not-in-group-members");
+            internal static string MakeGroupUserAdmin_api => Endpoint("make-group-user-admin");
+            internal static string RemoveGroupMember_api => Endpoint("remove-group-member");
         }
 
         internal static class Urls
         {
+            internal static string Groups => Endpoint("groups");
+            internal static string ReportGroup => Endpoint("report-group");
             internal static string CreateAccount => Endpoint("create-account");
             internal static string ResetPasswordEmail => Endpoint("reset-password-email");
             internal static string TwoFactor => Endpoint("two-factor");

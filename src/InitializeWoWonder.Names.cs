@@ -16,12 +16,22 @@ namespace GaldaLia
         internal static DE ConfigWoWonder => DServer;
         internal static System.Net.Http.HttpClient HttpClientWithWo => HttpClientHelper.Client;
 
+        internal static DE WoWonderAPIs => DServer;
+        internal const string ConnectionException = "No connection to the internet";
+        internal const string AccountException = "The site data is empty: set the library up first";
+
+        internal static bool RequestsMode => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
         internal static bool IsExitsToken => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
 
         internal static bool IsStillRuning => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
 
         internal class WoWonderTools : Requests.WoWonderTools
         {
+        }
+
+        internal static class WoWonder
+        {
+            internal static string GetTheLanguageFromJson(string key) => key;
         }
 
         internal static class IoLogs

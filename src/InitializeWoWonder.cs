@@ -12,7 +12,7 @@ namespace GaldaLia
 
 		internal static DE DServer;
 		internal static Lists Lists;
-		internal static (string API, bool IsExtended) Api;
+		internal static SiteApi Api;
 
 		public enum ConnectionType
 		{

@@ -11,6 +11,8 @@ namespace GaldaLia.Requests
         internal const string ErrorMessage = "Error Message: ";
         internal const string ExceptionCertificatesStore = nameof(ExceptionCertificatesStore);
         internal const string ExceptionAccessTokenIsEmpty = nameof(ExceptionAccessTokenIsEmpty);
+        internal const string Security = nameof(Security);
+        internal const string WRONG = nameof(WRONG);
 
         internal static HttpClient GaldaLia => HttpClientHelper.Client;
         internal static HttpClient HttpClient => HttpClientHelper.Client;
@@ -19,6 +21,8 @@ namespace GaldaLia.Requests
 
         internal static string GetUrlNotAvailable() => "The site is not available: set the library up first";
         internal static string GetAccessTokenUnavailable() => "The access token is empty: sign in first";
+
+        internal static Task<HttpResponseMessage> ExecuteRequestAsync(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
 
         internal static Task<HttpResponseMessage> ExecuteWithRetry(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
 

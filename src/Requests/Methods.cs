@@ -25,6 +25,11 @@ namespace GaldaLia.Requests
 
         internal static bool IsVideo(string filePath) => MimeTypeMap.GetMimeType(System.IO.Path.GetExtension(filePath)).StartsWith("video/");
 
+        internal static class Connectivity
+        {
+            internal static bool IsConnected => Network.IsConnected;
+        }
+
         internal static class CheckInternetStatus
         {
             internal static bool Isconnected => Network.IsConnected;

@@ -9,7 +9,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class Group
+        public static partial class Group
         {
             //##############  POST DATA [Remove_Group, DELETE, Add_User_To_Group, Get_Groups, Get_My_Groups, Get_Joined_Groups]  ##############
 

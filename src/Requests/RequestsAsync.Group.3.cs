@@ -9,7 +9,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class Group
+        public static partial class Group
         {
             public static async Task<(int respondCode, object respond)> GetRecommendedGroupsAsync(string limit, string offset)
             {
@@ -31,7 +31,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    Methods.DisplayReportResult.Initialize_Api_Report_Exception(e, "Group", "GetRecommendedGroupsAsync", 836);
+                    Methods.DisplayReportResult(e, "Group", "GetRecommendedGroupsAsync", 836);
                     return (404, "Error, " + e.Message);
                 }
             }
@@ -65,7 +65,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    Methods.DisplayReportResult.Initialize_Api_Report_Exception(e, "Group", "ReportGroupAsync", 877);
+                    Methods.DisplayReportResult(e, "Group", "ReportGroupAsync", 877);
                     return (404, "Error, " + e.Message);
                 }
             }

@@ -4,6 +4,8 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
+        private const string ErrorEmail = "Error: ";
+
         private static HttpClient ClientHttp() => HttpClientHelper.Client;
 
         public static partial class Global

@@ -36,6 +36,20 @@ namespace GaldaLia.Requests
 
         internal static string GetTimeZone() => System.TimeZoneInfo.Local.Id;
 
+        internal static System.Net.Http.HttpClient Client => HttpClientHelper.Client;
+
+        internal static System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> AwaitWithPolicyAsync(System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> request, int retryCount) =>
+            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
+
+        internal static System.Threading.Tasks.Task<(int apiStatus, object respond)> ValidateOAuthJsonAsync(System.Net.Http.HttpResponseMessage response) =>
+            HttpClientHelper.ReadGroupsAsync(response);
+
+        internal static string GetAccessToken() => Current.AccessToken;
+
+        internal static string GetMainApiDomain() => InitializeWoWonder.WebsiteUrl + "/api/";
+
+        internal static string GetAppCurrentVersion() => "GaldaLia/" + typeof(WoWonderTools).Assembly.GetName().Version;
+
         internal static bool IsTabDark => Methods.State.IsInitialized;
 
         internal static string GetApiLink(string name) => InitializeWoWonder.Endpoint(name);

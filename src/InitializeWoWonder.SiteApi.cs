@@ -1,0 +1,21 @@
+namespace GaldaLia
+{
+    public partial class InitializeWoWonder
+    {
+        /// <summary>
+        /// What Dd answers (the site's address and whether it is extended), and the endpoints that the
+        /// request files read from InitializeWoWonder.Api.
+        /// </summary>
+        internal class SiteApi
+        {
+            internal string API;
+            internal bool IsExtended;
+
+            public static implicit operator SiteApi((string API, bool IsExtended) answer) => new SiteApi { API = answer.API, IsExtended = answer.IsExtended };
+
+            internal string GetGroups => Endpoint("get-groups");
+            internal string GroupAdd => Endpoint("group-add");
+            internal string DeleteGroup => Endpoint("delete-group");
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace InitializeWoWonder.Helpers.Utils
+{
+    internal static class Exception_Logger
+    {
+        internal static void Show_CatchEx(Exception exception) => GaldaLia.Requests.Methods.DisplayReportResultTrack(exception);
+    }
+}

@@ -1,0 +1,13 @@
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace GaldaLia.Requests.HttpRequests
+{
+    internal static class RestService
+    {
+        internal static HttpClient Api => HttpClientHelper.Client;
+
+        internal static Task<HttpResponseMessage> WithTimeout(Task<HttpResponseMessage> request, int retryCount) =>
+            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
+    }
+}
