@@ -14,6 +14,9 @@ namespace GaldaLia
         /// </summary>
         public static string UserId { get; set; }
 
+        internal static string KillPlease() => nameof(KillPlease);
+        internal static string TempersPlease() => nameof(TempersPlease);
+
         internal static string ServerUrl => InitializeWoWonder.WebsiteUrl;
 
         internal static string ServerKey => InitializeWoWonder.ServerKey;

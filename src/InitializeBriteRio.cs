@@ -10,6 +10,7 @@ namespace GaldaLia
     internal static class InitializeBriteRio
     {
         internal static DE Core => InitializeWoWonder.DServer;
+        internal static DE Client => InitializeWoWonder.DServer;
         internal static DE GlobalMethodsDE => InitializeWoWonder.DServer;
         internal static string WebsiteUrl => InitializeWoWonder.WebsiteUrl;
 
@@ -24,6 +25,15 @@ namespace GaldaLia
             internal static string FetchCommonThings => InitializeWoWonder.Endpoint("fetch-common-things");
             internal static string SetPro => InitializeWoWonder.Endpoint("set-pro");
             internal static string UpdateTwoFactor => InitializeWoWonder.Endpoint("update-two-factor");
+        }
+
+        internal static class Api
+        {
+            internal static string GetNotInPageMembers => InitializeWoWonder.Endpoint("get-not-in-page-members");
+            internal static string DeletePage => InitializeWoWonder.Endpoint("delete-page");
+            internal static string PageAdd => InitializeWoWonder.Endpoint("page-add");
+            internal static string MakePageAdmin => InitializeWoWonder.Endpoint("make-page-admin");
+            internal static string GetSearchPages => InitializeWoWonder.Endpoint("get-search-pages");
         }
 
         internal static class API

@@ -68,6 +68,10 @@ namespace GaldaLia
             internal static string DeleteStory => Endpoint("delete-story");
             internal static string GetUserStories => Endpoint("get-user-stories");
             internal static string GetStoryById => Endpoint("get-story-by-id");
+            internal static string GetPageData => Endpoint("get-page-data");
+            internal static string ReportPage => Endpoint("report-page");
+            internal static string GetRecommendedPages => Endpoint("get-recommended-pages");
+            internal static string GetBoostedPages => Endpoint("get-boosted-pages");
         }
 
         internal static class Endpoints

@@ -13,12 +13,23 @@ namespace GaldaLia
         internal static DE Tools => DServer;
         internal static DE WoWonderAPi => DServer;
         internal static DE CoreTools => DServer;
+        internal static DE Security => DServer;
         internal static DE ConfigWoWonder => DServer;
         internal static System.Net.Http.HttpClient HttpClientWithWo => HttpClientHelper.Client;
 
         internal static DE WoWonderAPIs => DServer;
         internal const string ConnectionException = "No connection to the internet";
         internal const string AccountException = "The site data is empty: set the library up first";
+
+        internal static class WoWonderAuthenticationFlags
+        {
+            internal static bool AccessToken => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
+        }
+
+        internal static class WoWonderResourcesText
+        {
+            internal const string Please_login_first = "Please log in first";
+        }
 
         internal static bool RequestsMode => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
         internal static bool IsExitsToken => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;

@@ -16,6 +16,11 @@ namespace GaldaLia
             internal string GetGroups => Endpoint("get-groups");
             internal string GroupAdd => Endpoint("group-add");
             internal string DeleteGroup => Endpoint("delete-group");
+            internal string UpdatePageData => Endpoint("update-page-data");
+            internal string CreatePage => Endpoint("create-page");
+            internal string RatePage => Endpoint("rate-page");
+            internal string BoostPage => Endpoint("boost-page");
+            internal string GetReviews => Endpoint("get-reviews");
         }
     }
 }

@@ -6,6 +6,11 @@ namespace GaldaLia.Requests
     internal static class ApiRequest
     {
         internal static HttpClient Client => HttpClientHelper.Client;
+        internal static HttpClient Request => HttpClientHelper.Client;
+
+        internal static Task<HttpResponseMessage> AwaitResponseAsync(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
+
+        internal static Task<(int apiStatus, object respond)> ReadJsonStreamAsync(HttpResponseMessage response) => HttpClientHelper.ReadPagesAsync(response);
 
         /// <summary>
         /// Posts a form to the site through the one client, with its retries. The request's name and

@@ -12,6 +12,9 @@ namespace GaldaLia.Requests
         internal const string ExceptionCertificatesStore = nameof(ExceptionCertificatesStore);
         internal const string ExceptionAccessTokenIsEmpty = nameof(ExceptionAccessTokenIsEmpty);
         internal const string Security = nameof(Security);
+        internal static string Like_Page_Api => InitializeWoWonder.Endpoint("like-page");
+        internal static string Get_Page_Data_Api => InitializeWoWonder.Endpoint("get-page-data");
+        internal static string Update_Page_Data_Api => InitializeWoWonder.Endpoint("update-page-data");
         internal const string WRONG = nameof(WRONG);
 
         internal static HttpClient GaldaLia => HttpClientHelper.Client;

@@ -25,6 +25,19 @@ namespace GaldaLia.Requests
 
         internal static bool IsVideo(string filePath) => MimeTypeMap.GetMimeType(System.IO.Path.GetExtension(filePath)).StartsWith("video/");
 
+        internal static void ReportException(Exception exception, string className, string methodName, int line) =>
+            DisplayReportResultTrack(exception, methodName, className, line);
+
+        internal static class Connection
+        {
+            internal static bool IsAvailable => Network.IsConnected;
+        }
+
+        internal static class Page
+        {
+            internal static string GetInvites => InitializeWoWonder.Endpoint("get-invites");
+        }
+
         internal static class Connectivity
         {
             internal static bool IsConnected => Network.IsConnected;

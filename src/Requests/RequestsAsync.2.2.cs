@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Page;
 using GaldaLia.Requests_Async;
-using static InitializeBriteRio;
+using static GaldaLia.InitializeBriteRio;
 
 namespace GaldaLia.Requests
 {

@@ -12,6 +12,8 @@ namespace GaldaLia.Requests
         {
             internal static HttpClient HttpClient => HttpClientHelper.Client;
 
+            internal static System.Threading.Tasks.Task<HttpResponseMessage> PostResponse(string url, HttpContent content) => Client.PostAsync(url, content);
+
             internal static string Get_boosted_Posts => InitializeWoWonder.Endpoint("get-boosted-posts");
             internal static string Share_posts => InitializeWoWonder.Endpoint("share-posts");
             internal static string PostActions => InitializeWoWonder.Endpoint("post-actions");

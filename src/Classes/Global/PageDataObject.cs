@@ -24,5 +24,17 @@ namespace GaldaLia.Classes.Global
 
         [JsonProperty("page_category", NullValueHandling = NullValueHandling.Ignore)]
         public string PageCategory { get; set; }
+
+        [JsonProperty("rating", NullValueHandling = NullValueHandling.Ignore)]
+        public string Rating { get; set; }
+
+        [JsonProperty("avatar", NullValueHandling = NullValueHandling.Ignore)]
+        public string Avatar { get; set; }
+
+        [JsonProperty("cover", NullValueHandling = NullValueHandling.Ignore)]
+        public string Cover { get; set; }
+
+        [JsonProperty("boosted", NullValueHandling = NullValueHandling.Ignore)]
+        public string Boosted { get; set; }
     }
 }

@@ -1,0 +1,13 @@
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace GaldaLia.Requests_Async
+{
+    internal static class RestClient
+    {
+        internal static HttpClient MyClient => HttpClientHelper.Client;
+
+        internal static Task<HttpResponseMessage> HandleResponseAsync(Task<HttpResponseMessage> request, int retryCount) =>
+            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
+    }
+}
