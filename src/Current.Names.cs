@@ -14,6 +14,14 @@ namespace GaldaLia
         /// </summary>
         public static string UserId { get; set; }
 
+        internal static System.Net.Http.HttpClient ClientCall => HttpClientHelper.Client;
+
+        internal static System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> AwaitResponse(System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> request, int retryCount) =>
+            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
+
+        internal static System.Threading.Tasks.Task<(int apiStatus, object respond)> ResultSetup(System.Net.Http.HttpResponseMessage response) =>
+            HttpClientHelper.ReadDetailsMessagesAsync(response);
+
         internal static string KillPlease() => nameof(KillPlease);
         internal static string TempersPlease() => nameof(TempersPlease);
 

@@ -88,6 +88,21 @@ namespace GaldaLia
             internal static string UpdateGroupData => Endpoint("update-group-data");
         }
 
+        internal static class ApiUris
+        {
+            internal static string MuteChatsInfo => Endpoint("mute-chats-info");
+            internal static string GetArchivedChats => Endpoint("get-archived-chats");
+            internal static string GetPinChats => Endpoint("get-pin-chats");
+            internal static string ReactMessageApi => Endpoint("react-message");
+            internal static string PinMessageApi => Endpoint("pin-message");
+        }
+
+        internal static class Client
+        {
+            internal static string CallTwilioUrl => Endpoint("call-twilio");
+            internal static string CallAgoraUrl => Endpoint("call-agora");
+        }
+
         internal static class Link
         {
             internal static string GetGroupJoinRequests_api => Endpoint("get-group-join-requests");

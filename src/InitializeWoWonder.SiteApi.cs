@@ -21,6 +21,11 @@ namespace GaldaLia
             internal string RatePage => Endpoint("rate-page");
             internal string BoostPage => Endpoint("boost-page");
             internal string GetReviews => Endpoint("get-reviews");
+            internal string GetPinMessageUri => Endpoint("get-pin-message");
+            internal string FavoriteMessageUri => Endpoint("favorite-message");
+            internal string GetFavoriteMessageUri => Endpoint("get-favorite-message");
+            internal string ForwardMessageUri => Endpoint("forward-message");
+            internal string ListeningMessageUri => Endpoint("listening-message");
         }
     }
 }

@@ -40,6 +40,10 @@ namespace AppCore
         /// <summary>The user's session.</summary>
         internal string UserSession(string js) => GaldaLia.Current.AccessToken;
 
+        internal string CheckAccount(string js) => UserSession(js);
+
+        internal string GetAccount(string js) => UserId(js);
+
         /// <summary>The signed-in user's id.</summary>
         internal string UserId(string js) => GaldaLia.Current.UserId;
 

@@ -7,6 +7,7 @@ namespace InitializeWoWonder
             internal const string InternetIsDead = nameof(InternetIsDead);
             internal const string ErrorApiKeyNotFound = nameof(ErrorApiKeyNotFound);
             internal const string ErrorMessage = "Error: ";
+            internal const string ErrorNoRespondServer = "The site answered nothing: ";
         }
     }
 }

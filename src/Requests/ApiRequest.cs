@@ -19,6 +19,8 @@ namespace GaldaLia.Requests
         internal static Task<HttpResponseMessage> PostData(string requestName, string accessToken, string url, HttpContent content) =>
             HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(url, content));
 
+        internal static string ExceptionClientCode(string code) => code;
+
         internal static Task<HttpResponseMessage> PostAsync(string url, HttpContent content) => HttpClientHelper.Client.PostAsync(url, content);
 
         internal static Task<HttpResponseMessage> GetResponsePostAsync(string url, HttpContent content) => HttpClientHelper.Client.PostAsync(url, content);

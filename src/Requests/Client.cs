@@ -18,6 +18,13 @@ namespace GaldaLia.Requests
         internal const string WRONG = nameof(WRONG);
 
         internal static HttpClient GaldaLia => HttpClientHelper.Client;
+        internal static class ExceptionsText
+        {
+            internal const string _NoConnection = nameof(_NoConnection);
+            internal const string _TokenIsEmpty = nameof(_TokenIsEmpty);
+            internal const string _LoadedNull = "The site answered nothing: ";
+        }
+
         internal static HttpClient HttpClient => HttpClientHelper.Client;
         internal static HttpClient WebClient3 => HttpClientHelper.Client;
         internal static string Json => AppCore.DE.Js;

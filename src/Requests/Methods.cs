@@ -25,6 +25,12 @@ namespace GaldaLia.Requests
 
         internal static bool IsVideo(string filePath) => MimeTypeMap.GetMimeType(System.IO.Path.GetExtension(filePath)).StartsWith("video/");
 
+        internal static void DisplayReportResult(string message) => DisplayReportResultTrack(new Exception(message));
+
+        internal static void DisplayReportResult(string callerName, Exception exception) => DisplayReportResultTrack(exception, callerName);
+
+        internal static void SaveError_recording(Exception exception, string callerName) => DisplayReportResultTrack(exception, callerName);
+
         internal static void ReportException(Exception exception, string className, string methodName, int line) =>
             DisplayReportResultTrack(exception, methodName, className, line);
 

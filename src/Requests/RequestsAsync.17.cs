@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Message;
 using GaldaLia.Library;
-using GaldaLia.Requests.Resources;
 
 namespace GaldaLia.Requests
 {
@@ -19,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity.IsConnected)
+                    if (!Methods.CheckConnectivity())
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Constant.ErrorNetworkMessage));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(AppCore.DE.Js)))
@@ -57,7 +56,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity.IsConnected)
+                    if (!Methods.CheckConnectivity())
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Constant.ErrorNetworkMessage));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(AppCore.DE.Js)))
@@ -85,7 +84,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity.IsConnected)
+                    if (!Methods.CheckConnectivity())
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Constant.ErrorNetworkMessage));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(AppCore.DE.Js)))
@@ -113,7 +112,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity.IsConnected)
+                    if (!Methods.CheckConnectivity())
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Constant.ErrorNetworkMessage));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(AppCore.DE.Js)))
@@ -150,7 +149,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity.IsConnected)
+                    if (!Methods.CheckConnectivity())
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Constant.ErrorNetworkMessage));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(AppCore.DE.Js)))

@@ -1,25 +1,10 @@
 using Newtonsoft.Json;
-using Polly;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Threading.Tasks;
-using GaldaLia.Classes.Blog;
-using GaldaLia.Classes.Common;
-using GaldaLia.Classes.CreatePublisher;
 using GaldaLia.Classes.Global;
-using GaldaLia.Classes.GroupChat;
-using GaldaLia.Classes.LocalDatabase;
 using GaldaLia.Classes.Message;
-using GaldaLia.Classes.Packages;
-using GaldaLia.Classes.Pages;
-using GaldaLia.Classes.Posts;
-using GaldaLia.Classes.Product;
-using GaldaLia.Classes.Reaction;
-using GaldaLia.Classes.Story;
-using GaldaLia.Classes.User;
 using File = System.IO.File;
 
 namespace GaldaLia.Requests
@@ -33,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity.CheckInternetConnection())
+                    if (!Methods.CheckConnectivity())
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
@@ -61,7 +46,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.CheckConnectivity.CheckInternetConnection() == false)
+                    if (Methods.CheckConnectivity() == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
@@ -98,7 +83,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity.CheckInternetConnection())
+                    if (!Methods.CheckConnectivity())
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
@@ -126,7 +111,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.CheckConnectivity.CheckInternetConnection() == false)
+                    if (Methods.CheckConnectivity() == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
@@ -161,7 +146,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.CheckConnectivity.CheckInternetConnection() == false)
+                    if (Methods.CheckConnectivity() == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))

@@ -19,7 +19,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity.IsNetworkAvailable)
+                    if (!Methods.CheckConnectivity())
                     {
                         throw new Exception(FunString.BinaryD(Resources.Strings.InternetIsDead));
                     }
@@ -69,7 +69,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity.IsNetworkAvailable)
+                    if (!Methods.CheckConnectivity())
                     {
                         throw new Exception(FunString.BinaryD(Resources.Strings.InternetIsDead));
                     }

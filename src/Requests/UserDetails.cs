@@ -6,5 +6,6 @@ namespace GaldaLia.Requests
     internal static class UserDetails
     {
         internal static string AccessToken => Current.AccessToken;
+        internal static string UserId => Current.UserId;
     }
 }

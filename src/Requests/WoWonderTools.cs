@@ -44,6 +44,12 @@ namespace GaldaLia.Requests
         internal static System.Threading.Tasks.Task<(int apiStatus, object respond)> ValidateOAuthJsonAsync(System.Net.Http.HttpResponseMessage response) =>
             HttpClientHelper.ReadGroupsAsync(response);
 
+        internal static string GetSendMessageApi() => InitializeWoWonder.Endpoint("send-message");
+
+        internal static string GetSetChatTypingStatusApi() => InitializeWoWonder.Endpoint("set-chat-typing-status");
+
+        internal static string GetAddProductApi() => InitializeWoWonder.Endpoint("add-product");
+
         internal static string GetAccessToken() => Current.AccessToken;
 
         internal static string GetMainApiDomain() => InitializeWoWonder.WebsiteUrl + "/api/";

@@ -5,6 +5,10 @@ namespace GaldaLia.Classes.Global
     /// </summary>
     internal static class GlobalVariables
     {
+        internal static bool WoWonderAuthenticationEnabled => AppCore.CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
+        internal const string NoInternetConnection = nameof(NoInternetConnection);
+        internal const string AccountDoesNotExist = nameof(AccountDoesNotExist);
+
         internal class WoWonder_Endpoints : InitializeWoWonder.WoWonder_Endpoints
         {
         }

@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 namespace GaldaLia.Classes.Message
 {
     /// <summary>
-    /// One chat message: its id, sender, receiver and text.
+    /// One chat message: its id, sender, receiver, text and what the send request can carry.
     /// </summary>
     public class MessageData
     {
@@ -27,5 +27,29 @@ namespace GaldaLia.Classes.Message
 
         [JsonProperty("time", NullValueHandling = NullValueHandling.Ignore)]
         public string Time { get; set; }
+
+        [JsonProperty("media", NullValueHandling = NullValueHandling.Ignore)]
+        public string Media { get; set; }
+
+        [JsonProperty("contact", NullValueHandling = NullValueHandling.Ignore)]
+        public string Contact { get; set; }
+
+        [JsonProperty("sticker_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string StickerId { get; set; }
+
+        [JsonProperty("reply_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string ReplyId { get; set; }
+
+        [JsonProperty("message_hash_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string MessageHashId { get; set; }
+
+        [JsonProperty("reaction", NullValueHandling = NullValueHandling.Ignore)]
+        public string Reaction { get; set; }
+
+        [JsonProperty("pin", NullValueHandling = NullValueHandling.Ignore)]
+        public string Pin { get; set; }
+
+        [JsonProperty("fav", NullValueHandling = NullValueHandling.Ignore)]
+        public string Fav { get; set; }
     }
 }

@@ -1,0 +1,7 @@
+namespace InitializeWoWonder
+{
+    internal static class CacheDatabaseManager
+    {
+        internal static string GetAccessToken103() => GaldaLia.Current.AccessToken;
+    }
+}

@@ -1,0 +1,13 @@
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace GaldaLia.Requests
+{
+    internal static class HttpClientPolicy
+    {
+        internal static HttpClient Http => HttpClientHelper.Client;
+
+        internal static Task<HttpResponseMessage> ExecuteAsync(Task<HttpResponseMessage> request, int retryCount) =>
+            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
+    }
+}
