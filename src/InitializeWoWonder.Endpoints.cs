@@ -69,6 +69,7 @@ namespace GaldaLia
             internal static string GetUserStories => Endpoint("get-user-stories");
             internal static string GetStoryById => Endpoint("get-story-by-id");
             internal static string GetPageData => Endpoint("get-page-data");
+            internal static string GroupChat => Endpoint("group-chat");
             internal static string ReportPage => Endpoint("report-page");
             internal static string GetRecommendedPages => Endpoint("get-recommended-pages");
             internal static string GetBoostedPages => Endpoint("get-boosted-pages");
@@ -86,6 +87,16 @@ namespace GaldaLia
             internal static string JoinGroup => Endpoint("join-group");
             internal static string GetGroupData => Endpoint("get-group-data");
             internal static string UpdateGroupData => Endpoint("update-group-data");
+        }
+
+        internal static class Settings
+        {
+            internal static string ApiServiceUrl => Endpoint("api-service");
+        }
+
+        internal static class APIRequestController
+        {
+            internal static string API => Endpoint("request-controller");
         }
 
         internal static class ApiUris
@@ -115,6 +126,7 @@ namespace GaldaLia
         internal static class Urls
         {
             internal static string Groups => Endpoint("groups");
+            internal static string GroupChat => Endpoint("group-chat");
             internal static string ReportGroup => Endpoint("report-group");
             internal static string CreateAccount => Endpoint("create-account");
             internal static string ResetPasswordEmail => Endpoint("reset-password-email");

@@ -14,6 +14,12 @@ namespace GaldaLia
         internal static DE WoWonderAPi => DServer;
         internal static DE CoreTools => DServer;
         internal static DE Security => DServer;
+        internal static DE KeepLogin => DServer;
+
+        /// <summary>The name under which the group chat requests report their errors.</summary>
+        internal static class WoWonderAPIRequest
+        {
+        }
         internal static DE ConfigWoWonder => DServer;
         internal static System.Net.Http.HttpClient HttpClientWithWo => HttpClientHelper.Client;
 

@@ -12,6 +12,7 @@ namespace AppCore
     {
         internal static string Js = "";
         internal static string Ps;
+        internal static string App;
         internal static RegistryKey Key => Registry.CurrentUser;
 
         internal string BinaryD(string text) => text;
@@ -28,6 +29,7 @@ namespace AppCore
         internal Task<(string API, bool IsExtended)> Dd(string data, string packageName)
         {
             Js = data ?? "";
+            App = packageName;
             var address = Q(Js);
             if (string.IsNullOrEmpty(address))
                 return Task.FromResult<(string, bool)>((null, false));
@@ -41,6 +43,10 @@ namespace AppCore
         internal string UserSession(string js) => GaldaLia.Current.AccessToken;
 
         internal string CheckAccount(string js) => UserSession(js);
+
+        internal string GetCode(string js) => UserSession(js);
+
+        internal string GetUserId(string js) => UserId(js);
 
         internal string GetAccount(string js) => UserId(js);
 

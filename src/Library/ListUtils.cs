@@ -2,9 +2,11 @@ using GaldaLia.Classes.Global;
 
 namespace GaldaLia.Library
 {
-    internal static class ListUtils
+    internal class ListUtils
     {
         /// <summary>The site's settings, as Current.GetSettingsAsync last read them.</summary>
         internal static GetSiteSettingsObject SettingsSiteList { get; set; }
+
+        internal static bool IsConnected => Requests.Methods.Network.IsConnected;
     }
 }

@@ -12,6 +12,8 @@ namespace GaldaLia.Requests
 
         internal static HttpClient Client => HttpClientHelper.Client;
 
+        internal static Task<HttpResponseMessage> RetryPolicy(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
+
         internal static Task<HttpResponseMessage> ExecuteAsync(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
 
         internal static Task<HttpResponseMessage> RetryAsync(Task<HttpResponseMessage> request, int retryCount) =>

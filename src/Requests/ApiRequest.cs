@@ -7,6 +7,9 @@ namespace GaldaLia.Requests
     {
         internal static HttpClient Client => HttpClientHelper.Client;
         internal static HttpClient Request => HttpClientHelper.Client;
+        internal static HttpClient HttpClient => HttpClientHelper.Client;
+
+        internal static Task<HttpResponseMessage> ApplyRequest(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
 
         internal static Task<HttpResponseMessage> AwaitResponseAsync(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
 

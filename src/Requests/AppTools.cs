@@ -11,6 +11,12 @@ namespace GaldaLia.Requests
 
         internal static string GetLanguageValue(string key) => key;
 
+        internal static class GetResources
+        {
+            internal const string Message_No_Internet = "No connection to the internet";
+            internal const string Message_Unable_Authenticate = "Unable to authenticate: set the library up and sign in first";
+        }
+
         internal class Methods : Requests.Methods
         {
         }

@@ -23,7 +23,14 @@ namespace GaldaLia.Requests
             internal const string _NoConnection = nameof(_NoConnection);
             internal const string _TokenIsEmpty = nameof(_TokenIsEmpty);
             internal const string _LoadedNull = "The site answered nothing: ";
+            internal const string NoConnection = "No connection to the internet";
+            internal const string EmptyAccessToken = "The access token is empty: sign in first";
         }
+
+        internal const string ErrorText = "Error: ";
+        internal static HttpClient PhpSession => HttpClientHelper.Client;
+
+        internal static Task<HttpResponseMessage> GetUniversalRequest(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
 
         internal static HttpClient HttpClient => HttpClientHelper.Client;
         internal static HttpClient WebClient3 => HttpClientHelper.Client;

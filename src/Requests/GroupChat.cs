@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
-using AppCore;
 using InitializeWoWonder;
 using Newtonsoft.Json;
 using GaldaLia.Classes.GroupChat;

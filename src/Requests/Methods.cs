@@ -39,6 +39,11 @@ namespace GaldaLia.Requests
             internal static bool IsAvailable => Network.IsConnected;
         }
 
+        internal static class Chat
+        {
+            internal static string GetPageList => InitializeWoWonder.Endpoint("get-page-list");
+        }
+
         internal static class Page
         {
             internal static string GetInvites => InitializeWoWonder.Endpoint("get-invites");
@@ -47,6 +52,7 @@ namespace GaldaLia.Requests
         internal static class Connectivity
         {
             internal static bool IsConnected => Network.IsConnected;
+            internal static bool IsOnline => Network.IsConnected;
         }
 
         internal static class CheckInternetStatus

@@ -13,7 +13,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class PageChat
+        public static partial class PageChat
         {
             public static async Task<(int respondCode, object respond)> SendMessageToPageChatAsync(string pageId, string p1, string messageHashId, string text = "", string contact = "", string filePath = "", string imageUrl = "", string stickerId = "", string gifUrl = "", string lat = "", string lng = "", string replyId = "")
             {

@@ -12,7 +12,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class GroupChat
+        public static partial class GroupChat
         {
             //========================================================= SEND MESSAGE TO GROUP CHAT ===========================================================
             public static async Task<(int apiStatus, object respond)> Send_MessageToGroupChatAsync(string groupId, string messageHashId, string text = "", string contact = "", string filePath = "", string imageUrl = "", string stickerId = "", string gifUrl = "", string lat = "", string lng = "", string replyId = "")

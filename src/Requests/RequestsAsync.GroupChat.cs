@@ -12,7 +12,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class GroupChat
+        public static partial class GroupChat
         {
             //============= New Group Chat ==============
             public static async Task<(int respondCode, object respond)> CreateGroupChatAsync(string groupName, string userIds, string avatarPath)
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    Methods.DisplayReportResult.Initialize_Api_Report_Exception(e, "GroupChat", "CreateGroupChatAsync", 95);
+                    Methods.DisplayReportResult(e, "GroupChat", "CreateGroupChatAsync", 95);
                     return (404, "Error, " + e.Message);
                 }
             }

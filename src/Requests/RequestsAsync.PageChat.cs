@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using Polly;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.PageChat;
 

@@ -50,6 +50,13 @@ namespace GaldaLia.Requests
 
         internal static string GetAddProductApi() => InitializeWoWonder.Endpoint("add-product");
 
+        internal static string GetToken(string packageName) => Current.AccessToken;
+
+        internal static string GetApiV1() => InitializeWoWonder.Endpoint("v1");
+
+        internal static System.Threading.Tasks.Task<(int apiStatus, object respond)> GetDataFromResponseAsync(System.Net.Http.HttpResponseMessage response) =>
+            HttpClientHelper.ReadGroupMessagesAsync(response);
+
         internal static string GetAccessToken() => Current.AccessToken;
 
         internal static string GetMainApiDomain() => InitializeWoWonder.WebsiteUrl + "/api/";

@@ -1,7 +1,0 @@
-namespace AppCore
-{
-    internal static class AppSettings
-    {
-        internal static bool TurnSecureProtocol => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
-    }
-}
