@@ -70,6 +70,7 @@ namespace GaldaLia
             internal static string GetStoryById => Endpoint("get-story-by-id");
             internal static string GetPageData => Endpoint("get-page-data");
             internal static string GroupChat => Endpoint("group-chat");
+            internal static string HoldOrJob => Endpoint("hold-or-job");
             internal static string ReportPage => Endpoint("report-page");
             internal static string GetRecommendedPages => Endpoint("get-recommended-pages");
             internal static string GetBoostedPages => Endpoint("get-boosted-pages");
@@ -87,6 +88,11 @@ namespace GaldaLia
             internal static string JoinGroup => Endpoint("join-group");
             internal static string GetGroupData => Endpoint("get-group-data");
             internal static string UpdateGroupData => Endpoint("update-group-data");
+        }
+
+        internal static class WoWonderAPIName
+        {
+            internal static string JsonPostLink => Endpoint("json-post");
         }
 
         internal static class Settings

@@ -20,7 +20,6 @@ namespace GaldaLia
         internal static class WoWonderAPIRequest
         {
         }
-        internal static DE ConfigWoWonder => DServer;
         internal static System.Net.Http.HttpClient HttpClientWithWo => HttpClientHelper.Client;
 
         internal static DE WoWonderAPIs => DServer;
@@ -49,6 +48,24 @@ namespace GaldaLia
         internal static class WoWonder
         {
             internal static string GetTheLanguageFromJson(string key) => key;
+        }
+
+        internal static class ConfigWoWonder
+        {
+            internal static string BinaryD(string text, int key) => DServer.BinaryD(text, key);
+            internal static string Q(string js) => DServer.Q(js);
+            internal static string A(string js) => DServer.A(js);
+            internal static string Server_Api_Nearby => Endpoint("nearby");
+            internal static string Server_Api_NearbyBusinesses => Endpoint("nearby-businesses");
+        }
+
+        /// <summary>The connection messages, the session and the user's id under the name that the nearby and movie requests use.</summary>
+        internal static class GaldaLia
+        {
+            internal const string TestConnection = "No connection to the internet";
+            internal const string TestConnectionToken = "The access token is empty: sign in first";
+            internal static string GetAccessToken(string js) => DServer.UserSession(js);
+            internal static string GetIDUser(string js) => DServer.UserId(js);
         }
 
         internal static class IoLogs

@@ -28,6 +28,10 @@ namespace GaldaLia.Requests
 
         internal static Task<HttpResponseMessage> GetResponsePostAsync(string url, HttpContent content) => HttpClientHelper.Client.PostAsync(url, content);
 
+        internal static Task<HttpResponseMessage> RequestDataApiAsync(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
+
+        internal static Task<(int apiStatus, object respond)> GetResponseApi(HttpResponseMessage response) => HttpClientHelper.ReadProductsAsync(response);
+
         internal static Task<HttpResponseMessage> RequestApiAsync(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
 
         internal static Task<HttpResponseMessage> RetryAsync(Task<HttpResponseMessage> request, int retryCount) =>

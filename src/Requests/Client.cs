@@ -6,7 +6,7 @@ namespace GaldaLia.Requests
     /// <summary>
     /// The names that the request files give the HTTP client, its retries and their messages.
     /// </summary>
-    internal static class Client
+    internal class Client
     {
         internal const string ErrorMessage = "Error Message: ";
         internal const string ExceptionCertificatesStore = nameof(ExceptionCertificatesStore);
@@ -14,6 +14,7 @@ namespace GaldaLia.Requests
         internal const string Security = nameof(Security);
         internal static string Like_Page_Api => InitializeWoWonder.Endpoint("like-page");
         internal static string Get_Page_Data_Api => InitializeWoWonder.Endpoint("get-page-data");
+        internal static string Delete_Offer_Api => InitializeWoWonder.Endpoint("delete-offer");
         internal static string Update_Page_Data_Api => InitializeWoWonder.Endpoint("update-page-data");
         internal const string WRONG = nameof(WRONG);
 

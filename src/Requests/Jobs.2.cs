@@ -7,7 +7,6 @@ using AppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Jobs;
-using System.Linq.Expressions;
 
 namespace GaldaLia.Requests
 { 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
-using AppCore;
 using InitializeWoWonder;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Jobs;

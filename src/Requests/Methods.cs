@@ -31,6 +31,9 @@ namespace GaldaLia.Requests
 
         internal static void SaveError_recording(Exception exception, string callerName) => DisplayReportResultTrack(exception, callerName);
 
+        internal static void SaveApiCrashLogs(Exception exception, string className, string methodName, int line) =>
+            DisplayReportResultTrack(exception, methodName, className, line);
+
         internal static void ReportException(Exception exception, string className, string methodName, int line) =>
             DisplayReportResultTrack(exception, methodName, className, line);
 
@@ -53,6 +56,7 @@ namespace GaldaLia.Requests
         {
             internal static bool IsConnected => Network.IsConnected;
             internal static bool IsOnline => Network.IsConnected;
+            internal static bool IsAvailable => Network.IsConnected;
         }
 
         internal static class CheckInternetStatus
@@ -100,6 +104,11 @@ namespace GaldaLia.Requests
         internal static class TaskState
         {
             internal static bool IsRunning => State.IsInitialized;
+        }
+
+        internal static class DataTokenJson
+        {
+            internal static bool IsValid => State.IsInitialized;
         }
 
         internal static class AppState

@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Offers;
 using GaldaLia.Requests_Async;
-using static InitializeBriteRio;
+using static GaldaLia.InitializeBriteRio;
 
 namespace GaldaLia.Requests
 {

@@ -6,11 +6,29 @@ namespace GaldaLia.Requests
     {
         private const string ErrorEmail = "Error: ";
 
+        internal static class Api
+        {
+            internal static HttpClient Api_Client => HttpClientHelper.Client;
+
+            internal static System.Threading.Tasks.Task<HttpResponseMessage> ExecuteAsync(System.Threading.Tasks.Task<HttpResponseMessage> request, int retryCount) =>
+                HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
+        }
+
         private static HttpClient ClientHttp() => HttpClientHelper.Client;
 
         public static partial class Global
         {
             internal static HttpClient HttpClient => HttpClientHelper.Client;
+
+            internal class Client : Requests.Client
+            {
+            }
+
+            internal static System.Threading.Tasks.Task<HttpResponseMessage> ExecuteWithRetryAsync(System.Threading.Tasks.Task<HttpResponseMessage> request, int retryCount) =>
+                HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
+
+            internal static System.Threading.Tasks.Task<HttpResponseMessage> RunRequestAsync(System.Threading.Tasks.Task<HttpResponseMessage> request, int retryCount) =>
+                HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
             internal static System.Threading.Tasks.Task<HttpResponseMessage> PostResponse(string url, HttpContent content) => Client.PostAsync(url, content);
 

@@ -12,7 +12,7 @@ namespace GaldaLia.Requests
     public static partial class RequestsAsync
     {
         //=================================================  Nearby =======================================================
-        public static class Nearby
+        public static partial class Nearby
         {
             /// <summary>
             /// GET users around you and in a position range

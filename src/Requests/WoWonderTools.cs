@@ -57,6 +57,8 @@ namespace GaldaLia.Requests
         internal static System.Threading.Tasks.Task<(int apiStatus, object respond)> GetDataFromResponseAsync(System.Net.Http.HttpResponseMessage response) =>
             HttpClientHelper.ReadGroupMessagesAsync(response);
 
+        internal static string GetExceptionErrorInternetNotAvailable() => "No connection to the internet, or the library is not set up";
+
         internal static string GetAccessToken() => Current.AccessToken;
 
         internal static string GetMainApiDomain() => InitializeWoWonder.WebsiteUrl + "/api/";
