@@ -27,6 +27,14 @@ namespace GaldaLia
             internal static string UpdateTwoFactor => InitializeWoWonder.Endpoint("update-two-factor");
         }
 
+        internal static class ApiService
+        {
+            internal static string ApiCreateEvent => InitializeWoWonder.Endpoint("create-event");
+            internal static string ApiGetEvents => InitializeWoWonder.Endpoint("get-events");
+            internal static string ApiGoToEvent => InitializeWoWonder.Endpoint("go-to-event");
+            internal static string ApiInterestEvent => InitializeWoWonder.Endpoint("interest-event");
+        }
+
         internal static class Api
         {
             internal static string GetNotInPageMembers => InitializeWoWonder.Endpoint("get-not-in-page-members");

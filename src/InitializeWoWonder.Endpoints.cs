@@ -98,6 +98,7 @@ namespace GaldaLia
         internal static class Settings
         {
             internal static string ApiServiceUrl => Endpoint("api-service");
+            internal static string ApiEndpoint => Endpoint("api-endpoint");
         }
 
         internal static class APIRequestController

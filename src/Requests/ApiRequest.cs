@@ -5,6 +5,7 @@ namespace GaldaLia.Requests
 {
     internal static class ApiRequest
     {
+        internal const string ServerApiName = "type";
         internal static HttpClient Client => HttpClientHelper.Client;
         internal static HttpClient Request => HttpClientHelper.Client;
         internal static HttpClient HttpClient => HttpClientHelper.Client;

@@ -5,6 +5,9 @@ namespace GaldaLia.Requests
     /// </summary>
     internal static class AppTools
     {
+        internal const string ErrorFoundDevice = "The library is not set up on this device";
+        internal const string NotTokenFound = "The access token is empty: sign in first";
+
         internal static bool CheckInternetConnection() => Methods.Network.IsConnected;
 
         internal static string GetToken() => Current.AccessToken;

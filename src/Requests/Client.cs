@@ -29,6 +29,43 @@ namespace GaldaLia.Requests
         }
 
         internal const string ErrorText = "Error: ";
+        internal const string Type = "type";
+        internal static string AccessToken => Current.AccessToken;
+        internal static HttpClient ClientUpload => HttpClientHelper.Client;
+        internal static HttpClient RequestspHttpClient => HttpClientHelper.Client;
+        internal static HttpClient WoWonderApiPost => HttpClientHelper.Client;
+
+        internal static Task<HttpResponseMessage> RetryAsync(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
+
+        internal static Task<(int apiStatus, object respond)> ResponseResult(HttpResponseMessage response) => HttpClientHelper.ReadEventsAsync(response);
+
+        internal static Task<(int apiStatus, object respond)> WoWonderApi(HttpResponseMessage response) => HttpClientHelper.ReadFundingAsync(response);
+
+        internal static string GetValue(string key) => key;
+
+        internal enum E_RequestApi
+        {
+            Funding,
+            Games
+        }
+
+        internal static class DisplayTextClass
+        {
+            internal const string TextNotConnectedException = "No connection to the internet";
+            internal const string TextError = "The site data is empty: set the library up first";
+            internal const string TextErrorException = "Error:";
+        }
+
+        internal static class WoExceptionHandler
+        {
+            internal static void ExceptionHandle(System.Exception exception, string className, string methodName) =>
+                Methods.DisplayReportResultTrack(exception, methodName, className);
+
+            internal static class Connectivity
+            {
+                internal static bool IsConnected => Methods.Network.IsConnected;
+            }
+        }
         internal static HttpClient PhpSession => HttpClientHelper.Client;
 
         internal static Task<HttpResponseMessage> GetUniversalRequest(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);

@@ -12,7 +12,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class Games
+        public static partial class Games
         {
             public static async Task<(int apiStatus, object respond)> FetchMyhGamesAsync(string limit, string offset)
             {

@@ -14,7 +14,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class Funding
+        public static partial class Funding
         {
             public static async Task<(int apiStatus, dynamic respond)> CreateFundingAsync(string title, string description, string amount, string filePath)
              {

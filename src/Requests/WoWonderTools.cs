@@ -59,6 +59,14 @@ namespace GaldaLia.Requests
 
         internal static string GetExceptionErrorInternetNotAvailable() => "No connection to the internet, or the library is not set up";
 
+        internal static string GetErrorResponseSession() => Current.AccessToken;
+
+        internal static string GetEndpointUrl(Client.E_RequestApi api) => InitializeWoWonder.Endpoint(api.ToString().ToLowerInvariant());
+
+        internal static string GetEventByIdUrl => InitializeWoWonder.Endpoint("get-event-by-id");
+        internal static string EventsUrl => InitializeWoWonder.Endpoint("events");
+        internal static string FundingUrl => InitializeWoWonder.Endpoint("funding");
+
         internal static string GetAccessToken() => Current.AccessToken;
 
         internal static string GetMainApiDomain() => InitializeWoWonder.WebsiteUrl + "/api/";
