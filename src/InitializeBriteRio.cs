@@ -10,6 +10,7 @@ namespace GaldaLia
     internal static class InitializeBriteRio
     {
         internal static DE Core => InitializeWoWonder.DServer;
+        internal static bool BriteRioLogInSuccsss => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
         internal static DE Client => InitializeWoWonder.DServer;
         internal static DE GlobalMethodsDE => InitializeWoWonder.DServer;
         internal static string WebsiteUrl => InitializeWoWonder.WebsiteUrl;
@@ -25,6 +26,12 @@ namespace GaldaLia
             internal static string FetchCommonThings => InitializeWoWonder.Endpoint("fetch-common-things");
             internal static string SetPro => InitializeWoWonder.Endpoint("set-pro");
             internal static string UpdateTwoFactor => InitializeWoWonder.Endpoint("update-two-factor");
+        }
+
+        internal static class UrlBriteRio
+        {
+            internal static string GetBlogById => InitializeWoWonder.Endpoint("get-blog-by-id");
+            internal static string GetCommentArticle => InitializeWoWonder.Endpoint("get-comment-article");
         }
 
         internal static class ApiService

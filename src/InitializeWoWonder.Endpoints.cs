@@ -69,6 +69,7 @@ namespace GaldaLia
             internal static string GetUserStories => Endpoint("get-user-stories");
             internal static string GetStoryById => Endpoint("get-story-by-id");
             internal static string GetPageData => Endpoint("get-page-data");
+            internal static string BlogComments => Endpoint("blog-comments");
             internal static string GroupChat => Endpoint("group-chat");
             internal static string HoldOrJob => Endpoint("hold-or-job");
             internal static string ReportPage => Endpoint("report-page");

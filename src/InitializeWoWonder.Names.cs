@@ -58,6 +58,7 @@ namespace GaldaLia
             internal static string A(string js) => DServer.A(js);
             internal static string Server_Api_Nearby => Endpoint("nearby");
             internal static string Server_Api_NearbyBusinesses => Endpoint("nearby-businesses");
+            internal static string Server_Api_Movies => Endpoint("movies");
         }
 
         /// <summary>The connection messages, the session and the user's id under the name that the nearby and movie requests use.</summary>

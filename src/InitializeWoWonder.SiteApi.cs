@@ -21,6 +21,8 @@ namespace GaldaLia
             internal string RatePage => Endpoint("rate-page");
             internal string BoostPage => Endpoint("boost-page");
             internal string GetReviews => Endpoint("get-reviews");
+            internal string APiUrl => Endpoint("api");
+            internal string APiUrlV2 => Endpoint("api-v2");
             internal string GetPinMessageUri => Endpoint("get-pin-message");
             internal string FavoriteMessageUri => Endpoint("favorite-message");
             internal string GetFavoriteMessageUri => Endpoint("get-favorite-message");

@@ -14,6 +14,12 @@ namespace GaldaLia.Requests
 
         internal static string GetLanguageValue(string key) => key;
 
+        internal static class ErrorCode
+        {
+            internal const string ERROR_100 = "No connection to the internet";
+            internal const string ERROR_101 = "The access token is empty: sign in first";
+        }
+
         internal static class GetResources
         {
             internal const string Message_No_Internet = "No connection to the internet";

@@ -77,6 +77,8 @@ namespace GaldaLia.Requests
         internal static string GetUrlNotAvailable() => "The site is not available: set the library up first";
         internal static string GetAccessTokenUnavailable() => "The access token is empty: sign in first";
 
+        internal static Task<HttpResponseMessage> Ini_HttpClient_Post_Response_Async(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
+
         internal static Task<HttpResponseMessage> ExecuteRequestAsync(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
 
         internal static Task<HttpResponseMessage> ExecuteWithRetry(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);

@@ -34,6 +34,9 @@ namespace GaldaLia.Requests
         internal static void SaveApiCrashLogs(Exception exception, string className, string methodName, int line) =>
             DisplayReportResultTrack(exception, methodName, className, line);
 
+        internal static void ErrorReporter(Exception exception, string className, string methodName, int line) =>
+            DisplayReportResultTrack(exception, methodName, className, line);
+
         internal static void ReportException(Exception exception, string className, string methodName, int line) =>
             DisplayReportResultTrack(exception, methodName, className, line);
 
@@ -104,6 +107,11 @@ namespace GaldaLia.Requests
         internal static class TaskState
         {
             internal static bool IsRunning => State.IsInitialized;
+        }
+
+        internal static class Settings
+        {
+            internal static bool IsInitialized => State.IsInitialized;
         }
 
         internal static class DataTokenJson

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Movies;
-using static GaldaLia.Requests.Methods;
 
 namespace GaldaLia.Requests
 {
@@ -31,7 +30,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("genre", genre),
                         new KeyValuePair<string, string>("country", country),
                     }!);
-                    var response = await HttpHelper.Execute(HttpHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrl + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrl + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetMoviesObject>(responseString);
@@ -64,7 +63,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
                     }!);
-                    var response = await HttpHelper.Execute(HttpHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetCommentsMoviesObject>(responseString);
@@ -97,7 +96,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
                     }!);
-                    var response = await HttpHelper.Execute(HttpHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetCommentsMoviesObject>(responseString);
@@ -129,7 +128,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("movie_id", movieId),
                         new KeyValuePair<string, string>("text", text),
                     }!);
-                    var response = await HttpHelper.Execute(HttpHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetCommentsMoviesObject>(responseString);
@@ -162,7 +161,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("comment_id", commentId),
                         new KeyValuePair<string, string>("text", text),
                     }!);
-                    var response = await HttpHelper.Execute(HttpHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetCommentsMoviesObject>(responseString);

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
-using AppCore;
-using InitializeWoWonder;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using GaldaLia;
 using GaldaLia.Classes.Articles;
 using GaldaLia.Classes.Global;
 

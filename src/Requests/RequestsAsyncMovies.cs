@@ -10,7 +10,7 @@ namespace GaldaLia.Requests
     public static partial class RequestsAsync
     {
         //=================================================  Movies =======================================================
-        public static class Movies
+        public static partial class Movies
         {
             /// <summary>
             /// Delete movie comment 
