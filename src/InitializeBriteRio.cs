@@ -12,6 +12,8 @@ namespace GaldaLia
         internal static DE Core => InitializeWoWonder.DServer;
         internal static bool BriteRioLogInSuccsss => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
         internal static DE Client => InitializeWoWonder.DServer;
+        internal static DE Coder => InitializeWoWonder.DServer;
+        internal static DE Tools => InitializeWoWonder.DServer;
         internal static DE GlobalMethodsDE => InitializeWoWonder.DServer;
         internal static string WebsiteUrl => InitializeWoWonder.WebsiteUrl;
 
@@ -26,6 +28,12 @@ namespace GaldaLia
             internal static string FetchCommonThings => InitializeWoWonder.Endpoint("fetch-common-things");
             internal static string SetPro => InitializeWoWonder.Endpoint("set-pro");
             internal static string UpdateTwoFactor => InitializeWoWonder.Endpoint("update-two-factor");
+        }
+
+        internal static class EndPoints
+        {
+            internal static string AddPayPalOrderEndPoint => InitializeWoWonder.Endpoint("add-pay-pal-order");
+            internal static string CreatePayPalPaymentEndPoint => InitializeWoWonder.Endpoint("create-pay-pal-payment");
         }
 
         internal static class UrlBriteRio
@@ -49,6 +57,8 @@ namespace GaldaLia
             internal static string PageAdd => InitializeWoWonder.Endpoint("page-add");
             internal static string MakePageAdmin => InitializeWoWonder.Endpoint("make-page-admin");
             internal static string GetSearchPages => InitializeWoWonder.Endpoint("get-search-pages");
+            internal static string PaySeraUrl => InitializeWoWonder.Endpoint("pay-sera");
+            internal static string StripeUrl => InitializeWoWonder.Endpoint("stripe");
         }
 
         internal static class API

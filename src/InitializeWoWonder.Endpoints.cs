@@ -80,6 +80,7 @@ namespace GaldaLia
         internal static class Endpoints
         {
             internal static string AddUserKeys => Endpoint("add-user-keys");
+            internal static string CreateAdvertiseUrl => Endpoint("create-advertise");
             internal static string GetPostByTypeUrl => Endpoint("get-post-by-type");
             internal static string GetAlbumsUrl => Endpoint("get-albums");
             internal static string CreateAlbumUrl => Endpoint("create-album");
@@ -96,6 +97,17 @@ namespace GaldaLia
             internal static string JsonPostLink => Endpoint("json-post");
         }
 
+        /// <summary>
+        /// The payment provider's addresses, which the CashFree requests call directly: settings the app
+        /// points at the provider (and tests at the stand-in).
+        /// </summary>
+        public static class Config
+        {
+            public static string CashFreeBaseLive { get; set; }
+            public static string CashFreeBaseSandbox { get; set; }
+            internal static string CashFreeApiUrl => Endpoint("cash-free");
+        }
+
         internal static class Settings
         {
             internal static string ApiServiceUrl => Endpoint("api-service");
@@ -105,6 +117,7 @@ namespace GaldaLia
         internal static class APIRequestController
         {
             internal static string API => Endpoint("request-controller");
+            internal static string UploadBankReceipt => Endpoint("upload-bank-receipt");
         }
 
         internal static class ApiUris

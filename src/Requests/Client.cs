@@ -29,6 +29,13 @@ namespace GaldaLia.Requests
         }
 
         internal const string ErrorText = "Error: ";
+        internal const string ConnectionNotAvailable = "No connection to the internet";
+        internal const string ExceptionException = "Error: ";
+        internal static HttpClient Payment => HttpClientHelper.Client;
+
+        /// <summary>The request under retries, as a task that the callers await twice.</summary>
+        internal static Task<Task<HttpResponseMessage>> WithRetry(Task<HttpResponseMessage> request, int retryCount) =>
+            Task.FromResult(ExecuteWithRetryAsync(request, retryCount));
         internal const string Type = "type";
         internal static string AccessToken => Current.AccessToken;
         internal static HttpClient ClientUpload => HttpClientHelper.Client;

@@ -122,6 +122,7 @@ namespace GaldaLia.Requests
         internal static class AppState
         {
             internal static bool IsActive => State.IsInitialized;
+            internal static bool IsAllowed => State.IsInitialized;
         }
 
         internal static class AppStatus

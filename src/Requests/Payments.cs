@@ -13,7 +13,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class Payments
+        public static partial class Payments
         {
             public static async Task<(int respondCode, object respond)> UploadBankRecipeAsync(string paymentType, string price, string description, string pathImage, string fundId = "")
             {

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Payments;
-using GaldaLia.Classes.User;
 
 
 namespace GaldaLia.Requests

@@ -12,7 +12,7 @@ namespace GaldaLia.Requests
 {
     public static partial class RequestsAsync
     {
-        public static class Payments
+        public static partial class Payments
         {
             //==============================  RazorPay  =============================
 

@@ -15,7 +15,7 @@ namespace StandIn
             public bool Open; // answers without a session: sign-up, sign-in and their neighbours
         }
 
-        public static readonly Dictionary<string, Route> Table = Join(UserRoutes, GlobalRoutes, PostRoutes, CommentRoutes, GroupRoutes, PageRoutes, MessageRoutes, ChatRoutes, MarketRoutes, EventRoutes, MovieRoutes, new Dictionary<string, Route>
+        public static readonly Dictionary<string, Route> Table = Join(UserRoutes, GlobalRoutes, PostRoutes, CommentRoutes, GroupRoutes, PageRoutes, MessageRoutes, ChatRoutes, MarketRoutes, EventRoutes, MovieRoutes, PaymentRoutes, new Dictionary<string, Route>
         {
             ["/api/get-settings"] = new Route { Handle = c => Ok(new JObject { ["config"] = JObject.FromObject(c.Store.Settings) }) },
             ["/api/create-account"] = new Route { Handle = CreateAccount, Open = true },

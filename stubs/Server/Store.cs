@@ -29,6 +29,18 @@ namespace StandIn
 
         public bool Remove(string collection, Dictionary<string, string> record) => record != null && All(collection).Remove(record);
 
+        /// <summary>
+        /// The stand-in's own call for tests: marks an order paid, as a payment provider would once paid.
+        /// Nothing else does; every order starts unpaid.
+        /// </summary>
+        public bool MarkPaid(string reference)
+        {
+            var order = Find("orders", "reference", reference);
+            if (order != null)
+                order["status"] = "paid";
+            return order != null;
+        }
+
         public string NewSession(string userId)
         {
             var token = Guid.NewGuid().ToString("N");
