@@ -1,7 +1,6 @@
 using System;
 using System.Net.NetworkInformation;
 using System.Runtime.CompilerServices;
-using System.Threading.Tasks;
 using AppCore;
 
 namespace GaldaLia.Requests
@@ -9,7 +8,7 @@ namespace GaldaLia.Requests
     /// <summary>
     /// The names that the request files give the error reporter and the set-up flag.
     /// </summary>
-    internal class Methods
+    internal partial class Methods
     {
         internal static void DisplayReportResultTrack(Exception exception, [CallerMemberName] string callerName = "",
             [CallerFilePath] string callerFilePath = "", [CallerLineNumber] int callerLineNumber = 0) =>
@@ -77,21 +76,6 @@ namespace GaldaLia.Requests
             internal static string Api_DomainName => InitializeWoWonder.WebsiteUrl + "/api/";
             internal const string LikeCommentAPI = "like-comment?access_token=";
             internal const string GetPostReactionsAPI = "get-post-reactions?access_token=";
-        }
-
-        /// <summary>
-        /// Stand-in for the app's file picker, a device part that is not here: it hands the chosen file
-        /// on as it stands and keeps its name for MediaFileName.
-        /// </summary>
-        internal static class FilePickerAsync
-        {
-            internal static Task<(string, string)> UploadFile_Videos_Api(string filePath)
-            {
-                if (!System.IO.File.Exists(filePath))
-                    return Task.FromResult<(string, string)>(("Error", null));
-                Helpers.MediaFileName.Name = System.IO.Path.GetFileName(filePath);
-                return Task.FromResult(("Success", filePath));
-            }
         }
 
         internal static class Network
