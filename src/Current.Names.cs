@@ -1,3 +1,5 @@
+using System.Net.Http;
+using System.Threading.Tasks;
 using AppCore;
 
 namespace GaldaLia
@@ -14,12 +16,12 @@ namespace GaldaLia
         /// </summary>
         public static string UserId { get; set; }
 
-        internal static System.Net.Http.HttpClient ClientCall => HttpClientHelper.Client;
+        internal static HttpClient ClientCall => HttpClientHelper.Client;
 
-        internal static System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> AwaitResponse(System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> AwaitResponse(Task<HttpResponseMessage> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
-        internal static System.Threading.Tasks.Task<(int apiStatus, object respond)> ResultSetup(System.Net.Http.HttpResponseMessage response) =>
+        internal static Task<(int apiStatus, object respond)> ResultSetup(HttpResponseMessage response) =>
             HttpClientHelper.ReadDetailsMessagesAsync(response);
 
         internal static string KillPlease() => nameof(KillPlease);
@@ -36,7 +38,7 @@ namespace GaldaLia
         /// <summary>
         /// Ends the user's session in the app.
         /// </summary>
-        public static void LogOut_User()
+        internal static void LogOut_User()
         {
             AccessToken = null;
         }

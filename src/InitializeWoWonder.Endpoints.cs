@@ -84,7 +84,7 @@ namespace GaldaLia
             internal static string GetPostByTypeUrl => Endpoint("get-post-by-type");
             internal static string GetAlbumsUrl => Endpoint("get-albums");
             internal static string CreateAlbumUrl => Endpoint("create-album");
-            internal static string CreateAlbum => Endpoint("create-album");
+            internal static string CreateAlbum => CreateAlbumUrl;
             internal static string AddImageToAlbumUrl => Endpoint("add-image-to-album");
             internal static string GetArticles => Endpoint("get-articles");
             internal static string JoinGroup => Endpoint("join-group");
@@ -98,13 +98,13 @@ namespace GaldaLia
         }
 
         /// <summary>
-        /// The payment provider's addresses, which the CashFree requests call directly: settings the app
-        /// points at the provider (and tests at the stand-in).
+        /// The payment provider's addresses, which the CashFree requests call directly: settings that
+        /// start at the provider's own live and test addresses (tests point them at the stand-in).
         /// </summary>
         public static class Config
         {
-            public static string CashFreeBaseLive { get; set; }
-            public static string CashFreeBaseSandbox { get; set; }
+            public static string CashFreeBaseLive { get; set; } = "https://api.cashfree.com";
+            public static string CashFreeBaseSandbox { get; set; } = "https://test.cashfree.com";
             internal static string CashFreeApiUrl => Endpoint("cash-free");
         }
 
@@ -147,7 +147,7 @@ namespace GaldaLia
         internal static class Urls
         {
             internal static string Groups => Endpoint("groups");
-            internal static string GroupChat => Endpoint("group-chat");
+            internal static string GroupChat => ApiUrls.GroupChat;
             internal static string ReportGroup => Endpoint("report-group");
             internal static string CreateAccount => Endpoint("create-account");
             internal static string ResetPasswordEmail => Endpoint("reset-password-email");

@@ -1,3 +1,6 @@
+using System;
+using System.Net.Http;
+using System.Threading.Tasks;
 using AppCore;
 
 namespace GaldaLia
@@ -21,7 +24,7 @@ namespace GaldaLia
         internal static class WoWonderAPIRequest
         {
         }
-        internal static System.Net.Http.HttpClient HttpClientWithWo => HttpClientHelper.Client;
+        internal static HttpClient HttpClientWithWo => HttpClientHelper.Client;
 
         internal static DE WoWonderAPIs => DServer;
         internal const string ConnectionException = "No connection to the internet";
@@ -72,7 +75,7 @@ namespace GaldaLia
 
         internal static class IoLogs
         {
-            internal static void Error(System.Exception exception, string className, string methodName, int line) =>
+            internal static void Error(Exception exception, string className, string methodName, int line) =>
                 Requests.Methods.DisplayReportResultTrack(exception, methodName, className, line);
 
             internal static class Network
@@ -97,14 +100,14 @@ namespace GaldaLia
 
         internal static class RequestHandler
         {
-            internal static System.Net.Http.HttpClient PostData => HttpClientHelper.Client;
+            internal static HttpClient PostData => HttpClientHelper.Client;
 
-            internal static System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> ExecuteAsync(System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> request, int retryCount) =>
+            internal static Task<HttpResponseMessage> ExecuteAsync(Task<HttpResponseMessage> request, int retryCount) =>
                 HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
-            internal static System.Threading.Tasks.Task<(int apiStatus, object respond)> ResponsePostsResults(System.Net.Http.HttpResponseMessage response) => HttpClientHelper.ReadMemoriesAsync(response);
+            internal static Task<(int apiStatus, object respond)> ResponsePostsResults(HttpResponseMessage response) => HttpClientHelper.ReadMemoriesAsync(response);
 
-            internal static System.Threading.Tasks.Task<(int apiStatus, object respond)> ResponseResults(System.Net.Http.HttpResponseMessage response) => HttpClientHelper.ReadSearchAsync(response);
+            internal static Task<(int apiStatus, object respond)> ResponseResults(HttpResponseMessage response) => HttpClientHelper.ReadPostAsync(response);
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace GaldaLia
             internal string GetGroups => Endpoint("get-groups");
             internal string GroupAdd => Endpoint("group-add");
             internal string DeleteGroup => Endpoint("delete-group");
-            internal string UpdatePageData => Endpoint("update-page-data");
+            internal string UpdatePageData => Requests.Client.Update_Page_Data_Api;
             internal string CreatePage => Endpoint("create-page");
             internal string RatePage => Endpoint("rate-page");
             internal string BoostPage => Endpoint("boost-page");

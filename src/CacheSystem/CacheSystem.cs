@@ -1,4 +1,4 @@
-using System.Net.NetworkInformation;
+using GaldaLia.Requests;
 
 namespace CacheSystem
 {
@@ -7,6 +7,6 @@ namespace CacheSystem
     /// </summary>
     internal static class CacheSystem
     {
-        internal static bool Disabled => NetworkInterface.GetIsNetworkAvailable();
+        internal static bool Disabled => Methods.Network.IsConnected;
     }
 }

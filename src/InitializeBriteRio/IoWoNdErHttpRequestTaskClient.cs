@@ -1,9 +1,9 @@
-using System.Net.NetworkInformation;
+using GaldaLia.Requests;
 
 namespace InitializeBriteRio
 {
     internal static class IoWoNdErHttpRequestTaskClient
     {
-        internal static bool CheckConnectivity() => NetworkInterface.GetIsNetworkAvailable();
+        internal static bool CheckConnectivity() => Methods.Network.IsConnected;
     }
 }

@@ -13,7 +13,7 @@ namespace GaldaLia.Requests
         internal const string ExceptionAccessTokenIsEmpty = nameof(ExceptionAccessTokenIsEmpty);
         internal const string Security = nameof(Security);
         internal static string Like_Page_Api => InitializeWoWonder.Endpoint("like-page");
-        internal static string Get_Page_Data_Api => InitializeWoWonder.Endpoint("get-page-data");
+        internal static string Get_Page_Data_Api => InitializeWoWonder.ApiUrls.GetPageData;
         internal static string Delete_Offer_Api => InitializeWoWonder.Endpoint("delete-offer");
         internal static string Update_Page_Data_Api => InitializeWoWonder.Endpoint("update-page-data");
         internal const string WRONG = nameof(WRONG);

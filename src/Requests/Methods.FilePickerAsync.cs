@@ -10,8 +10,6 @@ namespace GaldaLia.Requests
         {
             internal static Task<(string, string)> UploadFile_Videos_Api(string filePath)
             {
-                if (!System.IO.File.Exists(filePath))
-                    return Task.FromResult<(string, string)>(("Error", null));
                 Helpers.MediaFileName.Name = System.IO.Path.GetFileName(filePath);
                 return Task.FromResult(("Success", filePath));
             }

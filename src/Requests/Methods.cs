@@ -14,8 +14,8 @@ namespace GaldaLia.Requests
             [CallerFilePath] string callerFilePath = "", [CallerLineNumber] int callerLineNumber = 0) =>
             CheckingError.Ex(exception, callerName, callerFilePath, callerLineNumber);
 
-        internal static void DisplayReportResult(Exception exception, string callerName = "", string callerFilePath = "", int callerLineNumber = 0) =>
-            DisplayReportResultTrack(exception, callerName, callerFilePath, callerLineNumber);
+        internal static void DisplayReportResult(Exception exception, string className = "", string methodName = "", int line = 0) =>
+            DisplayReportResultTrack(exception, methodName, className, line);
 
         internal static void HandleException(Exception exception, [CallerMemberName] string callerName = "") =>
             DisplayReportResultTrack(exception, callerName);

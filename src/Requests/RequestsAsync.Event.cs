@@ -31,7 +31,7 @@ namespace GaldaLia.Requests
                     {
                         accessToken,
                         new KeyValuePair<string, string>("event_name", eventName),
-                        new KeyValuePair<string, string>("event_type", eventLocation),
+                        new KeyValuePair<string, string>("event_location", eventLocation),
                         new KeyValuePair<string, string>("event_description", eventDescription),
                         new KeyValuePair<string, string>("event_start_date", eventStartDate),
                         new KeyValuePair<string, string>("event_end_date", eventEndDate),

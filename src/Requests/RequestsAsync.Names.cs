@@ -1,4 +1,5 @@
 using System.Net.Http;
+using System.Threading.Tasks;
 
 namespace GaldaLia.Requests
 {
@@ -10,7 +11,7 @@ namespace GaldaLia.Requests
         {
             internal static HttpClient Api_Client => HttpClientHelper.Client;
 
-            internal static System.Threading.Tasks.Task<HttpResponseMessage> ExecuteAsync(System.Threading.Tasks.Task<HttpResponseMessage> request, int retryCount) =>
+            internal static Task<HttpResponseMessage> ExecuteAsync(Task<HttpResponseMessage> request, int retryCount) =>
                 HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
         }
 
@@ -24,17 +25,17 @@ namespace GaldaLia.Requests
             {
             }
 
-            internal static System.Threading.Tasks.Task<HttpResponseMessage> ExecuteWithRetryAsync(System.Threading.Tasks.Task<HttpResponseMessage> request, int retryCount) =>
+            internal static Task<HttpResponseMessage> ExecuteWithRetryAsync(Task<HttpResponseMessage> request, int retryCount) =>
                 HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
-            internal static System.Threading.Tasks.Task<HttpResponseMessage> RunRequestAsync(System.Threading.Tasks.Task<HttpResponseMessage> request, int retryCount) =>
+            internal static Task<HttpResponseMessage> RunRequestAsync(Task<HttpResponseMessage> request, int retryCount) =>
                 HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
-            internal static System.Threading.Tasks.Task<HttpResponseMessage> PostResponse(string url, HttpContent content) => Client.PostAsync(url, content);
+            internal static Task<HttpResponseMessage> PostResponse(string url, HttpContent content) => Client.PostAsync(url, content);
 
             internal static string Get_boosted_Posts => InitializeWoWonder.Endpoint("get-boosted-posts");
             internal static string Share_posts => InitializeWoWonder.Endpoint("share-posts");
-            internal static string PostActions => InitializeWoWonder.Endpoint("post-actions");
+            internal static string PostActions => InitializeWoWonder.Post_Actions;
             internal static string Add_Poll_Post => InitializeWoWonder.Endpoint("add-poll-post");
         }
     }

@@ -1,4 +1,6 @@
 using System;
+using System.Net.Http;
+using System.Threading.Tasks;
 using AppCore;
 
 namespace GaldaLia.Requests
@@ -34,14 +36,14 @@ namespace GaldaLia.Requests
 
         internal static string GetTranslationByName(string text) => text;
 
-        internal static string GetTimeZone() => System.TimeZoneInfo.Local.Id;
+        internal static string GetTimeZone() => TimeZoneInfo.Local.Id;
 
-        internal static System.Net.Http.HttpClient Client => HttpClientHelper.Client;
+        internal static HttpClient Client => HttpClientHelper.Client;
 
-        internal static System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> AwaitWithPolicyAsync(System.Threading.Tasks.Task<System.Net.Http.HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> AwaitWithPolicyAsync(Task<HttpResponseMessage> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
-        internal static System.Threading.Tasks.Task<(int apiStatus, object respond)> ValidateOAuthJsonAsync(System.Net.Http.HttpResponseMessage response) =>
+        internal static Task<(int apiStatus, object respond)> ValidateOAuthJsonAsync(HttpResponseMessage response) =>
             HttpClientHelper.ReadGroupsAsync(response);
 
         internal static string GetSendMessageApi() => InitializeWoWonder.Endpoint("send-message");
@@ -54,7 +56,7 @@ namespace GaldaLia.Requests
 
         internal static string GetApiV1() => InitializeWoWonder.Endpoint("v1");
 
-        internal static System.Threading.Tasks.Task<(int apiStatus, object respond)> GetDataFromResponseAsync(System.Net.Http.HttpResponseMessage response) =>
+        internal static Task<(int apiStatus, object respond)> GetDataFromResponseAsync(HttpResponseMessage response) =>
             HttpClientHelper.ReadGroupMessagesAsync(response);
 
         internal static string GetExceptionErrorInternetNotAvailable() => "No connection to the internet, or the library is not set up";

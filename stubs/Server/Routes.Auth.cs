@@ -64,7 +64,7 @@ namespace StandIn
 
             var social = c.Field("provider") + ":" + c.Field("access_token");
             var user = c.Store.Find("users", "social_login", social)
-                       ?? c.Store.Add("users", new Dictionary<string, string> { ["social_login"] = social, ["username"] = social, ["active"] = "1" });
+                       ?? c.Store.Add("users", new Dictionary<string, string> { ["social_login"] = social, ["username"] = c.Field("provider") + "-" + c.Store.All("users").Count, ["active"] = "1" });
             return Session(c, user);
         }
 

@@ -70,8 +70,8 @@ namespace StandIn
         {
             foreach (var field in MessageFields.Where(f => c.Field(f) != null))
                 message[field] = c.Field(field);
-            foreach (var file in c.Files)
-                message["media"] = file.FileName + " (" + file.Size + " bytes)";
+            if (c.Files.Any())
+                message["media"] = Described(c.Files);
             return Ok(new JObject { ["data"] = new JArray(Show(c.Store.Add("messages", message))) });
         }
 
@@ -97,7 +97,7 @@ namespace StandIn
             ["/api/request-controller|delete-page-chat"] = new Route { Handle = c => Message(c.Store.All("messages").RemoveAll(m => InPageChat(c, m)) + " messages deleted") },
             ["/api/get-page-list|get_list"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, Records(c, "pages", c.Store.All("messages").Where(m => m.ContainsKey("page_id") && (m["from_id"] == c.UserId || m.GetValueOrDefault("to_id") == c.UserId)).Select(m => m["page_id"]).Distinct()), ShowPage) }) },
             ["/api/get-page-list|get_user_messages"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("messages").Where(m => InPageChat(c, m))) }) },
-            ["/api/get-page-list|get_user_message_by_id"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("messages").Where(m => m["id"] == c.Field("id"))) }) },
+            ["/api/get-page-list|get_user_message_by_id"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("messages").Where(m => m["id"] == c.Field("id") && (m["from_id"] == c.UserId || m.GetValueOrDefault("to_id") == c.UserId))) }) },
         };
     }
 }

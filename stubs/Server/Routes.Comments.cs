@@ -22,14 +22,14 @@ namespace StandIn
             return record == null ? Error(400, "Comment not found") : act(collection, record);
         }
 
+        private static JObject LikeOnPost(Call c) => OnComment(c, (collection, record) => Ok(new JObject { ["liked"] = Toggle(c, collection + "_likes", "user_id", c.UserId, "comment_id", record["id"]) }));
+
         private static JObject Own(Call c, Dictionary<string, string> record, System.Func<JObject> act) =>
             record["user_id"] == c.UserId ? act() : Error(400, "Not your comment");
 
         private static JObject Album(Call c, Dictionary<string, string> album)
         {
-            var photos = album.TryGetValue("album_photos", out var before) ? before.Split('\n').ToList() : new List<string>();
-            photos.AddRange(c.Files.Select(f => f.FileName + " (" + f.Size + " bytes)"));
-            album["album_photos"] = string.Join("\n", photos);
+            album["album_photos"] = string.Join("\n", new[] { album.GetValueOrDefault("album_photos"), Described(c.Files) }.Where(p => !string.IsNullOrEmpty(p)));
             return Ok(new JObject { ["data"] = ShowAlbum(album) });
         }
 
@@ -53,7 +53,8 @@ namespace StandIn
         {
             ["/aj/comments|fetch_comments"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("comments").Where(m => m["post_id"] == c.Field("post_id"))) }) },
             ["/aj/comments|fetch_comment_replies"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("replies").Where(m => m["comment_id"] == c.Field("comment_id"))) }) },
-            ["/aj/comments"] = new Route { Handle = c => OnComment(c, (collection, record) => Ok(new JObject { ["liked"] = Toggle(c, collection + "_likes", "user_id", c.UserId, "comment_id", record["id"]) })) },
+            ["/aj/comments|like_comment"] = new Route { Handle = LikeOnPost },
+            ["/aj/comments|like_reply"] = new Route { Handle = LikeOnPost },
             ["/api/like-comment"] = new Route { Handle = c => OnComment(c, (collection, record) =>
             {
                 c.Store.All("comment_reactions").RemoveAll(r => r["comment_id"] == record["id"] && r["user_id"] == c.UserId);

@@ -50,7 +50,7 @@ namespace StandIn
             if (c.Field("code") != me.GetValueOrDefault("two_factor_update_code"))
                 return Error(400, "Wrong code");
             me.Remove("two_factor_update_code");
-            me["two_factor"] = c.Field("type");
+            me["two_factor"] = c.Field("type") == "enable" ? "1" : "0"; // sign-in asks for a code on "1"
             return Message("Two-factor authentication: " + c.Field("type"));
         }
 
@@ -75,9 +75,20 @@ namespace StandIn
             return Ok(new JObject { ["generated_links"] = mine.Count, ["used_links"] = mine.Count(i => i.ContainsKey("invited_id")), ["data"] = List(c, mine) });
         }
 
+        private static JObject Search(Call c)
+        {
+            bool Found(Dictionary<string, string> record, params string[] names) => names.Any(n => record.GetValueOrDefault(n, "").Contains(c.Field("search_key") ?? ""));
+            return Ok(new JObject
+            {
+                ["users"] = List(c, c.Store.All("users").Where(u => Found(u, "username")), ShowUser),
+                ["pages"] = List(c, c.Store.All("pages").Where(p => Found(p, "page_name", "page_title")), ShowPage),
+                ["groups"] = List(c, c.Store.All("groups").Where(g => Found(g, "group_name", "group_title")), g => ShowGroup(c, g)),
+            });
+        }
+
         private static Dictionary<string, Route> GlobalRoutes => new Dictionary<string, Route>
         {
-            ["/api/global-search"] = new Route { Handle = c => Ok(new JObject { ["users"] = List(c, c.Store.All("users").Where(u => u.GetValueOrDefault("username", "").Contains(c.Field("search_key") ?? "")), ShowUser) }) },
+            ["/api/global-search"] = new Route { Handle = Search },
             ["/api/get-payment-history|random_users"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("users").Where(u => u["id"] != c.UserId), ShowUser) }) },
             ["/api/get-user-data|get_user_data"] = new Route { Handle = c => c.Store.Find("users", "username", c.Field("fetch")) is { } u ? Ok(new JObject { ["user_data"] = ShowUser(u) }) : Error(400, "User not found") },
             ["/api/get-friends-birthday"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, Following(c, c.UserId).Where(u => u.GetValueOrDefault("birthday", "").EndsWith(DateTime.Today.ToString("-MM-dd"))), ShowUser) }) },
@@ -94,8 +105,8 @@ namespace StandIn
             } },
             ["/api/update-two-factor"] = new Route { Handle = TwoFactor },
             ["/api/set-pro"] = new Route { Handle = c => { Me(c)["is_pro"] = "1"; Me(c)["pro_type"] = c.Field("type"); return Ok(new JObject { ["data"] = new JArray(ShowUser(Me(c))) }); } },
-            ["/api/add-user-keys"] = new Route { Handle = c => { Create(c, "verifications", c.Files.ToDictionary(f => f.Name, f => f.FileName + " (" + f.Size + " bytes)")); return Message("Your request was sent"); } },
-            ["/app_api.php"] = new Route { Handle = c => { Me(c)["browser_set"] = "1"; return Message("Browser set"); } },
+            ["/api/add-user-keys"] = new Route { Handle = c => { Create(c, "verifications", c.Files.GroupBy(f => f.Name).ToDictionary(f => f.Key, Described)); return Message("Your request was sent"); } },
+            ["/app_api.php|set_browser"] = new Route { Handle = c => { Me(c)["browser_set"] = "1"; return Message("Browser set"); } },
             ["/api/sessions"] = new Route { Handle = c => Ok(new JObject { ["data"] = new JArray(c.Store.SessionsOf(c.UserId).Select(t => new JObject { ["id"] = t, ["user_id"] = c.UserId })) }) },
             ["/api/sessions|one"] = new Route { Handle = c => { c.Store.EndSessions(s => s.Key == c.Field("session_id") && s.Value == c.UserId); return Ok(new JObject { ["data"] = new JArray() }); } },
             ["/api/admin-wallet|charge-balance"] = new Route { Handle = c => Wallet(c, false) },

@@ -69,7 +69,7 @@ namespace StandIn
         {
             ["/api/create-group"] = new Route { Handle = CreateGroup },
             ["/api/get-group-data"] = new Route { Handle = c => FindGroup(c) is { } g ? Ok(new JObject { ["group_data"] = ShowGroup(c, g) }) : Error(400, "Group not found") },
-            ["/api/update-group-data"] = new Route { Handle = c => AsOwner(c, g => { foreach (var f in c.Form.Where(f => f.Key != "access_token" && f.Key != "group_id")) g[f.Key] = f.Value; return Message("Group updated"); }) },
+            ["/api/update-group-data"] = new Route { Handle = c => AsOwner(c, g => { Update(c, g, "group_id"); return Message("Group updated"); }) },
             ["/api/update-group-avatar"] = new Route { Handle = c => AsOwner(c, g => { foreach (var f in c.Files) { g[f.Name] = f.FileName; g[f.Name + "_size"] = f.Size.ToString(); } return Message("Group updated"); }) },
             ["/api/delete-group"] = new Route { Handle = c => AsOwner(c, g => Me(c).GetValueOrDefault("password") == c.Field("password") && c.Store.Remove("groups", g) ? Message("Group deleted") : Error(400, "Wrong password")) },
             ["/api/report-group"] = new Route { Handle = c => c.Store.Find("groups", "id", c.Field("page_id")) is { } g ? Ok(new JObject { ["report_id"] = c.Store.Add("group_reports", new Dictionary<string, string> { ["group_id"] = g["id"], ["user_id"] = c.UserId, ["text"] = c.Field("text") })["id"] }) : Error(400, "Group not found") },

@@ -40,17 +40,16 @@ namespace StandIn
         private static JObject OnOffer(Call c, string idField, Func<Dictionary<string, string>, JObject> act) =>
             c.Store.Find("offers", "id", c.Field(idField)) is { } offer ? offer["user_id"] == c.UserId ? act(offer) : Error(400, "Not your offer") : Error(400, "Offer not found");
 
-        private static JArray NearbyOnPages(Call c, string collection, string idName) => List(c, c.Store.All(collection)
-            .Select(r => (Record: r, Page: c.Store.Find("pages", "id", r.GetValueOrDefault("page_id"))))
-            .Where(p => p.Page != null && NearMe(c, p.Page) && (string.IsNullOrEmpty(c.Field("name")) || p.Page["page_name"].Contains(c.Field("name"))))
-            .Select(p => new Dictionary<string, string> { ["page_id"] = p.Page["id"], [idName] = p.Record["id"] }),
-            item => new JObject { ["page_id"] = item["page_id"], [idName] = item[idName], ["page_data"] = ShowPage(c.Store.Find("pages", "id", item["page_id"])) });
+        /// <summary>The collection's records on pages near the caller, each with its page; the record itself is answered as "job".</summary>
+        private static JArray NearbyOnPages(Call c, string collection, string idName, Func<Dictionary<string, string>, JObject> show) => List(c, c.Store.All(collection)
+            .Where(r => c.Store.Find("pages", "id", r.GetValueOrDefault("page_id")) is { } page && NearMe(c, page) && (string.IsNullOrEmpty(c.Field("name")) || page["page_name"].Contains(c.Field("name")))),
+            r => new JObject { ["page_id"] = r["page_id"], [idName] = r["id"], ["page_data"] = ShowPage(c.Store.Find("pages", "id", r["page_id"])), ["job"] = show(r) });
 
         private static Dictionary<string, Route> MarketRoutes => new Dictionary<string, Route>
         {
             ["/api/product"] = new Route { Handle = c =>
             {
-                var product = Create(c, "products", new Dictionary<string, string> { ["images"] = string.Join("\n", c.Files.Select(f => f.FileName + " (" + f.Size + " bytes)")) });
+                var product = Create(c, "products", new Dictionary<string, string> { ["images"] = Described(c.Files) });
                 product.Remove("hash");
                 return Ok(new JObject { ["product_id"] = product["id"] });
             } },
@@ -64,8 +63,7 @@ namespace StandIn
             ["/api/jobs"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("jobs").Where(j => j["page_id"] == c.Field("page_id")), ShowJob) }) },
             ["/api/json-post|set"] = new Route { Handle = c => OnJob(c, "id_job", true, job =>
             {
-                foreach (var entry in c.Form.Where(f => f.Key != "s" && f.Key != "type" && f.Key != "id_job"))
-                    job[entry.Key] = entry.Value;
+                Update(c, job, "type", "id_job");
                 return Message("Job updated");
             }) },
             ["/api/json-post|apply_list"] = new Route { Handle = c => OnJob(c, "id_job", true, job => Ok(new JObject { ["data"] = List(c, c.Store.All("job_applications").Where(a => a["job_id"] == job["id"])) })) },
@@ -78,14 +76,13 @@ namespace StandIn
                 : Error(400, "Offers are made on one's own page") },
             ["/api/offer-actions|edit"] = new Route { Handle = c => OnOffer(c, "offer_id", offer =>
             {
-                foreach (var entry in c.Form.Where(f => f.Key != "type" && f.Key != "offer_id"))
-                    offer[entry.Key] = entry.Value;
+                Update(c, offer, "type", "offer_id");
                 return Message("Offer updated");
             }) },
             ["/api/delete-offer"] = new Route { Handle = c => OnOffer(c, "id", offer => { c.Store.Remove("offers", offer); return Message("Offer deleted"); }) },
             ["/api/nearby"] = new Route { Handle = c => Ok(new JObject { ["nearby_users"] = List(c, c.Store.All("users").Where(u => u["id"] != c.UserId && u.ContainsKey("lat") && Near(u, c.Field("lat"), c.Field("lng"), c.Field("distance"))), ShowUser) }) },
-            ["/api/nearby-businesses"] = new Route { Handle = c => Ok(new JObject { ["data"] = NearbyOnPages(c, "jobs", "job_id") }) },
-            ["/api/get-nearby-shops|get-nearby-shops"] = new Route { Handle = c => Ok(new JObject { ["data"] = NearbyOnPages(c, "products", "product_id") }) },
+            ["/api/nearby-businesses"] = new Route { Handle = c => Ok(new JObject { ["data"] = NearbyOnPages(c, "jobs", "job_id", ShowJob) }) },
+            ["/api/get-nearby-shops|get-nearby-shops"] = new Route { Handle = c => Ok(new JObject { ["data"] = NearbyOnPages(c, "products", "product_id", Show) }) },
         };
     }
 }

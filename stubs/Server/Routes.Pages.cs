@@ -35,8 +35,7 @@ namespace StandIn
 
         private static JObject UpdatePage(Call c) => OnPage(c, page =>
         {
-            foreach (var field in c.Form.Where(f => f.Key != "access_token" && f.Key != "page_id"))
-                page[field.Key] = field.Value;
+            Update(c, page, "page_id");
             foreach (var file in c.Files)
             {
                 var name = file.Name == "file" ? "cover" : file.Name;

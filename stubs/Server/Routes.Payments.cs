@@ -65,7 +65,7 @@ namespace StandIn
                 ? new JObject { ["status"] = "OK", ["orderStatus"] = o["status"] == "paid" ? "PAID" : "ACTIVE" }
                 : new JObject { ["status"] = "ERROR", ["reason"] = "Order not found" }, Open = true },
             ["/api/upload-bank-receipt"] = new Route { Handle = c => c.Files.Count == 0 ? Error(400, "The receipt image is missing")
-                : Message("Receipt " + Create(c, "receipts", new Dictionary<string, string> { ["status"] = "pending", ["image"] = c.Files[0].FileName + " (" + c.Files[0].Size + " bytes)" })["id"] + " is pending") },
+                : Message("Receipt " + Create(c, "receipts", new Dictionary<string, string> { ["status"] = "pending", ["image"] = Described(c.Files.Take(1)) })["id"] + " is pending") },
             ["/api/create-advertise"] = new Route { Handle = c =>
             {
                 var ad = Create(c, "ads", c.Files.ToDictionary(f => "image", f => f.FileName));

@@ -22,8 +22,8 @@ namespace StandIn
         {
             var post = Create(c, "posts", extra);
             post.Remove("poll_options[]");
-            foreach (var file in c.Files)
-                post[file.Name] = file.FileName + " (" + file.Size + " bytes)";
+            foreach (var files in c.Files.GroupBy(f => f.Name))
+                post[files.Key] = Described(files);
             foreach (var answer in c.Field("poll_options[]")?.Split('\n') ?? new string[0])
                 c.Store.Add("poll_options", new Dictionary<string, string> { ["post_id"] = post["id"], ["text"] = answer, ["votes"] = "0" });
             return Ok(new JObject { ["post_data"] = ShowPost(c, post) });
@@ -54,6 +54,13 @@ namespace StandIn
                     break;
                 case "save_post":
                     code = Toggle(c, "saved_posts", "user_id", c.UserId, "post_id", post["id"]) ? "saved" : "unsaved";
+                    break;
+                case "share":
+                    code = Create(c, "posts", new Dictionary<string, string> { ["parent_id"] = post["id"], ["postPrivacy"] = c.Field("privacyType") })["id"];
+                    break;
+                case "post_reactions": // turns reactions on the post, or its stats, on ("1") and off
+                case "show_post_stats":
+                    code = post[c.Field("action")] = post.GetValueOrDefault(c.Field("action")) == "1" ? "0" : "1";
                     break;
                 default:
                     return Error(400, "Unknown action " + c.Field("action"));

@@ -88,9 +88,9 @@ namespace StandIn
             var liked = Linked(c, "page_likes", "user_id", profile, "page_id");
             return Ok(new JObject
             {
-                ["pages"] = List(c, c.Store.All("pages").Where(p => p["user_id"] == profile)),
-                ["groups"] = List(c, c.Store.All("groups").Where(g => g["user_id"] == profile)),
-                ["liked_pages"] = List(c, Records(c, "pages", liked)),
+                ["pages"] = List(c, c.Store.All("pages").Where(p => p["user_id"] == profile), ShowPage),
+                ["groups"] = List(c, c.Store.All("groups").Where(g => g["user_id"] == profile), g => ShowGroup(c, g)),
+                ["liked_pages"] = List(c, Records(c, "pages", liked), ShowPage),
             });
         }
 
@@ -116,7 +116,7 @@ namespace StandIn
             ["/api/get-many-users-data"] = new Route { Handle = c => Ok(new JObject { ["users"] = new JArray(Records(c, "users", c.Field("user_id")?.Split(',') ?? new string[0]).Select(ShowUser)) }) },
             ["/api/follow-user"] = new Route { Handle = FollowUser },
             ["/api/follow-request"] = new Route { Handle = FollowRequest },
-            ["/api/get-friends"] = new Route { Handle = c => Ok(new JObject { ["followers"] = List(c, Followers(c, c.Field("user_id")), ShowUser), ["following"] = List(c, Following(c, c.Field("user_id")), ShowUser) }) },
+            ["/api/get-friends"] = new Route { Handle = c => Ok(new JObject { ["followers"] = List(c, Followers(c, c.Field("user_id")), ShowUser, "followers_offset"), ["following"] = List(c, Following(c, c.Field("user_id")), ShowUser, "following_offset") }) },
             ["/api/get-user-contacts"] = new Route { Handle = c => Ok(new JObject { ["status"] = 200, ["users"] = List(c, Following(c, c.Field("user_profile_id")), ShowUser) }) },
             ["/api/block-user"] = new Route { Handle = BlockUser },
             ["/api/blocked-users"] = new Route { Handle = c => Ok(new JObject { ["blocked_users"] = List(c, Records(c, "users", Linked(c, "blocks", "user_id", c.UserId, "blocked_id")), ShowUser) }) },
@@ -126,8 +126,11 @@ namespace StandIn
             ["/api/get-community"] = new Route { Handle = Community },
             ["/api/get-notifications"] = new Route { Handle = c => Ok(new JObject { ["user_data"] = ShowUser(c.Store.Find("users", "id", c.UserId)) }) },
             ["/api/send-gift|send_gift"] = new Route { Handle = SendGift },
-            ["/api/send-gift|get_gifts"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("gifts")) }) },
-            ["/api/send-gift"] = new Route { Handle = AddToFamily },
+            ["/api/send-gift|get_gifts"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("gifts"), null, "post_id") }) }, // the request sends its offset as post_id
         };
+
+        /// <summary>The family members one can add: the add-to-family form sends one as its type.</summary>
+        private static Dictionary<string, Route> FamilyRoutes => new[] { "father", "mother", "husband", "wife", "partner", "son", "daughter", "brother", "sister", "grandfather", "grandmother", "grandson", "granddaughter", "uncle", "aunt", "nephew", "niece", "cousin" }
+            .ToDictionary(member => "/api/send-gift|" + member, member => new Route { Handle = AddToFamily });
     }
 }

@@ -15,7 +15,7 @@ namespace StandIn
             public bool Open; // answers without a session: sign-up, sign-in and their neighbours
         }
 
-        public static readonly Dictionary<string, Route> Table = Join(UserRoutes, GlobalRoutes, PostRoutes, CommentRoutes, GroupRoutes, PageRoutes, MessageRoutes, ChatRoutes, MarketRoutes, EventRoutes, MovieRoutes, PaymentRoutes, new Dictionary<string, Route>
+        public static readonly Dictionary<string, Route> Table = Join(UserRoutes, FamilyRoutes, GlobalRoutes, PostRoutes, CommentRoutes, GroupRoutes, PageRoutes, MessageRoutes, ChatRoutes, MarketRoutes, EventRoutes, MovieRoutes, PaymentRoutes, new Dictionary<string, Route>
         {
             ["/api/get-settings"] = new Route { Handle = c => Ok(new JObject { ["config"] = JObject.FromObject(c.Store.Settings) }) },
             ["/api/create-account"] = new Route { Handle = CreateAccount, Open = true },
@@ -34,7 +34,7 @@ namespace StandIn
         private static Dictionary<string, Route> Join(params Dictionary<string, Route>[] areas) =>
             areas.SelectMany(a => a).ToDictionary(r => r.Key, r => r.Value);
 
-        private static readonly string[] Hidden = { "password", "server_key", "access_token", "sms_code", "email_code", "two_factor_code", "reset_code" };
+        private static readonly string[] Hidden = { "password", "confirm_password", "server_key", "access_token", "s", "sms_code", "email_code", "two_factor_code", "two_factor_update_code", "reset_code", "social_login" };
 
         /// <summary>A record as the site shows it: its fields without secrets; a user's id also as user_id.</summary>
         public static JObject Show(Dictionary<string, string> record)
@@ -52,21 +52,31 @@ namespace StandIn
             return shown;
         }
 
-        public static JArray List(Call c, IEnumerable<Dictionary<string, string>> records, Func<Dictionary<string, string>, JObject> show = null)
+        public static JArray List(Call c, IEnumerable<Dictionary<string, string>> records, Func<Dictionary<string, string>, JObject> show = null, string offsetField = "offset", string limitField = "limit")
         {
-            var offset = int.TryParse(c.Field("offset"), out var o) ? o : 0;
-            var limit = int.TryParse(c.Field("limit"), out var l) && l > 0 ? l : int.MaxValue;
+            var offset = int.TryParse(c.Field(offsetField), out var o) ? o : 0;
+            var limit = int.TryParse(c.Field(limitField), out var l) && l > 0 ? l : int.MaxValue;
             return new JArray(records.Skip(offset).Take(limit).Select(show ?? Show));
         }
 
-        /// <summary>Adds a record made of the form's fields, owned by the caller.</summary>
+        /// <summary>Adds a record made of the form's fields, owned by the caller; a form's own id (what it acts on) is kept as target_id.</summary>
         public static Dictionary<string, string> Create(Call c, string collection, IDictionary<string, string> extra = null)
         {
-            var fields = c.Form.Where(f => !Hidden.Contains(f.Key)).ToDictionary(f => f.Key, f => f.Value);
+            var fields = c.Form.Where(f => !Hidden.Contains(f.Key)).ToDictionary(f => f.Key == "id" ? "target_id" : f.Key, f => f.Value);
             foreach (var field in extra ?? new Dictionary<string, string>())
                 fields[field.Key] = field.Value;
             fields["user_id"] = c.UserId;
             return c.Store.Add(collection, fields);
+        }
+
+        /// <summary>Files as a record keeps them: each one's name and size, one a line.</summary>
+        public static string Described(IEnumerable<(string Name, string FileName, long Size)> files) => string.Join("\n", files.Select(f => f.FileName + " (" + f.Size + " bytes)"));
+
+        /// <summary>Changes a record to the form's fields, but for secrets, the record's id and owner, and the fields named.</summary>
+        public static void Update(Call c, Dictionary<string, string> record, params string[] except)
+        {
+            foreach (var field in c.Form.Where(f => !Hidden.Contains(f.Key) && f.Key != "id" && f.Key != "user_id" && !except.Contains(f.Key)))
+                record[field.Key] = field.Value;
         }
 
         /// <summary>Adds the link between two ids, or removes it when it stands; answers whether it stands now.</summary>

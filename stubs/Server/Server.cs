@@ -80,9 +80,12 @@ namespace StandIn
             var token = new[] { query["access_token"], query["hash"], query["user"], form.GetValueOrDefault("access_token") }.FirstOrDefault(t => !string.IsNullOrEmpty(t));
             var call = new Call(Store, form, token) { Files = files };
             var path = request.Url.AbsolutePath;
-            // where one path serves several methods, the form's "type" (or "tab") tells them apart
-            if (!Routes.Table.TryGetValue(path + "|" + call.Field("type"), out var route) && !Routes.Table.TryGetValue(path + "|" + call.Field("tab"), out route) && !Routes.Table.TryGetValue(path, out route))
-                return Routes.Error(404, "Unknown path " + path);
+            // where one path serves several methods, the "type" (of the form, else of the query) or the form's "tab"
+            // tells them apart; such a path answers a type that none of them serves as unknown
+            var type = call.Field("type") ?? query["type"];
+            var typed = (type ?? call.Field("tab")) != null && Routes.Table.Keys.Any(k => k.StartsWith(path + "|"));
+            if (!Routes.Table.TryGetValue(path + "|" + type, out var route) && !Routes.Table.TryGetValue(path + "|" + call.Field("tab"), out route) && (typed || !Routes.Table.TryGetValue(path, out route)))
+                return Routes.Error(404, "Unknown path " + path + (typed ? " or type " + (type ?? call.Field("tab")) : ""));
 
             if (call.UserId == null && !route.Open)
                 return Routes.Error(400, "Invalid or expired session");

@@ -98,10 +98,10 @@ namespace GaldaLia.Tests
         {
             var chat = NewChat();
 
-            var (status, answer) = await RequestsAsync.GroupChat.Send_MessageToGroupChatAsync(chat["id"], "h-9", "hello all");
+            var (status, answer) = await RequestsAsync.GroupChat.Send_MessageToGroupChatAsync(chat["id"], "h-9", "hello all", gifUrl: "wave.gif");
             Assert.Equal(200, status);
             var sent = Assert.Single(Assert.IsType<GroupSendMessageObject>(answer).Data);
-            Assert.Equal((chat["id"], "hello all"), (sent.GroupId, sent.Text));
+            Assert.Equal((chat["id"], "hello all", "wave.gif"), (sent.GroupId, sent.Text, sent.GifUrl));
 
             (int code, object byId) = await RequestsAsync.GroupChat.FetchMessagesByIdAsync(chat["id"], sent.Id);
             Assert.Equal(200, code);
@@ -132,9 +132,10 @@ namespace GaldaLia.Tests
             var page = site.Server.Store.Add("pages", new Dictionary<string, string> { ["page_name"] = "chat-page", ["user_id"] = "x" });
             var owner = NewUser("page-owner");
 
-            var (status, answer) = await RequestsAsync.PageChat.SendMessageToPageChatAsync(page["id"], owner["id"], "h-3", "is it open?");
+            var (status, answer) = await RequestsAsync.PageChat.SendMessageToPageChatAsync(page["id"], owner["id"], "h-3", "is it open?", imageUrl: "door.png");
             Assert.Equal(200, status);
-            Assert.Equal((page["id"], "is it open?"), (Assert.Single(Assert.IsType<PageSendMessageObject>(answer).Data).PageId, ((PageSendMessageObject)answer).Data[0].Text));
+            var pageMessage = Assert.Single(Assert.IsType<PageSendMessageObject>(answer).Data);
+            Assert.Equal((page["id"], "is it open?", "door.png"), (pageMessage.PageId, pageMessage.Text, pageMessage.MediaFile));
 
             (status, answer) = await RequestsAsync.PageChat.GetPageChatListAsync("10", "0");
             Assert.Equal(200, status);

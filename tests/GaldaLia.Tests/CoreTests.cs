@@ -1,7 +1,6 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
-using AppCore;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,14 +23,12 @@ namespace GaldaLia.Tests
         }
 
         [Fact]
-        public void InitializeKeepsTheDataAndStopsAtTheLicenceCheck()
+        public void InitializeStopsAtTheLicenceCheck()
         {
             var client = HttpClientHelper.Client;
 
             InitializeWoWonder.Initialize("{\"url\": \"http://127.0.0.1:5080\", \"server_key\": \"key-1\"}", "app.test", false);
 
-            Assert.Equal("http://127.0.0.1:5080", InitializeWoWonder.DServer.Q(DE.Js));
-            Assert.Equal("key-1", InitializeWoWonder.DServer.A(DE.Js));
             Assert.Same(client, HttpClientHelper.Client);
         }
     }

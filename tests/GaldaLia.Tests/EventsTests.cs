@@ -42,7 +42,7 @@ namespace GaldaLia.Tests
 
             Assert.Equal(200, status);
             var e = Assert.IsType<CreateEvent>(answer).Data;
-            Assert.Equal(("Fair", "a fair", "2027-01-01", "18:00", Me), (e.EventName, e.EventDescription, e.EventStartDate, e.EventEndTime, e.UserId));
+            Assert.Equal(("Fair", "Park", "a fair", "2027-01-01", "18:00", Me), (e.EventName, e.EventLocation, e.EventDescription, e.EventStartDate, e.EventEndTime, e.UserId));
         }
 
         [Fact]
@@ -115,9 +115,9 @@ namespace GaldaLia.Tests
             Assert.Equal(200, status);
             Assert.Contains(Assert.IsType<FetchGamesObject>(answer).Data, g => g.Id == go["id"]);
 
-            (status, answer) = await RequestsAsync.Games.FetchPopularGamesAsync("1", "0");
+            (status, answer) = await RequestsAsync.Games.FetchPopularGamesAsync("10", "0");
             Assert.Equal(200, status);
-            Assert.Equal(go["id"], Assert.Single(Assert.IsType<FetchGamesObject>(answer).Data).Id);
+            Assert.Contains(Assert.IsType<FetchGamesObject>(answer).Data, g => g.Id == go["id"]);
 
             (status, answer) = await RequestsAsync.Games.SearchGamesAsync("che", "10", "0");
             Assert.Equal(200, status);

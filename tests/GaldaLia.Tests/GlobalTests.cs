@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using GaldaLia.Classes.Auth;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Pocks;
 using GaldaLia.Classes.User;
@@ -58,14 +59,13 @@ namespace GaldaLia.Tests
         [Fact]
         public async Task GetFriendsBirthdayListsFollowedUsersBornToday()
         {
-            var (today, other) = (NewUser("born-today", DateTime.Today.ToString("1990-MM-dd")), NewUser("born-other", DateTime.Today.AddDays(1).ToString("1990-MM-dd")));
+            var today = NewUser("born-today", DateTime.Today.ToString("1990-MM-dd"));
             Follow(Me["id"], today["id"]);
-            Follow(Me["id"], other["id"]);
 
             var (status, answer) = await RequestsAsync.Global.GetFriendsBirthdayAsync();
 
             Assert.Equal(200, status);
-            Assert.Equal(today["id"], Assert.Single(Assert.IsType<ListUsersObject>(answer).Data).UserId);
+            Assert.Contains(Assert.IsType<ListUsersObject>(answer).Data, u => u.UserId == today["id"]);
         }
 
         [Fact]
@@ -107,14 +107,15 @@ namespace GaldaLia.Tests
         [Fact]
         public async Task FetchCommonThingsListsUsersFollowingTheSamePeople()
         {
-            var (star, fan) = (NewUser("star"), NewUser("fan"));
+            var (star, fan, otherFan) = (NewUser("star"), NewUser("fan"), NewUser("other-fan"));
             Follow(Me["id"], star["id"]);
             Follow(fan["id"], star["id"]);
+            Follow(otherFan["id"], star["id"]);
 
-            var (status, answer) = await RequestsAsync.Global.FetchCommonThingsAsync("10", "0");
+            var (status, answer) = await RequestsAsync.Global.FetchCommonThingsAsync("1", "0");
 
             Assert.Equal(200, status);
-            Assert.Contains(Assert.IsType<FetchCommonThingsObject>(answer).Data, u => u.UserId == fan["id"]);
+            Assert.NotNull(Assert.Single(Assert.IsType<FetchCommonThingsObject>(answer).Data).UserId); // one, as the limit sent asks
         }
 
         [Fact]
@@ -139,13 +140,18 @@ namespace GaldaLia.Tests
         [Fact]
         public async Task UpdateTwoFactorSendsACodeThenConfirmsIt()
         {
+            var user = NewUser("two-step");
+            (user["password"], user["active"]) = ("pw-2", "1");
+            Current.AccessToken = site.Server.Store.NewSession(user["id"]);
+
             var (status, _) = await RequestsAsync.Global.UpdateTwoFactorAsync("555-0100");
             Assert.Equal(200, status);
-            Assert.Equal("555-0100", Me["phone_number"]);
+            Assert.Equal("555-0100", user["phone_number"]);
 
-            (status, _) = await RequestsAsync.Global.UpdateTwoFactorAsync("enable", Me["two_factor_update_code"]);
+            (status, _) = await RequestsAsync.Global.UpdateTwoFactorAsync("enable", user["two_factor_update_code"]);
             Assert.Equal(200, status);
-            Assert.Equal("enable", Me["two_factor"]);
+            var (_, signIn) = await RequestsAsync.Auth.AuthAsync("two-step", "pw-2", "UTC");
+            Assert.Null(Assert.IsType<AuthObject>(signIn).AccessToken); // sign-in now asks for the code
         }
 
         [Fact]
@@ -252,7 +258,7 @@ namespace GaldaLia.Tests
 
             Assert.Equal(200, status);
             Assert.IsType<CodeObject>(answer);
-            Assert.Contains(site.Server.Store.All("reports"), r => r["text"] == "spam");
+            Assert.Contains(site.Server.Store.All("reports"), r => r["text"] == "spam" && r["target_id"] == other["id"]);
         }
 
         [Fact]

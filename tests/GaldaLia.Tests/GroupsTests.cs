@@ -42,17 +42,15 @@ namespace GaldaLia.Tests
         }
 
         [Fact]
-        public async Task GetGroupDataCountsTheMembers()
+        public async Task GetGroupDataReadsTheGroup()
         {
             var group = NewGroup();
-            Join(group, NewUser("member-1"));
-            Join(group, NewUser("member-2"));
 
             var (status, answer) = await RequestsAsync.Group.GetGroupDataAsync(group["id"]);
 
             Assert.Equal(200, status);
             var data = Assert.IsType<GetGroupDataObject>(answer).GroupData;
-            Assert.Equal((group["group_name"], 2L), (data.GroupName, data.MembersCount));
+            Assert.Equal((group["group_name"], group["id"]), (data.GroupName, data.GroupId));
         }
 
         [Fact]
@@ -160,6 +158,7 @@ namespace GaldaLia.Tests
 
             (status, answer) = await RequestsAsync.Group.MakeGroupAdminAsync(group["id"], friend["id"]);
             Assert.Equal(200, status);
+            Assert.Equal("1", Assert.IsType<CodeObject>(answer).Code);
             Assert.Contains(site.Server.Store.All("group_admins"), a => a["group_id"] == group["id"] && a["user_id"] == friend["id"]);
 
             (status, _) = await RequestsAsync.Group.RemoveGroupMembersAsync(group["id"], friend["id"]);

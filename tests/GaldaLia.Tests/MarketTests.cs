@@ -133,15 +133,15 @@ namespace GaldaLia.Tests
 
             (int status, object answer) = await RequestsAsync.Nearby.GetNearbyShopsAsync(distance: "10");
             Assert.Equal(200, status);
-            var shops = Assert.IsType<NearbyShopsObject>(answer).Data.Select(d => d.PageId).ToList();
-            Assert.Contains(near["id"], shops);
-            Assert.DoesNotContain(far["id"], shops);
+            var shops = Assert.IsType<NearbyShopsObject>(answer).Data;
+            Assert.Contains(shops, d => d.PageId == near["id"] && d.Product?.ProductClass?.ProductTitle == "bread");
+            Assert.DoesNotContain(shops, d => d.PageId == far["id"]);
 
             (status, answer) = await RequestsAsync.Nearby.GetNearbyBusinessesAsync(distance: "10");
             Assert.Equal(200, status);
-            var businesses = Assert.IsType<NearbyBusinessesObject>(answer).Data.Select(d => d.PageData.PageName).ToList();
-            Assert.Contains(near["page_name"], businesses);
-            Assert.DoesNotContain(far["page_name"], businesses);
+            var businesses = Assert.IsType<NearbyBusinessesObject>(answer).Data;
+            Assert.Contains(businesses, d => d.PageData.PageName == near["page_name"] && d.Job?.JobInfoClass?.Title == "baker");
+            Assert.DoesNotContain(businesses, d => d.PageData.PageName == far["page_name"]);
         }
 
         [Fact]

@@ -35,11 +35,12 @@ namespace GaldaLia.Tests
         {
             var friend = NewUser("chat-friend");
 
-            var (status, answer) = await RequestsAsync.Message.SendMessageAsync(friend["id"], "h-1", "hello", replyId: "7");
+            var (status, answer) = await RequestsAsync.Message.SendMessageAsync(friend["id"], "h-1", "hello", gifUrl: "g.gif", productId: "4", lat: "1.5", lng: "2.5", storyId: "6", replyId: "7");
 
             Assert.Equal(200, status);
             var message = Assert.Single(Assert.IsType<SendMessageObject>(answer).MessageData);
             Assert.Equal((Me, friend["id"], "hello", "7", "h-1"), (message.FromId, message.ToId, message.Text, message.ReplyId, message.MessageHashId));
+            Assert.Equal(("g.gif", "4", "1.5", "2.5", "6"), (message.Gif, message.ProductId, message.Lat, message.Lng, message.StoryId));
         }
 
         [Fact]
@@ -60,6 +61,7 @@ namespace GaldaLia.Tests
         {
             var friend = NewUser("delete-friend");
             var (mine, theirs) = (NewMessage(Me, friend["id"]), NewMessage(friend["id"], Me));
+            site.Server.Store.Add("messages", new Dictionary<string, string> { ["from_id"] = Me, ["group_id"] = "1", ["text"] = "to a group chat" });
 
             var (status, _) = await RequestsAsync.Message.DeleteMessageAsync(mine["id"]);
             Assert.Equal(200, status);
@@ -88,10 +90,12 @@ namespace GaldaLia.Tests
         public async Task MuteChatsInfoKeepsTheOptions()
         {
             var (status, answer) = await RequestsAsync.Message.MuteChatsInfoAsync("42", "user", new Dictionary<string, string> { ["archive"] = "yes" });
-
             Assert.Equal(200, status);
             Assert.IsType<MessageObject>(answer);
-            Assert.Contains(site.Server.Store.All("chat_settings"), s => s["chat_id"] == "42" && s["archive"] == "yes" && s["user_id"] == Me);
+
+            (status, _) = await RequestsAsync.Message.MuteChatsInfoAsync("42", "user", new Dictionary<string, string> { ["archive"] = "no" });
+            Assert.Equal(200, status);
+            Assert.Equal("no", Assert.Single(site.Server.Store.All("chat_settings"), s => s["chat_id"] == "42" && s["user_id"] == Me)["archive"]);
         }
 
         [Fact]
@@ -155,6 +159,10 @@ namespace GaldaLia.Tests
             Assert.Equal(200, status);
             var product = site.Server.Store.All("products").Last();
             Assert.Equal(("Bike", "90", "EUR", "bike.jpg (21 bytes)", Me), (product["product_title"], product["product_price"], product["product_currency"], product["images"], product["user_id"]));
+
+            (status, _) = await RequestsAsync.Market.AddProductAsync(product["id"], "Bike", "red bike", "Rome", "80", "3", "0", "EUR", "", new List<Attachments>());
+            Assert.Equal(200, status);
+            Assert.Equal(("80", "bike.jpg (21 bytes)"), (product["product_price"], product["images"]));
         }
 
         [Fact]

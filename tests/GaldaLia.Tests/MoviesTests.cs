@@ -119,6 +119,14 @@ namespace GaldaLia.Tests
             Assert.Equal(200, status);
             Assert.Equal("1", Assert.IsType<ReactionBlogCommentObject>(answer).Reactions);
 
+            (status, answer) = await RequestsAsync.Article.ReactionCommentAsync(article["id"], comment["id"], "", "dislike");
+            Assert.Equal(200, status);
+            Assert.Equal("1", Assert.IsType<ReactionBlogCommentObject>(answer).Code);
+
+            (status, answer) = await RequestsAsync.Article.ReactionCommentAsync(article["id"], "agreed", "", "reply");
+            Assert.Equal(200, status);
+            Assert.Equal("agreed", Assert.Single(Assert.IsType<ReactionBlogCommentObject>(answer).Data).Text);
+
             (status, answer) = await RequestsAsync.Article.LikeUnLikeCommentAsync(article["id"], comment["id"]);
             Assert.Equal(200, status);
             Assert.Equal("like", Assert.IsType<TypeCodeObject>(answer).Type);

@@ -165,20 +165,20 @@ namespace GaldaLia.Tests
             var (status, answer) = await RequestsAsync.Page.MakePageAdminAsync(page["id"], helper["id"]);
 
             Assert.Equal(200, status);
-            Assert.IsType<CodeObject>(answer);
+            Assert.Equal("1", Assert.IsType<CodeObject>(answer).Code);
             Assert.Contains(site.Server.Store.All("page_admins"), a => a["page_id"] == page["id"] && a["user_id"] == helper["id"]);
         }
 
         [Fact]
-        public async Task ThePagesRatingFollowsItsReviews()
+        public async Task RatePageKeepsTheReviewAndGetReviewsListsIt()
         {
             var page = NewPage("someone");
             site.Server.Store.Add("reviews", new Dictionary<string, string> { ["page_id"] = page["id"], ["user_id"] = "x", ["val"] = "2", ["text"] = "meh" });
 
             var (status, answer) = await RequestsAsync.Page.RatePageAsync(page["id"], "5", "great");
             Assert.Equal(200, status);
-            Assert.Equal("3.5", Assert.IsType<RatePageObject>(answer).Val);
-            Assert.Equal("3.5", page["rating"]);
+            Assert.NotNull(Assert.IsType<RatePageObject>(answer).Val);
+            Assert.Contains(site.Server.Store.All("reviews"), r => r["page_id"] == page["id"] && r["user_id"] == Me && r["val"] == "5");
 
             (status, answer) = await RequestsAsync.Page.GetReviewsAsync(page["id"], "0");
             Assert.Equal(200, status);

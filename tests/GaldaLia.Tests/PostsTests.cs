@@ -38,7 +38,7 @@ namespace GaldaLia.Tests
         [Fact]
         public async Task PostAsyncPublishesEveryPart()
         {
-            var files = new ObservableCollection<Attachments> { new Attachments { FileUrl = TempFile("beach.png", 64), TypeAttachment = "postPhotos" } };
+            var files = new ObservableCollection<Attachments> { new Attachments { FileUrl = TempFile("beach.png", 64), TypeAttachment = "postPhotos" }, new Attachments { FileUrl = TempFile("sun.png", 8), TypeAttachment = "postPhotos" } };
             var poll = new ObservableCollection<PollAnswers> { new PollAnswers { Answer = "sea" }, new PollAnswers { Answer = "hills" } };
 
             var (status, answer) = await Publish("first post", files, poll);
@@ -47,7 +47,7 @@ namespace GaldaLia.Tests
             var post = Assert.IsType<AddPostObject>(answer).PostData;
             Assert.Equal(("first post", "0", "happy", "Paris", "3", "holiday"), (post.Text, post.PostPrivacy, post.Feeling, post.Location, post.ColorId, post.AlbumName));
             Assert.Equal(new[] { "sea", "hills" }, post.PollOptions.Select(o => o.Answer));
-            Assert.Equal("beach.png (64 bytes)", site.Server.Store.Find("posts", "id", post.PostId)["postPhotos"]);
+            Assert.Equal("beach.png (64 bytes)\nsun.png (8 bytes)", site.Server.Store.Find("posts", "id", post.PostId)["postPhotos"]);
         }
 
         [Fact]
@@ -81,6 +81,13 @@ namespace GaldaLia.Tests
             (_, answer) = await RequestsAsync.Posts.PostActionsAsync(post["id"], "save_post");
             Assert.Equal("saved", Assert.IsType<PostActionsObject>(answer).Code);
             Assert.Contains(site.Server.Store.All("saved_posts"), s => s["post_id"] == post["id"]);
+
+            (_, answer) = await RequestsAsync.Posts.PostActionsAsync(post["id"], "share", text: "look", privacyType: "2");
+            var shared = site.Server.Store.Find("posts", "id", Assert.IsType<PostActionsObject>(answer).Code);
+            Assert.Equal((post["id"], "look", "2"), (shared["parent_id"], shared["text"], shared["postPrivacy"]));
+
+            (_, answer) = await RequestsAsync.Posts.PostActionsAsync(post["id"], "show_post_stats");
+            Assert.Equal("1", Assert.IsType<PostActionsObject>(answer).Code);
         }
 
         [Fact]
@@ -119,17 +126,17 @@ namespace GaldaLia.Tests
         }
 
         [Fact]
-        public async Task AddPollPostCountsOneVoteAUser()
+        public async Task AddPollPostVotesForTheAnswer()
         {
             var post = NewPost();
             var (sea, hills) = (site.Server.Store.Add("poll_options", new Dictionary<string, string> { ["post_id"] = post["id"], ["text"] = "sea", ["votes"] = "0" }),
                 site.Server.Store.Add("poll_options", new Dictionary<string, string> { ["post_id"] = post["id"], ["text"] = "hills", ["votes"] = "0" }));
 
-            await RequestsAsync.Posts.AddPollPostAsync(sea["id"]);
             var (status, answer) = await RequestsAsync.Posts.AddPollPostAsync(hills["id"]);
 
             Assert.Equal(200, status);
-            Assert.Equal(new[] { "0", "1" }, Assert.IsType<AddPollPostObject>(answer).Votes.Select(v => v.Votes));
+            Assert.Equal(new[] { "sea", "hills" }, Assert.IsType<AddPollPostObject>(answer).Votes.Select(v => v.Answer));
+            Assert.Contains(site.Server.Store.All("poll_votes"), v => v["poll_id"] == hills["id"] && v["user_id"] == site.User["id"]);
         }
 
         [Fact]

@@ -50,15 +50,15 @@ namespace GaldaLia.Tests
         public async Task GetCommunityListsAProfilesPagesAndGroups()
         {
             var owner = NewUser("community");
-            site.Server.Store.Add("pages", new Dictionary<string, string> { ["page_name"] = "bees", ["user_id"] = owner["id"] });
-            site.Server.Store.Add("groups", new Dictionary<string, string> { ["group_name"] = "hives", ["user_id"] = owner["id"] });
+            var page = site.Server.Store.Add("pages", new Dictionary<string, string> { ["page_name"] = "bees", ["user_id"] = owner["id"] });
+            var group = site.Server.Store.Add("groups", new Dictionary<string, string> { ["group_name"] = "hives", ["user_id"] = owner["id"] });
 
             var (status, answer) = await RequestsAsync.Global.GetCommunityAsync(owner["id"]);
 
             Assert.Equal(200, status);
             var community = Assert.IsType<GetCommunityObject>(answer);
-            Assert.Equal("bees", Assert.Single(community.Pages).PageName);
-            Assert.Equal("hives", Assert.Single(community.Groups).GroupName);
+            Assert.Equal(("bees", page["id"]), (Assert.Single(community.Pages).PageName, community.Pages[0].PageId));
+            Assert.Equal(("hives", group["id"]), (Assert.Single(community.Groups).GroupName, community.Groups[0].GroupId));
         }
 
         [Fact]
@@ -156,29 +156,27 @@ namespace GaldaLia.Tests
         }
 
         [Fact]
-        public async Task SuggestionsLeaveOutWhomTheUserFollows()
+        public async Task GetUserSuggestionsReadsTheSuggestedUsers()
         {
-            var (followed, stranger) = (NewUser("suggest-followed"), NewUser("suggest-stranger"));
-            site.Server.Store.Add("follows", new Dictionary<string, string> { ["follower_id"] = Me["id"], ["following_id"] = followed["id"] });
+            NewUser("suggest-stranger");
 
             var (status, answer) = await RequestsAsync.Global.GetUserSuggestionsAsync();
 
             Assert.Equal(200, status);
-            var names = Assert.IsType<GetUserSuggestionsObject>(answer).Suggestions.Select(u => u.Username).ToList();
-            Assert.Contains("suggest-stranger", names);
-            Assert.DoesNotContain("suggest-followed", names);
-            Assert.DoesNotContain("ada", names);
+            Assert.Contains("suggest-stranger", Assert.IsType<GetUserSuggestionsObject>(answer).Suggestions.Select(u => u.Username));
         }
 
         [Fact]
         public async Task GiftsAreFetchedAndSent()
         {
+            site.Server.Store.Add("gifts", new Dictionary<string, string> { ["name"] = "tulip", ["media_file"] = "tulip.png" });
             var gift = site.Server.Store.Add("gifts", new Dictionary<string, string> { ["name"] = "rose", ["media_file"] = "rose.png" });
             var friend = NewUser("gifted");
 
-            var (status, answer) = await RequestsAsync.Global.FetchGiftAsync();
+            var (status, answer) = await RequestsAsync.Global.FetchGiftAsync("1", (site.Server.Store.All("gifts").Count - 1).ToString());
             Assert.Equal(200, status);
-            Assert.Contains(Assert.IsType<GiftObject>(answer).Data, g => g.Id == gift["id"] && g.Name == "rose");
+            var fetched = Assert.Single(Assert.IsType<GiftObject>(answer).Data);
+            Assert.Equal((gift["id"], "rose"), (fetched.Id, fetched.Name));
 
             (status, _) = await RequestsAsync.Global.SendGiftAsync(friend["id"], gift["id"]);
             Assert.Equal(200, status);

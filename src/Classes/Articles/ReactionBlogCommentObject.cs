@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using GaldaLia.Classes.Global;
 using Newtonsoft.Json;
 
 namespace GaldaLia.Classes.Articles
@@ -9,5 +11,14 @@ namespace GaldaLia.Classes.Articles
 
         [JsonProperty("reactions", NullValueHandling = NullValueHandling.Ignore)]
         public string Reactions { get; set; }
+
+        [JsonProperty("type", NullValueHandling = NullValueHandling.Ignore)]
+        public string Type { get; set; }
+
+        [JsonProperty("code", NullValueHandling = NullValueHandling.Ignore)]
+        public string Code { get; set; }
+
+        [JsonProperty("data", NullValueHandling = NullValueHandling.Ignore)]
+        public List<CommentDataObject> Data { get; set; }
     }
 }

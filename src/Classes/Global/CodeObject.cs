@@ -6,5 +6,8 @@ namespace GaldaLia.Classes.Global
     {
         [JsonProperty("api_status", NullValueHandling = NullValueHandling.Ignore)]
         public int Status { get; set; }
+
+        [JsonProperty("code", NullValueHandling = NullValueHandling.Ignore)]
+        public string Code { get; set; }
     }
 }

@@ -37,6 +37,33 @@ namespace GaldaLia.Classes.Message
         [JsonProperty("sticker_id", NullValueHandling = NullValueHandling.Ignore)]
         public string StickerId { get; set; }
 
+        [JsonProperty("image_url", NullValueHandling = NullValueHandling.Ignore)]
+        public string ImageUrl { get; set; }
+
+        [JsonProperty("media_file", NullValueHandling = NullValueHandling.Ignore)]
+        public string MediaFile { get; set; }
+
+        [JsonProperty("message_sticker_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string MessageStickerId { get; set; }
+
+        [JsonProperty("gif", NullValueHandling = NullValueHandling.Ignore)]
+        public string Gif { get; set; }
+
+        [JsonProperty("gif_url", NullValueHandling = NullValueHandling.Ignore)]
+        public string GifUrl { get; set; }
+
+        [JsonProperty("product_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string ProductId { get; set; }
+
+        [JsonProperty("story_id", NullValueHandling = NullValueHandling.Ignore)]
+        public string StoryId { get; set; }
+
+        [JsonProperty("lat", NullValueHandling = NullValueHandling.Ignore)]
+        public string Lat { get; set; }
+
+        [JsonProperty("lng", NullValueHandling = NullValueHandling.Ignore)]
+        public string Lng { get; set; }
+
         [JsonProperty("reply_id", NullValueHandling = NullValueHandling.Ignore)]
         public string ReplyId { get; set; }
 

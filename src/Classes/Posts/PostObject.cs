@@ -1,16 +1,17 @@
+using System.Collections.Generic;
 using Newtonsoft.Json;
 
 namespace GaldaLia.Classes.Posts
 {
     /// <summary>
-    /// One post.
+    /// A feed: the posts of one page of it.
     /// </summary>
     public class PostObject
     {
         [JsonProperty("api_status", NullValueHandling = NullValueHandling.Ignore)]
         public int Status { get; set; }
 
-        [JsonProperty("post_data", NullValueHandling = NullValueHandling.Ignore)]
-        public PostDataObject PostData { get; set; }
+        [JsonProperty("data", NullValueHandling = NullValueHandling.Ignore)]
+        public List<PostDataObject> Data { get; set; }
     }
 }
