@@ -12,7 +12,7 @@ namespace StandIn
 
         private static JObject ShowPost(Call c, Dictionary<string, string> post)
         {
-            var shown = Show(post);
+            var shown = post.ContainsKey("album_photos") ? ShowAlbum(post) : Show(post);
             shown["post_id"] = post["id"];
             shown["poll_options"] = new JArray(c.Store.All("poll_options").Where(o => o["post_id"] == post["id"]).Select(Show));
             return shown;

@@ -152,6 +152,10 @@ namespace GaldaLia.Tests
             (status, answer) = await RequestsAsync.Album.AddImageToAlbumAsync(album.Id, Photos("d.jpg"));
             Assert.Equal(200, status);
             Assert.Equal(new[] { "c.jpg (12 bytes)", "d.jpg (12 bytes)" }, ((CreateAlbumObject)answer).Data.AlbumPhotos);
+
+            (status, answer) = await RequestsAsync.Posts.GetPostDataAsync(album.Id);
+            Assert.Equal(200, status);
+            Assert.Equal(new[] { "c.jpg (12 bytes)", "d.jpg (12 bytes)" }, Assert.IsType<GetPostDataObject>(answer).PostData.AlbumPhotos);
         }
 
         [Fact]
