@@ -22,7 +22,7 @@ namespace GaldaLia.Requests
                     if (!Methods.Connectivity.IsOnline) throw new Exception(AppTools.GetResources.Message_No_Internet);
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js))) throw new Exception(AppTools.GetResources.Message_Unable_Authenticate);
 
-                    var content = new MultipartFormDataContent(Guid.NewGuid().ToString())
+                    using var content = new MultipartFormDataContent(Guid.NewGuid().ToString())
                     {
                         {new StringContent(InitializeWoWonder.Core.A(AppCore.DE.Js)), "user_id"},
                         {new StringContent("send-message-to-page"), "type"},
@@ -57,21 +57,7 @@ namespace GaldaLia.Requests
 
                     if (!string.IsNullOrEmpty(filePath))
                     {
-                        var entries = new[]
-                        {
-                            new KeyValuePair<string, string>("user_id", InitializeWoWonder.Core.A(AppCore.DE.Js)),
-                            new KeyValuePair<string, string>("type", "send-message-to-page"),
-                            new KeyValuePair<string, string>("recipient_id", p1),
-                            new KeyValuePair<string, string>("page_id", pageId),
-                            new KeyValuePair<string, string>("id", messageHashId),
-                        };
-                        var multiContent = new MultipartFormDataContent(Guid.NewGuid().ToString());
-                        foreach (var keyValuePair in entries)
-                        {
-                            multiContent.Add(new StringContent(keyValuePair.Value), keyValuePair.Key);
-                        }
-
-                        var fileName = filePath.Split('\\').Last();
+                        var fileName = filePath.Split('\\', '/').Last();
                         var type = MimeTypeMap.GetMimeType(filePath.Split('.').Last());
 
                         if (File.Exists(filePath))
@@ -85,14 +71,14 @@ namespace GaldaLia.Requests
                                 Name = "file",
                                 FileName = fileName
                             };
-                            multiContent.Add(streamContent);
+                            content.Add(streamContent);
                         }
 
                         var request = new HttpRequestMessage()
                         {
                             RequestUri = new Uri(InitializeWoWonder.APIRequestController.API + Current.AccessToken),
                             Method = HttpMethod.Post,
-                            Content = multiContent
+                            Content = content
                         };
                         request.Headers.Add("Access-Control-Allow-Origin", new[] { "*" });
 

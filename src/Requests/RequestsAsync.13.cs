@@ -26,15 +26,15 @@ namespace GaldaLia.Requests
                     var dictionary = new KeyValuePair<string, string>[]
                     {
                         new KeyValuePair<string, string>("access_token", WoWonderTools.GetToken(AppCore.DE.App)),
-                        new KeyValuePair<string, string>("type", "delete"),
+                        new KeyValuePair<string, string>("type", "edit"),
                         new KeyValuePair<string, string>("group_name", groupName),
                         new KeyValuePair<string, string>("group_id", chatId)
                     };
 
                     if (!string.IsNullOrEmpty(avatarPath))
                     {
-                        var stream = File.OpenRead(avatarPath);
-                        var fileName = avatarPath.Split('\\').Last();
+                        using var stream = File.OpenRead(avatarPath);
+                        var fileName = avatarPath.Split('\\', '/').Last();
                         var contentType = MimeTypeMap.GetMimeType(avatarPath.Split('.').Last());
 
                         var streamContent = new StreamContent(stream);
@@ -74,7 +74,7 @@ namespace GaldaLia.Requests
                         var updateProfileEngine = new FormUrlEncodedContent(new[]
                         {
                             new KeyValuePair<string, string>("access_token", WoWonderTools.GetToken(AppCore.DE.App)),
-                            new KeyValuePair<string, string>("type", "delete"),
+                            new KeyValuePair<string, string>("type", "edit"),
                             new KeyValuePair<string, string>("group_name", groupName),
                             new KeyValuePair<string, string>("group_id", chatId)
                         });

@@ -166,7 +166,7 @@ namespace GaldaLia.Requests
                         throw new Exception(ApiRequest.ExceptionClientCode("b7370ba7a3f7aade5d6c1f89a07e9570"));
 
                     // Create the multipart data list
-                    var multiPartFormData = new MultipartFormDataContent(Guid.NewGuid().ToString()) {
+                    using var multiPartFormData = new MultipartFormDataContent(Guid.NewGuid().ToString()) {
                         { new StringContent(CacheDatabaseManager.GetAccessToken103() ), "access_token" },
                         { new StringContent(userId), "user_id" },
                         { new StringContent(messageHashId), "message_hash_id" }
@@ -213,18 +213,7 @@ namespace GaldaLia.Requests
 
                     if (!string.IsNullOrEmpty(filePath))
                     {
-                        KeyValuePair<string, string>[] content =
-                        {
-                            new KeyValuePair<string, string>("access_token", CacheDatabaseManager.GetAccessToken103()),
-                            new KeyValuePair<string, string>("user_id", userId),
-                            new KeyValuePair<string, string>("message_hash_id", messageHashId)
-                        };
-
-                        var multiPartFormData2 = new MultipartFormDataContent(Guid.NewGuid().ToString());
-                        foreach (KeyValuePair<string, string> item in content)
-                            multiPartFormData2.Add(new StringContent(item.Value), item.Key);
-
-                        var filename = filePath.Split('\\').Last();
+                        var filename = filePath.Split('\\', '/').Last();
                         var mimeType = MimeTypeMap.GetMimeType(filePath.Split('.').Last());
 
                         // Add attachment to the multi File http Content
@@ -238,7 +227,7 @@ namespace GaldaLia.Requests
                                 FileName = filename
                             };
 
-                            multiPartFormData2.Add(fileStream);
+                            multiPartFormData.Add(fileStream);
                         }
 
                         // Create an POST request with the attachment in and accept JSON
@@ -246,7 +235,7 @@ namespace GaldaLia.Requests
                         {
                             RequestUri = new Uri(WoWonderTools.GetSendMessageApi() + Current.AccessToken),
                             Method = HttpMethod.Post,
-                            Content = multiPartFormData2
+                            Content = multiPartFormData
                         };
 
                         // Accept compressed responses

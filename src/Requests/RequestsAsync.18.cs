@@ -58,8 +58,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.GetAccount(AppCore.DE.Js)),
                         new KeyValuePair<string, string>("msg_id", messageId),
                         new KeyValuePair<string, string>("in_group", chatId),
-                        new KeyValuePair<string, string>("type", fav),
-                        new KeyValuePair<string, string>("stickers_id",type),
+                        new KeyValuePair<string, string>("fav", fav),
+                        new KeyValuePair<string, string>("type", type),
                     });
                     var response = await Current.AwaitResponse(Current.ClientCall.PostAsync(InitializeWoWonder.Api.FavoriteMessageUri + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();

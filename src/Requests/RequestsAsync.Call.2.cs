@@ -48,6 +48,7 @@ namespace GaldaLia.Requests
                     switch (error)
                     {
                         case "unavailable":
+                        case "" when JObject.Parse(respond)["api_status"]?.ToString() == "200":
                             {
                                 return (200, "");
                             }

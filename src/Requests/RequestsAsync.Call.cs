@@ -24,7 +24,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(new[]
                     {
                         new KeyValuePair<string, string>("access_token", InitializeWoWonder.WoWonderTools.A(AppCore.DE.Js)),
-                        new KeyValuePair<string, string>("type", "picture"),
+                        new KeyValuePair<string, string>("type", "close"),
                         new KeyValuePair<string, string>("is_request", "1"),
                         new KeyValuePair<string, string>("room_name", callRoom),
                         new KeyValuePair<string, string>("call_type", typeCall == Classes.Call.TypeCall.Audio ? "audio" : "video")
@@ -111,7 +111,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(new[]
                     {
                         new KeyValuePair<string, string>("access_token", InitializeWoWonder.WoWonderTools.A(AppCore.DE.Js)),
-                        new KeyValuePair<string, string>("type", UserDetails.UserId),
+                        new KeyValuePair<string, string>("type", "check_for_answer"),
                         new KeyValuePair<string, string>("recipient_id", dataData),
                         new KeyValuePair<string, string>("call_type", typeCall == Classes.Call.TypeCall.Audio ? "audio" : "video"),
                     });

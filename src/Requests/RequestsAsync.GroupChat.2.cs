@@ -26,7 +26,7 @@ namespace GaldaLia.Requests
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("Code is Empty"));
 
                     //Sent data by MultipartFormDataContent
-                    var formContent = new MultipartFormDataContent(Guid.NewGuid().ToString())
+                    using var formContent = new MultipartFormDataContent(Guid.NewGuid().ToString())
                     {
                         { new StringContent(InitializeWoWonder.KeepLogin.GetUserId(AppCore.DE.Js)), "user_id" },
                         { new StringContent("send_group_chat_message"), "type"},
@@ -77,21 +77,8 @@ namespace GaldaLia.Requests
 
                     //------------------- 2 Step Sent Data to api With File-------------------
 
-                    //init data to send api data
-                    var dataKeyValues = new List<KeyValuePair<string, string>>
-                    {
-                        new KeyValuePair<string, string>("user_id" , InitializeWoWonder.KeepLogin.GetUserId(AppCore.DE.Js)),
-                        new KeyValuePair<string, string>("type" , "send_group_chat_message"),
-                        new KeyValuePair<string, string>("group_id" , groupId),
-                        new KeyValuePair<string, string>("message_hash_id" , messageHashId),
-                    };
-
-                    var contentStringUser = new MultipartFormDataContent(Guid.NewGuid().ToString());
-                    foreach (var item in dataKeyValues)
-                        contentStringUser.Add(new StringContent(item.Value), item.Key);
-
                     //get file name
-                    var fileName = filePath.Split('\\').Last();
+                    var fileName = filePath.Split('\\', '/').Last();
                     var file = filePath.Split('.').Last();
                     string imageType = MimeTypeMap.GetMimeType(file);
 
@@ -103,18 +90,18 @@ namespace GaldaLia.Requests
                         fileStreamContent.Headers.ContentType = new MediaTypeHeaderValue(imageType);
                         fileStreamContent.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")
                         {
-                            Name = imageType,
+                            Name = "file",
                             FileName = fileName
                         };
 
-                        contentStringUser.Add(fileStreamContent);
+                        formContent.Add(fileStreamContent);
                     }
 
                     var request = new HttpRequestMessage
                     {
                         RequestUri = new Uri(InitializeWoWonder.Settings.ApiServiceUrl + Current.AccessToken),
                         Method = HttpMethod.Post,
-                        Content = contentStringUser,
+                        Content = formContent,
                     };
                     request.Headers.Add("X-HTTP-Method-Override", "PUT");
 
@@ -151,7 +138,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(new[]
                     {
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.KeepLogin.GetUserId(AppCore.DE.Js)),
-                        new KeyValuePair<string, string>("type_social", type),
+                        new KeyValuePair<string, string>("type", type),
                         new KeyValuePair<string, string>("group_id", groupId),
                         new KeyValuePair<string, string>("parts", parts),
                     });

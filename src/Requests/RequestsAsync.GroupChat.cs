@@ -30,8 +30,8 @@ namespace GaldaLia.Requests
                         ("user_ids", userIds),
                     };
 
-                    FileStream filen = File.OpenRead(avatarPath);
-                    string filenameToSend = avatarPath.Split('\\').Last();
+                    using FileStream filen = File.OpenRead(avatarPath);
+                    string filenameToSend = avatarPath.Split('\\', '/').Last();
                     string type = MimeTypeMap.GetMimeType(avatarPath.Split('.').Last());
 
                     StreamContent file = new StreamContent(filen);

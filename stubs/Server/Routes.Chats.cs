@@ -1,7 +1,6 @@
 // Stand-in for the social network's web server, which is not here: group chats (members kept as a
 // comma-separated list of ids, join requests, edits, messages) and chats with pages. Several methods
-// share one path; the form's "type" tells them apart, and on the group chat edit ("delete" with a new
-// name) the fields do.
+// share one path; the form's "type" tells them apart.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,10 +46,8 @@ namespace StandIn
             return Message(accept ? "Joined" : "Rejected");
         });
 
-        private static JObject EditOrDeleteChat(Call c) => OnChat(c, true, chat =>
+        private static JObject EditChat(Call c) => OnChat(c, true, chat =>
         {
-            if (c.Field("group_name") == null)
-                return c.Store.Remove("group_chats", chat) ? Ok(new JObject()) : Error(400, "Group chat not found");
             chat["group_name"] = c.Field("group_name");
             foreach (var file in c.Files)
                 chat["avatar"] = file.FileName;
@@ -61,7 +58,7 @@ namespace StandIn
         {
             var parts = Parts(chat);
             var changed = (c.Field("parts") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries);
-            parts = c.Field("type_social") == "remove_user" ? parts.Except(changed).ToList() : parts.Union(changed).ToList();
+            parts = c.Field("type") == "remove_user" ? parts.Except(changed).ToList() : parts.Union(changed).ToList();
             chat["parts"] = string.Join(",", parts);
             return Message("Members: " + chat["parts"]);
         });
@@ -70,8 +67,8 @@ namespace StandIn
         {
             foreach (var field in MessageFields.Where(f => c.Field(f) != null))
                 message[field] = c.Field(field);
-            if (c.Files.Any())
-                message["media"] = Described(c.Files);
+            if (c.Files.Any(f => f.Name == "file"))
+                message["media"] = Described(c.Files.Where(f => f.Name == "file"));
             return Ok(new JObject { ["data"] = new JArray(Show(c.Store.Add("messages", message))) });
         }
 
@@ -84,12 +81,13 @@ namespace StandIn
             ["/api/group-chat|accept_request"] = new Route { Handle = c => AnswerRequest(c, true) },
             ["/api/group-chat|reject_request"] = new Route { Handle = c => AnswerRequest(c, false) },
             ["/api/group-chat|group_data"] = new Route { Handle = c => OnChat(c, false, chat => Ok(new JObject { ["data"] = ShowChat(chat) })) },
-            ["/api/v1|delete"] = new Route { Handle = EditOrDeleteChat },
+            ["/api/v1|edit"] = new Route { Handle = EditChat },
             ["/api/v1|get_list"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("group_chats").Where(g => Parts(g).Contains(c.UserId)), ShowChat) }) },
             ["/api/v1|get_messages"] = new Route { Handle = c => OnChat(c, false, chat => Ok(new JObject { ["data"] = List(c, c.Store.All("messages").Where(m => m.GetValueOrDefault("group_id") == chat["id"])) })) },
             ["/api/v1|get_message"] = new Route { Handle = c => OnChat(c, false, chat => c.Store.Find("messages", "id", c.Field("message_id")) is { } m && m.GetValueOrDefault("group_id") == chat["id"] ? Ok(new JObject { ["message_data"] = Show(m) }) : Error(400, "Message not found")) },
             ["/api/api-service|send_group_chat_message"] = new Route { Handle = c => OnChat(c, false, chat => ChatMessage(c, new Dictionary<string, string> { ["from_id"] = c.UserId, ["group_id"] = chat["id"] })) },
-            ["/api/api-service"] = new Route { Handle = ChangeParts },
+            ["/api/api-service|add_user"] = new Route { Handle = ChangeParts },
+            ["/api/api-service|remove_user"] = new Route { Handle = ChangeParts },
             ["/api/api-service|exit_group_chat"] = new Route { Handle = c => OnChat(c, false, chat => { chat["parts"] = string.Join(",", Parts(chat).Where(p => p != c.UserId)); return Ok(new JObject { ["message"] = "Left the group chat" }); }) },
             ["/api/api-service|delete_group_chat"] = new Route { Handle = c => OnChat(c, true, chat => { c.Store.Remove("group_chats", chat); return Ok(new JObject { ["message"] = "Group chat deleted" }); }) },
             ["/api/request-controller|send-message-to-page"] = new Route { Handle = c => c.Store.Find("pages", "id", c.Field("page_id")) == null ? Error(400, "Page not found")

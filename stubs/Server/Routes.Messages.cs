@@ -89,7 +89,7 @@ namespace StandIn
             ["/api/react-message"] = new Route { Handle = c => OnMessage(c, "message_id", m => { m["reaction"] = c.Field("reaction"); return Message("Reacted"); }) },
             ["/api/pin-message"] = new Route { Handle = c => OnMessage(c, "message_id", m => { m["pin"] = c.Field("pin"); return Message("Pin set"); }) },
             ["/api/get-pin-message"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("messages").Where(m => m.GetValueOrDefault("pin") == "yes" && Between(c, m, c.Field("chat_id")))) }) },
-            ["/api/favorite-message"] = new Route { Handle = c => OnMessage(c, "msg_id", m => { m["fav"] = c.Field("type"); return Message("Favourite set"); }) },
+            ["/api/favorite-message"] = new Route { Handle = c => OnMessage(c, "msg_id", m => { m["fav"] = c.Field("fav"); return Message("Favourite set"); }) },
             ["/api/get-favorite-message"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("messages").Where(m => m.GetValueOrDefault("fav") == "yes" && Between(c, m, c.Field("chat_id")))) }) },
             ["/api/forward-message"] = new Route { Handle = c => OnMessage(c, "msg_id", m => c.Store.Find("users", "id", c.Field("to_id")) == null ? Error(400, "User not found")
                 : Message("Forwarded as " + c.Store.Add("messages", new Dictionary<string, string>(m) { ["from_id"] = c.UserId, ["to_id"] = c.Field("to_id"), ["forward"] = m["id"] })["id"])) },
@@ -101,12 +101,14 @@ namespace StandIn
             } },
             ["/api/add-product"] = new Route { Handle = AddProduct },
             ["/api/call-agora"] = new Route { Handle = CallAgora },
+            ["/api/call-agora|check_for_answer"] = new Route { Handle = CallAgora },
+            ["/api/call-agora|reject"] = new Route { Handle = CallAgora },
             ["/aj/call"] = new Route { Handle = c => OnCall(c, "id", call =>
             {
                 call["status"] = c.Field("type") == "accept" ? "answered" : "closed";
-                return Ok(new JObject { ["error"] = "unavailable" }); // the library reads this "error" as done
+                return Ok(new JObject());
             }) },
-            ["/api/call-twilio"] = new Route { Handle = c =>
+            ["/api/call-twilio|close"] = new Route { Handle = c =>
             {
                 if (!(c.Store.Find("calls", "room_name", c.Field("room_name")) is { } call) || (call["from_id"] != c.UserId && call["to_id"] != c.UserId))
                     return Error(400, "Call not found");

@@ -78,6 +78,13 @@ namespace GaldaLia.Tests
             Assert.Equal(200, status);
             Assert.Equal("renamed", Assert.IsType<CreateGroupChatObject>(answer).Data.GroupName);
             Assert.NotNull(site.Server.Store.Find("group_chats", "id", chat["id"]));
+
+            var avatar = Path.Combine(Path.GetTempPath(), "crew.png");
+            await File.WriteAllBytesAsync(avatar, new byte[4]);
+            (status, answer) = await RequestsAsync.GroupChat.EditGroupChatAsync(chat["id"], "crew", avatar);
+            Assert.Equal(200, status);
+            Assert.Equal("crew", Assert.IsType<CreateGroupChatObject>(answer).Data.GroupName);
+            Assert.EndsWith("crew.png", chat["avatar"]);
         }
 
         [Fact]
@@ -106,6 +113,14 @@ namespace GaldaLia.Tests
             (int code, object byId) = await RequestsAsync.GroupChat.FetchMessagesByIdAsync(chat["id"], sent.Id);
             Assert.Equal(200, code);
             Assert.Equal("hello all", Assert.IsType<GroupMessagesByIdObject>(byId).MessageData.Text);
+
+            var file = Path.Combine(Path.GetTempPath(), "wave.png");
+            await File.WriteAllBytesAsync(file, new byte[6]);
+            (status, answer) = await RequestsAsync.GroupChat.Send_MessageToGroupChatAsync(chat["id"], "h-10", "see this", filePath: file, replyId: sent.Id);
+            Assert.Equal(200, status);
+            var withFile = Assert.Single(Assert.IsType<GroupSendMessageObject>(answer).Data);
+            Assert.Equal(("see this", sent.Id), (withFile.Text, withFile.ReplyId));
+            Assert.EndsWith("wave.png (6 bytes)", withFile.Media);
         }
 
         [Fact]
@@ -136,6 +151,14 @@ namespace GaldaLia.Tests
             Assert.Equal(200, status);
             var pageMessage = Assert.Single(Assert.IsType<PageSendMessageObject>(answer).Data);
             Assert.Equal((page["id"], "is it open?", "door.png"), (pageMessage.PageId, pageMessage.Text, pageMessage.MediaFile));
+
+            var file = Path.Combine(Path.GetTempPath(), "menu.png");
+            await File.WriteAllBytesAsync(file, new byte[7]);
+            (status, answer) = await RequestsAsync.PageChat.SendMessageToPageChatAsync(page["id"], owner["id"], "h-4", "the menu?", filePath: file);
+            Assert.Equal(200, status);
+            pageMessage = Assert.Single(Assert.IsType<PageSendMessageObject>(answer).Data);
+            Assert.Equal("the menu?", pageMessage.Text);
+            Assert.EndsWith("menu.png (7 bytes)", pageMessage.Media);
 
             (status, answer) = await RequestsAsync.PageChat.GetPageChatListAsync("10", "0");
             Assert.Equal(200, status);

@@ -50,10 +50,12 @@ namespace GaldaLia.Tests
             var file = Path.Combine(Path.GetTempPath(), "note.txt");
             await File.WriteAllBytesAsync(file, new byte[9]);
 
-            var (status, answer) = await RequestsAsync.Message.SendMessageAsync(friend["id"], "h-2", filePath: file);
+            var (status, answer) = await RequestsAsync.Message.SendMessageAsync(friend["id"], "h-2", "the notes", filePath: file, replyId: "3");
 
             Assert.Equal(200, status);
-            Assert.EndsWith("note.txt (9 bytes)", Assert.Single(Assert.IsType<SendMessageObject>(answer).MessageData).Media);
+            var message = Assert.Single(Assert.IsType<SendMessageObject>(answer).MessageData);
+            Assert.Equal(("the notes", "3"), (message.Text, message.ReplyId));
+            Assert.EndsWith("note.txt (9 bytes)", message.Media);
         }
 
         [Fact]
