@@ -5,7 +5,7 @@ using GaldaLia;
 using Newtonsoft.Json;
 
 var data = args.Length > 0 ? args[0] : "{\"url\": \"http://127.0.0.1:5080\", \"server_key\": \"stand-in\"}";
-GaldaLia.InitializeWoWonder.Initialize(data, "example.app", false);
+await GaldaLia.InitializeWoWonder.Initialize(data, "example.app", false);
 
 var (status, answer) = await Current.GetSettingsAsync();
 Console.WriteLine(status + " " + JsonConvert.SerializeObject(answer));

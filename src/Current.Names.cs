@@ -18,7 +18,7 @@ namespace GaldaLia
 
         internal static HttpClient ClientCall => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> AwaitResponse(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> AwaitResponse(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
         internal static Task<(int apiStatus, object respond)> ResultSetup(HttpResponseMessage response) =>

@@ -28,7 +28,7 @@ namespace GaldaLia
                     new KeyValuePair<string, string>("server_key", InitializeWoWonder.DServer.A(DE.Js))
                 });
 
-	            var respondResult = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(InitializeWoWonder.Lists.API_Get_Settings + AccessToken, formContent), 4);
+	            var respondResult = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Lists.API_Get_Settings + AccessToken, formContent), 4);
 				var response = await respondResult.Content.ReadAsStringAsync();
                 var settingsObject = JsonConvert.DeserializeObject<GetSiteSettingsObject>(response);
 

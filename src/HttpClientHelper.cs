@@ -80,10 +80,10 @@ namespace GaldaLia
         /// <summary>
         /// Runs The Request Under A Retry Policy For Transient Failures
         /// </summary>
-        /// <param name="request">The request task</param>
+        /// <param name="request">Sends the request: called once more for each retry</param>
         /// <param name="retryCount">Poly Retry Policy</param>
         /// <returns>The response</returns>
-        internal static async Task<HttpResponseMessage> ExecuteWithRetryAsync(Task<HttpResponseMessage> request,int retryCount = 4) 
+        internal static async Task<HttpResponseMessage> ExecuteWithRetryAsync(Func<Task<HttpResponseMessage>> request,int retryCount = 4) 
         {
             //Define what we mean a transient failure
             HttpStatusCode[] transientCodes =
@@ -106,7 +106,19 @@ namespace GaldaLia
             {
                 Console.WriteLine(c00025d.m000011("", 58322));
                 CheckingError.Ex(by.Exception, c00025d.m000011("", 61269), c00025d.m000011("", 59583), 97);
-            }).ExecuteAsync(() => request);
+            }).ExecuteAsync(request);
+        }
+
+        /// <summary>
+        /// A new message with the method, address, headers and content of the one given: a message once sent
+        /// can't be sent again, so each try of a retried request sends a copy.
+        /// </summary>
+        internal static HttpRequestMessage Copy(this HttpRequestMessage request)
+        {
+            var copy = new HttpRequestMessage(request.Method, request.RequestUri) { Content = request.Content };
+            foreach (var header in request.Headers)
+                copy.Headers.TryAddWithoutValidation(header.Key, header.Value);
+            return copy;
         }
 
         internal static async Task<(int apiStatus, object respond)> ReadPostAsync(HttpResponseMessage  response)

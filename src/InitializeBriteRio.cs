@@ -74,7 +74,6 @@ namespace GaldaLia
                 internal static class Wallet
                 {
                     internal const string WithdrawalRequest = "withdrawal-request?access_token=";
-                    internal const string GetPaymentHistory = "get-payment-history?access_token=";
                 }
 
                 internal static class User
@@ -89,7 +88,7 @@ namespace GaldaLia
         {
             internal static HttpClient Client => HttpClientHelper.Client;
 
-            internal static Task<HttpResponseMessage> RunAsync(Task<HttpResponseMessage> request, int retryCount) =>
+            internal static Task<HttpResponseMessage> RunAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
                 HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
         }
 

@@ -102,7 +102,7 @@ namespace GaldaLia
         {
             internal static HttpClient PostData => HttpClientHelper.Client;
 
-            internal static Task<HttpResponseMessage> ExecuteAsync(Task<HttpResponseMessage> request, int retryCount) =>
+            internal static Task<HttpResponseMessage> ExecuteAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
                 HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
             internal static Task<(int apiStatus, object respond)> ResponsePostsResults(HttpResponseMessage response) => HttpClientHelper.ReadMemoriesAsync(response);

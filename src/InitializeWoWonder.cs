@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using AppCore;
 using GaldaLia.Requests;
 
@@ -20,7 +21,7 @@ namespace GaldaLia
 			RestApi = 1,
 		}
 
-		public static async void Initialize(string data, string packageName, bool openSsl)
+		public static async Task Initialize(string data, string packageName, bool openSsl)
 		{
 			try
 			{

@@ -7,7 +7,7 @@ namespace GaldaLia.Helpers
     {
         internal static HttpClient Client => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> ExecuteAsync(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> ExecuteAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
     }
 }

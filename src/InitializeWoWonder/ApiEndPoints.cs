@@ -6,5 +6,6 @@ namespace InitializeWoWonder
         internal const string CreateGroup = "create-group?access_token=";
         internal const string JoinRequestAction = "join-request-action?access_token=";
         internal const string UpdateGroupAvatar = "update-group-avatar?access_token=";
+        internal const string UpdateGroupCover = "update-group-cover?access_token=";
     }
 }

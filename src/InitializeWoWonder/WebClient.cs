@@ -11,7 +11,7 @@ namespace InitializeWoWonder
     {
         internal static HttpClient Client => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> RunWithRetryAsync(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> RunWithRetryAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
         internal static Task<(int apiStatus, object respond)> GetChatAsync(HttpResponseMessage response) => HttpClientHelper.ReadLastChatAsync(response);

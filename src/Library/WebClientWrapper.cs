@@ -7,7 +7,7 @@ namespace GaldaLia.Library
     {
         internal static HttpClient Client => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> ExecuteWithRetry(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> ExecuteWithRetry(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
         internal static Task<(int apiStatus, object respond)> GetResponseToDeserialize(HttpResponseMessage response) => HttpClientHelper.ReadLastChatAsync(response);

@@ -12,11 +12,11 @@ namespace GaldaLia.Requests
 
         internal static HttpClient Client => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> RetryPolicy(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
+        internal static Task<HttpResponseMessage> RetryPolicy(System.Func<Task<HttpResponseMessage>> request, int retryCount) => RetryAsync(request, retryCount);
 
-        internal static Task<HttpResponseMessage> ExecuteAsync(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
+        internal static Task<HttpResponseMessage> ExecuteAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) => RetryAsync(request, retryCount);
 
-        internal static Task<HttpResponseMessage> RetryAsync(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> RetryAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
     }
 }

@@ -7,7 +7,7 @@ namespace GaldaLia.Requests
     {
         internal static HttpClient Client => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> RunAsync(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> RunAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
     }
 }

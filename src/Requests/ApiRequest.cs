@@ -10,9 +10,9 @@ namespace GaldaLia.Requests
         internal static HttpClient Request => HttpClientHelper.Client;
         internal static HttpClient HttpClient => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> ApplyRequest(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
+        internal static Task<HttpResponseMessage> ApplyRequest(System.Func<Task<HttpResponseMessage>> request, int retryCount) => RetryAsync(request, retryCount);
 
-        internal static Task<HttpResponseMessage> AwaitResponseAsync(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
+        internal static Task<HttpResponseMessage> AwaitResponseAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) => RetryAsync(request, retryCount);
 
         internal static Task<(int apiStatus, object respond)> ReadJsonStreamAsync(HttpResponseMessage response) => HttpClientHelper.ReadPagesAsync(response);
 
@@ -21,7 +21,7 @@ namespace GaldaLia.Requests
         /// session label the call; the session is already in the address.
         /// </summary>
         internal static Task<HttpResponseMessage> PostData(string requestName, string accessToken, string url, HttpContent content) =>
-            HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(url, content));
+            HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(url, content));
 
         internal static string GetTokenKey() => Current.AccessToken;
 
@@ -31,13 +31,13 @@ namespace GaldaLia.Requests
 
         internal static Task<HttpResponseMessage> GetResponsePostAsync(string url, HttpContent content) => HttpClientHelper.Client.PostAsync(url, content);
 
-        internal static Task<HttpResponseMessage> RequestDataApiAsync(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
+        internal static Task<HttpResponseMessage> RequestDataApiAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) => RetryAsync(request, retryCount);
 
         internal static Task<(int apiStatus, object respond)> GetResponseApi(HttpResponseMessage response) => HttpClientHelper.ReadProductsAsync(response);
 
-        internal static Task<HttpResponseMessage> RequestApiAsync(Task<HttpResponseMessage> request, int retryCount) => RetryAsync(request, retryCount);
+        internal static Task<HttpResponseMessage> RequestApiAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) => RetryAsync(request, retryCount);
 
-        internal static Task<HttpResponseMessage> RetryAsync(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> RetryAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
         internal static Task<(int apiStatus, object respond)> GetUsersListFromApi(HttpResponseMessage response) => HttpClientHelper.ReadUserDataAsync(response);

@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
         internal static HttpClient Payment => HttpClientHelper.Client;
 
         /// <summary>The request under retries, as a task that the callers await twice.</summary>
-        internal static Task<Task<HttpResponseMessage>> WithRetry(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<Task<HttpResponseMessage>> WithRetry(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             Task.FromResult(ExecuteWithRetryAsync(request, retryCount));
         internal const string Type = "type";
         internal static string AccessToken => Current.AccessToken;
@@ -42,7 +42,7 @@ namespace GaldaLia.Requests
         internal static HttpClient RequestspHttpClient => HttpClientHelper.Client;
         internal static HttpClient WoWonderApiPost => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> RetryAsync(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
+        internal static Task<HttpResponseMessage> RetryAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
 
         internal static Task<(int apiStatus, object respond)> ResponseResult(HttpResponseMessage response) => HttpClientHelper.ReadEventsAsync(response);
 
@@ -75,7 +75,7 @@ namespace GaldaLia.Requests
         }
         internal static HttpClient PhpSession => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> GetUniversalRequest(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
+        internal static Task<HttpResponseMessage> GetUniversalRequest(System.Func<Task<HttpResponseMessage>> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
 
         internal static HttpClient HttpClient => HttpClientHelper.Client;
         internal static HttpClient WebClient3 => HttpClientHelper.Client;
@@ -84,17 +84,17 @@ namespace GaldaLia.Requests
         internal static string GetUrlNotAvailable() => "The site is not available: set the library up first";
         internal static string GetAccessTokenUnavailable() => "The access token is empty: sign in first";
 
-        internal static Task<HttpResponseMessage> Ini_HttpClient_Post_Response_Async(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
+        internal static Task<HttpResponseMessage> Ini_HttpClient_Post_Response_Async(System.Func<Task<HttpResponseMessage>> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
 
-        internal static Task<HttpResponseMessage> ExecuteRequestAsync(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
+        internal static Task<HttpResponseMessage> ExecuteRequestAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
 
-        internal static Task<HttpResponseMessage> ExecuteWithRetry(Task<HttpResponseMessage> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
+        internal static Task<HttpResponseMessage> ExecuteWithRetry(System.Func<Task<HttpResponseMessage>> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
 
         internal static Task<(int apiStatus, object respond)> GetPostsData(HttpResponseMessage response) => HttpClientHelper.ReadPostAsync(response);
 
         internal static Task<HttpResponseMessage> PostAsync(string url, HttpContent content) => HttpClientHelper.Client.PostAsync(url, content);
 
-        internal static Task<HttpResponseMessage> ExecuteWithRetryAsync(Task<HttpResponseMessage> request, int retryCount = 4) =>
+        internal static Task<HttpResponseMessage> ExecuteWithRetryAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount = 4) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
     }
 }

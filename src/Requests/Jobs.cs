@@ -37,8 +37,8 @@ namespace GaldaLia.Requests
 
                     data.AddRange(dict.Select(p => new KeyValuePair<string, string>(p.Key, p.Value)));
 
-                    var stream = File.OpenRead(filePath);
-                    var fileName = filePath.Split('\\').Last();
+                    using var stream = File.OpenRead(filePath);
+                    var fileName = filePath.Split('\\', '/').Last();
                     var extension = filePath.Split('.').Last();
                     var mimeType = MimeTypeMap.GetMimeType(extension);
 
@@ -67,7 +67,7 @@ namespace GaldaLia.Requests
 
                     requestMessage.Headers.Add("X-Requested-With", new[] { "XMLHttpRequest" });
 
-                    var responsed = await Client.GetUniversalRequest(Client.PhpSession.SendAsync(requestMessage), 4);
+                    var responsed = await Client.GetUniversalRequest(() => Client.PhpSession.SendAsync(requestMessage.Copy()), 4);
 
                     var result = await responsed.Content.ReadAsStringAsync();
 

@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                         throw new Exception(UserDetails.BinaryD("ErrorIdException"));
 
                     var boundary = Guid.NewGuid();
-                    var multipartContent = new MultipartFormDataContent(boundary + "")
+                    using var multipartContent = new MultipartFormDataContent(boundary + "")
                     {
                         {new StringContent(UserDetails.GetHash(DE.Js)), "hash" },
                         {new StringContent(productTitle), "product_title" },
@@ -65,7 +65,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("Accept-Encoding", new[] { "gzip,deflate,br" });
 
-                    var response = await (await ApiRequest.RequestDataApiAsync(ApiRequest.Client.SendAsync(request), 4)).Content.ReadAsStringAsync();
+                    var response = await (await ApiRequest.RequestDataApiAsync(() => ApiRequest.Client.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
                     var json = JsonConvert.DeserializeObject<CreateProductObject>(response);
                     if (json != null && json.Status == 200)
                     {
@@ -107,7 +107,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("keyword", keyword),
                         new KeyValuePair<string, string>("distance", distance),
                     });
-                    response = await ApiRequest.RequestDataApiAsync(ApiRequest.Client.PostAsync(WRecourses.GetUrlGetProducts + Current.AccessToken, formContent), 4);
+                    response = await ApiRequest.RequestDataApiAsync(() => ApiRequest.Client.PostAsync(WRecourses.GetUrlGetProducts + Current.AccessToken, formContent), 4);
                     var responseBody = await Task.Run(() => ApiRequest.GetResponseApi(response));
                     return responseBody;
                 }

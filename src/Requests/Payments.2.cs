@@ -36,7 +36,7 @@ namespace GaldaLia.Requests
 
                     var request = new FormUrlEncodedContent(data);
                     var client = ApiClient.Http;
-                    var response = await ApiClient.RetryAsync(client.PostAsync(InitializeBriteRio.Api.PaySeraUrl + Current.AccessToken, request), 4);
+                    var response = await ApiClient.RetryAsync(() => client.PostAsync(InitializeBriteRio.Api.PaySeraUrl + Current.AccessToken, request), 4);
                     var response1 = await response.Content.ReadAsStringAsync();
                     var objectData = JsonConvert.DeserializeObject<InitializePaymentObject>(response1);
                     if (objectData is {Status: 200})
@@ -81,7 +81,7 @@ namespace GaldaLia.Requests
 
                     var request1 = new FormUrlEncodedContent(data);
                     var client = ApiClient.Http;
-                    var response = await ApiClient.RetryAsync(client.PostAsync(InitializeBriteRio.Api.PaySeraUrl + Current.AccessToken, request1), 4);
+                    var response = await ApiClient.RetryAsync(() => client.PostAsync(InitializeBriteRio.Api.PaySeraUrl + Current.AccessToken, request1), 4);
                     var response1 = await response.Content.ReadAsStringAsync();
                     var objectData = JsonConvert.DeserializeObject<MessageObject>(response1);
                     if (objectData is {Status: 200})
@@ -136,7 +136,7 @@ namespace GaldaLia.Requests
 
                     var request = new FormUrlEncodedContent(data);
                     var client = ApiClient.Http;
-                    var response = await ApiClient.RetryAsync(client.PostAsync(InitializeBriteRio.Api.StripeUrl + Current.AccessToken, request), 4);
+                    var response = await ApiClient.RetryAsync(() => client.PostAsync(InitializeBriteRio.Api.StripeUrl + Current.AccessToken, request), 4);
                     var response1 = await response.Content.ReadAsStringAsync();
                     var objectData = JsonConvert.DeserializeObject<MessageObject>(response1);
                     if (objectData is {Status: 200})

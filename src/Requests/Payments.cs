@@ -43,9 +43,9 @@ namespace GaldaLia.Requests
                         entries.Add(new KeyValuePair<string, string>("wo_wallet", paymentType));
                     }
 
-                    var fileName = pathImage.Split('\\').Last();
+                    var fileName = pathImage.Split('\\', '/').Last();
                     var type = MimeTypeMap.GetMimeType(pathImage.Split('.').Last());
-                    var streamContent = new StreamContent(File.OpenRead(pathImage));
+                    using var streamContent = new StreamContent(File.OpenRead(pathImage));
                     streamContent.Headers.ContentType = new MediaTypeHeaderValue(type);
                     streamContent.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")
                     {
@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("Access-Control-Allow-Origin", new[] { "*" });
 
-                    var respond = await ApiRequest.ApplyRequest(ApiRequest.HttpClient.SendAsync(request), 4);
+                    var respond = await ApiRequest.ApplyRequest(() => ApiRequest.HttpClient.SendAsync(request.Copy()), 4);
                     var releases = await respond.Content.ReadAsStringAsync();
                     if (string.IsNullOrEmpty(releases)) return (404, "Try again, Error: " + releases);
                     if (JObject.Parse(releases)["api_status"]?.ToString() == "200")

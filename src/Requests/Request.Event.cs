@@ -41,7 +41,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("event_end_time", eventEndTime),
                     };
 
-                    var multiPostContent = new MultipartFormDataContent(Guid.NewGuid().ToString());
+                    using var multiPostContent = new MultipartFormDataContent(Guid.NewGuid().ToString());
                     foreach (var keyValuePair in values)
                     {
                         multiPostContent.Add(new StringContent(keyValuePair.Value), keyValuePair.Key);
@@ -50,7 +50,7 @@ namespace GaldaLia.Requests
                     if (!string.IsNullOrEmpty(filePath) && !filePath.Contains("http"))
                     {
                         var fs = File.OpenRead(filePath);
-                        string nameFile = filePath.Split('\\').Last();
+                        string nameFile = filePath.Split('\\', '/').Last();
                         var mimeType = MimeTypeMap.GetMimeType(filePath.Split('\\').Last().Split('.').Last());
 
                         var streamContent = new StreamContent(fs);
@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
 
                     request.Headers.Add("User-Agent", new List<string> { "Mozilla/5.0 (Windows NT 6.1) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/41.0.2228.0 Safari/537.36" });
 
-                    var respond = await (await RetryAsync(ClientUpload.SendAsync(request), 4)).Content.ReadAsStringAsync();
+                    var respond = await (await RetryAsync(() => ClientUpload.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<EditEventObject>(respond);
                     if (data != null && data.Status == 200)
                     {
@@ -101,7 +101,7 @@ namespace GaldaLia.Requests
                        new KeyValuePair<string, string>("event_id", eventId)
                     });
 
-                    var response = await RetryAsync(ClientUpload.PostAsync(InitializeWoWonder.WoWonderTools.GetEventByIdUrl + Current.AccessToken, formContent), 4);
+                    var response = await RetryAsync(() => ClientUpload.PostAsync(InitializeWoWonder.WoWonderTools.GetEventByIdUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetEventByIdObject>(respond);

@@ -31,7 +31,7 @@ namespace GaldaLia.Requests
                        new KeyValuePair<string, string>("offset", offset)
                     });
 
-                    var response = await RetryAsync(ClientUpload.PostAsync(InitializeWoWonder.WoWonderTools.FundingUrl + Current.AccessToken, formContent), 4);
+                    var response = await RetryAsync(() => ClientUpload.PostAsync(InitializeWoWonder.WoWonderTools.FundingUrl + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => WoWonderApi(response));
                 }
                 catch (Exception e)
@@ -59,7 +59,7 @@ namespace GaldaLia.Requests
                        new KeyValuePair<string, string>("limit", limit),
                        new KeyValuePair<string, string>("offset", offset)
                     });
-                    var response = await RetryAsync(ClientUpload.PostAsync(InitializeWoWonder.WoWonderTools.FundingUrl + Current.AccessToken, formContent), 4);
+                    var response = await RetryAsync(() => ClientUpload.PostAsync(InitializeWoWonder.WoWonderTools.FundingUrl + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => WoWonderApi(response));
                 }
                 catch (Exception e)

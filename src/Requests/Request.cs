@@ -11,7 +11,7 @@ namespace GaldaLia.Requests
     {
         internal static HttpClient HttpClient => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> WaitAsync(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> WaitAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
         internal static Task<(int apiStatus, object respond)> GetApiResponse(HttpResponseMessage response) => HttpClientHelper.ReadPostAsync(response);

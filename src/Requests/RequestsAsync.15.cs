@@ -37,7 +37,7 @@ namespace GaldaLia.Requests
 
                     var id = Guid.NewGuid().ToString();
                     // Create the multipart data list
-                    var multiPartFormData = new MultipartFormDataContent(id)
+                    using var multiPartFormData = new MultipartFormDataContent(id)
                     {
                         {new StringContent(CacheDatabaseManager.GetAccessToken103()), "access_token"},
                         {new StringContent(productId), "product_id"},

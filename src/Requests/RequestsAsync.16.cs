@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("color", color),
                     });
 
-                    var response = await WebClient.RunWithRetryAsync(WebClient.Client.PostAsync(ApiEndpoints.FunctionChangeChatColor + Current.AccessToken, formContent), 4);
+                    var response = await WebClient.RunWithRetryAsync(() => WebClient.Client.PostAsync(ApiEndpoints.FunctionChangeChatColor + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
@@ -87,7 +87,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_type", userType)
                     });
 
-                    response = await WebClient.RunWithRetryAsync(WebClient.Client
+                    response = await WebClient.RunWithRetryAsync(() => WebClient.Client
                                     .PostAsync(ApiEndpoints.FunctionGetChatUsersNew + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => WebClient.GetChatAsync(response));
 
@@ -115,7 +115,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("server_key", WoWonderTools.A(AppCore.DE.Js)),
                     });
 
-                    var response = await WebClient.RunWithRetryAsync(WebClient.Client.PostAsync(ApiEndpoints.FunctionDeleteMessages + Current.AccessToken, formContent), 4);
+                    var response = await WebClient.RunWithRetryAsync(() => WebClient.Client.PostAsync(ApiEndpoints.FunctionDeleteMessages + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (data != null && data.Status == 200)  return (200, data);
@@ -160,7 +160,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("message_id", messageId),
                     });
 
-                    response = await WebClient.RunWithRetryAsync(WebClient.Client.PostAsync(ApiEndpoints.FunctionFetchUserMessages + Current.AccessToken, formContent), 4);
+                    response = await WebClient.RunWithRetryAsync(() => WebClient.Client.PostAsync(ApiEndpoints.FunctionFetchUserMessages + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => WebClient.FetchUserMessagesAsync(response));
                 }
                 catch (Exception e)
@@ -186,7 +186,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("recipient_id", userId)
                     });
 
-                    var response = await WebClient.RunWithRetryAsync(WebClient.Client.PostAsync(ApiEndpoints.FunctionDeleteConversation + Current.AccessToken, formContent), 4);
+                    var response = await WebClient.RunWithRetryAsync(() => WebClient.Client.PostAsync(ApiEndpoints.FunctionDeleteConversation + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);

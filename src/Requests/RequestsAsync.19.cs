@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("genre", genre),
                         new KeyValuePair<string, string>("country", country),
                     }!);
-                    var response = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrl + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrl + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetMoviesObject>(responseString);
@@ -63,7 +63,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
                     }!);
-                    var response = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetCommentsMoviesObject>(responseString);
@@ -96,7 +96,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
                     }!);
-                    var response = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetCommentsMoviesObject>(responseString);
@@ -128,7 +128,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("movie_id", movieId),
                         new KeyValuePair<string, string>("text", text),
                     }!);
-                    var response = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetCommentsMoviesObject>(responseString);
@@ -161,7 +161,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("comment_id", commentId),
                         new KeyValuePair<string, string>("text", text),
                     }!);
-                    var response = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.APiUrlV2 + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetCommentsMoviesObject>(responseString);

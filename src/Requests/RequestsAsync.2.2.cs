@@ -38,7 +38,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId)
                     });
 
-                    var response = await RestClient.HandleResponseAsync(RestClient.MyClient.PostAsync(Client.Like_Page_Api + Current.AccessToken, values), 4);
+                    var response = await RestClient.HandleResponseAsync(() => RestClient.MyClient.PostAsync(Client.Like_Page_Api + Current.AccessToken, values), 4);
                     var stringResponse = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<LikePageObject>(stringResponse);
@@ -78,7 +78,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId)
                     });
 
-                    var response = await RestClient.HandleResponseAsync(RestClient.MyClient.PostAsync(Client.Get_Page_Data_Api + Current.AccessToken, values), 4);
+                    var response = await RestClient.HandleResponseAsync(() => RestClient.MyClient.PostAsync(Client.Get_Page_Data_Api + Current.AccessToken, values), 4);
                     var stringResponse = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetPageDataObject>(stringResponse);
@@ -118,7 +118,7 @@ namespace GaldaLia.Requests
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(dictionary);
 
-                    var response = await RestClient.HandleResponseAsync(RestClient.MyClient.PostAsync(Client.Update_Page_Data_Api + Current.AccessToken, formContent), 4);
+                    var response = await RestClient.HandleResponseAsync(() => RestClient.MyClient.PostAsync(Client.Update_Page_Data_Api + Current.AccessToken, formContent), 4);
                     var stringResponse = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(stringResponse);
@@ -158,8 +158,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId)
                     };
 
-                    var fileStream = File.OpenRead(filePath);//Add File (StreamContent)
-                    string partName = filePath.Split('\\').Last();
+                    using var fileStream = File.OpenRead(filePath);//Add File (StreamContent)
+                    string partName = filePath.Split('\\', '/').Last();
                     var pictureMimeType = MimeTypeMap.GetMimeType(filePath.Split('.').Last());
                     var fileContent = new StreamContent(fileStream);
                     fileContent.Headers.ContentType = new MediaTypeHeaderValue(pictureMimeType);
@@ -181,7 +181,7 @@ namespace GaldaLia.Requests
                     };
                     requestMessage.Headers.Add("Accept", "application/json");
 
-                    var response = await RestClient.HandleResponseAsync(RestClient.MyClient.SendAsync(requestMessage), 4);
+                    var response = await RestClient.HandleResponseAsync(() => RestClient.MyClient.SendAsync(requestMessage.Copy()), 4);
                     var stringResponse = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(stringResponse);

@@ -40,7 +40,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("comment_id", commentId)
                     });
 
-                    var response = await ApiClient.ExecuteAsync(ApiClient.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
+                    var response = await ApiClient.ExecuteAsync(() => ApiClient.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
@@ -87,6 +87,7 @@ namespace GaldaLia.Requests
 
                     switch (type)
                     {
+                        case "like":
                         case "dislike":
                             list.Add(new KeyValuePair<string, string>("comment_id", p1));
                             break;
@@ -97,7 +98,7 @@ namespace GaldaLia.Requests
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(list);
 
-                    var response = await ApiClient.ExecuteAsync(ApiClient.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
+                    var response = await ApiClient.ExecuteAsync(() => ApiClient.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     if (JObject.Parse(respond)["api_status"]?.ToString() == "200")
@@ -142,7 +143,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("like_type", "like")
                     });
 
-                    var response = await ApiClient.ExecuteAsync(ApiClient.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
+                    var response = await ApiClient.ExecuteAsync(() => ApiClient.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<TypeCodeObject>(respond);
@@ -187,7 +188,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("like_type", "unlike")
                     });
 
-                    var response = await ApiClient.ExecuteAsync(ApiClient.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
+                    var response = await ApiClient.ExecuteAsync(() => ApiClient.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<TypeCodeObject>(respond);

@@ -40,7 +40,7 @@ namespace GaldaLia.Requests
                     //Convert to url format 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(values);
 
-                    var response = await RestClient.HandleResponseAsync(RestClient.MyClient.PostAsync(Client.Delete_Offer_Api + Current.AccessToken, formContent), 4);
+                    var response = await RestClient.HandleResponseAsync(() => RestClient.MyClient.PostAsync(Client.Delete_Offer_Api + Current.AccessToken, formContent), 4);
                     var stringResponse = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageOfferObject>(stringResponse);

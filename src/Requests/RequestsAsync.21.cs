@@ -28,13 +28,13 @@ namespace GaldaLia.Requests
                     var list = new FormUrlEncodedContent(new[]
                     {
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.Core.A(AppCore.DE.Js)),
-                        new KeyValuePair<string, string>("server_key", "9237f0bd6c2e6a22dac9712e3a025f3c"),
+                        new KeyValuePair<string, string>("server_key", InitializeWoWonder.ServerKey),
                         new KeyValuePair<string, string>("fetch", userId),
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await ApiRequest.AwaitResponseAsync(ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.GetPageData + Current.AccessToken, list), 4);
+                    var response = await ApiRequest.AwaitResponseAsync(() => ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.GetPageData + Current.AccessToken, list), 4);
 
                     var result = await Task.Run(() => ApiRequest.ReadJsonStreamAsync(response));
                     return result;
@@ -67,7 +67,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("text", text),
                     });
 
-                    var response = await ApiRequest.AwaitResponseAsync(ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.ReportPage + Current.AccessToken, list), 4);
+                    var response = await ApiRequest.AwaitResponseAsync(() => ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.ReportPage + Current.AccessToken, list), 4);
 
                     var result = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<CodeObject>(result);
@@ -111,10 +111,10 @@ namespace GaldaLia.Requests
                     var list = new FormUrlEncodedContent(new[]
                     {
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.Core.A(AppCore.DE.Js)),
-                        new KeyValuePair<string, string>("server_key", "c93e7fd805e1abbd6f1c4b927fab4ec9"),
+                        new KeyValuePair<string, string>("server_key", InitializeWoWonder.ServerKey),
                     });
 
-                    var response = await ApiRequest.AwaitResponseAsync(ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.GetBoostedPages + Current.AccessToken, list), 4);
+                    var response = await ApiRequest.AwaitResponseAsync(() => ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.GetBoostedPages + Current.AccessToken, list), 4);
 
                     var result = await Task.Run(() => ApiRequest.ReadJsonStreamAsync(response));
                     return result;
@@ -143,12 +143,12 @@ namespace GaldaLia.Requests
                     var list = new FormUrlEncodedContent(new[]
                     {
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.Core.A(AppCore.DE.Js)),
-                        new KeyValuePair<string, string>("server_key", "5740fa99b80288de68a799212b86c9a2"),
+                        new KeyValuePair<string, string>("server_key", InitializeWoWonder.ServerKey),
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await ApiRequest.AwaitResponseAsync(ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.GetRecommendedPages + Current.AccessToken, list), 4);
+                    var response = await ApiRequest.AwaitResponseAsync(() => ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.GetRecommendedPages + Current.AccessToken, list), 4);
 
                     var result = await Task.Run(() => ApiRequest.ReadJsonStreamAsync(response));
                     return result;
@@ -177,13 +177,13 @@ namespace GaldaLia.Requests
                     var list = new FormUrlEncodedContent(new[]
                     {
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.Core.A(AppCore.DE.Js)),
-                        new KeyValuePair<string, string>("server_key", "9237f0bd6c2e6a22dac9712e3a025f3c"),
+                        new KeyValuePair<string, string>("server_key", InitializeWoWonder.ServerKey),
                         new KeyValuePair<string, string>("id",category),
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await ApiRequest.AwaitResponseAsync(ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.GetPageData + Current.AccessToken, list), 4);
+                    var response = await ApiRequest.AwaitResponseAsync(() => ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.GetPageData + Current.AccessToken, list), 4);
 
                     var result = await Task.Run(() => ApiRequest.ReadJsonStreamAsync(response));
                     return result;

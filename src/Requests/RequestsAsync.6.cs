@@ -53,7 +53,7 @@ namespace GaldaLia.Requests
                     if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(Current.ErrorMassageAccessToken);
 
-                    string action = requestAction ? "decline" : "accept";
+                    string action = requestAction ? "accept" : "decline";
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(new[]
                     {

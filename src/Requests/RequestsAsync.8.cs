@@ -33,8 +33,8 @@ namespace GaldaLia.Requests
                     };
                      
 
-                    var fileStreamImage = File.OpenRead(filePath);
-                    var nameFile = filePath.Split('\\').Last();
+                    using var fileStreamImage = File.OpenRead(filePath);
+                    var nameFile = filePath.Split('\\', '/').Last();
                     var mimeType = MimeTypeMap.GetMimeType(filePath.Split('.').Last());
 
                     var stream = new StreamContent(fileStreamImage);
@@ -54,7 +54,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("accept", new[] {"application/json"});
                      
-                    var response = await ApiRequest.RetryAsync(ApiRequest.Client.SendAsync(request), 4);
+                    var response = await ApiRequest.RetryAsync(() => ApiRequest.Client.SendAsync(request.Copy()), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     MessageObject resultObject = JsonConvert.DeserializeObject<MessageObject>(respond);
@@ -89,7 +89,7 @@ namespace GaldaLia.Requests
                     {
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.UserId(DE.Js))
                     });
-                    var response = await ApiRequest.RetryAsync(ApiRequest.Client.PostAsync(InitializeWoWonder.WowonderAPI.BlockedUsersApi + Current.AccessToken, formContent), 4);
+                    var response = await ApiRequest.RetryAsync(() => ApiRequest.Client.PostAsync(InitializeWoWonder.WowonderAPI.BlockedUsersApi + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var resultObject = JsonConvert.DeserializeObject<GetBlockedUsersObject>(respond);
@@ -127,7 +127,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.UserId(DE.Js)),
                         new KeyValuePair<string, string>("contacts", contacts),
                     });
-                    var response = await ApiRequest.RetryAsync(ApiRequest.Client.PostAsync(InitializeWoWonder.WowonderAPI.GetSuggestionApi + Current.AccessToken, formContent), 4);
+                    var response = await ApiRequest.RetryAsync(() => ApiRequest.Client.PostAsync(InitializeWoWonder.WowonderAPI.GetSuggestionApi + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var resultObject = JsonConvert.DeserializeObject<GetUserSuggestionsObject>(respond);
@@ -164,7 +164,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("profile_id", userId),
                         new KeyValuePair<string, string>("fetch", fetch),
                     });
-                    var response = await ApiRequest.RetryAsync(ApiRequest.Client.PostAsync(InitializeWoWonder.WowonderAPI.GetCommunityApi + Current.AccessToken, formContent), 4);
+                    var response = await ApiRequest.RetryAsync(() => ApiRequest.Client.PostAsync(InitializeWoWonder.WowonderAPI.GetCommunityApi + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var resultObject = JsonConvert.DeserializeObject<GetCommunityObject>(respond);

@@ -35,7 +35,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await Client.ExecuteWithRetry(Client.HttpClient.PostAsync(InitializeWoWonder.Endpoints.GetPostByTypeUrl + Current.AccessToken, formContent), 4);
+                    var response = await Client.ExecuteWithRetry(() => Client.HttpClient.PostAsync(InitializeWoWonder.Endpoints.GetPostByTypeUrl + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => Client.GetPostsData(response));
                 }
                 catch (Exception e)
@@ -63,7 +63,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await Client.ExecuteWithRetry(Client.HttpClient.PostAsync(InitializeWoWonder.Endpoints.GetAlbumsUrl + Current.AccessToken, formContent), 4);
+                    var response = await Client.ExecuteWithRetry(() => Client.HttpClient.PostAsync(InitializeWoWonder.Endpoints.GetAlbumsUrl + Current.AccessToken, formContent), 4);
                     var stringContent = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetAlbumsObject>(stringContent);
                     if (data != null && data.Status == 200)
@@ -112,7 +112,7 @@ namespace GaldaLia.Requests
                                 long_textstr += "'" + id + "',";
                                 finalInt = long_textstr.Length;
 
-                                if (finalCountLong == postAttachments.Count + a)
+                                if (finalCountLong == a + 1)
                                 {
                                     long_textstr = long_textstr.Remove(finalInt - 1, 1);
                                     break;
@@ -193,7 +193,7 @@ namespace GaldaLia.Requests
                                 long_textstr += "'" + id + "',";
                                 finalInt = long_textstr.Length;
 
-                                if (finalCountLong == postAttachments.Count + a)
+                                if (finalCountLong == a + 1)
                                 {
                                     long_textstr = long_textstr.Remove(finalInt - 1, 1);
                                     break;

@@ -41,11 +41,11 @@ namespace GaldaLia.Requests
                     var content = new FormUrlEncodedContent(values);
 
                     //Sending a request to a server
-                    var response = await PollyContext.RunAsync(PollyContext.Client.PostAsync(UrlLinkHelper.Comments + Current.AccessToken, content), 4);
+                    var response = await PollyContext.RunAsync(() => PollyContext.Client.PostAsync(UrlLinkHelper.Comments + Current.AccessToken, content), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     dynamic jem = JObject.Parse(respond);
-                    var check = jem["status"]?.ToString() ?? default(string);
+                    var check = jem["api_status"]?.ToString() ?? default(string);
                     if (check == "200") //success
                     {
                         var respondObject = JsonConvert.DeserializeObject<CodeObject>(respond);
@@ -94,7 +94,7 @@ namespace GaldaLia.Requests
                     var content = new FormUrlEncodedContent(values);
 
                     //Sending a request to a server
-                    var response = await PollyContext.RunAsync(PollyContext.Client.PostAsync(UrlLinkHelper.Comments + Current.AccessToken, content), 4);
+                    var response = await PollyContext.RunAsync(() => PollyContext.Client.PostAsync(UrlLinkHelper.Comments + Current.AccessToken, content), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     dynamic jem = JObject.Parse(respond);
@@ -144,7 +144,7 @@ namespace GaldaLia.Requests
                     var content = new FormUrlEncodedContent(values);
 
                     //Sending a request to a server
-                    var response = await PollyContext.RunAsync(PollyContext.Client.PostAsync(UrlLinkHelper.Comments + Current.AccessToken, content), 4);
+                    var response = await PollyContext.RunAsync(() => PollyContext.Client.PostAsync(UrlLinkHelper.Comments + Current.AccessToken, content), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     dynamic jem = JObject.Parse(respond);
@@ -185,7 +185,7 @@ namespace GaldaLia.Requests
                     var content = new FormUrlEncodedContent(values);
 
                     //Sending a request to a server
-                    var response = await PollyContext.RunAsync(PollyContext.Client.PostAsync(UrlLinkHelper.CommentReport + Current.AccessToken, content), 4);
+                    var response = await PollyContext.RunAsync(() => PollyContext.Client.PostAsync(UrlLinkHelper.CommentReport + Current.AccessToken, content), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     dynamic jem = JObject.Parse(respond);

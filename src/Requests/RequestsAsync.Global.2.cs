@@ -77,7 +77,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset)
                     });
-                    var response = await HttpClientFactory.PostAsync(WebsiteUrl + API.v1 + Path.GlobalPath.Wallet.GetPaymentHistory + Current.AccessToken, formContent);
+                    var response = await HttpClientFactory.PostAsync(WebsiteUrl + API.v1 + Path.GlobalPath.User.GetUserData + Current.AccessToken, formContent);
                     string respond = await response.Content.ReadAsStringAsync();
 
                     //Here i am using Newtonsoft as Json serializer Newtonsoft.Json.JsonConvert.DeserializeObject

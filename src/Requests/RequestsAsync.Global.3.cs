@@ -25,7 +25,7 @@ namespace GaldaLia.Requests
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.Q(AppCore.DE.Js)))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("Text_Login_ERROR_Code_400"));
 
-                    var multi = new MultipartFormDataContent(Guid.NewGuid().ToString()); 
+                    using var multi = new MultipartFormDataContent(Guid.NewGuid().ToString()); 
                     multi.Add(new StringContent(InitializeWoWonder.Tools.A(AppCore.DE.Js)), "access_token");
                     multi.Add(new StringContent(name), "name");
                     multi.Add(new StringContent(message), "message");  

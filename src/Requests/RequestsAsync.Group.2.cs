@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("password", password),
                     });
 
-                    var respond = await WoWonderTools.AwaitWithPolicyAsync(WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.DeleteGroup + Current.AccessToken, formContent), 4);
+                    var respond = await WoWonderTools.AwaitWithPolicyAsync(() => WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.DeleteGroup + Current.AccessToken, formContent), 4);
                     string result = await respond.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(result);
@@ -70,7 +70,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_id", userId),
                     });
 
-                    var respond = await WoWonderTools.AwaitWithPolicyAsync(WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.GroupAdd + Current.AccessToken, formContent), 4);
+                    var respond = await WoWonderTools.AwaitWithPolicyAsync(() => WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.GroupAdd + Current.AccessToken, formContent), 4);
                     string result = await respond.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(result);
@@ -108,7 +108,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var respond = await WoWonderTools.AwaitWithPolicyAsync(WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.GetGroups + Current.AccessToken, formContent), 4);
+                    var respond = await WoWonderTools.AwaitWithPolicyAsync(() => WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.GetGroups + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => WoWonderTools.ValidateOAuthJsonAsync(respond));
                 }
                 catch (Exception exception)
@@ -138,7 +138,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var respond = await WoWonderTools.AwaitWithPolicyAsync(WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.GetGroups + Current.AccessToken, formContent), 4);
+                    var respond = await WoWonderTools.AwaitWithPolicyAsync(() => WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.GetGroups + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => WoWonderTools.ValidateOAuthJsonAsync(respond));
                 }
                 catch (Exception exception)
@@ -169,7 +169,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var respond = await WoWonderTools.AwaitWithPolicyAsync(WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.GetGroups + Current.AccessToken, formContent), 4);
+                    var respond = await WoWonderTools.AwaitWithPolicyAsync(() => WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.GetGroups + Current.AccessToken, formContent), 4);
                     return await Task.Run(() => WoWonderTools.ValidateOAuthJsonAsync(respond));
                 }
                 catch (Exception exception)

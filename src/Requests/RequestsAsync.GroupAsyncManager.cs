@@ -33,8 +33,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("access_token", WoWonderTools.GetAccessToken()),
                         new KeyValuePair<string, string>("group_id", groupId),
                     };
-                    var stream = File.OpenRead(filePath);
-                    var file = filePath.Split('\\').Last();
+                    using var stream = File.OpenRead(filePath);
+                    var file = filePath.Split('\\', '/').Last();
                     var fileMime = MimeTypeMap.GetMimeType(filePath.Split('.').Last());
                     var streamContent = new StreamContent(stream);
                     streamContent.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(fileMime);
@@ -54,7 +54,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("User-Agent", new[] { WoWonderTools.GetAppCurrentVersion() });
 
-                    var respond = await (await RestService.WithTimeout(RestService.Api.SendAsync(request), 4)).Content.ReadAsStringAsync();
+                    var respond = await (await RestService.WithTimeout(() => RestService.Api.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (data != null && data.Status == 200)
                     {
@@ -88,8 +88,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("group_id", groupId),
                     };
 					
-					var stream = File.OpenRead(filePath);
-			        var file = filePath.Split('\\').Last();
+					using var stream = File.OpenRead(filePath);
+			        var file = filePath.Split('\\', '/').Last();
 			        var fileMime = MimeTypeMap.GetMimeType(filePath.Split('.').Last());
 			        var streamContent = new StreamContent(stream);
 			        streamContent.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(fileMime);
@@ -104,13 +104,13 @@ namespace GaldaLia.Requests
                     };
                     var request = new HttpRequestMessage
                     {
-                        RequestUri = new Uri(WoWonderTools.GetMainApiDomain() + ApiEndPoints.UpdateGroupAvatar + Current.AccessToken),
+                        RequestUri = new Uri(WoWonderTools.GetMainApiDomain() + ApiEndPoints.UpdateGroupCover + Current.AccessToken),
                         Method = HttpMethod.Post,
                         Content = multipartFormDataContent
                     };
                     request.Headers.Add("User-Agent", new[] { WoWonderTools.GetAppCurrentVersion() });
 
-                    var respond = await (await RestService.WithTimeout(RestService.Api.SendAsync(request), 4)).Content.ReadAsStringAsync();
+                    var respond = await (await RestService.WithTimeout(() => RestService.Api.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (data != null && data.Status == 200)
                     {
@@ -147,7 +147,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("privacy", privacy),
                     });
 
-                    var response = await RestService.WithTimeout(RestService.Api.PostAsync(WoWonderTools.GetMainApiDomain() + ApiEndPoints.CreateGroup + Current.AccessToken, formContent), 4);
+                    var response = await RestService.WithTimeout(() => RestService.Api.PostAsync(WoWonderTools.GetMainApiDomain() + ApiEndPoints.CreateGroup + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<CreateGroupObject>(respond);
                     if (data != null && data.Status == 200)
@@ -184,7 +184,7 @@ namespace GaldaLia.Requests
                         requestAction ? new KeyValuePair<string, string>("type", "accept") : new KeyValuePair<string, string>("type", "decline")
                     });
 
-                    var response = await RestService.WithTimeout(RestService.Api.PostAsync(WoWonderTools.GetMainApiDomain() + ApiEndPoints.JoinRequestAction + Current.AccessToken, formContent), 4);
+                    var response = await RestService.WithTimeout(() => RestService.Api.PostAsync(WoWonderTools.GetMainApiDomain() + ApiEndPoints.JoinRequestAction + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetGroupJoinRequestsObject>(respond);
                     if (data != null && data.Status == 200)

@@ -11,7 +11,7 @@ namespace GaldaLia.Requests
         {
             internal static HttpClient Api_Client => HttpClientHelper.Client;
 
-            internal static Task<HttpResponseMessage> ExecuteAsync(Task<HttpResponseMessage> request, int retryCount) =>
+            internal static Task<HttpResponseMessage> ExecuteAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
                 HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
         }
 
@@ -25,10 +25,10 @@ namespace GaldaLia.Requests
             {
             }
 
-            internal static Task<HttpResponseMessage> ExecuteWithRetryAsync(Task<HttpResponseMessage> request, int retryCount) =>
+            internal static Task<HttpResponseMessage> ExecuteWithRetryAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
                 HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
-            internal static Task<HttpResponseMessage> RunRequestAsync(Task<HttpResponseMessage> request, int retryCount) =>
+            internal static Task<HttpResponseMessage> RunRequestAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
                 HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
             internal static Task<HttpResponseMessage> PostResponse(string url, HttpContent content) => Client.PostAsync(url, content);

@@ -28,7 +28,7 @@ namespace GaldaLia.Requests
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(DE.Js)))
                         throw new Exception(InitializeWoWonder.Core.BinaryD("string.Api_Posts_PostAsync"));
 
-                    var requestContent = new MultipartFormDataContent(Guid.NewGuid().ToString())
+                    using var requestContent = new MultipartFormDataContent(Guid.NewGuid().ToString())
                     {
                         {new StringContent(InitializeWoWonder.Core.A(DE.Js)), "access_token"},  
                         {new StringContent(textContent), "text"},
@@ -125,7 +125,7 @@ namespace GaldaLia.Requests
                     };
 
                     request.Headers.Add("Cookie", new[] { "<cookie>" });
-                    var response = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.SendAsync(request), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4);
                     var jsonObject = await response.Content.ReadAsStringAsync();
 
                     if (mimeType != null && mimeType.Contains("gif"))
@@ -171,7 +171,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("post_id", postId),
                     });
 
-                    var response = await HttpClientHelper.ExecuteWithRetryAsync(HttpClientHelper.Client.PostAsync(InitializeWoWonder.PostsTypeObject.HidePost + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.PostsTypeObject.HidePost + Current.AccessToken, formContent), 4);
                     var jsonObject = await response.Content.ReadAsStringAsync();
 
                     var dataObjects = JsonConvert.DeserializeObject<MessageObject>(jsonObject);

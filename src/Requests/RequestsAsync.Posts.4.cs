@@ -25,7 +25,7 @@ namespace GaldaLia.Requests
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPi.Q(AppCore.Config.ServerKey)))
                         throw new Exception(InitializeWoWonder.WoWonderAPi.BinaryD("x13061816000A572D1315151E03160B00000316"));
 
-                    var multiPartContent = new MultipartFormDataContent(Guid.NewGuid().ToString())
+                    using var multiPartContent = new MultipartFormDataContent(Guid.NewGuid().ToString())
                     {
                         { new StringContent(InitializeWoWonder.WoWonderAPi.A(AppCore.Config.ServerKey)), "x0F061C07160B1F13171A1C000B1013" },
                         { new StringContent("html"), "x030E100B16100F00031B0B1F030E0111" },
@@ -50,7 +50,7 @@ namespace GaldaLia.Requests
                         Content = multiPartContent,
                     };
                     request.Headers.Add("x181C1903171E", "x4E05091600171F11170D0110150017000F37001F160D1C150010481F1B130E092F2A091503");
-                    var response = await HttpRequestHelper.ExecuteAsync(HttpRequestHelper.Client.SendAsync(request), 4);
+                    var response = await HttpRequestHelper.ExecuteAsync(() => HttpRequestHelper.Client.SendAsync(request.Copy()), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<CheckCommentsLiveObject>(respond);
                     if (data != null && data.Status == 200)

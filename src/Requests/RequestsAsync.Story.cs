@@ -23,7 +23,7 @@ namespace GaldaLia.Requests
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPi.Q(AppCore.Config.ServerKey)))
                         throw new Exception(InitializeWoWonder.WoWonderAPi.BinaryD("x13061816000A572D1315151E03160B00000316"));
 
-                    var multiPartContent = new MultipartFormDataContent(Guid.NewGuid().ToString())
+                    using var multiPartContent = new MultipartFormDataContent(Guid.NewGuid().ToString())
                     {
                         { new StringContent(InitializeWoWonder.WoWonderAPi.A(AppCore.Config.ServerKey)), InitializeWoWonder.WoWonderAPi.BinaryD("x0F061C07160B1F13171A1C000B1013") },
                         { new StringContent(InitializeWoWonder.WoWonderAPi.BinaryD("x131B1C701558")), InitializeWoWonder.WoWonderAPi.BinaryD("x08070B1011180D13") },
@@ -62,6 +62,9 @@ namespace GaldaLia.Requests
                     {
                         multiPartContent.Add(new StringContent(InitializeWoWonder.WoWonderAPi.BinaryD("x13040A060E13570C020B1C57181F1B060B")), InitializeWoWonder.WoWonderAPi.BinaryD("x1708191700231100171A0D36010D1A0A1F162F0012010F1B0515"));
                     }
+
+                    foreach (var file in dictionary)
+                        multiPartContent.Add(new StreamContent(System.IO.File.OpenRead(file.Value)), file.Key, System.IO.Path.GetFileName(file.Value));
 
                     var request = new HttpRequestMessage()
                     {
@@ -102,7 +105,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("x121807093E0E82b3c06f", storyId)
                     });
 
-                    var respond = await (await HttpRequestHelper.ExecuteAsync(HttpRequestHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.DeleteStory + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var respond = await (await HttpRequestHelper.ExecuteAsync(() => HttpRequestHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.DeleteStory + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (data != null && data.Status == 200)
                         return (200, data);
@@ -135,7 +138,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("x1E0F1710160E", offset)
                     });
 
-                    var respond = await (await HttpRequestHelper.ExecuteAsync(HttpRequestHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GetUserStories + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var respond = await (await HttpRequestHelper.ExecuteAsync(() => HttpRequestHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GetUserStories + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetUserStoriesObject>(respond);
                     if (data != null && data.Status == 200)
                         return (200, data);
@@ -166,7 +169,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("x121807093E0E82b3c06f", p0)
                     });
 
-                    var respond = await (await HttpRequestHelper.ExecuteAsync(HttpRequestHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GetStoryById + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var respond = await (await HttpRequestHelper.ExecuteAsync(() => HttpRequestHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GetStoryById + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetStoryByIdObject>(respond);
                     if (data != null && data.Status == 200)
                         return (200, data);

@@ -29,7 +29,7 @@ namespace GaldaLia.Requests
                     if (string.IsNullOrEmpty(InitializeWoWonder.ConfigWoWonder.Q(AppCore.DE.Js)))
                         throw new Exception(InitializeWoWonder.ConfigWoWonder.BinaryD("87\u007f|jg\\,^,-6 S|g'{~okx f~rficz{FJRamyu\u007fJYd', \u0004!\u0004.t\u0003\u0004", 41440));
 
-                    var data = new MultipartFormDataContent(Guid.NewGuid().ToString())
+                    using var data = new MultipartFormDataContent(Guid.NewGuid().ToString())
                     {
                         { new StringContent(InitializeWoWonder.ConfigWoWonder.A(AppCore.DE.Js)), "device_id" },
                         { new StringContent("YOUR_SERVER_KEY"), "server_key" },
@@ -90,7 +90,7 @@ namespace GaldaLia.Requests
                     if (string.IsNullOrEmpty(InitializeWoWonder.ConfigWoWonder.Q(AppCore.DE.Js)))
                         throw new Exception(InitializeWoWonder.ConfigWoWonder.BinaryD("\u00014?#\u0007;\u001f%v%7fw\u000b%\u0002kdbb7\u001c.\u007fr*u*~q4u*3.4EHPg~'Jt9\u001f|\"\u000f\u001f\u0019", 44145));
 
-                    var data = new MultipartFormDataContent(Guid.NewGuid().ToString())
+                    using var data = new MultipartFormDataContent(Guid.NewGuid().ToString())
                     {
                         { new StringContent(InitializeWoWonder.ConfigWoWonder.A(AppCore.DE.Js)), "device_id" },
                         { new StringContent("YOUR_SERVER_KEY"), "server_key" },

@@ -10,7 +10,7 @@ namespace GaldaLia.Requests
     {
         internal static HttpClient Client => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> WithRetryAsync(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> WithRetryAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
         internal static Task<(int apiStatus, object respond)> ResponseWebAvatar(HttpResponseMessage response) => HttpClientHelper.ReadPagesAsync(response);

@@ -8,7 +8,7 @@ namespace GaldaLia.Requests
     /// </summary>
     internal static class RequestsAsyncHandler
     {
-        internal static Task<HttpResponseMessage> SendApiRequestAsync(Task<HttpResponseMessage> request) => HttpClientHelper.ExecuteWithRetryAsync(request);
+        internal static Task<HttpResponseMessage> SendApiRequestAsync(System.Func<Task<HttpResponseMessage>> request) => HttpClientHelper.ExecuteWithRetryAsync(request);
 
         internal static Task<(int apiStatus, object respond)> ResponseResult(HttpResponseMessage response) => HttpClientHelper.ReadSearchAsync(response);
     }

@@ -10,7 +10,7 @@ namespace GaldaLia.Requests
     {
         internal static HttpClient Client => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> ExecuteAsync(Task<HttpResponseMessage> request, int retryCount = 4) =>
+        internal static Task<HttpResponseMessage> ExecuteAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount = 4) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
     }
 }

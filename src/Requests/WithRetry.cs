@@ -7,6 +7,6 @@ namespace GaldaLia.Requests
     internal static class WithRetry
     {
         internal static Task<HttpResponseMessage> RunAsync(Func<Task<HttpResponseMessage>> request, int retryCount) =>
-            HttpClientHelper.ExecuteWithRetryAsync(request(), retryCount);
+            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
     }
 }

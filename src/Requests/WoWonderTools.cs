@@ -40,7 +40,7 @@ namespace GaldaLia.Requests
 
         internal static HttpClient Client => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> AwaitWithPolicyAsync(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> AwaitWithPolicyAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
         internal static Task<(int apiStatus, object respond)> ValidateOAuthJsonAsync(HttpResponseMessage response) =>

@@ -7,7 +7,7 @@ namespace GaldaLia.Requests_Async
     {
         internal static HttpClient MyClient => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> HandleResponseAsync(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> HandleResponseAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
     }
 }

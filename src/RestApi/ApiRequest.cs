@@ -12,7 +12,7 @@ namespace GaldaLia.RestApi
         internal const string _read = "Read";
         internal const string _textException = "Error: ";
 
-        internal static Task<HttpResponseMessage> SendRequestAsync(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> SendRequestAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
         internal static class API_Request

@@ -27,9 +27,11 @@ namespace StandIn
         private static JObject Own(Call c, Dictionary<string, string> record, System.Func<JObject> act) =>
             record["user_id"] == c.UserId ? act() : Error(400, "Not your comment");
 
+        /// <summary>Adds the form's files to the album; a form that lists its photos ("['postPhotos0',...]") adds only those it names.</summary>
         private static JObject Album(Call c, Dictionary<string, string> album)
         {
-            album["album_photos"] = string.Join("\n", new[] { album.GetValueOrDefault("album_photos"), Described(c.Files) }.Where(p => !string.IsNullOrEmpty(p)));
+            var files = c.Files.Where(f => c.Field("photos") == null || c.Field("photos").Contains("'" + f.Name + "'"));
+            album["album_photos"] = string.Join("\n", new[] { album.GetValueOrDefault("album_photos"), Described(files) }.Where(p => !string.IsNullOrEmpty(p)));
             return Ok(new JObject { ["data"] = ShowAlbum(album) });
         }
 
@@ -62,8 +64,8 @@ namespace StandIn
                 return Message("Reacted");
             }) },
             ["/api/get-post-reactions"] = new Route { Handle = c => OnComment(c, (collection, record) => Reactions(c, record["id"])) },
-            ["/api/comments|dislike"] = new Route { Handle = c => OnComment(c, (collection, record) => { Toggle(c, "comment_dislikes", "user_id", c.UserId, "comment_id", record["id"]); return new JObject { ["status"] = 200, ["api_status"] = 200 }; }) },
-            ["/api/comments|undislike"] = new Route { Handle = c => OnComment(c, (collection, record) => { c.Store.All("comment_dislikes").RemoveAll(d => d["user_id"] == c.UserId && d["comment_id"] == record["id"]); return new JObject { ["status"] = 200, ["api_status"] = 200 }; }) },
+            ["/api/comments|dislike"] = new Route { Handle = c => OnComment(c, (collection, record) => { Toggle(c, "comment_dislikes", "user_id", c.UserId, "comment_id", record["id"]); return Ok(new JObject()); }) },
+            ["/api/comments|undislike"] = new Route { Handle = c => OnComment(c, (collection, record) => { c.Store.All("comment_dislikes").RemoveAll(d => d["user_id"] == c.UserId && d["comment_id"] == record["id"]); return Ok(new JObject()); }) },
             ["/api/comments|edit"] = new Route { Handle = c => OnComment(c, (collection, record) => Own(c, record, () => { record["text"] = c.Field("text"); return Ok(new JObject()); })) },
             ["/api/comments|edit_reply"] = new Route { Handle = c => OnComment(c, (collection, record) => Own(c, record, () => { record["text"] = c.Field("text"); return Ok(new JObject()); })) },
             ["/api/comments|delete"] = new Route { Handle = c => OnComment(c, (collection, record) => Own(c, record, () => { c.Store.Remove(collection, record); return Ok(new JObject()); })) },

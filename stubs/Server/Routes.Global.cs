@@ -89,7 +89,7 @@ namespace StandIn
         private static Dictionary<string, Route> GlobalRoutes => new Dictionary<string, Route>
         {
             ["/api/global-search"] = new Route { Handle = Search },
-            ["/api/get-payment-history|random_users"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("users").Where(u => u["id"] != c.UserId), ShowUser) }) },
+            ["/api/get-user-data|random_users"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, c.Store.All("users").Where(u => u["id"] != c.UserId), ShowUser) }) },
             ["/api/get-user-data|get_user_data"] = new Route { Handle = c => c.Store.Find("users", "username", c.Field("fetch")) is { } u ? Ok(new JObject { ["user_data"] = ShowUser(u) }) : Error(400, "User not found") },
             ["/api/get-friends-birthday"] = new Route { Handle = c => Ok(new JObject { ["data"] = List(c, Following(c, c.UserId).Where(u => u.GetValueOrDefault("birthday", "").EndsWith(DateTime.Today.ToString("-MM-dd"))), ShowUser) }) },
             ["/api/fetch-last-activities"] = new Route { Handle = c => Ok(new JObject { ["activities"] = List(c, c.Store.All("activities").Where(a => Linked(c, "follows", "follower_id", c.UserId, "following_id").Contains(a["user_id"]))) }) },

@@ -63,6 +63,14 @@ namespace StandIn
             return Ok(new JObject { ["data"] = new JArray(Records(c, "users", Linked(c, "group_requests", "group_id", group["id"], "user_id")).Select(ShowUser)) });
         });
 
+        /// <summary>Keeps the file sent under the field's name as the group's image of that name, with its size.</summary>
+        private static JObject GroupImage(Call c, string field) => AsOwner(c, g =>
+        {
+            foreach (var f in c.Files.Where(f => f.Name == field))
+                (g[field], g[field + "_size"]) = (f.FileName, f.Size.ToString());
+            return Message("Group updated");
+        });
+
         private static JObject ListGroups(Call c, IEnumerable<Dictionary<string, string>> groups) => Ok(new JObject { ["data"] = List(c, groups, g => ShowGroup(c, g)) });
 
         private static Dictionary<string, Route> GroupRoutes => new Dictionary<string, Route>
@@ -70,7 +78,8 @@ namespace StandIn
             ["/api/create-group"] = new Route { Handle = CreateGroup },
             ["/api/get-group-data"] = new Route { Handle = c => FindGroup(c) is { } g ? Ok(new JObject { ["group_data"] = ShowGroup(c, g) }) : Error(400, "Group not found") },
             ["/api/update-group-data"] = new Route { Handle = c => AsOwner(c, g => { Update(c, g, "group_id"); return Message("Group updated"); }) },
-            ["/api/update-group-avatar"] = new Route { Handle = c => AsOwner(c, g => { foreach (var f in c.Files) { g[f.Name] = f.FileName; g[f.Name + "_size"] = f.Size.ToString(); } return Message("Group updated"); }) },
+            ["/api/update-group-avatar"] = new Route { Handle = c => GroupImage(c, "avatar") },
+            ["/api/update-group-cover"] = new Route { Handle = c => GroupImage(c, "cover") },
             ["/api/delete-group"] = new Route { Handle = c => AsOwner(c, g => Me(c).GetValueOrDefault("password") == c.Field("password") && c.Store.Remove("groups", g) ? Message("Group deleted") : Error(400, "Wrong password")) },
             ["/api/report-group"] = new Route { Handle = c => c.Store.Find("groups", "id", c.Field("page_id")) is { } g ? Ok(new JObject { ["report_id"] = c.Store.Add("group_reports", new Dictionary<string, string> { ["group_id"] = g["id"], ["user_id"] = c.UserId, ["text"] = c.Field("text") })["id"] }) : Error(400, "Group not found") },
             ["/api/join-group"] = new Route { Handle = JoinGroup },

@@ -53,16 +53,12 @@ namespace StandIn
             ["/api/get-comment-article|comment"] = new Route { Handle = c => NewComment(c, "article_comments", "article_id", "articles") },
             ["/api/get-comment-article|comment_reply"] = new Route { Handle = c => NewComment(c, "article_comments", "article_id", "articles") },
             ["/api/blog-comments|delete"] = new Route { Handle = c => DeleteComment(c, "article_comments") },
-            ["/api/blog-comments|like"] = new Route { Handle = c =>
+            ["/api/blog-comments|like"] = new Route { Handle = c => c.Field("reaction") == null ? LikeComment(c, "article_comments", "like") : OnComment(c, "article_comments", comment =>
             {
-                if (c.Field("comment_id") != null)
-                    return LikeComment(c, "article_comments", "like");
-                if (c.Store.Find("articles", "id", c.Field("article_id")) is not { } article)
-                    return Error(400, "Article not found");
-                c.Store.All("article_reactions").RemoveAll(r => r["article_id"] == article["id"] && r["user_id"] == c.UserId);
-                c.Store.Add("article_reactions", new Dictionary<string, string> { ["article_id"] = article["id"], ["user_id"] = c.UserId, ["reaction"] = c.Field("reaction") });
-                return Ok(new JObject { ["reactions"] = c.Store.All("article_reactions").Count(r => r["article_id"] == article["id"]).ToString() });
-            } },
+                c.Store.All("article_comment_reactions").RemoveAll(r => r["comment_id"] == comment["id"] && r["user_id"] == c.UserId);
+                c.Store.Add("article_comment_reactions", new Dictionary<string, string> { ["comment_id"] = comment["id"], ["user_id"] = c.UserId, ["reaction"] = c.Field("reaction") });
+                return Ok(new JObject { ["reactions"] = c.Store.All("article_comment_reactions").Count(r => r["comment_id"] == comment["id"]).ToString() });
+            }) },
             ["/api/blog-comments|dislike"] = new Route { Handle = c => LikeComment(c, "article_comments", "dislike") },
             ["/api/blog-comments|reply"] = new Route { Handle = c => NewComment(c, "article_comments", "article_id", "articles") },
         };

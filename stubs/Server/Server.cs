@@ -21,6 +21,9 @@ namespace StandIn
 
         public Store Store { get; } = new Store();
         public string Address { get; private set; }
+
+        /// <summary>How many of the next requests to answer 503, as a busy server does, before it serves again.</summary>
+        public int Unavailable { get; set; }
         public string Data => new JObject { ["url"] = Address, ["server_key"] = "stand-in", ["is_extended"] = false }.ToString(Newtonsoft.Json.Formatting.None);
 
         public static Server Start(int port)
@@ -48,7 +51,15 @@ namespace StandIn
                 JObject answer;
                 try
                 {
-                    answer = Answer(context.Request);
+                    if (Unavailable > 0)
+                    {
+                        Unavailable--;
+                        context.Request.InputStream.CopyTo(Stream.Null);
+                        context.Response.StatusCode = 503;
+                        answer = Routes.Error(503, "Service unavailable");
+                    }
+                    else
+                        answer = Answer(context.Request);
                 }
                 catch (Exception e)
                 {

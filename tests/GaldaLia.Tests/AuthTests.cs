@@ -174,8 +174,8 @@ namespace GaldaLia.Tests
             Assert.Equal("Unknown user", Assert.IsType<ErrorObject>(answer).Errors.ErrorText);
 
             (status, answer) = await RequestsAsync.Auth.CreateAccountAsync("ada", "pw", "pw", "other@example.com", "female", "", "");
-            Assert.Equal(220, status);
-            Assert.Equal("400", Assert.IsType<AuthMessageObject>(answer).Status);
+            Assert.Equal(400, status);
+            Assert.Equal("Username or email is taken", Assert.IsType<ErrorObject>(answer).Errors.ErrorText);
 
             (status, answer) = await RequestsAsync.Auth.TwoFactorAsync(site.User["id"], "wrong");
             Assert.Equal(404, status);

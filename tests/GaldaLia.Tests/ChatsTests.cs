@@ -36,6 +36,7 @@ namespace GaldaLia.Tests
             var avatar = Path.Combine(Path.GetTempPath(), "team.png");
             await File.WriteAllBytesAsync(avatar, new byte[5]);
 
+            site.Server.Unavailable = 1; // busy once: the retry sends a copy of the request
             var (status, answer) = await RequestsAsync.GroupChat.CreateGroupChatAsync("team", a["id"] + "," + b["id"], avatar);
 
             Assert.Equal(200, status);

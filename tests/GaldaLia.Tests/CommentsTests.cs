@@ -149,13 +149,13 @@ namespace GaldaLia.Tests
             var album = Assert.IsType<CreateAlbumObject>(answer).Data;
             Assert.Equal("winter", album.AlbumName);
 
-            (status, answer) = await RequestsAsync.Album.AddImageToAlbumAsync(album.Id, Photos("d.jpg"));
+            (status, answer) = await RequestsAsync.Album.AddImageToAlbumAsync(album.Id, Photos("d.jpg", "f.jpg"));
             Assert.Equal(200, status);
-            Assert.Equal(new[] { "c.jpg (12 bytes)", "d.jpg (12 bytes)" }, ((CreateAlbumObject)answer).Data.AlbumPhotos);
+            Assert.Equal(new[] { "c.jpg (12 bytes)", "d.jpg (12 bytes)", "f.jpg (12 bytes)" }, ((CreateAlbumObject)answer).Data.AlbumPhotos);
 
             (status, answer) = await RequestsAsync.Posts.GetPostDataAsync(album.Id);
             Assert.Equal(200, status);
-            Assert.Equal(new[] { "c.jpg (12 bytes)", "d.jpg (12 bytes)" }, Assert.IsType<GetPostDataObject>(answer).PostData.AlbumPhotos);
+            Assert.Equal(new[] { "c.jpg (12 bytes)", "d.jpg (12 bytes)", "f.jpg (12 bytes)" }, Assert.IsType<GetPostDataObject>(answer).PostData.AlbumPhotos);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,13 +24,15 @@ namespace GaldaLia.Tests
         }
 
         [Fact]
-        public void InitializeStopsAtTheLicenceCheck()
+        public async Task InitializeStopsAtTheLicenceCheckAndFailsToItsCallerWithoutAnAddress()
         {
             var client = HttpClientHelper.Client;
 
-            InitializeWoWonder.Initialize("{\"url\": \"http://127.0.0.1:5080\", \"server_key\": \"key-1\"}", "app.test", false);
+            await InitializeWoWonder.Initialize("{\"url\": \"http://127.0.0.1:5080\", \"server_key\": \"key-1\"}", "app.test", false);
 
             Assert.Same(client, HttpClientHelper.Client);
+            var refused = await Assert.ThrowsAsync<Exception>(() => InitializeWoWonder.Initialize("{}", "app.test", false));
+            Assert.Equal("WoWonder Client SDK not Initialized", refused.Message);
         }
     }
 }

@@ -81,6 +81,7 @@ namespace GaldaLia.Tests
 
             var (status, _) = await RequestsAsync.Message.SetChatTypingStatusAsync(friend["id"], "typing");
             Assert.Equal(200, status);
+            site.Server.Unavailable = 1; // busy once: the retry sends the request again
             (status, _) = await RequestsAsync.Message.ChangeChatColorAsync(friend["id"], "#ff0000");
             Assert.Equal(200, status);
 

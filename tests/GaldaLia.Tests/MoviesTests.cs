@@ -115,9 +115,10 @@ namespace GaldaLia.Tests
             var article = Add("articles", ("title", "Wax"));
             var comment = Add("article_comments", ("article_id", article["id"]), ("user_id", Me), ("text", "mine"));
 
-            (int status, object answer) = await RequestsAsync.Article.ReactionCommentAsync(article["id"], "", "2");
+            (int status, object answer) = await RequestsAsync.Article.ReactionCommentAsync(article["id"], comment["id"], "2");
             Assert.Equal(200, status);
             Assert.Equal("1", Assert.IsType<ReactionBlogCommentObject>(answer).Reactions);
+            Assert.Contains(site.Server.Store.All("article_comment_reactions"), r => r["comment_id"] == comment["id"] && r["reaction"] == "2");
 
             (status, answer) = await RequestsAsync.Article.ReactionCommentAsync(article["id"], comment["id"], "", "dislike");
             Assert.Equal(200, status);

@@ -80,7 +80,7 @@ namespace GaldaLia.Tests
             var asker = NewUser("asker");
             site.Server.Store.Add("follow_requests", new Dictionary<string, string> { ["user_id"] = asker["id"], ["request_user_id"] = Me["id"] });
 
-            var (status, answer) = await RequestsAsync.Global.FollowRequestActionAsync(asker["id"], false);
+            var (status, answer) = await RequestsAsync.Global.FollowRequestActionAsync(asker["id"], true);
 
             Assert.Equal(200, status);
             Assert.IsType<MessageObject>(answer);

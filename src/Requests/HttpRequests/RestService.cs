@@ -7,7 +7,7 @@ namespace GaldaLia.Requests.HttpRequests
     {
         internal static HttpClient Api => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> WithTimeout(Task<HttpResponseMessage> request, int retryCount) =>
+        internal static Task<HttpResponseMessage> WithTimeout(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
             HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
     }
 }
