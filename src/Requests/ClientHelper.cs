@@ -3,7 +3,7 @@ using System;
 namespace GaldaLia.Requests
 {
     /// <summary>
-    /// The set-up flag and the error reporter under the names that the page requests of Utils.Methods.cs use.
+    /// The set-up flag and the error reporter under the names that the page requests of RequestsAsync.Page.CoverCreateRateBoost.cs use.
     /// </summary>
     internal static class ClientHelper
     {

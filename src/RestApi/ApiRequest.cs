@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 namespace GaldaLia.RestApi
 {
     /// <summary>
-    /// Retries, endpoints and the error labels under the names that Requests/Global.2.cs imports.
+    /// Retries, endpoints and the error labels under the names that Requests/RequestsAsync.Global.NotifyBirthdaysUsername.cs imports.
     /// </summary>
     internal static class ApiRequest
     {
