@@ -70,7 +70,7 @@ namespace GaldaLia
             }
             catch (Exception exception)
             {
-                CheckingError.Ex(exception, c00025d.m000011("", 61437), c00025d.m000011("", 61542), 66);
+                CheckingError.Ex(exception, Objects.GetString("", 61437), Objects.GetString("", 61542), 66);
                 return null;
             }
         }
@@ -99,13 +99,13 @@ namespace GaldaLia
             if (string.IsNullOrEmpty(DE.Js))
             {
                 CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo = false;
-                throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 57883)));
+                throw new Exception(InitializeWoWonder.DServer.BinaryD(Objects.GetString("", 57883)));
             }
 
             return await Policy.Handle<HttpRequestException>().Or<OperationCanceledException>().Or<Exception>().OrResult<HttpResponseMessage>(msg => transientCodes.Contains(msg.StatusCode)).RetryAsync(retryCount,(by,@do,l) =>
             {
-                Console.WriteLine(c00025d.m000011("", 58322));
-                CheckingError.Ex(by.Exception, c00025d.m000011("", 61269), c00025d.m000011("", 59583), 97);
+                Console.WriteLine(Objects.GetString("", 58322));
+                CheckingError.Ex(by.Exception, Objects.GetString("", 61269), Objects.GetString("", 59583), 97);
             }).ExecuteAsync(request);
         }
 
@@ -149,8 +149,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 61631), c00025d.m000011("", 61336), 142);
-                return (404, c00025d.m000011("", 60587) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 61631), Objects.GetString("", 61336), 142);
+                return (404, Objects.GetString("", 60587) + e.Message);
             }
         }
 
@@ -182,8 +182,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 61083), c00025d.m000011("", 59243), 184);
-                return (404, c00025d.m000011("", 63189) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 61083), Objects.GetString("", 59243), 184);
+                return (404, Objects.GetString("", 63189) + e.Message);
             }
         }
 
@@ -215,8 +215,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 62502), c00025d.m000011("", 59629), 226);
-                return (404, c00025d.m000011("", 63322) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 62502), Objects.GetString("", 59629), 226);
+                return (404, Objects.GetString("", 63322) + e.Message);
             }
         }
 
@@ -248,8 +248,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 57704), c00025d.m000011("", 58769), 268);
-                return (404, c00025d.m000011("", 57598) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 57704), Objects.GetString("", 58769), 268);
+                return (404, Objects.GetString("", 57598) + e.Message);
             }
         }
 
@@ -281,8 +281,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 59620), c00025d.m000011("", 62756), 310);
-                return (404, c00025d.m000011("", 61134) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 59620), Objects.GetString("", 62756), 310);
+                return (404, Objects.GetString("", 61134) + e.Message);
             }
         }
 
@@ -314,8 +314,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 63322), c00025d.m000011("", 57482), 352);
-                return (404, c00025d.m000011("", 57925) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 63322), Objects.GetString("", 57482), 352);
+                return (404, Objects.GetString("", 57925) + e.Message);
             }
         }
 
@@ -335,7 +335,7 @@ namespace GaldaLia
 
                         var result = JsonSerializer.CreateDefault().Deserialize<LastChatObject>(jsonTextReader);
 
-                        if (result?.Status != c00025d.m000011("", 58464))
+                        if (result?.Status != Objects.GetString("", 58464))
                             continue;
 
                         CheckingError.CheckForVersion();
@@ -348,8 +348,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 60399), c00025d.m000011("", 58831), 394);
-                return (404, c00025d.m000011("", 61091) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 60399), Objects.GetString("", 58831), 394);
+                return (404, Objects.GetString("", 61091) + e.Message);
             }
         }
 
@@ -369,7 +369,7 @@ namespace GaldaLia
 
                         var result = JsonSerializer.CreateDefault().Deserialize<AddGroupMemberObject>(jsonTextReader);
 
-                        if (result?.p000002 != c00025d.m000011("", 58140))
+                        if (result?.ApiStatus != Objects.GetString("", 58140))
                             continue;
                         CheckingError.CheckForVersion();
                         return (200, result);
@@ -381,8 +381,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 57781), c00025d.m000011("", 58588), 436);
-                return (404, c00025d.m000011("", 63448) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 57781), Objects.GetString("", 58588), 436);
+                return (404, Objects.GetString("", 63448) + e.Message);
             }
         }
 
@@ -414,8 +414,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 58474), c00025d.m000011("", 63004), 478);
-                return (404, c00025d.m000011("", 57459) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 58474), Objects.GetString("", 63004), 478);
+                return (404, Objects.GetString("", 57459) + e.Message);
             }
         }
 
@@ -447,8 +447,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 61009), c00025d.m000011("", 57553), 521);
-                return (404, c00025d.m000011("", 60742) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 61009), Objects.GetString("", 57553), 521);
+                return (404, Objects.GetString("", 60742) + e.Message);
             }
         }
 
@@ -480,8 +480,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 60649), c00025d.m000011("", 57889), 563);
-                return (404, c00025d.m000011("", 58298) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 60649), Objects.GetString("", 57889), 563);
+                return (404, Objects.GetString("", 58298) + e.Message);
             }
         }
 
@@ -490,7 +490,7 @@ namespace GaldaLia
             try
             {
                 if (!CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo)
-                    throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 60929)));
+                    throw new Exception(InitializeWoWonder.DServer.BinaryD(Objects.GetString("", 60929)));
 
                 await using var stream = await response.Content.ReadAsStreamAsync();
                 {
@@ -516,8 +516,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 60706), c00025d.m000011("", 59308), 600);
-                return (404, c00025d.m000011("", 57891) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 60706), Objects.GetString("", 59308), 600);
+                return (404, Objects.GetString("", 57891) + e.Message);
             }
         }
 
@@ -526,7 +526,7 @@ namespace GaldaLia
             try
             {
                 if (!CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo)
-                    throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 60879)));
+                    throw new Exception(InitializeWoWonder.DServer.BinaryD(Objects.GetString("", 60879)));
 
                 await using var stream = await response.Content.ReadAsStreamAsync();
                 {
@@ -552,8 +552,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 60068), c00025d.m000011("", 62926), 638);
-                return (404, c00025d.m000011("", 57811) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 60068), Objects.GetString("", 62926), 638);
+                return (404, Objects.GetString("", 57811) + e.Message);
             }
         }
 
@@ -562,7 +562,7 @@ namespace GaldaLia
             try
             {
                 if (!CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo)
-                    throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 59649)));
+                    throw new Exception(InitializeWoWonder.DServer.BinaryD(Objects.GetString("", 59649)));
 
                 await using var stream = await response.Content.ReadAsStreamAsync();
                 {
@@ -588,8 +588,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 61638), c00025d.m000011("", 61384), 676);
-                return (404, c00025d.m000011("", 60058) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 61638), Objects.GetString("", 61384), 676);
+                return (404, Objects.GetString("", 60058) + e.Message);
             }
         }
 
@@ -598,7 +598,7 @@ namespace GaldaLia
             try
             {
                 if (!CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo)
-                    throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 59907)));
+                    throw new Exception(InitializeWoWonder.DServer.BinaryD(Objects.GetString("", 59907)));
 
                 await using var stream = await response.Content.ReadAsStreamAsync();
                 {
@@ -624,8 +624,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 62159), c00025d.m000011("", 63250), 714);
-                return (404, c00025d.m000011("", 60061) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 62159), Objects.GetString("", 63250), 714);
+                return (404, Objects.GetString("", 60061) + e.Message);
             }
         }
 
@@ -634,7 +634,7 @@ namespace GaldaLia
             try
             {
                 if (!CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo)
-                    throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 63626)));
+                    throw new Exception(InitializeWoWonder.DServer.BinaryD(Objects.GetString("", 63626)));
 
                 await using var stream = await response.Content.ReadAsStreamAsync();
                 {
@@ -660,8 +660,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 60292), c00025d.m000011("", 60564), 752);
-                return (404, c00025d.m000011("", 58727) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 60292), Objects.GetString("", 60564), 752);
+                return (404, Objects.GetString("", 58727) + e.Message);
             }
         }
 
@@ -670,7 +670,7 @@ namespace GaldaLia
             try
             {
                 if (!CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo)
-                    throw new Exception(InitializeWoWonder.DServer.BinaryD(c00025d.m000011("", 63383)));
+                    throw new Exception(InitializeWoWonder.DServer.BinaryD(Objects.GetString("", 63383)));
 
                 await using var stream = await response.Content.ReadAsStreamAsync();
                 {
@@ -696,8 +696,8 @@ namespace GaldaLia
             }
             catch (Exception e)
             {
-                CheckingError.Ex(e, c00025d.m000011("", 60898), c00025d.m000011("", 59549), 790);
-                return (404, c00025d.m000011("", 59737) + e.Message);
+                CheckingError.Ex(e, Objects.GetString("", 60898), Objects.GetString("", 59549), 790);
+                return (404, Objects.GetString("", 59737) + e.Message);
             }
         }
 

@@ -5,6 +5,6 @@ namespace AppCore
     /// </summary>
     internal static class Objects
     {
-        internal static string GetString(string text, int key) => c00025d.m000011(text, key);
+        internal static string GetString(string text, int key) => text;
     }
 }

@@ -8,6 +8,6 @@ namespace GaldaLia.Classes.Group
     public class AddGroupMemberObject
     {
         [JsonProperty("api_status", NullValueHandling = NullValueHandling.Ignore)]
-        public string p000002 { get; set; }
+        public string ApiStatus { get; set; }
     }
 }
