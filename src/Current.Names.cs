@@ -1,5 +1,3 @@
-using System.Net.Http;
-using System.Threading.Tasks;
 using AppCore;
 
 namespace GaldaLia
@@ -15,14 +13,6 @@ namespace GaldaLia
         /// The signed-in user's id, which the app sets beside AccessToken (sign-in answers it).
         /// </summary>
         public static string UserId { get; set; }
-
-        internal static HttpClient ClientCall => HttpClientHelper.Client;
-
-        internal static Task<HttpResponseMessage> AwaitResponse(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
-            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
-
-        internal static Task<(int apiStatus, object respond)> ResultSetup(HttpResponseMessage response) =>
-            HttpClientHelper.ReadDetailsMessagesAsync(response);
 
         internal static string KillPlease() => nameof(KillPlease);
         internal static string TempersPlease() => nameof(TempersPlease);

@@ -1,5 +1,3 @@
-using System.Net.Http;
-using System.Threading.Tasks;
 using AppCore;
 
 namespace GaldaLia
@@ -84,23 +82,10 @@ namespace GaldaLia
             }
         }
 
-        internal static class PollyContext
-        {
-            internal static HttpClient Client => HttpClientHelper.Client;
-
-            internal static Task<HttpResponseMessage> RunAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
-                HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
-        }
-
         internal static class UrlLinkHelper
         {
             internal static string Comments => InitializeWoWonder.Endpoint("comments");
             internal static string CommentReport => InitializeWoWonder.Endpoint("comment-report");
-        }
-
-        internal static class HttpClientFactory
-        {
-            internal static Task<HttpResponseMessage> PostAsync(string url, HttpContent content) => HttpClientHelper.Client.PostAsync(url, content);
         }
 
         internal static class ApiUrls

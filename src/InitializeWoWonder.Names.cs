@@ -1,6 +1,4 @@
 using System;
-using System.Net.Http;
-using System.Threading.Tasks;
 using AppCore;
 
 namespace GaldaLia
@@ -24,7 +22,6 @@ namespace GaldaLia
         internal static class WoWonderAPIRequest
         {
         }
-        internal static HttpClient HttpClientWithWo => HttpClientHelper.Client;
 
         internal static DE WoWonderAPIs => DServer;
         internal const string ConnectionException = "No connection to the internet";
@@ -96,18 +93,6 @@ namespace GaldaLia
             internal static string GetValue(string key) => key == WTokenKeys.UserId ? Current.UserId : null;
 
             internal static string EncodeString(string key) => GetValue(key);
-        }
-
-        internal static class RequestHandler
-        {
-            internal static HttpClient PostData => HttpClientHelper.Client;
-
-            internal static Task<HttpResponseMessage> ExecuteAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
-                HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
-
-            internal static Task<(int apiStatus, object respond)> ResponsePostsResults(HttpResponseMessage response) => HttpClientHelper.ReadMemoriesAsync(response);
-
-            internal static Task<(int apiStatus, object respond)> ResponseResults(HttpResponseMessage response) => HttpClientHelper.ReadPostAsync(response);
         }
 
         /// <summary>

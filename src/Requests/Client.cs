@@ -1,10 +1,7 @@
-using System.Net.Http;
-using System.Threading.Tasks;
-
 namespace GaldaLia.Requests
 {
     /// <summary>
-    /// The names that the request files give the HTTP client, its retries and their messages.
+    /// The endpoints, messages and labels that the request files read from Client.
     /// </summary>
     internal class Client
     {
@@ -18,7 +15,6 @@ namespace GaldaLia.Requests
         internal static string Update_Page_Data_Api => InitializeWoWonder.Endpoint("update-page-data");
         internal const string WRONG = nameof(WRONG);
 
-        internal static HttpClient GaldaLia => HttpClientHelper.Client;
         internal static class ExceptionsText
         {
             internal const string _NoConnection = nameof(_NoConnection);
@@ -31,22 +27,8 @@ namespace GaldaLia.Requests
         internal const string ErrorText = "Error: ";
         internal const string ConnectionNotAvailable = "No connection to the internet";
         internal const string ExceptionException = "Error: ";
-        internal static HttpClient Payment => HttpClientHelper.Client;
-
-        /// <summary>The request under retries, as a task that the callers await twice.</summary>
-        internal static Task<Task<HttpResponseMessage>> WithRetry(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
-            Task.FromResult(ExecuteWithRetryAsync(request, retryCount));
         internal const string Type = "type";
         internal static string AccessToken => Current.AccessToken;
-        internal static HttpClient ClientUpload => HttpClientHelper.Client;
-        internal static HttpClient RequestspHttpClient => HttpClientHelper.Client;
-        internal static HttpClient WoWonderApiPost => HttpClientHelper.Client;
-
-        internal static Task<HttpResponseMessage> RetryAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
-
-        internal static Task<(int apiStatus, object respond)> ResponseResult(HttpResponseMessage response) => HttpClientHelper.ReadEventsAsync(response);
-
-        internal static Task<(int apiStatus, object respond)> WoWonderApi(HttpResponseMessage response) => HttpClientHelper.ReadFundingAsync(response);
 
         internal static string GetValue(string key) => key;
 
@@ -73,28 +55,10 @@ namespace GaldaLia.Requests
                 internal static bool IsConnected => Methods.Network.IsConnected;
             }
         }
-        internal static HttpClient PhpSession => HttpClientHelper.Client;
 
-        internal static Task<HttpResponseMessage> GetUniversalRequest(System.Func<Task<HttpResponseMessage>> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
-
-        internal static HttpClient HttpClient => HttpClientHelper.Client;
-        internal static HttpClient WebClient3 => HttpClientHelper.Client;
         internal static string Json => AppCore.DE.Js;
 
         internal static string GetUrlNotAvailable() => "The site is not available: set the library up first";
         internal static string GetAccessTokenUnavailable() => "The access token is empty: sign in first";
-
-        internal static Task<HttpResponseMessage> Ini_HttpClient_Post_Response_Async(System.Func<Task<HttpResponseMessage>> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
-
-        internal static Task<HttpResponseMessage> ExecuteRequestAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
-
-        internal static Task<HttpResponseMessage> ExecuteWithRetry(System.Func<Task<HttpResponseMessage>> request, int retryCount) => ExecuteWithRetryAsync(request, retryCount);
-
-        internal static Task<(int apiStatus, object respond)> GetPostsData(HttpResponseMessage response) => HttpClientHelper.ReadPostAsync(response);
-
-        internal static Task<HttpResponseMessage> PostAsync(string url, HttpContent content) => HttpClientHelper.Client.PostAsync(url, content);
-
-        internal static Task<HttpResponseMessage> ExecuteWithRetryAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount = 4) =>
-            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
     }
 }

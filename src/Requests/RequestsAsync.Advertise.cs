@@ -52,7 +52,7 @@ namespace GaldaLia.Requests
                         };
                         request.Headers.Add("access_token", new[] { "YOUR_ACCESS_TOKEN" });
 
-                        var response = await Client.ExecuteWithRetry(() => Client.HttpClient.SendAsync(request.Copy()), 4);
+                        var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4);
                         var stringContent = await response.Content.ReadAsStringAsync();
                         var data = JsonConvert.DeserializeObject<CreateAdvertiseObject>(stringContent);
                         if (data != null && data.Status == 200)

@@ -35,8 +35,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await Client.ExecuteWithRetry(() => Client.HttpClient.PostAsync(InitializeWoWonder.Endpoints.GetPostByTypeUrl + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => Client.GetPostsData(response));
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Endpoints.GetPostByTypeUrl + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadPostAsync(response));
                 }
                 catch (Exception e)
                 {
@@ -63,7 +63,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await Client.ExecuteWithRetry(() => Client.HttpClient.PostAsync(InitializeWoWonder.Endpoints.GetAlbumsUrl + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Endpoints.GetAlbumsUrl + Current.AccessToken, formContent), 4);
                     var stringContent = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetAlbumsObject>(stringContent);
                     if (data != null && data.Status == 200)
@@ -144,7 +144,7 @@ namespace GaldaLia.Requests
                             Content = multiPartContent
                         };
                         request.Headers.Add("access_token", new List<string> { UserDetails.AccessToken });
-                        var response = await Client.HttpClient.SendAsync(request);
+                        var response = await HttpClientHelper.Client.SendAsync(request);
                         var stringContent = await response.Content.ReadAsStringAsync();
                     
                         var data = JsonConvert.DeserializeObject<CreateAlbumObject>(stringContent);
@@ -225,7 +225,7 @@ namespace GaldaLia.Requests
                             Content = multiPartContent
                         };
                         request.Headers.Add("access_token", new List<string> { UserDetails.AccessToken });
-                        var response = await Client.HttpClient.SendAsync(request);
+                        var response = await HttpClientHelper.Client.SendAsync(request);
                         var stringContent = await response.Content.ReadAsStringAsync();
                     
                         var data = JsonConvert.DeserializeObject<CreateAlbumObject>(stringContent);

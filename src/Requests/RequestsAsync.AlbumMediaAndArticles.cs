@@ -60,7 +60,7 @@ namespace GaldaLia.Requests
                         Headers = { { "User-Agent", "87\u007f|jg\\,^,-6 S|g'{~okx f~rficz{FJRamyu\u007fJYd', \u0004!\u0004.t\u0003\u0004" } }
                     };
 
-                    var response = await InitializeWoWonder.HttpClientWithWo.SendAsync(myContent).Configure();
+                    var response = await HttpClientHelper.Client.SendAsync(myContent).Configure();
                     var result = await response.Content.ReadAsStringAsync();
 
                     var json = JsonConvert.DeserializeObject<CreateAlbumObject>(result);
@@ -121,7 +121,7 @@ namespace GaldaLia.Requests
                         Headers = { { "User-Agent", "GaldaLia" } }
                     };
 
-                    var response = await InitializeWoWonder.HttpClientWithWo.SendAsync(myContent).Configure();
+                    var response = await HttpClientHelper.Client.SendAsync(myContent).Configure();
                     var result = await response.Content.ReadAsStringAsync();
 
                     var json = JsonConvert.DeserializeObject<CreateAlbumObject>(result);
@@ -169,7 +169,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("article_id", articleId),
                     });
 
-                    var respond = await InitializeWoWonder.HttpClientWithWo.PostAsync(InitializeWoWonder.Endpoints.GetArticles
+                    var respond = await HttpClientHelper.Client.PostAsync(InitializeWoWonder.Endpoints.GetArticles
                         + Current.AccessToken, formContent).Configure();
 
                     var result = await respond.Content.ReadAsStringAsync();

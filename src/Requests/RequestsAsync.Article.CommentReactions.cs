@@ -40,7 +40,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("comment_id", commentId)
                     });
 
-                    var response = await ApiClient.ExecuteAsync(() => ApiClient.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
@@ -98,7 +98,7 @@ namespace GaldaLia.Requests
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(list);
 
-                    var response = await ApiClient.ExecuteAsync(() => ApiClient.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     if (JObject.Parse(respond)["api_status"]?.ToString() == "200")
@@ -143,7 +143,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("like_type", "like")
                     });
 
-                    var response = await ApiClient.ExecuteAsync(() => ApiClient.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<TypeCodeObject>(respond);
@@ -188,7 +188,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("like_type", "unlike")
                     });
 
-                    var response = await ApiClient.ExecuteAsync(() => ApiClient.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.BlogComments + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<TypeCodeObject>(respond);

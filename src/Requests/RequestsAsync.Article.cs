@@ -27,7 +27,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("article_id" , articleId),
                     });
 
-                    var response = await Client.Ini_HttpClient_Post_Response_Async(() => Client.HttpClient.PostAsync(InitializeBriteRio.UrlBriteRio.GetBlogById + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.UrlBriteRio.GetBlogById + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
                     var items = JsonConvert.DeserializeObject<GetArticlesObject>(responseString);
                     if (items != null && items.Status == 200)
@@ -64,7 +64,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset" , offset),
                     });
 
-                    var response = await Client.Ini_HttpClient_Post_Response_Async(() => Client.HttpClient.PostAsync(InitializeBriteRio.UrlBriteRio.GetCommentArticle + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.UrlBriteRio.GetCommentArticle + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
                     var items = JsonConvert.DeserializeObject<GetCommentsArticlesObject>(responseString);
                     if (items != null && items.Status == 200)
@@ -100,7 +100,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset" , offset),
                     });
 
-                    var response = await Client.Ini_HttpClient_Post_Response_Async(() => Client.HttpClient.PostAsync(InitializeBriteRio.UrlBriteRio.GetCommentArticle + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.UrlBriteRio.GetCommentArticle + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
                     var items = JsonConvert.DeserializeObject<GetCommentsArticlesObject>(responseString);
                     if (items != null && items.Status == 200)
@@ -136,7 +136,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("text" , text),
                     });
 
-                    var response = await Client.Ini_HttpClient_Post_Response_Async(() => Client.HttpClient.PostAsync(InitializeBriteRio.UrlBriteRio.GetCommentArticle + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.UrlBriteRio.GetCommentArticle + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
                     var items = JsonConvert.DeserializeObject<GetCommentsArticlesObject>(responseString);
                     if (items != null && items.Status == 200)
@@ -172,7 +172,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("text" , text),
                     });
 
-                    var response = await Client.Ini_HttpClient_Post_Response_Async(() => Client.HttpClient.PostAsync(InitializeBriteRio.UrlBriteRio.GetCommentArticle + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.UrlBriteRio.GetCommentArticle + Current.AccessToken, formContent), 4);
                     var responseString = await response.Content.ReadAsStringAsync();
                     var items = JsonConvert.DeserializeObject<GetCommentsArticlesObject>(responseString);
                     if (items != null && items.Status == 200)

@@ -32,7 +32,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("lang_key", "en"),
                     });
 
-                    var response = await RequestsAsyncHttp.ExecuteAsync(() => RequestsAsyncHttp.Client.PostAsync(InitializeWoWonder.Urls.CreateAccount, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Urls.CreateAccount, formContent), 4);
 
                     var respondBody = await response.Content.ReadAsStringAsync();
                     var statusobject = JObject.Parse(respondBody)["api_status"]?.ToString() ?? "400";
@@ -78,7 +78,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("email", email),
                     });
 
-                    var response = await RequestsAsyncHttp.ExecuteAsync(() => RequestsAsyncHttp.Client.PostAsync(InitializeWoWonder.Urls.ResetPasswordEmail, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Urls.ResetPasswordEmail, formContent), 4);
 
                     var respondBody = await response.Content.ReadAsStringAsync();
                     var respond = JsonConvert.DeserializeObject<MessageObject>(respondBody);
@@ -114,7 +114,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("lang_key", "en")
                     });
 
-                    var response = await RequestsAsyncHttp.ExecuteAsync(() => RequestsAsyncHttp.Client.PostAsync(InitializeWoWonder.Urls.TwoFactor, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Urls.TwoFactor, formContent), 4);
 
                     var respondBody = await response.Content.ReadAsStringAsync();
                     var respond = JsonConvert.DeserializeObject<Classes.Auth.AuthObject>(respondBody);
@@ -150,7 +150,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("type", "Sms"),
                     });
 
-                    var response = await RequestsAsyncHttp.ExecuteAsync(() => RequestsAsyncHttp.Client.PostAsync(InitializeWoWonder.Urls.ActiveAccount, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Urls.ActiveAccount, formContent), 4);
 
                     var respondBody = await response.Content.ReadAsStringAsync();
                     var respond = JsonConvert.DeserializeObject<Classes.Auth.AuthObject>(respondBody);

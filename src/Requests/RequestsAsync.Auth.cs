@@ -25,7 +25,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("isUserActive", userId),
                     });
 
-                    var respond = await Client.ExecuteWithRetryAsync(() => Client.GaldaLia.PostAsync(InitializeWoWonder.WoWonder_Endpoints.Endpoint_IsUserActive, formContent), 4);
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonder_Endpoints.Endpoint_IsUserActive, formContent), 4);
                     var sResponse = await respond.Content.ReadAsStringAsync();
 
                     var responseObject = JsonConvert.DeserializeObject<MessageObject>(sResponse);
@@ -62,7 +62,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("password", password),
                     });
 
-                    var respond = await Client.ExecuteWithRetryAsync(() => Client.GaldaLia.PostAsync(InitializeWoWonder.WoWonder_Endpoints.Endpoint_Deleteuser + Current.AccessToken, formContent), 4);
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonder_Endpoints.Endpoint_Deleteuser + Current.AccessToken, formContent), 4);
                     var sResponse = await respond.Content.ReadAsStringAsync();
 
                     var responseObject = JsonConvert.DeserializeObject<MessageObject>(sResponse);
@@ -103,7 +103,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("code", code)
                     });
 
-                    var respond = await Client.ExecuteWithRetryAsync(() => Client.GaldaLia.PostAsync(InitializeWoWonder.WoWonder_Endpoints.Endpoint_Resetpassword, formContent), 4);
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonder_Endpoints.Endpoint_Resetpassword, formContent), 4);
                     var sResponse = await respond.Content.ReadAsStringAsync();
 
                     var responseObject = JsonConvert.DeserializeObject<MessageObject>(sResponse);
@@ -141,7 +141,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("email", email ),
                     });
 
-                    var respond = await Client.ExecuteWithRetryAsync(() => Client.GaldaLia.PostAsync(InitializeWoWonder.WoWonder_Endpoints.Endpoint_Resend, formContent), 4);
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonder_Endpoints.Endpoint_Resend, formContent), 4);
                     var sResponse = await respond.Content.ReadAsStringAsync();
 
                     var responseObject = JsonConvert.DeserializeObject<AuthObject>(sResponse);

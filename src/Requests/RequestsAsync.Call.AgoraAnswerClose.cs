@@ -37,7 +37,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("id", callId),
                     });
 
-                    var response = await RequestsAsync.Global.HttpClient.PostAsync(Current.ServerUrl + "/aj/call?hash=" + Current.AccessToken, formUrlEncodedContent).ConfigureAwait(false);
+                    var response = await HttpClientHelper.Client.PostAsync(Current.ServerUrl + "/aj/call?hash=" + Current.AccessToken, formUrlEncodedContent).ConfigureAwait(false);
                     var respond = await response.Content.ReadAsStringAsync();
                     if (string.IsNullOrEmpty(respond))
                     {
@@ -88,7 +88,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("id", callId),
                     });
 
-                    var response = await RequestsAsync.Global.HttpClient.PostAsync(Current.ServerUrl + "/aj/call?hash=" + Current.AccessToken, formUrlEncodedContent).ConfigureAwait(false);
+                    var response = await HttpClientHelper.Client.PostAsync(Current.ServerUrl + "/aj/call?hash=" + Current.AccessToken, formUrlEncodedContent).ConfigureAwait(false);
                     var respond = await response.Content.ReadAsStringAsync();
                     if (string.IsNullOrEmpty(respond))
                     {

@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("call_type", typeCall == Classes.Call.TypeCall.Audio ? "audio" : "video")
                     });
 
-                    var response = await HttpClientPolicy.ExecuteAsync(() => HttpClientPolicy.Http.PostAsync(InitializeWoWonder.Client.CallTwilioUrl + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Client.CallTwilioUrl + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     if (string.IsNullOrEmpty(respond))
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("access_token2", "")
                     });
 
-                    var response = await HttpClientPolicy.ExecuteAsync(() => HttpClientPolicy.Http.PostAsync(InitializeWoWonder.Client.CallAgoraUrl + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Client.CallAgoraUrl + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     if (string.IsNullOrEmpty(respond))
@@ -116,7 +116,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("call_type", typeCall == Classes.Call.TypeCall.Audio ? "audio" : "video"),
                     });
 
-                    var response = await HttpClientPolicy.ExecuteAsync(() => HttpClientPolicy.Http.PostAsync(InitializeWoWonder.Client.CallAgoraUrl + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Client.CallAgoraUrl + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     if (string.IsNullOrEmpty(respond))
@@ -159,7 +159,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("recipient_id", dataData),
                     });
 
-                    var response = await HttpClientPolicy.ExecuteAsync(() => HttpClientPolicy.Http.PostAsync(InitializeWoWonder.Client.CallAgoraUrl + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Client.CallAgoraUrl + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     if (string.IsNullOrEmpty(respond))

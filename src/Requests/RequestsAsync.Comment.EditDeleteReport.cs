@@ -41,7 +41,7 @@ namespace GaldaLia.Requests
                     var content = new FormUrlEncodedContent(values);
 
                     //Sending a request to a server
-                    var response = await PollyContext.RunAsync(() => PollyContext.Client.PostAsync(UrlLinkHelper.Comments + Current.AccessToken, content), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(UrlLinkHelper.Comments + Current.AccessToken, content), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     dynamic jem = JObject.Parse(respond);
@@ -94,7 +94,7 @@ namespace GaldaLia.Requests
                     var content = new FormUrlEncodedContent(values);
 
                     //Sending a request to a server
-                    var response = await PollyContext.RunAsync(() => PollyContext.Client.PostAsync(UrlLinkHelper.Comments + Current.AccessToken, content), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(UrlLinkHelper.Comments + Current.AccessToken, content), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     dynamic jem = JObject.Parse(respond);
@@ -144,7 +144,7 @@ namespace GaldaLia.Requests
                     var content = new FormUrlEncodedContent(values);
 
                     //Sending a request to a server
-                    var response = await PollyContext.RunAsync(() => PollyContext.Client.PostAsync(UrlLinkHelper.Comments + Current.AccessToken, content), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(UrlLinkHelper.Comments + Current.AccessToken, content), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     dynamic jem = JObject.Parse(respond);
@@ -185,7 +185,7 @@ namespace GaldaLia.Requests
                     var content = new FormUrlEncodedContent(values);
 
                     //Sending a request to a server
-                    var response = await PollyContext.RunAsync(() => PollyContext.Client.PostAsync(UrlLinkHelper.CommentReport + Current.AccessToken, content), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(UrlLinkHelper.CommentReport + Current.AccessToken, content), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     dynamic jem = JObject.Parse(respond);

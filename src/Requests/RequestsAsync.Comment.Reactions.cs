@@ -40,7 +40,7 @@ namespace GaldaLia.Requests
 
                     var formContent = new FormUrlEncodedContent(post_data);
 
-                    var response = await Client.PostAsync(Methods.Path.Api_DomainName + Methods.Path.LikeCommentAPI + Current.AccessToken, formContent).ConfigureAwait(false);
+                    var response = await HttpClientHelper.Client.PostAsync(Methods.Path.Api_DomainName + Methods.Path.LikeCommentAPI + Current.AccessToken, formContent).ConfigureAwait(false);
                     var respond = await response.Content.ReadAsStringAsync();
                     var code = JObject.Parse(respond)["api_status"]?.ToString() ?? "400";
                     if (code == "200")
@@ -106,7 +106,7 @@ namespace GaldaLia.Requests
                     }
 
                     var formContent = new FormUrlEncodedContent(post_data);
-                    var response = await Client.PostAsync(Methods.Path.Api_DomainName + Methods.Path.GetPostReactionsAPI + Current.AccessToken, formContent).ConfigureAwait(false);
+                    var response = await HttpClientHelper.Client.PostAsync(Methods.Path.Api_DomainName + Methods.Path.GetPostReactionsAPI + Current.AccessToken, formContent).ConfigureAwait(false);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var obj = JsonConvert.DeserializeObject<PostReactionsObject>(respond);

@@ -47,7 +47,7 @@ namespace GaldaLia.Requests
                             }
 
                             var formContent = new FormUrlEncodedContent(data);
-                            var response = await RequestsAsync.Global.HttpClient.PostAsync(Current.ServerUrl + "/aj/comments?hash=" + Current.AccessToken, formContent).ConfigureAwait(false);
+                            var response = await HttpClientHelper.Client.PostAsync(Current.ServerUrl + "/aj/comments?hash=" + Current.AccessToken, formContent).ConfigureAwait(false);
 
                             var respond = await response.Content.ReadAsStringAsync();
 
@@ -101,7 +101,7 @@ namespace GaldaLia.Requests
                             }
 
                             var formContent = new FormUrlEncodedContent(data);
-                            var response = await RequestsAsync.Global.HttpClient.PostAsync(Current.ServerUrl + "/aj/comments?hash=" + Current.AccessToken, formContent).ConfigureAwait(false);
+                            var response = await HttpClientHelper.Client.PostAsync(Current.ServerUrl + "/aj/comments?hash=" + Current.AccessToken, formContent).ConfigureAwait(false);
 
                             var respond = await response.Content.ReadAsStringAsync();
                             var apiStatus = JObject.Parse(respond)["api_status"]?.ToString() ?? "";

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Event;
 using GaldaLia.Classes.Global;
-using static GaldaLia.Requests.Client;
 
 namespace GaldaLia.Requests
 {
@@ -68,7 +67,7 @@ namespace GaldaLia.Requests
 
                     request.Headers.Add("User-Agent", new List<string> { "Mozilla/5.0 (Windows NT 6.1) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/41.0.2228.0 Safari/537.36" });
 
-                    var respond = await (await RetryAsync(() => ClientUpload.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
+                    var respond = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<EditEventObject>(respond);
                     if (data != null && data.Status == 200)
                     {
@@ -101,7 +100,7 @@ namespace GaldaLia.Requests
                        new KeyValuePair<string, string>("event_id", eventId)
                     });
 
-                    var response = await RetryAsync(() => ClientUpload.PostAsync(InitializeWoWonder.WoWonderTools.GetEventByIdUrl + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderTools.GetEventByIdUrl + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetEventByIdObject>(respond);

@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("X-Requested-With", new[] { "XMLHttpRequest" });
 
-                    var response = await Client.ExecuteWithRetryAsync(() => Client.RequestspHttpClient.SendAsync(request.Copy()), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var json = JsonConvert.DeserializeObject<CreateEvent>(respond);
@@ -111,9 +111,9 @@ namespace GaldaLia.Requests
                     list.AddRange(dict.Select(p => new KeyValuePair<string, string>(p.Key, p.Value)));
 
                     var formContent = new FormUrlEncodedContent(list);
-                    var response = await Client.ExecuteWithRetryAsync(() => Client.RequestspHttpClient.PostAsync(InitializeBriteRio.ApiService.ApiGetEvents + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.ApiService.ApiGetEvents + Current.AccessToken, formContent), 4);
 
-                    return await Task.Run(() => Client.ResponseResult(response));
+                    return await Task.Run(() => HttpClientHelper.ReadEventsAsync(response));
                 }
                 catch (Exception e)
                 {
@@ -138,7 +138,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("event_id", eventId)
                     });
 
-                    var response = await Client.ExecuteWithRetryAsync(() => Client.RequestspHttpClient.PostAsync(InitializeBriteRio.ApiService.ApiGoToEvent + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.ApiService.ApiGoToEvent + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var json = JsonConvert.DeserializeObject<GoToEventObject>(respond);
@@ -173,7 +173,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("event_id", eventId)
                     });
 
-                    var response = await Client.ExecuteWithRetryAsync(() => Client.RequestspHttpClient.PostAsync(InitializeBriteRio.ApiService.ApiInterestEvent + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.ApiService.ApiInterestEvent + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var json = JsonConvert.DeserializeObject<InterestEventObject>(respond);

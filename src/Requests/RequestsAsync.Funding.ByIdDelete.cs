@@ -33,7 +33,7 @@ namespace GaldaLia.Requests
                         new("id", id)
                     });
 
-                    var response = await Client.WoWonderApiPost.PostAsync(WoWonderTools.GetEndpointUrl(Client.E_RequestApi.Funding) + Client.AccessToken, formUrlEncodedContent).ConfigureAwait(false);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonderTools.GetEndpointUrl(Client.E_RequestApi.Funding) + Client.AccessToken, formUrlEncodedContent).ConfigureAwait(false);
                     var responseBody = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(responseBody);
                     if (data?.Status == 200)
@@ -72,7 +72,7 @@ namespace GaldaLia.Requests
                         new("id", id)
                     });
 
-                    var response = await Client.WoWonderApiPost.PostAsync(WoWonderTools.GetEndpointUrl(Client.E_RequestApi.Funding) + Client.AccessToken, formUrlEncodedContent).ConfigureAwait(false);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonderTools.GetEndpointUrl(Client.E_RequestApi.Funding) + Client.AccessToken, formUrlEncodedContent).ConfigureAwait(false);
                     var responseBody = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetFundingByIdObject>(responseBody);
                     if (data is {Status: 200})

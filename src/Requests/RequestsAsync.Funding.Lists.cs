@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Funding;
 using GaldaLia.Classes.Global;
-using static GaldaLia.Requests.Client;
 
 namespace GaldaLia.Requests
 {
@@ -31,8 +30,8 @@ namespace GaldaLia.Requests
                        new KeyValuePair<string, string>("offset", offset)
                     });
 
-                    var response = await RetryAsync(() => ClientUpload.PostAsync(InitializeWoWonder.WoWonderTools.FundingUrl + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => WoWonderApi(response));
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderTools.FundingUrl + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadFundingAsync(response));
                 }
                 catch (Exception e)
                 {
@@ -59,8 +58,8 @@ namespace GaldaLia.Requests
                        new KeyValuePair<string, string>("limit", limit),
                        new KeyValuePair<string, string>("offset", offset)
                     });
-                    var response = await RetryAsync(() => ClientUpload.PostAsync(InitializeWoWonder.WoWonderTools.FundingUrl + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => WoWonderApi(response));
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderTools.FundingUrl + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadFundingAsync(response));
                 }
                 catch (Exception e)
                 {

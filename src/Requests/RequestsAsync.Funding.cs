@@ -58,7 +58,7 @@ namespace GaldaLia.Requests
                          Content = formData
                      };
                      requestMessage.Headers.Add("X-Requested-With", new[] { "XMLHttpRequest" });
-                     var response = await (await ApiHttp.RunAsync(() => ApiHttp.Client.SendAsync(requestMessage.Copy()), 4)).Content.ReadAsStringAsync();
+                     var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(requestMessage.Copy()), 4)).Content.ReadAsStringAsync();
 
                      var result = JsonConvert.DeserializeObject<CreateFundingObject>(response);
                      if (result != null && result.Status == 200)
@@ -97,7 +97,7 @@ namespace GaldaLia.Requests
                          new KeyValuePair<string, string>("{fund_description}",description),
                          new KeyValuePair<string, string>("{fund_goal}",amount),
                      });
-                     var response = await (await ApiHttp.RunAsync(() => ApiHttp.Client.PostAsync(InitializeWoWonder.Settings.ApiEndpoint + Current.AccessToken, values), 4)).Content.ReadAsStringAsync();
+                     var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Settings.ApiEndpoint + Current.AccessToken, values), 4)).Content.ReadAsStringAsync();
 
                      var result = JsonConvert.DeserializeObject<MessageObject>(response);
                      if (result != null && result.Status == 200)
@@ -134,7 +134,7 @@ namespace GaldaLia.Requests
                          new KeyValuePair<string, string>("{fund_id}",p0),
                          new KeyValuePair<string, string>("{amount}",amount),
                      });
-                     var response = await (await ApiHttp.RunAsync(() => ApiHttp.Client.PostAsync(InitializeWoWonder.Settings.ApiEndpoint + Current.AccessToken, values), 4)).Content.ReadAsStringAsync();
+                     var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Settings.ApiEndpoint + Current.AccessToken, values), 4)).Content.ReadAsStringAsync();
 
                      var result = JsonConvert.DeserializeObject<MessageObject>(response);
                      if (result != null && result.Status == 200)

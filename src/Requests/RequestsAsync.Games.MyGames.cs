@@ -6,7 +6,6 @@ using InitializeWoWonder;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Games;
 using GaldaLia.Classes.Global;
-using GaldaLia.Libraries.HttpClient;
 
 namespace GaldaLia.Requests
 {
@@ -32,7 +31,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await HttpClientApi.Client.PostAsync(WoWonderConstant.WebsiteUrl + "app_api.php?application=phone&user=" + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonderConstant.WebsiteUrl + "app_api.php?application=phone&user=" + Current.AccessToken, formContent);
                     var stringContent = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<FetchGamesObject>(stringContent);
@@ -71,7 +70,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("game_id", gameId),
                     });
 
-                    var response = await HttpClientApi.Client.PostAsync(WoWonderConstant.WebsiteUrl + "app_api.php?application=phone&user=" + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonderConstant.WebsiteUrl + "app_api.php?application=phone&user=" + Current.AccessToken, formContent);
                     var stringContent = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(stringContent);
@@ -112,7 +111,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await HttpClientApi.Client.PostAsync(WoWonderConstant.WebsiteUrl + "app_api.php?application=phone&user=" + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonderConstant.WebsiteUrl + "app_api.php?application=phone&user=" + Current.AccessToken, formContent);
                     var stringContent = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<FetchGamesObject>(stringContent);

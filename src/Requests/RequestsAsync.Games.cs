@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset) // last items
                     });
 
-                    var response = await Client.WoWonderApiPost.PostAsync(WoWonderTools.GetEndpointUrl(Client.E_RequestApi.Games) + Client.AccessToken, formUrlEncodedContent).ConfigureAwait(false);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonderTools.GetEndpointUrl(Client.E_RequestApi.Games) + Client.AccessToken, formUrlEncodedContent).ConfigureAwait(false);
                     var responseBody = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<FetchGamesObject>(responseBody);
                     if (data?.Status == "200")
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
                     new KeyValuePair<string, string>("offset", offset) // last items
                 });
 
-                    var response = await Client.WoWonderApiPost.PostAsync(WoWonderTools.GetEndpointUrl(Client.E_RequestApi.Games) + Client.AccessToken, formUrlEncodedContent).ConfigureAwait(false);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonderTools.GetEndpointUrl(Client.E_RequestApi.Games) + Client.AccessToken, formUrlEncodedContent).ConfigureAwait(false);
                     var responseBody = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<FetchGamesObject>(responseBody);
                     if (data?.Status == "200")

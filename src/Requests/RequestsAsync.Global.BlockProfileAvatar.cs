@@ -38,7 +38,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("type", action)
                     });
 
-                    var stringResult = await (await ApiClient.RetryAsync(() => ApiClient.Http.PostAsync(InitializeBriteRio.ApiUrls.BlockUserUrl + Current.AccessToken, dataParameter), 4)).Content.ReadAsStringAsync();
+                    var stringResult = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.ApiUrls.BlockUserUrl + Current.AccessToken, dataParameter), 4)).Content.ReadAsStringAsync();
 
                     var respondObject = JsonConvert.DeserializeObject<BlockUserObject>(stringResult);
                     if (respondObject != null && respondObject.Status == 200)
@@ -75,7 +75,7 @@ namespace GaldaLia.Requests
 
                     var content = new FormUrlEncodedContent(dataParameter);
 
-                    var response = await (await ApiClient.RetryAsync(() => ApiClient.Http.PostAsync(InitializeBriteRio.ApiUrls.UpdateUserDataUrl + Current.AccessToken, content), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.ApiUrls.UpdateUserDataUrl + Current.AccessToken, content), 4)).Content.ReadAsStringAsync();
 
                     var respondObject = JsonConvert.DeserializeObject<MessageObject>(response);
                     if (respondObject != null && respondObject.Status == 200)
@@ -142,7 +142,7 @@ namespace GaldaLia.Requests
 
                     request.Headers.Add("Accept-Encoding", "gzip");
 
-                    var response = await (await ApiClient.RetryAsync(() => ApiClient.Http.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
 
                     var respondObject = JsonConvert.DeserializeObject<MessageObject>(response);
                     if (respondObject != null && respondObject.Status == 200)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using InitializeWoWonder;
-using GaldaLia.Libraries.HttpClient;
 
 namespace GaldaLia.Requests
 {
@@ -27,7 +26,7 @@ namespace GaldaLia.Requests
                     });
 
 
-                    var response = await HttpClientApi.Client.PostAsync(WoWonderConstant.WebsiteUrl + "app_api.php?application=phone&type=set_browser&user=" + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonderConstant.WebsiteUrl + "app_api.php?application=phone&type=set_browser&user=" + Current.AccessToken, formContent);
                     var stringContent = await response.Content.ReadAsStringAsync();
                     return (200, stringContent);
                 }

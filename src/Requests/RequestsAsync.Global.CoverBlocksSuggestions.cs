@@ -54,7 +54,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("accept", new[] {"application/json"});
                      
-                    var response = await ApiRequest.RetryAsync(() => ApiRequest.Client.SendAsync(request.Copy()), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     MessageObject resultObject = JsonConvert.DeserializeObject<MessageObject>(respond);
@@ -89,7 +89,7 @@ namespace GaldaLia.Requests
                     {
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.UserId(DE.Js))
                     });
-                    var response = await ApiRequest.RetryAsync(() => ApiRequest.Client.PostAsync(InitializeWoWonder.WowonderAPI.BlockedUsersApi + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WowonderAPI.BlockedUsersApi + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var resultObject = JsonConvert.DeserializeObject<GetBlockedUsersObject>(respond);
@@ -127,7 +127,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.UserId(DE.Js)),
                         new KeyValuePair<string, string>("contacts", contacts),
                     });
-                    var response = await ApiRequest.RetryAsync(() => ApiRequest.Client.PostAsync(InitializeWoWonder.WowonderAPI.GetSuggestionApi + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WowonderAPI.GetSuggestionApi + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var resultObject = JsonConvert.DeserializeObject<GetUserSuggestionsObject>(respond);
@@ -164,7 +164,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("profile_id", userId),
                         new KeyValuePair<string, string>("fetch", fetch),
                     });
-                    var response = await ApiRequest.RetryAsync(() => ApiRequest.Client.PostAsync(InitializeWoWonder.WowonderAPI.GetCommunityApi + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WowonderAPI.GetCommunityApi + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var resultObject = JsonConvert.DeserializeObject<GetCommunityObject>(respond);

@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("gift_id", idGift),
                         new KeyValuePair<string, string>("user_id", userId),
                     });
-                    var response = await ApiRequest.PostAsync(WoWonder_Endpoints.SendGift_Api_Url + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonder_Endpoints.SendGift_Api_Url + Current.AccessToken, formContent);
                     var json = await response.Content.ReadAsStringAsync();
                     var dataObject = JsonConvert.DeserializeObject<GaldaLia.Classes.Global.MessageObject>(json);
                     if (dataObject != null && dataObject.Status == 200)
@@ -63,7 +63,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("post_id", offset),
                     });
-                    var response = await ApiRequest.PostAsync(WoWonder_Endpoints.SendGift_Api_Url + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonder_Endpoints.SendGift_Api_Url + Current.AccessToken, formContent);
                     var json = await response.Content.ReadAsStringAsync();
                     var dataObject = JsonConvert.DeserializeObject<GaldaLia.Classes.Global.GiftObject>(json);
                     if (dataObject != null && dataObject.Status == 200)
@@ -95,7 +95,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("type", type),
                         new KeyValuePair<string, string>("user_id", userId),
                     });
-                    var response = await ApiRequest.PostAsync(WoWonder_Endpoints.SendGift_Api_Url + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonder_Endpoints.SendGift_Api_Url + Current.AccessToken, formContent);
                     var json = await response.Content.ReadAsStringAsync();
                     var dataObject = JsonConvert.DeserializeObject<GaldaLia.Classes.Global.MessageObject>(json);
                     if (dataObject != null && dataObject.Status == 200)
@@ -131,8 +131,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("followers_offset", followersOffset),
                     });
 
-                    var task = await ApiRequest.PostAsync(WoWonder_Endpoints.GetFriends_Api_Url + Current.AccessToken, formContent);
-                    var (status, data) = await Task.Run(() => ApiRequest.GetFriendsApiAsync(task));
+                    var task = await HttpClientHelper.Client.PostAsync(WoWonder_Endpoints.GetFriends_Api_Url + Current.AccessToken, formContent);
+                    var (status, data) = await Task.Run(() => HttpClientHelper.ReadFriendsAsync(task));
                     return (status, data);
                 }
                 catch (Exception e)
@@ -161,7 +161,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                         new KeyValuePair<string, string>("get_type", "get_contacts"),
                     });
-                    var response = await ApiRequest.PostAsync(WoWonder_Endpoints.GetUserContacts_Api_Url, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonder_Endpoints.GetUserContacts_Api_Url, formContent);
                     var json = await response.Content.ReadAsStringAsync();
                     var dataObject = JsonConvert.DeserializeObject<GaldaLia.Classes.User.UserContactsObject>(json);
                     if (dataObject != null && dataObject.Status == 200)

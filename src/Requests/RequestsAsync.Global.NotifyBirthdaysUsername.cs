@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("uid", userId)
                     });
 
-                    var response = await SendRequestAsync(() => Client.PostAsync(API_Request.s_stop_notify + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(API_Request.s_stop_notify + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     //example Result >> {"api_status": "200"} or {"api_status": "400" , "errors" : {"error_id":"Error ID","error_text":"Error Text"}}
@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("access_token", BriteRioTools.GetUserDetails().AccessToken),
                     });
 
-                    var response = await SendRequestAsync(() => Client.PostAsync(API_Request.s_get_friends_birthday + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(API_Request.s_get_friends_birthday + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     //example Result >> {"api_status": "200"} or {"api_status": "400" , "errors" : {"error_id":"Error ID","error_text":"Error Text"}}
@@ -107,7 +107,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("username", username)
                     });
 
-                    var response = await SendRequestAsync(() => Client.PostAsync(API_Request.s_check_username + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(API_Request.s_check_username + Current.AccessToken, formContent), 4);
 
                     var respond = await response.Content.ReadAsStringAsync();
                     //example Result >> {"api_status": "200"} or {"api_status": "400" , "errors" : {"error_id":"Error ID","error_text":"Error Text"}}

@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await (await ApiClient.ExecuteAsync(() => ApiClient.Http.PostAsync(InitializeBriteRio.Endpoints.FetchCommonThings + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.Endpoints.FetchCommonThings + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<FetchCommonThingsObject>(response);
 
                     if (data != null && data.Status == 200)
@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("type", type),
                     });
 
-                    var response = await (await ApiClient.ExecuteAsync(() => ApiClient.Http.PostAsync(InitializeBriteRio.Endpoints.SetPro + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.Endpoints.SetPro + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<FetchCommonThingsObject>(response);
 
                     if (data != null && data.Status == 200)
@@ -110,7 +110,7 @@ namespace GaldaLia.Requests
                     }
 
                     var formContent = new FormUrlEncodedContent(list);
-                    var response = await (await ApiClient.ExecuteAsync(() => ApiClient.Http.PostAsync(InitializeBriteRio.Endpoints.UpdateTwoFactor + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.Endpoints.UpdateTwoFactor + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(response);
 
                     if (data != null && data.Status == 200)
@@ -147,7 +147,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("code", code),
                     });
 
-                    var response = await (await ApiClient.ExecuteAsync(() => ApiClient.Http.PostAsync(InitializeBriteRio.Endpoints.UpdateTwoFactor + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.Endpoints.UpdateTwoFactor + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(response);
 
                     if (data != null && data.Status == 200)

@@ -31,9 +31,9 @@ namespace GaldaLia.Requests
 
                     var formContent = new FormUrlEncodedContent(list);
 
-                    var respond = await RequestsAsyncHandler.SendApiRequestAsync(() => Client.WebClient3.PostAsync(InitializeWoWonder.WoWonderAPI.ApiLinks.GlobalSearch + Current.AccessToken, formContent));
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderAPI.ApiLinks.GlobalSearch + Current.AccessToken, formContent));
 
-                    var (apiStatus, respondTwo) = await Task.Run(() => RequestsAsyncHandler.ResponseResult(respond));
+                    var (apiStatus, respondTwo) = await Task.Run(() => HttpClientHelper.ReadSearchAsync(respond));
                     return (apiStatus, respondTwo);
                 }
                 catch (Exception e)
@@ -62,7 +62,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset)
                     });
 
-                    var respond = await RequestsAsyncHandler.SendApiRequestAsync(() => Client.WebClient3.PostAsync(InitializeWoWonder.WoWonderAPI.ApiLinks.FetchLastActivities + Current.AccessToken, formContent));
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderAPI.ApiLinks.FetchLastActivities + Current.AccessToken, formContent));
                     var responseData = await respond.Content.ReadAsStringAsync();
 
                     var dataObject = JsonConvert.DeserializeObject<LastActivitiesObject>(responseData);
@@ -104,7 +104,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("type6", "fetch_event_pok"),
                     });
 
-                    var respond = await RequestsAsyncHandler.SendApiRequestAsync(() => Client.WebClient3.PostAsync(InitializeWoWonder.WoWonderAPI.ApiLinks.PostActionsV2 + Current.AccessToken, formContent));
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderAPI.ApiLinks.PostActionsV2 + Current.AccessToken, formContent));
                     var responseData = await respond.Content.ReadAsStringAsync();
 
                     var dataObject = JsonConvert.DeserializeObject<PokeObject>(responseData);
@@ -145,7 +145,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("poke_id", pokeId),
                     });
 
-                    var respond = await RequestsAsyncHandler.SendApiRequestAsync(() => Client.WebClient3.PostAsync(InitializeWoWonder.WoWonderAPI.ApiLinks.PostActionsV2 + Current.AccessToken, formContent));
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderAPI.ApiLinks.PostActionsV2 + Current.AccessToken, formContent));
                     var responseData = await respond.Content.ReadAsStringAsync();
 
                     var dataObject = JsonConvert.DeserializeObject<MessageObject>(responseData);
@@ -186,7 +186,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_id", userId),
                     });
 
-                    var respond = await RequestsAsyncHandler.SendApiRequestAsync(() => Client.WebClient3.PostAsync(InitializeWoWonder.WoWonderAPI.ApiLinks.PostActionsV2 + Current.AccessToken, formContent));
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderAPI.ApiLinks.PostActionsV2 + Current.AccessToken, formContent));
                     var responseData = await respond.Content.ReadAsStringAsync();
 
                     var dataObject = JsonConvert.DeserializeObject<CreatePockObject>(responseData);

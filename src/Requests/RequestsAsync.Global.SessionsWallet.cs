@@ -29,7 +29,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("hash", Current.AccessToken),
                     });
 
-                    var request = await ApiRequest.RequestApiAsync(() => ApiRequest.Client.PostAsync(InitializeWoWonder.ApiUrls.SessionsObjectApiUrl + Current.AccessToken, dictionary), 4);
+                    var request = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.SessionsObjectApiUrl + Current.AccessToken, dictionary), 4);
                     var result = await request.Content.ReadAsStringAsync();
 
                     var dataObject = Newtonsoft.Json.JsonConvert.DeserializeObject<FetchSessionsObject>(result);
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("session_id", session)
                     });
 
-                    var request = await ApiRequest.RequestApiAsync(() => ApiRequest.Client.PostAsync(InitializeWoWonder.ApiUrls.SessionsObjectApiUrl + Current.AccessToken, dictionary), 4);
+                    var request = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.SessionsObjectApiUrl + Current.AccessToken, dictionary), 4);
                     var result = await request.Content.ReadAsStringAsync();
 
                     var dataObject = Newtonsoft.Json.JsonConvert.DeserializeObject<FetchSessionsObject>(result);
@@ -118,7 +118,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("amount", amount)
                     });
 
-                    var request = await ApiRequest.RequestApiAsync(() => ApiRequest.Client.PostAsync(InitializeWoWonder.ApiUrls.AdminWalletObjectApiUrl + Current.AccessToken, dictionary), 4);
+                    var request = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.AdminWalletObjectApiUrl + Current.AccessToken, dictionary), 4);
                     var result = await request.Content.ReadAsStringAsync();
 
                     var dataObject = Newtonsoft.Json.JsonConvert.DeserializeObject<MessageObject>(result);
@@ -163,7 +163,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("amount", amount)
                     });
 
-                    var request = await ApiRequest.RequestApiAsync(() => ApiRequest.Client.PostAsync(InitializeWoWonder.ApiUrls.AdminWalletObjectApiUrl + Current.AccessToken, dictionary), 4);
+                    var request = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.AdminWalletObjectApiUrl + Current.AccessToken, dictionary), 4);
                     var result = await request.Content.ReadAsStringAsync();
 
                     var dataObject = Newtonsoft.Json.JsonConvert.DeserializeObject<MessageObject>(result);

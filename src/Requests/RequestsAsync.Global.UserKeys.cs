@@ -60,7 +60,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("sessionToken", new[] { "YOUR_SESSION_TOKEN" });
                        
-                    var respond = await ApiClient.Client.SendAsync(request);
+                    var respond = await HttpClientHelper.Client.SendAsync(request);
                     var response = await respond.Content.ReadAsStringAsync();
 
                     var dataMessage = JsonConvert.DeserializeObject<MessageObject>(response);

@@ -27,7 +27,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_id", userId),
                     });
 
-                    var response = await ApiRequest.GetResponsePostAsync(WoWonderTools.GetApiLink(API_Request_Model.Get_Many_Users_Data) + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonderTools.GetApiLink(API_Request_Model.Get_Many_Users_Data) + Current.AccessToken, formContent);
                     var responseData = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetManyUsersDataObject>(responseData);
                     if (data != null && data.Status == 200)
@@ -62,7 +62,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("action", action),
                     });
 
-                    var response = await ApiRequest.GetResponsePostAsync(WoWonderTools.GetApiLink(API_Request_Model.Follow_Request) + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonderTools.GetApiLink(API_Request_Model.Follow_Request) + Current.AccessToken, formContent);
                     var responseData = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GaldaLia.Classes.Global.MessageObject>(responseData);
                     if (data != null && data.Status == 200)
@@ -100,10 +100,10 @@ namespace GaldaLia.Requests
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(itemFormEncodedContent);
                     HttpResponseMessage response = seen
-                        ? await ApiRequest.GetResponsePostAsync(WoWonderTools.GetApiLink(API_Request_Model.Get_Notifications) + Current.AccessToken + "&seen_list=1", formContent)
-                        : await ApiRequest.GetResponsePostAsync(WoWonderTools.GetApiLink(API_Request_Model.Get_Notifications) + Current.AccessToken, formContent);
+                        ? await HttpClientHelper.Client.PostAsync(WoWonderTools.GetApiLink(API_Request_Model.Get_Notifications) + Current.AccessToken + "&seen_list=1", formContent)
+                        : await HttpClientHelper.Client.PostAsync(WoWonderTools.GetApiLink(API_Request_Model.Get_Notifications) + Current.AccessToken, formContent);
 
-                    return await Task.Run(() => ApiRequest.GetGeneralDataFromApi(response));
+                    return await Task.Run(() => HttpClientHelper.ReadGeneralDataAsync(response));
                 }
                 catch (Exception e)
                 {
@@ -129,8 +129,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_id", userId),
                     });
 
-                    HttpResponseMessage response = await ApiRequest.GetResponsePostAsync(WoWonderTools.GetApiLink(API_Request_Model.Get_User_Data) + Current.AccessToken, formContent);
-                    return await Task.Run(() => ApiRequest.GetUsersListFromApi(response));
+                    HttpResponseMessage response = await HttpClientHelper.Client.PostAsync(WoWonderTools.GetApiLink(API_Request_Model.Get_User_Data) + Current.AccessToken, formContent);
+                    return await Task.Run(() => HttpClientHelper.ReadUserDataAsync(response));
                 }
                 catch (Exception e)
                 {
@@ -155,7 +155,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_id", userId)
                     });
 
-                    var response = await ApiRequest.GetResponsePostAsync(WoWonderTools.GetApiLink(API_Request_Model.Follow_User) + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonderTools.GetApiLink(API_Request_Model.Follow_User) + Current.AccessToken, formContent);
                     var responseData = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<FollowUserObject>(responseData);
                     if (data != null && data.Status == 200)

@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
                     postData.AddRange(dict.Select(p0 => new KeyValuePair<string, string>(p0.Key, p0.Value)));
 
                     var formContent = new FormUrlEncodedContent(postData);
-                    var response = await HttpClientFactory.PostAsync(WebsiteUrl + API.v1 + Path.GlobalPath.Wallet.WithdrawalRequest + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WebsiteUrl + API.v1 + Path.GlobalPath.Wallet.WithdrawalRequest + Current.AccessToken, formContent);
                     string respond = await response.Content.ReadAsStringAsync();
 
                     //Here i am using Newtonsoft as Json serializer Newtonsoft.Json.JsonConvert.DeserializeObject
@@ -77,7 +77,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset)
                     });
-                    var response = await HttpClientFactory.PostAsync(WebsiteUrl + API.v1 + Path.GlobalPath.User.GetUserData + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WebsiteUrl + API.v1 + Path.GlobalPath.User.GetUserData + Current.AccessToken, formContent);
                     string respond = await response.Content.ReadAsStringAsync();
 
                     //Here i am using Newtonsoft as Json serializer Newtonsoft.Json.JsonConvert.DeserializeObject
@@ -119,7 +119,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("type", "get_user_data"),
                         new KeyValuePair<string, string>("fetch", username),
                     });
-                    var response = await HttpClientFactory.PostAsync(WebsiteUrl + API.v1 + Path.GlobalPath.User.GetUserData + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WebsiteUrl + API.v1 + Path.GlobalPath.User.GetUserData + Current.AccessToken, formContent);
                     string respond = await response.Content.ReadAsStringAsync();
 
                     //Here i am using Newtonsoft as Json serializer Newtonsoft.Json.JsonConvert.DeserializeObject
@@ -161,7 +161,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("id", userId),
                         new KeyValuePair<string, string>("text", text)
                     });
-                    var response = await HttpClientFactory.PostAsync(WebsiteUrl + API.v1 + Path.GlobalPath.User.ReportUser + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WebsiteUrl + API.v1 + Path.GlobalPath.User.ReportUser + Current.AccessToken, formContent);
                     string respond = await response.Content.ReadAsStringAsync();
 
                     //Here i am using Newtonsoft as Json serializer Newtonsoft.Json.JsonConvert.DeserializeObject

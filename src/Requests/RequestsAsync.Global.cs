@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                     });
 
                     var response = await Policy.HandleResult<HttpResponseMessage>(r => !r.IsSuccessStatusCode)
-                        .WaitAndRetryAsync(4, retryAttempt => TimeSpan.FromSeconds(8)).ExecuteAsync(() => Client.PostAsync(FlagsApiUrl.DownloadInfoApi + Current.AccessToken, formContent));
+                        .WaitAndRetryAsync(4, retryAttempt => TimeSpan.FromSeconds(8)).ExecuteAsync(() => HttpClientHelper.Client.PostAsync(FlagsApiUrl.DownloadInfoApi + Current.AccessToken, formContent));
                      
                     var json = await response.Content.ReadAsStringAsync();
 
@@ -70,7 +70,7 @@ namespace GaldaLia.Requests
                     });
 
                     var response = await Policy.HandleResult<HttpResponseMessage>(r => !r.IsSuccessStatusCode)
-                        .WaitAndRetryAsync(4, retryAttempt => TimeSpan.FromSeconds(8)).ExecuteAsync(() => Client.PostAsync(FlagsApiUrl.GetInvitationUrlApi + Current.AccessToken, formContent));
+                        .WaitAndRetryAsync(4, retryAttempt => TimeSpan.FromSeconds(8)).ExecuteAsync(() => HttpClientHelper.Client.PostAsync(FlagsApiUrl.GetInvitationUrlApi + Current.AccessToken, formContent));
                      
                     var json = await response.Content.ReadAsStringAsync();
 
@@ -109,7 +109,7 @@ namespace GaldaLia.Requests
                     });
 
                     var response = await Policy.HandleResult<HttpResponseMessage>(r => !r.IsSuccessStatusCode)
-                        .WaitAndRetryAsync(4, retryAttempt => TimeSpan.FromSeconds(8)).ExecuteAsync(() => Client.PostAsync(FlagsApiUrl.GetInvitationUrlApi + Current.AccessToken, formContent));
+                        .WaitAndRetryAsync(4, retryAttempt => TimeSpan.FromSeconds(8)).ExecuteAsync(() => HttpClientHelper.Client.PostAsync(FlagsApiUrl.GetInvitationUrlApi + Current.AccessToken, formContent));
                      
                     var json = await response.Content.ReadAsStringAsync();
 
@@ -149,7 +149,7 @@ namespace GaldaLia.Requests
                     });
 
                     var response = await Policy.HandleResult<HttpResponseMessage>(r => !r.IsSuccessStatusCode)
-                        .WaitAndRetryAsync(4, retryAttempt => TimeSpan.FromSeconds(8)).ExecuteAsync(() => Client.PostAsync(FlagsApiUrl.MyActivitiesApi + Current.AccessToken, formContent));
+                        .WaitAndRetryAsync(4, retryAttempt => TimeSpan.FromSeconds(8)).ExecuteAsync(() => HttpClientHelper.Client.PostAsync(FlagsApiUrl.MyActivitiesApi + Current.AccessToken, formContent));
                      
                     var json = await response.Content.ReadAsStringAsync();
 

@@ -9,7 +9,6 @@ using InitializeWoWonder.Helpers.Utils;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Group;
-using GaldaLia.Requests.HttpRequests;
 
 namespace GaldaLia.Requests
 {
@@ -54,7 +53,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("User-Agent", new[] { WoWonderTools.GetAppCurrentVersion() });
 
-                    var respond = await (await RestService.WithTimeout(() => RestService.Api.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
+                    var respond = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (data != null && data.Status == 200)
                     {
@@ -110,7 +109,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("User-Agent", new[] { WoWonderTools.GetAppCurrentVersion() });
 
-                    var respond = await (await RestService.WithTimeout(() => RestService.Api.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
+                    var respond = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (data != null && data.Status == 200)
                     {
@@ -147,7 +146,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("privacy", privacy),
                     });
 
-                    var response = await RestService.WithTimeout(() => RestService.Api.PostAsync(WoWonderTools.GetMainApiDomain() + ApiEndPoints.CreateGroup + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WoWonderTools.GetMainApiDomain() + ApiEndPoints.CreateGroup + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<CreateGroupObject>(respond);
                     if (data != null && data.Status == 200)
@@ -184,7 +183,7 @@ namespace GaldaLia.Requests
                         requestAction ? new KeyValuePair<string, string>("type", "accept") : new KeyValuePair<string, string>("type", "decline")
                     });
 
-                    var response = await RestService.WithTimeout(() => RestService.Api.PostAsync(WoWonderTools.GetMainApiDomain() + ApiEndPoints.JoinRequestAction + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WoWonderTools.GetMainApiDomain() + ApiEndPoints.JoinRequestAction + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetGroupJoinRequestsObject>(respond);
                     if (data != null && data.Status == 200)

@@ -34,7 +34,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("password", password),
                     });
 
-                    var respond = await WoWonderTools.AwaitWithPolicyAsync(() => WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.DeleteGroup + Current.AccessToken, formContent), 4);
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.DeleteGroup + Current.AccessToken, formContent), 4);
                     string result = await respond.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(result);
@@ -70,7 +70,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_id", userId),
                     });
 
-                    var respond = await WoWonderTools.AwaitWithPolicyAsync(() => WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.GroupAdd + Current.AccessToken, formContent), 4);
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.GroupAdd + Current.AccessToken, formContent), 4);
                     string result = await respond.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(result);
@@ -108,8 +108,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var respond = await WoWonderTools.AwaitWithPolicyAsync(() => WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.GetGroups + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => WoWonderTools.ValidateOAuthJsonAsync(respond));
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.GetGroups + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadGroupsAsync(respond));
                 }
                 catch (Exception exception)
                 {
@@ -138,8 +138,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var respond = await WoWonderTools.AwaitWithPolicyAsync(() => WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.GetGroups + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => WoWonderTools.ValidateOAuthJsonAsync(respond));
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.GetGroups + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadGroupsAsync(respond));
                 }
                 catch (Exception exception)
                 {
@@ -169,8 +169,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var respond = await WoWonderTools.AwaitWithPolicyAsync(() => WoWonderTools.Client.PostAsync(InitializeWoWonder.Api.GetGroups + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => WoWonderTools.ValidateOAuthJsonAsync(respond));
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.GetGroups + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadGroupsAsync(respond));
                 }
                 catch (Exception exception)
                 {

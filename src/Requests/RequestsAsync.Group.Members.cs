@@ -36,7 +36,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await Client.ExecuteRequestAsync(() => Client.HttpClient.PostAsync(InitializeWoWonder.Link.GetGroupJoinRequests_api + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Link.GetGroupJoinRequests_api + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                      GetGroupJoinRequestsObject data = JsonConvert.DeserializeObject<GetGroupJoinRequestsObject>(respond);
@@ -76,7 +76,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await Client.ExecuteRequestAsync(() => Client.HttpClient.PostAsync(InitializeWoWonder.Link.GetGroupMembers_api + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Link.GetGroupMembers_api + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     GetGroupMembersObject data = JsonConvert.DeserializeObject<GetGroupMembersObject>(respond);
@@ -113,7 +113,7 @@ namespace GaldaLia.Requests
                      
                     });
 
-                    var response = await Client.ExecuteRequestAsync(() => Client.HttpClient.PostAsync(InitializeWoWonder.Link.GetNotInGroupMembers_api + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Link.GetNotInGroupMembers_api + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     GetGroupMembersObject data = JsonConvert.DeserializeObject<GetGroupMembersObject>(respond);
@@ -150,7 +150,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("member_id", userId),
                     });
 
-                    var response = await Client.ExecuteRequestAsync(() => Client.HttpClient.PostAsync(InitializeWoWonder.Link.MakeGroupUserAdmin_api + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Link.MakeGroupUserAdmin_api + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     CodeObject data = JsonConvert.DeserializeObject<CodeObject>(respond);
@@ -187,7 +187,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("member_id", userId),
                     });
 
-                    var response = await Client.ExecuteRequestAsync(() => Client.HttpClient.PostAsync(InitializeWoWonder.Link.RemoveGroupMember_api + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Link.RemoveGroupMember_api + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     MessageObject data = JsonConvert.DeserializeObject<MessageObject>(respond);

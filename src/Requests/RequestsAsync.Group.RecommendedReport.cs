@@ -26,8 +26,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await RequestsAsyncGroup.ExecuteWithRetryAsync(() => RequestsAsyncGroup.Client.PostAsync(InitializeWoWonder.Urls.Groups + Current.AccessToken, fb), 4);
-                    return await Task.Run(() => RequestsAsyncGroup.Get_From_Api_Post_Async(response));
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Urls.Groups + Current.AccessToken, fb), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadGroupsAsync(response));
                 }
                 catch (Exception e)
                 {
@@ -51,7 +51,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("text", text),
                     });
 
-                    var response = await RequestsAsyncGroup.ExecuteWithRetryAsync(() => RequestsAsyncGroup.Client.PostAsync(InitializeWoWonder.Urls.ReportGroup + Current.AccessToken, fb), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Urls.ReportGroup + Current.AccessToken, fb), 4);
                     var json = await response.Content.ReadAsStringAsync();
                     var respond = Newtonsoft.Json.JsonConvert.DeserializeObject<CodeObject>(json);
                     if (respond != null && respond.Status == 200)

@@ -31,7 +31,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("group_id", groupId),
                     }); 
 
-                    var respond = await ApiClient.ExecuteAsync(() => ApiClient.Client.PostAsync(InitializeWoWonder.Endpoints.JoinGroup + Current.AccessToken, formContent), 4);
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Endpoints.JoinGroup + Current.AccessToken, formContent), 4);
                     var content = await respond.Content.ReadAsStringAsync();
 
                     var dataMessage = JsonConvert.DeserializeObject<JoinGroupObject>(content);
@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("group_id", groupId),
                     }); 
 
-                    var respond = await ApiClient.ExecuteAsync(() => ApiClient.Client.PostAsync(InitializeWoWonder.Endpoints.GetGroupData + Current.AccessToken, formContent), 4);
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Endpoints.GetGroupData + Current.AccessToken, formContent), 4);
                     var content = await respond.Content.ReadAsStringAsync(); 
 
                     var dataMessage = JsonConvert.DeserializeObject<GetGroupDataObject>(content);
@@ -104,7 +104,7 @@ namespace GaldaLia.Requests
                     parameter.Add(new KeyValuePair<string, string>("group_id", groupId));
 
                     var formContent = new FormUrlEncodedContent(parameter); 
-                    var respond = await ApiClient.ExecuteAsync(() => ApiClient.Client.PostAsync(InitializeWoWonder.Endpoints.UpdateGroupData + Current.AccessToken, formContent), 4);
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Endpoints.UpdateGroupData + Current.AccessToken, formContent), 4);
                     var content = await respond.Content.ReadAsStringAsync(); 
 
                     var dataMessage = JsonConvert.DeserializeObject<MessageObject>(content);

@@ -60,7 +60,7 @@ namespace GaldaLia.Requests
                             Content = formData
                         };
                         request.Headers.Add("X-Requested-With", new[] { "XMLHttpRequest" });
-                        var respond = await (await Client.ExecuteWithRetryAsync(() => Client.HttpClient.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
+                        var respond = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
                         var data = JsonConvert.DeserializeObject<CreateGroupChatObject>(respond);
                         if (data != null && data.Status == 200)
                         {
@@ -79,7 +79,7 @@ namespace GaldaLia.Requests
                             new KeyValuePair<string, string>("group_id", chatId)
                         });
 
-                        var response = await (await Client.ExecuteWithRetryAsync(() => Client.HttpClient.PostAsync(WoWonderTools.GetApiV1() + Current.AccessToken, updateProfileEngine), 4)).Content.ReadAsStringAsync();
+                        var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WoWonderTools.GetApiV1() + Current.AccessToken, updateProfileEngine), 4)).Content.ReadAsStringAsync();
                         var data = JsonConvert.DeserializeObject<CreateGroupChatObject>(response);
                         if (data != null && data.Status == 200)
                         {
@@ -110,7 +110,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await (await Client.ExecuteWithRetryAsync(() => Client.HttpClient.PostAsync(WoWonderTools.GetApiV1() + Current.AccessToken, postData), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WoWonderTools.GetApiV1() + Current.AccessToken, postData), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GroupListObject>(response);
                     if (data != null && data.Status == 200)
                     {
@@ -143,9 +143,9 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("after_message_id", afterMessageId),
                     });
 
-                    response = await Client.ExecuteWithRetryAsync(() => Client.HttpClient.PostAsync(WoWonderTools.GetApiV1() + Current.AccessToken, updateProfileEngine), 4);
+                    response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WoWonderTools.GetApiV1() + Current.AccessToken, updateProfileEngine), 4);
                     var httpResponse = response;
-                    return await Task.Run(() => WoWonderTools.GetDataFromResponseAsync(httpResponse));
+                    return await Task.Run(() => HttpClientHelper.ReadGroupMessagesAsync(httpResponse));
                 }
                 catch (Exception exception)
                 {
@@ -169,7 +169,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("message_id", messageId),
                     });
 
-                    var response = await (await Client.ExecuteWithRetryAsync(() => Client.HttpClient.PostAsync(WoWonderTools.GetApiV1() + Current.AccessToken, postData), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WoWonderTools.GetApiV1() + Current.AccessToken, postData), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GroupMessagesByIdObject>(response);
                     if (data != null && data.ApiStatus == 200)
                     {

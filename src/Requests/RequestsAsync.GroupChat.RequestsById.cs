@@ -33,7 +33,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("group_id", groupId)
                     });
 
-                    var responsed = await Client.GetUniversalRequest(() => Client.PhpSession.PostAsync(InitializeWoWonder.ApiUrls.GroupChat + Current.AccessToken, formContent), 4);
+                    var responsed = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GroupChat + Current.AccessToken, formContent), 4);
 
                     var result = await responsed.Content.ReadAsStringAsync();
 
@@ -71,7 +71,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("group_id", groupId)
                     });
 
-                    var responsed = await Client.GetUniversalRequest(() => Client.PhpSession.PostAsync(InitializeWoWonder.ApiUrls.GroupChat + Current.AccessToken, formContent), 4);
+                    var responsed = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GroupChat + Current.AccessToken, formContent), 4);
 
                     var result = await responsed.Content.ReadAsStringAsync();
 
@@ -109,7 +109,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("group_id", groupId)
                     });
 
-                    var responsed = await Client.GetUniversalRequest(() => Client.PhpSession.PostAsync(InitializeWoWonder.ApiUrls.GroupChat + Current.AccessToken, formContent), 4);
+                    var responsed = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GroupChat + Current.AccessToken, formContent), 4);
 
                     var result = await responsed.Content.ReadAsStringAsync();
 

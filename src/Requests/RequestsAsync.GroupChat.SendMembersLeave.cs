@@ -61,7 +61,7 @@ namespace GaldaLia.Requests
                     //------------------- 1 Step Sent Data to api without File ------------------------
                     if (string.IsNullOrEmpty(filePath))
                     {
-                        var response = await ApiClient.RetryPolicy(() => ApiClient.Client.PostAsync(InitializeWoWonder.Settings.ApiServiceUrl + Current.AccessToken, formContent), 4);
+                        var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Settings.ApiServiceUrl + Current.AccessToken, formContent), 4);
 
                         var responseString = await response.Content.ReadAsStringAsync();
 
@@ -105,7 +105,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("X-HTTP-Method-Override", "PUT");
 
-                    var response1 = await ApiClient.RetryPolicy(() => ApiClient.Client.SendAsync(request.Copy()), 4);
+                    var response1 = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4);
                     var responseString1 = await response1.Content.ReadAsStringAsync();
 
                     var data1 = JsonConvert.DeserializeObject<GroupSendMessageObject>(responseString1);
@@ -143,7 +143,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("parts", parts),
                     });
 
-                    var response = await ApiClient.RetryPolicy(() => ApiClient.Client.PostAsync(InitializeWoWonder.Settings.ApiServiceUrl + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Settings.ApiServiceUrl + Current.AccessToken, formContent), 4);
 
                     var responseString = await response.Content.ReadAsStringAsync();
 
@@ -181,7 +181,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("group_id", groupId),
                     });
 
-                    var response = await ApiClient.RetryPolicy(() => ApiClient.Client.PostAsync(InitializeWoWonder.Settings.ApiServiceUrl + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Settings.ApiServiceUrl + Current.AccessToken, formContent), 4);
 
                     var responseString = await response.Content.ReadAsStringAsync();
 
@@ -219,7 +219,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("group_id", groupId),
                     });
 
-                    var response = await ApiClient.RetryPolicy(() => ApiClient.Client.PostAsync(InitializeWoWonder.Settings.ApiServiceUrl + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Settings.ApiServiceUrl + Current.AccessToken, formContent), 4);
 
                     var responseString = await response.Content.ReadAsStringAsync();
 

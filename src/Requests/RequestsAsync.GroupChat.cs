@@ -60,7 +60,7 @@ namespace GaldaLia.Requests
                     };
                     requestMsg.Headers.Add("user-agent", new[] { "WoWonder_Android" });
 
-                    var response = await RequestsAsyncGroup.ExecuteWithRetryAsync(() => RequestsAsyncGroup.Client.SendAsync(requestMsg.Copy()), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(requestMsg.Copy()), 4);
                     string json = await response.Content.ReadAsStringAsync();
                     var respond = Newtonsoft.Json.JsonConvert.DeserializeObject<CreateGroupChatObject>(json);
                     if (respond != null && respond.Status == 200)

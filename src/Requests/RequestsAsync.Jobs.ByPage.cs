@@ -33,7 +33,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
                     });
-                    var response = await (await ApiRequest.RequestDataApiAsync(() => ApiRequest.Client.PostAsync(WRecourses.GetUrlJobs + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WRecourses.GetUrlJobs + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
                     var json = JsonConvert.DeserializeObject<JobByPageObject>(response);
                     if (json != null && json.Status == 200)
                     {

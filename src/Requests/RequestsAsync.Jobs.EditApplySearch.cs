@@ -40,7 +40,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("category", category),
                     });
                      
-                    var response = await RequestsAsync.Global.ExecuteWithRetryAsync(() => RequestsAsync.Global.Client.PostAsync(InitializeWoWonder.WoWonderAPIName.JsonPostLink + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderAPIName.JsonPostLink + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                      
                     var result = JsonConvert.DeserializeObject<MessageJobObject>(respond);
@@ -81,7 +81,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset)
                     });
 
-                    var response = await RequestsAsync.Global.ExecuteWithRetryAsync(() => RequestsAsync.Global.Client.PostAsync(InitializeWoWonder.WoWonderAPIName.JsonPostLink + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderAPIName.JsonPostLink + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var result = JsonConvert.DeserializeObject<FetchJobApplyObject>(respond);
@@ -125,7 +125,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await RequestsAsync.Global.ExecuteWithRetryAsync(() => RequestsAsync.Global.Client.PostAsync(InitializeWoWonder.WoWonderAPIName.JsonPostLink + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderAPIName.JsonPostLink + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var result = JsonConvert.DeserializeObject<SearchJobObject>(respond);
@@ -167,7 +167,7 @@ namespace GaldaLia.Requests
                     list.AddRange(dict.Select(p => new KeyValuePair<string, string>(p.Key, p.Value)));
                     var formContent = new FormUrlEncodedContent(list);
 
-                    var response = await RequestsAsync.Global.ExecuteWithRetryAsync(() => RequestsAsync.Global.Client.PostAsync(InitializeWoWonder.WoWonderAPIName.JsonPostLink + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderAPIName.JsonPostLink + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var result = JsonConvert.DeserializeObject<MessageJobObject>(respond);

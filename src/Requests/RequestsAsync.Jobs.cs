@@ -67,7 +67,7 @@ namespace GaldaLia.Requests
 
                     requestMessage.Headers.Add("X-Requested-With", new[] { "XMLHttpRequest" });
 
-                    var responsed = await Client.GetUniversalRequest(() => Client.PhpSession.SendAsync(requestMessage.Copy()), 4);
+                    var responsed = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(requestMessage.Copy()), 4);
 
                     var result = await responsed.Content.ReadAsStringAsync();
 

@@ -65,7 +65,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("Accept-Encoding", new[] { "gzip,deflate,br" });
 
-                    var response = await (await ApiRequest.RequestDataApiAsync(() => ApiRequest.Client.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4)).Content.ReadAsStringAsync();
                     var json = JsonConvert.DeserializeObject<CreateProductObject>(response);
                     if (json != null && json.Status == 200)
                     {
@@ -107,8 +107,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("keyword", keyword),
                         new KeyValuePair<string, string>("distance", distance),
                     });
-                    response = await ApiRequest.RequestDataApiAsync(() => ApiRequest.Client.PostAsync(WRecourses.GetUrlGetProducts + Current.AccessToken, formContent), 4);
-                    var responseBody = await Task.Run(() => ApiRequest.GetResponseApi(response));
+                    response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WRecourses.GetUrlGetProducts + Current.AccessToken, formContent), 4);
+                    var responseBody = await Task.Run(() => HttpClientHelper.ReadProductsAsync(response));
                     return responseBody;
                 }
                 catch (Exception e)

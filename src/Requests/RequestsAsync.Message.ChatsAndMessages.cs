@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("color", color),
                     });
 
-                    var response = await WebClient.RunWithRetryAsync(() => WebClient.Client.PostAsync(ApiEndpoints.FunctionChangeChatColor + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(ApiEndpoints.FunctionChangeChatColor + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
@@ -87,9 +87,9 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_type", userType)
                     });
 
-                    response = await WebClient.RunWithRetryAsync(() => WebClient.Client
+                    response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client
                                     .PostAsync(ApiEndpoints.FunctionGetChatUsersNew + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => WebClient.GetChatAsync(response));
+                    return await Task.Run(() => HttpClientHelper.ReadLastChatAsync(response));
 
                 }
                 catch (Exception e)
@@ -115,7 +115,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("server_key", WoWonderTools.A(AppCore.DE.Js)),
                     });
 
-                    var response = await WebClient.RunWithRetryAsync(() => WebClient.Client.PostAsync(ApiEndpoints.FunctionDeleteMessages + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(ApiEndpoints.FunctionDeleteMessages + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (data != null && data.Status == 200)  return (200, data);
@@ -160,8 +160,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("message_id", messageId),
                     });
 
-                    response = await WebClient.RunWithRetryAsync(() => WebClient.Client.PostAsync(ApiEndpoints.FunctionFetchUserMessages + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => WebClient.FetchUserMessagesAsync(response));
+                    response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(ApiEndpoints.FunctionFetchUserMessages + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadUserMessagesAsync(response));
                 }
                 catch (Exception e)
                 {
@@ -186,7 +186,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("recipient_id", userId)
                     });
 
-                    var response = await WebClient.RunWithRetryAsync(() => WebClient.Client.PostAsync(ApiEndpoints.FunctionDeleteConversation + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(ApiEndpoints.FunctionDeleteConversation + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);

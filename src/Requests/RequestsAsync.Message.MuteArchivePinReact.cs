@@ -32,7 +32,7 @@ namespace GaldaLia.Requests
                     dataValue.Add(new KeyValuePair<string, string>("type", type));
 
                     var formContent = new FormUrlEncodedContent(dataValue);
-                    var res = await WebClientWrapper.ExecuteWithRetry(() => WebClientWrapper.Client.PostAsync(InitializeWoWonder.ApiUris.MuteChatsInfo + Current.AccessToken, formContent), 4);
+                    var res = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUris.MuteChatsInfo + Current.AccessToken, formContent), 4);
                     var respond = await res.Content.ReadAsStringAsync();
 
                     var messageObject = Newtonsoft.Json.JsonConvert.DeserializeObject<MessageObject>(respond);
@@ -70,8 +70,8 @@ namespace GaldaLia.Requests
 
                     var formContent = new FormUrlEncodedContent(dataValue);
 
-                    var res = await WebClientWrapper.ExecuteWithRetry(() => WebClientWrapper.Client.PostAsync(InitializeWoWonder.ApiUris.GetArchivedChats + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => WebClientWrapper.GetResponseToDeserialize(res));
+                    var res = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUris.GetArchivedChats + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadLastChatAsync(res));
                 }
                 catch (Exception e)
                 {
@@ -98,8 +98,8 @@ namespace GaldaLia.Requests
 
                     var formContent = new FormUrlEncodedContent(dataValue);
 
-                    var res = await WebClientWrapper.ExecuteWithRetry(() => WebClientWrapper.Client.PostAsync(InitializeWoWonder.ApiUris.GetPinChats + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => WebClientWrapper.GetResponseToDeserialize(res));
+                    var res = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUris.GetPinChats + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadLastChatAsync(res));
                 }
                 catch (Exception e)
                 {
@@ -127,7 +127,7 @@ namespace GaldaLia.Requests
                     };
 
                     var formContent = new FormUrlEncodedContent(dataValue);
-                    var res = await WebClientWrapper.ExecuteWithRetry(() => WebClientWrapper.Client.PostAsync(InitializeWoWonder.ApiUris.ReactMessageApi + Current.AccessToken, formContent), 4);
+                    var res = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUris.ReactMessageApi + Current.AccessToken, formContent), 4);
                     var respond = await res.Content.ReadAsStringAsync();
                     var messageObject = Newtonsoft.Json.JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (messageObject != null && messageObject.Status == (int)HttpStatusCode.OK)
@@ -166,7 +166,7 @@ namespace GaldaLia.Requests
                     };
 
                     var formContent = new FormUrlEncodedContent(dataValue);
-                    var res = await WebClientWrapper.ExecuteWithRetry(() => WebClientWrapper.Client.PostAsync(InitializeWoWonder.ApiUris.PinMessageApi + Current.AccessToken, formContent), 4);
+                    var res = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUris.PinMessageApi + Current.AccessToken, formContent), 4);
                     var respond = await res.Content.ReadAsStringAsync();
 
                     var messageObject = Newtonsoft.Json.JsonConvert.DeserializeObject<MessageObject>(respond);

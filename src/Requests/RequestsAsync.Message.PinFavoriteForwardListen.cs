@@ -30,9 +30,9 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("chat_id", chatId)
                     });
 
-                    var response = await Current.AwaitResponse(() => Current.ClientCall.PostAsync(InitializeWoWonder.Api.GetPinMessageUri + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.GetPinMessageUri + Current.AccessToken, formContent), 4);
 
-                    return await Task.Run(() => Current.ResultSetup(response));
+                    return await Task.Run(() => HttpClientHelper.ReadDetailsMessagesAsync(response));
                 }
                 catch (Exception exception)
                 {
@@ -61,7 +61,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("fav", fav),
                         new KeyValuePair<string, string>("type", type),
                     });
-                    var response = await Current.AwaitResponse(() => Current.ClientCall.PostAsync(InitializeWoWonder.Api.FavoriteMessageUri + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.FavoriteMessageUri + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var respondObjectResult = JsonConvert.DeserializeObject<MessageObject>(respond);
 
@@ -95,9 +95,9 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("chat_id", chatId)
                     });
 
-                    var response = await Current.AwaitResponse(() => Current.ClientCall.PostAsync(InitializeWoWonder.Api.GetFavoriteMessageUri + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.GetFavoriteMessageUri + Current.AccessToken, formContent), 4);
 
-                    return await Task.Run(() => Current.ResultSetup(response));
+                    return await Task.Run(() => HttpClientHelper.ReadDetailsMessagesAsync(response));
                 }
                 catch (Exception exception)
                 {
@@ -124,7 +124,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("msg_id",p0),
                         new KeyValuePair<string, string>("to_id", recipientId)
                     });
-                    var response = await Current.AwaitResponse(() => Current.ClientCall.PostAsync(InitializeWoWonder.Api.ForwardMessageUri + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.ForwardMessageUri + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var respondObjectResult = JsonConvert.DeserializeObject<MessageObject>(respond);
 
@@ -159,7 +159,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("chat_id",p0),
                         new KeyValuePair<string, string>("type","get_messages")
                     });
-                    var response = await Current.AwaitResponse(() => Current.ClientCall.PostAsync(InitializeWoWonder.Api.ListeningMessageUri + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.ListeningMessageUri + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var respondObjectResult = JsonConvert.DeserializeObject<MessageObject>(respond);
 

@@ -38,7 +38,7 @@ namespace GaldaLia.Requests
                     });
 
                     //==============================
-                    var response = await RequestsAsync.Global.RunRequestAsync(() => RequestsAsync.Global.Client.PostAsync(InitializeWoWonder.ConfigWoWonder.Server_Api_Movies + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ConfigWoWonder.Server_Api_Movies + Current.AccessToken, formContent), 4);
 
                     //==============================
                     string respond = await response.Content.ReadAsStringAsync();
@@ -85,7 +85,7 @@ namespace GaldaLia.Requests
                     });
 
                     //==============================
-                    var response = await RequestsAsync.Global.RunRequestAsync(() => RequestsAsync.Global.Client.PostAsync(InitializeWoWonder.ConfigWoWonder.Server_Api_Movies + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ConfigWoWonder.Server_Api_Movies + Current.AccessToken, formContent), 4);
 
                     //==============================
                     string respond = await response.Content.ReadAsStringAsync();
@@ -132,7 +132,7 @@ namespace GaldaLia.Requests
                     });
 
                     //==============================
-                    var response = await RequestsAsync.Global.RunRequestAsync(() => RequestsAsync.Global.Client.PostAsync(InitializeWoWonder.ConfigWoWonder.Server_Api_Movies + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ConfigWoWonder.Server_Api_Movies + Current.AccessToken, formContent), 4);
 
                     //==============================
                     string respond = await response.Content.ReadAsStringAsync();

@@ -38,7 +38,7 @@ namespace GaldaLia.Requests
                     });
 
                     //Sent Request to server
-                    var response = await RequestsAsync.Api.ExecuteAsync(() => RequestsAsync.Api.Api_Client.PostAsync(Variables.GetNearbyShops + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(Variables.GetNearbyShops + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<NearbyShopsObject>(respond);

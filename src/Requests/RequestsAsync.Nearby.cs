@@ -47,7 +47,7 @@ namespace GaldaLia.Requests
                     var formContent = new FormUrlEncodedContent(dictionary);
 
                     //==============================
-                    var response = await RequestsAsync.Global.RunRequestAsync(() => RequestsAsync.Global.Client.PostAsync(InitializeWoWonder.ConfigWoWonder.Server_Api_Nearby + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ConfigWoWonder.Server_Api_Nearby + Current.AccessToken, formContent), 4);
 
                     //==============================
                     string respond = await response.Content.ReadAsStringAsync();
@@ -97,7 +97,7 @@ namespace GaldaLia.Requests
                     });
 
                     //==============================
-                    var response = await RequestsAsync.Global.RunRequestAsync(() => RequestsAsync.Global.Client.PostAsync(InitializeWoWonder.ConfigWoWonder.Server_Api_NearbyBusinesses + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ConfigWoWonder.Server_Api_NearbyBusinesses + Current.AccessToken, formContent), 4);
 
                     //==============================
                     string respond = await response.Content.ReadAsStringAsync();

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Offers;
-using GaldaLia.Requests_Async;
 using static GaldaLia.InitializeBriteRio;
 
 namespace GaldaLia.Requests
@@ -40,7 +39,7 @@ namespace GaldaLia.Requests
                     //Convert to url format 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(values);
 
-                    var response = await RestClient.HandleResponseAsync(() => RestClient.MyClient.PostAsync(Client.Delete_Offer_Api + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(Client.Delete_Offer_Api + Current.AccessToken, formContent), 4);
                     var stringResponse = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageOfferObject>(stringResponse);

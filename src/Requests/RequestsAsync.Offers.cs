@@ -37,7 +37,7 @@ namespace GaldaLia.Requests
                     });
 
                     //Sent Request to server
-                    var response = await RequestsAsync.Api.ExecuteAsync(() => RequestsAsync.Api.Api_Client.PostAsync(Variables.OfferActions + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(Variables.OfferActions + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<FetchOffersObject>(respond);
@@ -112,7 +112,7 @@ namespace GaldaLia.Requests
                     requestMessage.Headers.Add("Accept-Language", new[] { "en-US" });
 
                     //Sent Request to server
-                    var response = await RequestsAsync.Api.ExecuteAsync(() => RequestsAsync.Api.Api_Client.SendAsync(requestMessage.Copy()), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(requestMessage.Copy()), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<CreateOfferObject>(respond);
@@ -156,7 +156,7 @@ namespace GaldaLia.Requests
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(postData);
 
                     //Sent Request to server
-                    var response = await RequestsAsync.Api.ExecuteAsync(() => RequestsAsync.Api.Api_Client.PostAsync(Variables.OfferActions + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(Variables.OfferActions + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageOfferObject>(respond);

@@ -53,7 +53,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("Accept", new[] { "application/json" });
 
-                    var response = await RestIProtocol.ExecuteAsync(() => RestIProtocol.HttpClient.SendAsync(request.Copy()), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4);
 
                     var responseData = await response.Content.ReadAsStringAsync();
                     var objectInitFilesINfo = JsonConvert.DeserializeObject<MessageObject>(responseData);
@@ -92,7 +92,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_description",pageDescription),
                     });
 
-                    var response = await RestIProtocol.ExecuteAsync(() => RestIProtocol.HttpClient.PostAsync(InitializeWoWonder.Api.CreatePage + Current.AccessToken, byte1), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.CreatePage + Current.AccessToken, byte1), 4);
                     var responseData = await response.Content.ReadAsStringAsync();
                     var objectInitFilesINfo = JsonConvert.DeserializeObject<CreatePageObject>(responseData);
 
@@ -129,7 +129,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("text",text),
                     });
 
-                    var response = await RestIProtocol.ExecuteAsync(() => RestIProtocol.HttpClient.PostAsync(InitializeWoWonder.Api.RatePage + Current.AccessToken, byte1), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.RatePage + Current.AccessToken, byte1), 4);
                     var responseData = await response.Content.ReadAsStringAsync();
                     var objectInitFilesINfo = JsonConvert.DeserializeObject<RatePageObject>(responseData);
 
@@ -164,7 +164,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId),
                     });
 
-                    var response = await RestIProtocol.ExecuteAsync(() => RestIProtocol.HttpClient.PostAsync(InitializeWoWonder.Api.BoostPage + Current.AccessToken, byte1), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.BoostPage + Current.AccessToken, byte1), 4);
                     var responseData = await response.Content.ReadAsStringAsync();
                     var objectInitFilesINfo = JsonConvert.DeserializeObject<MessageObject>(responseData);
 
@@ -201,7 +201,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("limit",limit),
                     });
 
-                    var response = await RestIProtocol.ExecuteAsync(() => RestIProtocol.HttpClient.PostAsync(InitializeWoWonder.Api.GetReviews + Current.AccessToken, byte1), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Api.GetReviews + Current.AccessToken, byte1), 4);
                     var responseData = await response.Content.ReadAsStringAsync();
                     var objectInitFilesINfo = JsonConvert.DeserializeObject<ReviewsPageObject>(responseData);
 

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Page;
-using GaldaLia.Requests_Async;
 using static GaldaLia.InitializeBriteRio;
 
 namespace GaldaLia.Requests
@@ -38,7 +37,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId)
                     });
 
-                    var response = await RestClient.HandleResponseAsync(() => RestClient.MyClient.PostAsync(Client.Like_Page_Api + Current.AccessToken, values), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(Client.Like_Page_Api + Current.AccessToken, values), 4);
                     var stringResponse = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<LikePageObject>(stringResponse);
@@ -78,7 +77,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId)
                     });
 
-                    var response = await RestClient.HandleResponseAsync(() => RestClient.MyClient.PostAsync(Client.Get_Page_Data_Api + Current.AccessToken, values), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(Client.Get_Page_Data_Api + Current.AccessToken, values), 4);
                     var stringResponse = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetPageDataObject>(stringResponse);
@@ -118,7 +117,7 @@ namespace GaldaLia.Requests
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(dictionary);
 
-                    var response = await RestClient.HandleResponseAsync(() => RestClient.MyClient.PostAsync(Client.Update_Page_Data_Api + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(Client.Update_Page_Data_Api + Current.AccessToken, formContent), 4);
                     var stringResponse = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(stringResponse);
@@ -181,7 +180,7 @@ namespace GaldaLia.Requests
                     };
                     requestMessage.Headers.Add("Accept", "application/json");
 
-                    var response = await RestClient.HandleResponseAsync(() => RestClient.MyClient.SendAsync(requestMessage.Copy()), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(requestMessage.Copy()), 4);
                     var stringResponse = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(stringResponse);

@@ -34,9 +34,9 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await ApiRequest.AwaitResponseAsync(() => ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.GetPageData + Current.AccessToken, list), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GetPageData + Current.AccessToken, list), 4);
 
-                    var result = await Task.Run(() => ApiRequest.ReadJsonStreamAsync(response));
+                    var result = await Task.Run(() => HttpClientHelper.ReadPagesAsync(response));
                     return result;
                 }
                 catch (Exception e)
@@ -67,7 +67,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("text", text),
                     });
 
-                    var response = await ApiRequest.AwaitResponseAsync(() => ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.ReportPage + Current.AccessToken, list), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.ReportPage + Current.AccessToken, list), 4);
 
                     var result = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<CodeObject>(result);
@@ -114,9 +114,9 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("server_key", InitializeWoWonder.ServerKey),
                     });
 
-                    var response = await ApiRequest.AwaitResponseAsync(() => ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.GetBoostedPages + Current.AccessToken, list), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GetBoostedPages + Current.AccessToken, list), 4);
 
-                    var result = await Task.Run(() => ApiRequest.ReadJsonStreamAsync(response));
+                    var result = await Task.Run(() => HttpClientHelper.ReadPagesAsync(response));
                     return result;
                 }
                 catch (Exception e)
@@ -148,9 +148,9 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await ApiRequest.AwaitResponseAsync(() => ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.GetRecommendedPages + Current.AccessToken, list), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GetRecommendedPages + Current.AccessToken, list), 4);
 
-                    var result = await Task.Run(() => ApiRequest.ReadJsonStreamAsync(response));
+                    var result = await Task.Run(() => HttpClientHelper.ReadPagesAsync(response));
                     return result;
                 }
                 catch (Exception e)
@@ -183,9 +183,9 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await ApiRequest.AwaitResponseAsync(() => ApiRequest.Request.PostAsync(InitializeWoWonder.ApiUrls.GetPageData + Current.AccessToken, list), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GetPageData + Current.AccessToken, list), 4);
 
-                    var result = await Task.Run(() => ApiRequest.ReadJsonStreamAsync(response));
+                    var result = await Task.Run(() => HttpClientHelper.ReadPagesAsync(response));
                     return result;
                 }
                 catch (Exception e)

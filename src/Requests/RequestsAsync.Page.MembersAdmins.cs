@@ -28,7 +28,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId),
                     });
 
-                    var response = await RequestsAsyncGlobal.WithRetryAsync(() => RequestsAsyncGlobal.Client.PostAsync(InitializeBriteRio.Api.GetNotInPageMembers + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.Api.GetNotInPageMembers + Current.AccessToken, formContent), 4);
                     var responseData = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetPageMembersObject>(responseData);
@@ -66,7 +66,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("password", password),
                     });
 
-                    var response = await RequestsAsyncGlobal.WithRetryAsync(() => RequestsAsyncGlobal.Client.PostAsync(InitializeBriteRio.Api.DeletePage + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.Api.DeletePage + Current.AccessToken, formContent), 4);
                     var responseData = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(responseData);
@@ -104,7 +104,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_page", userId),
                     });
 
-                    var response = await RequestsAsyncGlobal.WithRetryAsync(() => RequestsAsyncGlobal.Client.PostAsync(InitializeBriteRio.Api.PageAdd + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.Api.PageAdd + Current.AccessToken, formContent), 4);
                     var responseData = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(responseData);
@@ -142,7 +142,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("member_id", userId),
                     });
 
-                    var response = await RequestsAsyncGlobal.WithRetryAsync(() => RequestsAsyncGlobal.Client.PostAsync(InitializeBriteRio.Api.MakePageAdmin + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.Api.MakePageAdmin + Current.AccessToken, formContent), 4);
                     var responseData = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<CodeObject>(responseData);
@@ -181,8 +181,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("offset", offset),
                     });
 
-                    var response = await RequestsAsyncGlobal.WithRetryAsync(() => RequestsAsyncGlobal.Client.PostAsync(InitializeBriteRio.Api.GetSearchPages + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => RequestsAsyncGlobal.ResponseWebAvatar(response));
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.Api.GetSearchPages + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadPagesAsync(response));
                 }
                 catch (Exception e)
                 {

@@ -36,7 +36,7 @@ namespace GaldaLia.Requests
                     };
                     var formContent = new FormUrlEncodedContent(values);
 
-                    var response = await RequestsAsync.Global.PostResponse(Methods.Page.GetInvites + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(Methods.Page.GetInvites + Current.AccessToken, formContent);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetInvitesObject>(respond);

@@ -82,12 +82,12 @@ namespace GaldaLia.Requests
                         };
                         request.Headers.Add("Access-Control-Allow-Origin", new[] { "*" });
 
-                        var respond = await ApiRequest.ApplyRequest(() => ApiRequest.HttpClient.SendAsync(request.Copy()), 4);
+                        var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4);
                         responseString = await respond.Content.ReadAsStringAsync();
                     }
                     else
                     {
-                        var respond = await ApiRequest.ApplyRequest(() => ApiRequest.HttpClient.PostAsync(InitializeWoWonder.APIRequestController.API + Current.AccessToken, content), 4);
+                        var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.APIRequestController.API + Current.AccessToken, content), 4);
                         responseString = await respond.Content.ReadAsStringAsync();
                     }
 
@@ -122,7 +122,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("page_id", pageId),
                     });
 
-                    var respond = await ApiRequest.ApplyRequest(() => ApiRequest.HttpClient.PostAsync(InitializeWoWonder.APIRequestController.API + Current.AccessToken, formContent), 4);
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.APIRequestController.API + Current.AccessToken, formContent), 4);
                     var releases = await respond.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(releases);
                     if (data == null || data.Status != 200)

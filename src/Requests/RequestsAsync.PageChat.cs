@@ -37,7 +37,7 @@ namespace GaldaLia.Requests
                     };
                     var formContent = new FormUrlEncodedContent(values);
 
-                    var response = await RequestsAsync.Global.PostResponse(Methods.Chat.GetPageList + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(Methods.Chat.GetPageList + Current.AccessToken, formContent);
                     var respond = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<PageListObject>(respond);
@@ -88,8 +88,8 @@ namespace GaldaLia.Requests
                     };
 
                     var formContent = new FormUrlEncodedContent(values);
-                    var response = await RequestsAsync.Global.PostResponse(Methods.Chat.GetPageList + Current.AccessToken, formContent);
-                    return await Task.Run(() => RequestsHelper.GetPageChatMessages(response));
+                    var response = await HttpClientHelper.Client.PostAsync(Methods.Chat.GetPageList + Current.AccessToken, formContent);
+                    return await Task.Run(() => HttpClientHelper.ReadPageMessagesAsync(response));
                 }
                 catch (Exception e)
                 {
@@ -123,8 +123,8 @@ namespace GaldaLia.Requests
                     };
 
                     var formContent = new FormUrlEncodedContent(values);
-                    var response = await RequestsAsync.Global.PostResponse(Methods.Chat.GetPageList + Current.AccessToken, formContent);
-                    return await Task.Run(() => RequestsHelper.GetPageChatMessages(response)); 
+                    var response = await HttpClientHelper.Client.PostAsync(Methods.Chat.GetPageList + Current.AccessToken, formContent);
+                    return await Task.Run(() => HttpClientHelper.ReadPageMessagesAsync(response)); 
                 }
                 catch (Exception e)
                 {

@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                     };
                     request.Headers.Add("Access-Control-Allow-Origin", new[] { "*" });
 
-                    var respond = await ApiRequest.ApplyRequest(() => ApiRequest.HttpClient.SendAsync(request.Copy()), 4);
+                    var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4);
                     var releases = await respond.Content.ReadAsStringAsync();
                     if (string.IsNullOrEmpty(releases)) return (404, "Try again, Error: " + releases);
                     if (JObject.Parse(releases)["api_status"]?.ToString() == "200")

@@ -38,7 +38,7 @@ namespace GaldaLia.Requests
                    bundle.AddRange(dict.Select(p => new KeyValuePair<string, string>(p.Key, p.Value)));
 
                    var formContent = new FormUrlEncodedContent(bundle);
-                   var response = await await Client.WithRetry(() => Client.Payment.PostAsync(InitializeWoWonder.Config.CashFreeApiUrl + Current.AccessToken, formContent), 4);
+                   var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Config.CashFreeApiUrl + Current.AccessToken, formContent), 4);
                    var respond = await response.Content.ReadAsStringAsync();
 
                    var deserialData = JsonConvert.DeserializeObject<CashFreeObject>(respond);
@@ -85,7 +85,7 @@ namespace GaldaLia.Requests
                        var url = cashfreeMode == "LIVE" ? InitializeWoWonder.Config.CashFreeBaseLive + "/api/v2/cftoken/order" :
                            cashfreeMode == "TEST" ? InitializeWoWonder.Config.CashFreeBaseSandbox + "/api/v2/cftoken/order" : InitializeWoWonder.Config.CashFreeBaseLive + "/api/v2/cftoken/order";
 
-                       var response2 = await await Client.WithRetry(() => Client.Payment.PostAsync(url, formContent2), 4);
+                       var response2 = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(url, formContent2), 4);
                        var respond2 = await response2.Content.ReadAsStringAsync();
 
                        var json = JsonConvert.DeserializeObject<CashFreePaymentLinkObject>(respond2);
@@ -133,7 +133,7 @@ namespace GaldaLia.Requests
                     
                    var formContent = new FormUrlEncodedContent(bundle);
 
-                   var response = await await Client.WithRetry(() => Client.Payment.PostAsync(InitializeWoWonder.Config.CashFreeApiUrl + Current.AccessToken, formContent), 4);
+                   var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.Config.CashFreeApiUrl + Current.AccessToken, formContent), 4);
                    var respond = await response.Content.ReadAsStringAsync();
                    
                    var deserialData = JsonConvert.DeserializeObject<MessageObject>(respond);
@@ -178,7 +178,7 @@ namespace GaldaLia.Requests
                    var url = cashfreeMode == "LIVE" ? InitializeWoWonder.Config.CashFreeBaseLive + "/api/v1/order/info/status" :
                        cashfreeMode == "TEST" ? InitializeWoWonder.Config.CashFreeBaseSandbox + "/api/v1/order/info/status" : InitializeWoWonder.Config.CashFreeBaseLive + "/api/v1/order/info/status";
 
-                   var response = await await Client.WithRetry(() => Client.Payment.PostAsync(url, formContent), 4);
+                   var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(url, formContent), 4);
                    var respond = await response.Content.ReadAsStringAsync();
 
                    var deserialData = JsonConvert.DeserializeObject<CashFreeGetStatusObject>(respond);

@@ -35,8 +35,8 @@ namespace GaldaLia.Requests
                     data.AddRange(dict.Select(p => new KeyValuePair<string, string>(p.Key, p.Value)));
 
                     var request = new FormUrlEncodedContent(data);
-                    var client = ApiClient.Http;
-                    var response = await ApiClient.RetryAsync(() => client.PostAsync(InitializeBriteRio.Api.PaySeraUrl + Current.AccessToken, request), 4);
+                    var client = HttpClientHelper.Client;
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => client.PostAsync(InitializeBriteRio.Api.PaySeraUrl + Current.AccessToken, request), 4);
                     var response1 = await response.Content.ReadAsStringAsync();
                     var objectData = JsonConvert.DeserializeObject<InitializePaymentObject>(response1);
                     if (objectData is {Status: 200})
@@ -80,8 +80,8 @@ namespace GaldaLia.Requests
                     data.AddRange(dict.Select(p => new KeyValuePair<string, string>(p.Key, p.Value)));
 
                     var request1 = new FormUrlEncodedContent(data);
-                    var client = ApiClient.Http;
-                    var response = await ApiClient.RetryAsync(() => client.PostAsync(InitializeBriteRio.Api.PaySeraUrl + Current.AccessToken, request1), 4);
+                    var client = HttpClientHelper.Client;
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => client.PostAsync(InitializeBriteRio.Api.PaySeraUrl + Current.AccessToken, request1), 4);
                     var response1 = await response.Content.ReadAsStringAsync();
                     var objectData = JsonConvert.DeserializeObject<MessageObject>(response1);
                     if (objectData is {Status: 200})
@@ -135,8 +135,8 @@ namespace GaldaLia.Requests
                     }
 
                     var request = new FormUrlEncodedContent(data);
-                    var client = ApiClient.Http;
-                    var response = await ApiClient.RetryAsync(() => client.PostAsync(InitializeBriteRio.Api.StripeUrl + Current.AccessToken, request), 4);
+                    var client = HttpClientHelper.Client;
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => client.PostAsync(InitializeBriteRio.Api.StripeUrl + Current.AccessToken, request), 4);
                     var response1 = await response.Content.ReadAsStringAsync();
                     var objectData = JsonConvert.DeserializeObject<MessageObject>(response1);
                     if (objectData is {Status: 200})

@@ -35,7 +35,7 @@ namespace GaldaLia.Requests
 
                     var content = new FormUrlEncodedContent(post);
 
-                    var responseRequest = await ClientRequest.ExecuteWithRetryAsync(() => ClientRequest.Client.PostAsync(InitializeBriteRio.EndPoints.AddPayPalOrderEndPoint + Current.AccessToken, content), 4);
+                    var responseRequest = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.EndPoints.AddPayPalOrderEndPoint + Current.AccessToken, content), 4);
                     var response = await responseRequest.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(response);
@@ -77,7 +77,7 @@ namespace GaldaLia.Requests
 
                     var content = new FormUrlEncodedContent(post);
 
-                    var responseRequest = await ClientRequest.ExecuteWithRetryAsync(() => ClientRequest.Client.PostAsync(InitializeBriteRio.EndPoints.CreatePayPalPaymentEndPoint + Current.AccessToken, content), 4);
+                    var responseRequest = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.EndPoints.CreatePayPalPaymentEndPoint + Current.AccessToken, content), 4);
                     var response = await responseRequest.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<InitializePaymentObject>(response);
@@ -115,7 +115,7 @@ namespace GaldaLia.Requests
 
                     var content = new FormUrlEncodedContent(post);
 
-                    var responseRequest = await ClientRequest.ExecuteWithRetryAsync(() => ClientRequest.Client.PostAsync(InitializeBriteRio.EndPoints.CreatePayPalPaymentEndPoint + Current.AccessToken, content), 4);
+                    var responseRequest = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeBriteRio.EndPoints.CreatePayPalPaymentEndPoint + Current.AccessToken, content), 4);
                     var response = await responseRequest.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(response);

@@ -27,8 +27,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("timezone", WoWonder.WoWonderTools.GetTimeZone())
                     });
 
-                    HttpResponseMessage response = await Request.WaitAsync(() => Request.HttpClient.PostAsync(Global.Get_boosted_Posts + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => Request.GetApiResponse(response));
+                    HttpResponseMessage response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(Global.Get_boosted_Posts + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadPostAsync(response));
                 }
                 catch (Exception e)
                 {
@@ -61,7 +61,7 @@ namespace GaldaLia.Requests
 
                     var formContent = new FormUrlEncodedContent(d);
 
-                    HttpResponseMessage response = await Request.WaitAsync(() => Request.HttpClient.PostAsync(Global.Share_posts + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(Global.Share_posts + Current.AccessToken, formContent), 4);
                     var json = await response.Content.ReadAsStringAsync(); // Response Json
 
                     var data = JsonConvert.DeserializeObject<SharePostToObject>(json);
@@ -130,7 +130,7 @@ namespace GaldaLia.Requests
 
                     var formContent = new FormUrlEncodedContent(list);
 
-                    HttpResponseMessage response = await Request.WaitAsync(() => Request.HttpClient.PostAsync(Global.PostActions + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(Global.PostActions + Current.AccessToken, formContent), 4);
                     var json = await response.Content.ReadAsStringAsync(); // Response Json
 
                     var data = JsonConvert.DeserializeObject<PostReactionsObject>(json);
@@ -168,7 +168,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("access_token", AppTools.GetToken()),
                         new KeyValuePair<string, string>("poll_id", pollId)
                     });
-                    HttpResponseMessage response = await Request.WaitAsync(() => Request.HttpClient.PostAsync(Global.Add_Poll_Post + Current.AccessToken, formContent), 4);
+                    HttpResponseMessage response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(Global.Add_Poll_Post + Current.AccessToken, formContent), 4);
                     var json = await response.Content.ReadAsStringAsync(); // Response Json
 
                     var data = JsonConvert.DeserializeObject<AddPollPostObject>(json);

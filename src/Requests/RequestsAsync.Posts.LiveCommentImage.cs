@@ -5,7 +5,6 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Posts;
-using GaldaLia.Helpers;
 using GaldaLia.Requests;
 using Newtonsoft.Json;
 
@@ -50,7 +49,7 @@ namespace GaldaLia.Requests
                         Content = multiPartContent,
                     };
                     request.Headers.Add("x181C1903171E", "x4E05091600171F11170D0110150017000F37001F160D1C150010481F1B130E092F2A091503");
-                    var response = await HttpRequestHelper.ExecuteAsync(() => HttpRequestHelper.Client.SendAsync(request.Copy()), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.SendAsync(request.Copy()), 4);
                     var respond = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<CheckCommentsLiveObject>(respond);
                     if (data != null && data.Status == 200)

@@ -29,9 +29,9 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("user_id", WoWonderToolsFactory.EncodeString(WTokenKeys.UserId)),
                         new KeyValuePair<string, string>("type", type),
                     });
-                    var response = await RequestHandler.ExecuteAsync(() => RequestHandler.PostData.PostAsync(WRequestType.PostFetchMemories + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WRequestType.PostFetchMemories + Current.AccessToken, formContent), 4);
 
-                    return await Task.Run(() => RequestHandler.ResponsePostsResults(response));
+                    return await Task.Run(() => HttpClientHelper.ReadMemoriesAsync(response));
                 }
                 catch (Exception e)
                 {
@@ -60,9 +60,9 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("query", searchQuery),
                         new KeyValuePair<string, string>("public", p2),
                     });
-                    var response = await RequestHandler.ExecuteAsync(() => RequestHandler.PostData.PostAsync(WRequestType.PostSearchPosts + Current.AccessToken, formContent), 4);
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WRequestType.PostSearchPosts + Current.AccessToken, formContent), 4);
 
-                    return await Task.Run(() => RequestHandler.ResponseResults(response));
+                    return await Task.Run(() => HttpClientHelper.ReadPostAsync(response));
                 }
                 catch (Exception e)
                 {
@@ -89,7 +89,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("stream_name", streamName)
                     });
 
-                    var response = await (await RequestHandler.ExecuteAsync(() => RequestHandler.PostData.PostAsync(WRequestType.PostUpdatePostApi + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WRequestType.PostUpdatePostApi + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
 
                     var dataQuryObject = JsonConvert.DeserializeObject<AddPostObject>(response);
                     if (dataQuryObject != null && dataQuryObject.ApiStatus == 200)
@@ -126,7 +126,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("post_id", postId)
                     });
 
-                    var response = await (await RequestHandler.ExecuteAsync(() => RequestHandler.PostData.PostAsync(WRequestType.PostUpdatePostApi + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WRequestType.PostUpdatePostApi + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
 
                     var dataQuryObject = JsonConvert.DeserializeObject<CheckCommentsLiveObject>(response);
                     if (dataQuryObject != null && dataQuryObject.Status == 200)
@@ -177,7 +177,7 @@ namespace GaldaLia.Requests
                     }
                     var formContent = new FormUrlEncodedContent(dataPost);
 
-                    var response = await (await RequestHandler.ExecuteAsync(() => RequestHandler.PostData.PostAsync(WRequestType.PostUpdatePostApi + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var response = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(WRequestType.PostUpdatePostApi + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
 
                     var dataQuryObject = JsonConvert.DeserializeObject<CheckCommentsLiveObject>(response);
                     if (dataQuryObject != null && dataQuryObject.Status == 200)

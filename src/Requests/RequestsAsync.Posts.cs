@@ -35,8 +35,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("privacyType", privacyType) ,
                     });
 
-                    HttpClient client = ClientHttp();
-                    var response = await WithRetry.RunAsync(() => client.PostAsync(InitializeWoWonder.Post_Actions + Current.AccessToken, formContent), 4);
+                    HttpClient client = HttpClientHelper.Client;
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => client.PostAsync(InitializeWoWonder.Post_Actions + Current.AccessToken, formContent), 4);
                     var contentString = await response.Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<PostActionsObject>(contentString);
                     if (data?.Status == 200)
@@ -77,8 +77,8 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("viewed", addView) , 
                     });
 
-                    HttpClient client = ClientHttp();
-                    var response = await WithRetry.RunAsync(() => client.PostAsync(InitializeWoWonder.Post_Data + Current.AccessToken, formContent), 4);
+                    HttpClient client = HttpClientHelper.Client;
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => client.PostAsync(InitializeWoWonder.Post_Data + Current.AccessToken, formContent), 4);
                     var contentString = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<GetPostDataObject>(contentString);
@@ -140,9 +140,9 @@ namespace GaldaLia.Requests
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(dictionary);
 
-                    HttpClient client = ClientHttp();
-                    var response = await WithRetry.RunAsync(() => client.PostAsync(InitializeWoWonder.Global_Post + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => ReExtensions.ConvStatus(response));
+                    HttpClient client = HttpClientHelper.Client;
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => client.PostAsync(InitializeWoWonder.Global_Post + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadPostAsync(response));
                 }
                 catch (Exception e)
                 {
@@ -171,9 +171,9 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("p3", p3),
                     });
 
-                    HttpClient client = ClientHttp();
-                    var response = await WithRetry.RunAsync(() => client.PostAsync(InitializeWoWonder.Post_Trending + Current.AccessToken, formContent), 4);
-                    return await Task.Run(() => ReExtensions.ConvStatus(response));
+                    HttpClient client = HttpClientHelper.Client;
+                    var response = await HttpClientHelper.ExecuteWithRetryAsync(() => client.PostAsync(InitializeWoWonder.Post_Trending + Current.AccessToken, formContent), 4);
+                    return await Task.Run(() => HttpClientHelper.ReadPostAsync(response));
                 }
                 catch (Exception e)
                 {

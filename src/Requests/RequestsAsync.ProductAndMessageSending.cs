@@ -82,7 +82,7 @@ namespace GaldaLia.Requests
                     // Accept compressed responses
                     request.Headers.Add("Accept-Encoding", "gzip, deflate");
 
-                    var response = await ApiRequest.Client.SendAsync(request);
+                    var response = await HttpClientHelper.Client.SendAsync(request);
 
                     // Get the response
                     string result = await response.Content.ReadAsStringAsync();
@@ -134,7 +134,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("type", status)
                     });
 
-                    var response = await ApiRequest.Client.PostAsync(WoWonderTools.GetSetChatTypingStatusApi() + Current.AccessToken, formContent);
+                    var response = await HttpClientHelper.Client.PostAsync(WoWonderTools.GetSetChatTypingStatusApi() + Current.AccessToken, formContent);
                     var result = await response.Content.ReadAsStringAsync();
 
                     var data = JsonConvert.DeserializeObject<MessageObject>(result);
@@ -241,7 +241,7 @@ namespace GaldaLia.Requests
                         // Accept compressed responses
                         request.Headers.Add("Accept-Encoding", "gzip, deflate");
 
-                        var response = await ApiRequest.Client.SendAsync(request);
+                        var response = await HttpClientHelper.Client.SendAsync(request);
 
                         // Get the response
                         var result = await response.Content.ReadAsStringAsync();
@@ -258,7 +258,7 @@ namespace GaldaLia.Requests
                         }
                     }
 
-                    var response2 = await ApiRequest.Client.PostAsync(WoWonderTools.GetSendMessageApi() + Current.AccessToken, multiPartFormData);
+                    var response2 = await HttpClientHelper.Client.PostAsync(WoWonderTools.GetSendMessageApi() + Current.AccessToken, multiPartFormData);
 
                     // Get the response
                     var result2 = await response2.Content.ReadAsStringAsync();

@@ -105,7 +105,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("x121807093E0E82b3c06f", storyId)
                     });
 
-                    var respond = await (await HttpRequestHelper.ExecuteAsync(() => HttpRequestHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.DeleteStory + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var respond = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.DeleteStory + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (data != null && data.Status == 200)
                         return (200, data);
@@ -138,7 +138,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("x1E0F1710160E", offset)
                     });
 
-                    var respond = await (await HttpRequestHelper.ExecuteAsync(() => HttpRequestHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GetUserStories + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var respond = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GetUserStories + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetUserStoriesObject>(respond);
                     if (data != null && data.Status == 200)
                         return (200, data);
@@ -169,7 +169,7 @@ namespace GaldaLia.Requests
                         new KeyValuePair<string, string>("x121807093E0E82b3c06f", p0)
                     });
 
-                    var respond = await (await HttpRequestHelper.ExecuteAsync(() => HttpRequestHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GetStoryById + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
+                    var respond = await (await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.ApiUrls.GetStoryById + Current.AccessToken, formContent), 4)).Content.ReadAsStringAsync();
                     var data = JsonConvert.DeserializeObject<GetStoryByIdObject>(respond);
                     if (data != null && data.Status == 200)
                         return (200, data);

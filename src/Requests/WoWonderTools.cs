@@ -1,6 +1,4 @@
 using System;
-using System.Net.Http;
-using System.Threading.Tasks;
 using AppCore;
 
 namespace GaldaLia.Requests
@@ -38,14 +36,6 @@ namespace GaldaLia.Requests
 
         internal static string GetTimeZone() => TimeZoneInfo.Local.Id;
 
-        internal static HttpClient Client => HttpClientHelper.Client;
-
-        internal static Task<HttpResponseMessage> AwaitWithPolicyAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
-            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
-
-        internal static Task<(int apiStatus, object respond)> ValidateOAuthJsonAsync(HttpResponseMessage response) =>
-            HttpClientHelper.ReadGroupsAsync(response);
-
         internal static string GetSendMessageApi() => InitializeWoWonder.Endpoint("send-message");
 
         internal static string GetSetChatTypingStatusApi() => InitializeWoWonder.Endpoint("set-chat-typing-status");
@@ -55,9 +45,6 @@ namespace GaldaLia.Requests
         internal static string GetToken(string packageName) => Current.AccessToken;
 
         internal static string GetApiV1() => InitializeWoWonder.Endpoint("v1");
-
-        internal static Task<(int apiStatus, object respond)> GetDataFromResponseAsync(HttpResponseMessage response) =>
-            HttpClientHelper.ReadGroupMessagesAsync(response);
 
         internal static string GetExceptionErrorInternetNotAvailable() => "No connection to the internet, or the library is not set up";
 

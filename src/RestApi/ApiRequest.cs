@@ -1,19 +1,13 @@
-using System.Net.Http;
-using System.Threading.Tasks;
-
 namespace GaldaLia.RestApi
 {
     /// <summary>
-    /// Retries, endpoints and the error labels under the names that Requests/RequestsAsync.Global.NotifyBirthdaysUsername.cs imports.
+    /// Endpoints and the error labels under the names that Requests/RequestsAsync.Global.NotifyBirthdaysUsername.cs imports.
     /// </summary>
     internal static class ApiRequest
     {
         internal const string _className = "RequestsAsync.Global";
         internal const string _read = "Read";
         internal const string _textException = "Error: ";
-
-        internal static Task<HttpResponseMessage> SendRequestAsync(System.Func<Task<HttpResponseMessage>> request, int retryCount) =>
-            HttpClientHelper.ExecuteWithRetryAsync(request, retryCount);
 
         internal static class API_Request
         {
