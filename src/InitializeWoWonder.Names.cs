@@ -27,20 +27,10 @@ namespace GaldaLia
         internal const string ConnectionException = "No connection to the internet";
         internal const string AccountException = "The site data is empty: set the library up first";
 
-        internal static class WoWonderAuthenticationFlags
-        {
-            internal static bool AccessToken => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
-        }
-
         internal static class WoWonderResourcesText
         {
             internal const string Please_login_first = "Please log in first";
         }
-
-        internal static bool RequestsMode => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
-        internal static bool IsExitsToken => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
-
-        internal static bool IsStillRuning => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
 
         internal class WoWonderTools : Requests.WoWonderTools
         {

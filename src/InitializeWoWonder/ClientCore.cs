@@ -4,10 +4,5 @@ namespace InitializeWoWonder
     {
         internal static void DisplayError(System.Exception exception, string className, string methodName, int line) =>
             GaldaLia.Requests.Methods.DisplayReportResultTrack(exception, methodName, className, line);
-
-        internal static class InitializeClient
-        {
-            internal static bool GaldaLia => AppCore.CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
-        }
     }
 }

@@ -1,10 +1,7 @@
-using GaldaLia.Requests;
-
 namespace InitializeWoWonder
 {
     internal static class InitializerWoWonder
     {
-        internal static bool WowonderConnectivitySystem => Methods.Network.IsConnected;
         internal const string ErrorNotWoWonder = "The site can't be reached";
         internal const string ErrorNotAccess = "The access token is empty: sign in first";
     }

@@ -6,7 +6,5 @@ namespace GaldaLia.Library
     {
         /// <summary>The site's settings, as Current.GetSettingsAsync last read them.</summary>
         internal static GetSiteSettingsObject SettingsSiteList { get; set; }
-
-        internal static bool IsConnected => Requests.Methods.Network.IsConnected;
     }
 }

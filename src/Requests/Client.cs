@@ -49,11 +49,6 @@ namespace GaldaLia.Requests
         {
             internal static void ExceptionHandle(System.Exception exception, string className, string methodName) =>
                 Methods.DisplayReportResultTrack(exception, methodName, className);
-
-            internal static class Connectivity
-            {
-                internal static bool IsConnected => Methods.Network.IsConnected;
-            }
         }
 
         internal static string Json => AppCore.DE.Js;

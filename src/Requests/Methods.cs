@@ -6,7 +6,7 @@ using AppCore;
 namespace GaldaLia.Requests
 {
     /// <summary>
-    /// The names that the request files give the error reporter and the set-up flag.
+    /// The error reporter, the set-up and connected flags, and endpoints that the request files read from Methods.
     /// </summary>
     internal partial class Methods
     {
@@ -19,8 +19,6 @@ namespace GaldaLia.Requests
 
         internal static void HandleException(Exception exception, [CallerMemberName] string callerName = "") =>
             DisplayReportResultTrack(exception, callerName);
-
-        internal static bool CheckConnectivity() => Network.IsConnected;
 
         internal static bool IsVideo(string filePath) => MimeTypeMap.GetMimeType(System.IO.Path.GetExtension(filePath)).StartsWith("video/");
 
@@ -39,11 +37,6 @@ namespace GaldaLia.Requests
         internal static void ReportException(Exception exception, string className, string methodName, int line) =>
             DisplayReportResultTrack(exception, methodName, className, line);
 
-        internal static class Connection
-        {
-            internal static bool IsAvailable => Network.IsConnected;
-        }
-
         internal static class Chat
         {
             internal static string GetPageList => InitializeWoWonder.Endpoint("get-page-list");
@@ -52,23 +45,6 @@ namespace GaldaLia.Requests
         internal static class Page
         {
             internal static string GetInvites => InitializeWoWonder.Endpoint("get-invites");
-        }
-
-        internal static class Connectivity
-        {
-            internal static bool IsConnected => Network.IsConnected;
-            internal static bool IsOnline => Network.IsConnected;
-            internal static bool IsAvailable => Network.IsConnected;
-        }
-
-        internal static class CheckInternetStatus
-        {
-            internal static bool Isconnected => Network.IsConnected;
-        }
-
-        internal static class UserDetails
-        {
-            internal static bool IsLogin => State.IsInitialized;
         }
 
         internal static class Path
@@ -83,45 +59,9 @@ namespace GaldaLia.Requests
             internal static bool IsConnected => NetworkInterface.GetIsNetworkAvailable();
         }
 
-        internal static class GlobalConstants
-        {
-            internal static bool DisplayWarningsMessages => State.IsInitialized;
-        }
-
-        internal static class TaskState
-        {
-            internal static bool IsRunning => State.IsInitialized;
-        }
-
-        internal static class Settings
-        {
-            internal static bool IsInitialized => State.IsInitialized;
-        }
-
-        internal static class DataTokenJson
-        {
-            internal static bool IsValid => State.IsInitialized;
-        }
-
-        internal static class AppState
-        {
-            internal static bool IsActive => State.IsInitialized;
-            internal static bool IsAllowed => State.IsInitialized;
-        }
-
-        internal static class AppStatus
-        {
-            internal static bool IsInitialized => State.IsInitialized;
-        }
-
         internal static class State
         {
             internal static bool IsInitialized => CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
-        }
-
-        internal static class Security
-        {
-            internal static bool IsTrustedCertificatesStore => State.IsInitialized;
         }
     }
 }

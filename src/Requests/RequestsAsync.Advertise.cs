@@ -20,7 +20,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckInternetStatus.Isconnected) 
+                    if (!Methods.Network.IsConnected) 
                         throw new Exception(InitializeWoWonder.CoreTools.BinaryD("Lbl_InternetIsDisconnected"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.CoreTools.Q(DE.Js)))
                         throw new Exception(InitializeWoWonder.CoreTools.BinaryD("Lbl_SomeThingWentWrong"));
@@ -57,7 +57,7 @@ namespace GaldaLia.Requests
                         var data = JsonConvert.DeserializeObject<CreateAdvertiseObject>(stringContent);
                         if (data != null && data.Status == 200)
                         {
-                            if (!Methods.CheckInternetStatus.Isconnected) 
+                            if (!Methods.Network.IsConnected) 
                                 throw new Exception(InitializeWoWonder.CoreTools.BinaryD("Lbl_InternetIsDisconnected"));
                             return (200, data);
                         }

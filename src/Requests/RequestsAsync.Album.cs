@@ -21,7 +21,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckInternetStatus.Isconnected) 
+                    if (!Methods.Network.IsConnected) 
                         throw new Exception(InitializeWoWonder.CoreTools.BinaryD("Lbl_InternetIsDisconnected"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.CoreTools.Q(DE.Js)))
                         throw new Exception(InitializeWoWonder.CoreTools.BinaryD("Lbl_SomeThingWentWrong"));
@@ -49,7 +49,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckInternetStatus.Isconnected) 
+                    if (!Methods.Network.IsConnected) 
                         throw new Exception(InitializeWoWonder.CoreTools.BinaryD("Lbl_InternetIsDisconnected"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.CoreTools.Q(DE.Js)))
                         throw new Exception(InitializeWoWonder.CoreTools.BinaryD("Lbl_SomeThingWentWrong"));
@@ -84,7 +84,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckInternetStatus.Isconnected) 
+                    if (!Methods.Network.IsConnected) 
                         throw new Exception(InitializeWoWonder.CoreTools.BinaryD("Lbl_InternetIsDisconnected"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.CoreTools.Q(DE.Js)))
                         throw new Exception(InitializeWoWonder.CoreTools.BinaryD("Lbl_SomeThingWentWrong"));
@@ -167,7 +167,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckInternetStatus.Isconnected) 
+                    if (!Methods.Network.IsConnected) 
                         throw new Exception(InitializeWoWonder.CoreTools.BinaryD("Lbl_InternetIsDisconnected"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.CoreTools.Q(DE.Js)))
                         throw new Exception(InitializeWoWonder.CoreTools.BinaryD("Lbl_SomeThingWentWrong"));

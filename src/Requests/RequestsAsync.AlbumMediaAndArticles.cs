@@ -23,7 +23,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeWoWonder.IsExitsToken)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.ConfigWoWonder.BinaryD("-106\u007f{lbx\"0%lym4}+\u007fc|~r&5\u0003/\u007ff~~\u001e\n\u001brJH{!O}.E|;7&sw[1", 40458));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.ConfigWoWonder.Q(AppCore.DE.Js)))
@@ -84,7 +84,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeWoWonder.IsExitsToken)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.ConfigWoWonder.BinaryD("=-\u007fyj2\u0005+ \"'f\u0010wftqqY%\u0002}c!s,e/A8+1.B28f\t\u001f\u0011", 40090));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.ConfigWoWonder.Q(AppCore.DE.Js)))
@@ -153,7 +153,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeWoWonder.IsExitsToken)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.ConfigWoWonder.BinaryD("\u007fcl;~fcz=1ta<x<q\u007f{6s~d-{+Z.b\u007ff}|}&DD^lxb\u007f`Ms;:1dpV:=9J; 9", 40562));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.ConfigWoWonder.Q(AppCore.DE.Js)))

@@ -26,7 +26,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(AppTools.ErrorCode.ERROR_100);
 
                     if (string.IsNullOrEmpty(ApiRequest.GetTokenKey()))
@@ -71,7 +71,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(AppTools.ErrorCode.ERROR_100);
 
                     if (string.IsNullOrEmpty(ApiRequest.GetTokenKey()))
@@ -128,7 +128,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(AppTools.ErrorCode.ERROR_100);
 
                     if (string.IsNullOrEmpty(ApiRequest.GetTokenKey()))
@@ -173,7 +173,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(AppTools.ErrorCode.ERROR_100);
 
                     if (string.IsNullOrEmpty(ApiRequest.GetTokenKey()))

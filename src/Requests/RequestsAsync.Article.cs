@@ -16,7 +16,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeBriteRio.BriteRioLogInSuccsss)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
                     if (string.IsNullOrEmpty(AppCore.CredentialsLog.AccessTokenBriteRio))
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
@@ -50,7 +50,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeBriteRio.BriteRioLogInSuccsss)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
                     if (string.IsNullOrEmpty(AppCore.CredentialsLog.AccessTokenBriteRio))
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
@@ -86,7 +86,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeBriteRio.BriteRioLogInSuccsss)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
                     if (string.IsNullOrEmpty(AppCore.CredentialsLog.AccessTokenBriteRio))
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
@@ -123,7 +123,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeBriteRio.BriteRioLogInSuccsss)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
                     if (string.IsNullOrEmpty(AppCore.CredentialsLog.AccessTokenBriteRio))
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
@@ -158,7 +158,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeBriteRio.BriteRioLogInSuccsss)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
                     if (string.IsNullOrEmpty(AppCore.CredentialsLog.AccessTokenBriteRio))
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);

@@ -16,7 +16,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!WoWonderTools.Setting.IsValid) throw new Exception(InitializeWoWonder.Core.BinaryD("Request Create Account"));
+                    if (!Methods.State.IsInitialized) throw new Exception(InitializeWoWonder.Core.BinaryD("Request Create Account"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.Core.BinaryD("DeviceId"));
 
                     var formContent = new FormUrlEncodedContent(new[]
@@ -42,13 +42,13 @@ namespace GaldaLia.Requests
                         case "200":
                             {
                                 var respond = JsonConvert.DeserializeObject<Classes.Auth.CreatAccountObject>(respondBody);
-                                if (!WoWonderTools.Setting.IsValid) throw new Exception(InitializeWoWonder.Core.BinaryD("Request Create Account"));
+                                if (!Methods.State.IsInitialized) throw new Exception(InitializeWoWonder.Core.BinaryD("Request Create Account"));
                                 return (200, respond);
                             }
                         case "220":
                             {
                                 var respond = JsonConvert.DeserializeObject<Classes.Auth.AuthMessageObject>(respondBody);
-                                if (!WoWonderTools.Setting.IsValid) throw new Exception(InitializeWoWonder.Core.BinaryD("Request Create Account"));
+                                if (!Methods.State.IsInitialized) throw new Exception(InitializeWoWonder.Core.BinaryD("Request Create Account"));
                                 return (220, respond);
                             }
                         default:
@@ -69,7 +69,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!WoWonderTools.Setting.IsValid) throw new Exception(InitializeWoWonder.Core.BinaryD("Reset Password Email"));
+                    if (!Methods.State.IsInitialized) throw new Exception(InitializeWoWonder.Core.BinaryD("Reset Password Email"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.Core.BinaryD("DeviceId"));
 
                     var formContent = new FormUrlEncodedContent(new[]
@@ -104,7 +104,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!WoWonderTools.Setting.IsValid) throw new Exception(InitializeWoWonder.Core.BinaryD("confirm Two Factor Async"));
+                    if (!Methods.State.IsInitialized) throw new Exception(InitializeWoWonder.Core.BinaryD("confirm Two Factor Async"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.Core.BinaryD("DeviceId"));
                     var formContent = new FormUrlEncodedContent(new[]
                     {
@@ -140,7 +140,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!WoWonderTools.Setting.IsValid) throw new Exception(InitializeWoWonder.Core.BinaryD("confirm SMS Code for Active Account Async"));
+                    if (!Methods.State.IsInitialized) throw new Exception(InitializeWoWonder.Core.BinaryD("confirm SMS Code for Active Account Async"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.Core.BinaryD("DeviceId"));
                     var formContent = new FormUrlEncodedContent(new[]
                     {

@@ -16,7 +16,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Security.IsTrustedCertificatesStore) throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionCertificatesStore));
+                    if (!Methods.State.IsInitialized) throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionCertificatesStore));
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionAccessTokenIsEmpty));
 
                     var formContent = new FormUrlEncodedContent(new[]
@@ -31,7 +31,7 @@ namespace GaldaLia.Requests
                     var responseObject = JsonConvert.DeserializeObject<MessageObject>(sResponse);
                     if (responseObject != null && responseObject.Status == 200)
                     {
-                        if (!Methods.Security.IsTrustedCertificatesStore)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionCertificatesStore));
 
                         var respondList = responseObject;
@@ -53,7 +53,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Security.IsTrustedCertificatesStore) throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionCertificatesStore));
+                    if (!Methods.State.IsInitialized) throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionCertificatesStore));
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionAccessTokenIsEmpty));
 
                     var formContent = new FormUrlEncodedContent(new[]
@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                     var responseObject = JsonConvert.DeserializeObject<MessageObject>(sResponse);
                     if (responseObject != null && responseObject.Status == 200)
                     {
-                        if (!Methods.Security.IsTrustedCertificatesStore)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionCertificatesStore));
 
                         var respondList = responseObject;
@@ -92,7 +92,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Security.IsTrustedCertificatesStore) throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionCertificatesStore));
+                    if (!Methods.State.IsInitialized) throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionCertificatesStore));
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionAccessTokenIsEmpty));
 
                     var formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
@@ -109,7 +109,7 @@ namespace GaldaLia.Requests
                     var responseObject = JsonConvert.DeserializeObject<MessageObject>(sResponse);
                     if (responseObject != null && responseObject.Status == 200)
                     {
-                        if (!Methods.Security.IsTrustedCertificatesStore)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionCertificatesStore));
 
                         var respondList = responseObject;
@@ -131,7 +131,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Security.IsTrustedCertificatesStore) throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionCertificatesStore));
+                    if (!Methods.State.IsInitialized) throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionCertificatesStore));
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionAccessTokenIsEmpty));
 
                     var formContent = new FormUrlEncodedContent(new[]
@@ -147,7 +147,7 @@ namespace GaldaLia.Requests
                     var responseObject = JsonConvert.DeserializeObject<AuthObject>(sResponse);
                     if (responseObject != null && responseObject.Status == 200)
                     {
-                        if (!Methods.Security.IsTrustedCertificatesStore)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionCertificatesStore));
 
                         var respondList = responseObject;

@@ -19,7 +19,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                     {
                         throw new Exception(FunString.BinaryD(Resources.Strings.InternetIsDead));
                     }
@@ -70,7 +70,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                     {
                         throw new Exception(FunString.BinaryD(Resources.Strings.InternetIsDead));
                     }

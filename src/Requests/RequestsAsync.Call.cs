@@ -15,7 +15,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionsText._NoConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js)))
@@ -58,7 +58,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionsText._NoConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js)))
@@ -102,7 +102,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionsText._NoConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js)))
@@ -145,7 +145,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.WoWonderTools.BinaryD(Client.ExceptionsText._NoConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js)))

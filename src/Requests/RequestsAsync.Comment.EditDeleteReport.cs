@@ -17,7 +17,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.UserDetails.IsLogin)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(GlobalMethodsDE.BinaryD("Sorry! you are still unsigned up with your BriteRio account."));
                     if (string.IsNullOrEmpty(GlobalMethodsDE.Q(AppCore.DE.Js)))
                         throw new Exception(GlobalMethodsDE.BinaryD("Please check your user access_token"));
@@ -69,7 +69,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.UserDetails.IsLogin)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(GlobalMethodsDE.BinaryD("Sorry! you are still unsigned up with your BriteRio account."));
                     if (string.IsNullOrEmpty(GlobalMethodsDE.Q(AppCore.DE.Js)))
                         throw new Exception(GlobalMethodsDE.BinaryD("Please check your user access_token"));
@@ -121,7 +121,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.UserDetails.IsLogin)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(GlobalMethodsDE.BinaryD("Sorry! you are still unsigned up with your BriteRio account."));
                     if (string.IsNullOrEmpty(GlobalMethodsDE.Q(AppCore.DE.Js)))
                         throw new Exception(GlobalMethodsDE.BinaryD("Please check your user access_token"));
@@ -171,7 +171,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.UserDetails.IsLogin)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(GlobalMethodsDE.BinaryD("Sorry! you are still unsigned up with your BriteRio account."));
                     if (string.IsNullOrEmpty(GlobalMethodsDE.Q(AppCore.DE.Js)))
                         throw new Exception(GlobalMethodsDE.BinaryD("Please check your user access_token"));

@@ -21,7 +21,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(API_Request.API_Not_Connected);
 
                     if (string.IsNullOrEmpty(ListUtils.SettingsSiteList?.Language))
@@ -62,7 +62,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(API_Request.API_Not_Connected);
 
                     if (string.IsNullOrEmpty(ListUtils.SettingsSiteList?.Language))
@@ -112,7 +112,7 @@ namespace GaldaLia.Requests
                     var obj = JsonConvert.DeserializeObject<PostReactionsObject>(respond);
                     if (obj != null && obj.Status == 200)
                     {
-                        if (!Methods.CheckConnectivity())
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(API_Request.API_Not_Connected);
 
                         return (Api_status: 200, respond: obj);

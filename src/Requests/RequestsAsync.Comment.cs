@@ -18,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                     {
                         throw new Exception(FunString.BinaryD(Resources.Strings.InternetIsDead));
                     }
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                     {
                         throw new Exception(FunString.BinaryD(Resources.Strings.InternetIsDead));
                     }

@@ -19,7 +19,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Client.WoExceptionHandler.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Client.DisplayTextClass.TextNotConnectedException);
 
                     if (string.IsNullOrEmpty(InitializeBriteRio.Core.Q(AppCore.DE.Js)))
@@ -91,7 +91,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Client.WoExceptionHandler.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Client.DisplayTextClass.TextNotConnectedException);
 
                     if (string.IsNullOrEmpty(InitializeBriteRio.Core.Q(AppCore.DE.Js)))
@@ -126,7 +126,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Client.WoExceptionHandler.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Client.DisplayTextClass.TextNotConnectedException);
 
                     if (string.IsNullOrEmpty(InitializeBriteRio.Core.Q(AppCore.DE.Js)))
@@ -161,7 +161,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Client.WoExceptionHandler.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Client.DisplayTextClass.TextNotConnectedException);
 
                     if (string.IsNullOrEmpty(InitializeBriteRio.Core.Q(AppCore.DE.Js)))

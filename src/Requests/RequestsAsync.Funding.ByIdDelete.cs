@@ -20,7 +20,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Client.GetValue(Resource_Client.Ex_api_check_Connection));
 
                     if (string.IsNullOrEmpty(WoWonderTools.GetErrorResponseSession()))
@@ -38,7 +38,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<MessageObject>(responseBody);
                     if (data?.Status == 200)
                     {
-                        if (!Methods.CheckConnectivity())
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(Client.GetValue(Resource_Client.Ex_api_check_Connection));
 
                         return (200, data);
@@ -59,7 +59,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Client.GetValue(Resource_Client.Ex_api_check_Connection));
 
                     if (string.IsNullOrEmpty(WoWonderTools.GetErrorResponseSession()))
@@ -77,7 +77,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<GetFundingByIdObject>(responseBody);
                     if (data is {Status: 200})
                     {
-                        if (!Methods.CheckConnectivity())
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(Client.GetValue(Resource_Client.Ex_api_check_Connection));
 
                         return (200, data);

@@ -16,7 +16,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.Core.BinaryD("Lang_Connection_Not_Available"));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js)))
@@ -44,7 +44,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.Core.BinaryD("Lang_Connection_Not_Available"));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js)))

@@ -20,7 +20,7 @@ namespace GaldaLia.Requests
              {
                  try
                  {    
-                     if (!WoApp.Tools.IsTaskRoot)
+                     if (!Methods.State.IsInitialized)
                          throw new Exception(AppTools.ErrorFoundDevice);
 
                      if (string.IsNullOrEmpty(InitializeWoWonder.AppTools.Q(AppCore.DE.Js)))
@@ -63,7 +63,7 @@ namespace GaldaLia.Requests
                      var result = JsonConvert.DeserializeObject<CreateFundingObject>(response);
                      if (result != null && result.Status == 200)
                      {
-                         if (!WoApp.Tools.IsTaskRoot)
+                         if (!Methods.State.IsInitialized)
                              throw new Exception(AppTools.ErrorFoundDevice);
                         
                          return (200, result);
@@ -82,7 +82,7 @@ namespace GaldaLia.Requests
              {
                  try
                  {    
-                     if (!WoApp.Tools.IsTaskRoot)
+                     if (!Methods.State.IsInitialized)
                          throw new Exception(AppTools.ErrorFoundDevice);
 
                      if (string.IsNullOrEmpty(InitializeWoWonder.AppTools.Q(AppCore.DE.Js)))
@@ -102,7 +102,7 @@ namespace GaldaLia.Requests
                      var result = JsonConvert.DeserializeObject<MessageObject>(response);
                      if (result != null && result.Status == 200)
                      {
-                         if (!WoApp.Tools.IsTaskRoot)
+                         if (!Methods.State.IsInitialized)
                              throw new Exception(AppTools.ErrorFoundDevice);
 
                          return (200, result);
@@ -121,7 +121,7 @@ namespace GaldaLia.Requests
              {
                  try
                  {    
-                     if (!WoApp.Tools.IsTaskRoot)
+                     if (!Methods.State.IsInitialized)
                          throw new Exception(AppTools.ErrorFoundDevice);
 
                      if (string.IsNullOrEmpty(InitializeWoWonder.AppTools.Q(AppCore.DE.Js)))
@@ -139,7 +139,7 @@ namespace GaldaLia.Requests
                      var result = JsonConvert.DeserializeObject<MessageObject>(response);
                      if (result != null && result.Status == 200)
                      {
-                         if (!WoApp.Tools.IsTaskRoot)
+                         if (!Methods.State.IsInitialized)
                              throw new Exception(AppTools.ErrorFoundDevice);
 
                          return (200, result);

@@ -17,7 +17,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializerWoWonder.WowonderConnectivitySystem)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializerWoWonder.ErrorNotWoWonder);
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
@@ -37,7 +37,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<FetchGamesObject>(stringContent);
                     if (data?.Status == "200")
                     {
-                        if (!InitializerWoWonder.WowonderConnectivitySystem)
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(InitializerWoWonder.ErrorNotWoWonder);
 
                         return (200, data);
@@ -57,7 +57,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializerWoWonder.WowonderConnectivitySystem)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializerWoWonder.ErrorNotWoWonder);
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
@@ -76,7 +76,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<MessageObject>(stringContent);
                     if (data is { Status: 200 })
                     {
-                        if (!InitializerWoWonder.WowonderConnectivitySystem)
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(InitializerWoWonder.ErrorNotWoWonder);
 
                         return (200, data);
@@ -96,7 +96,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializerWoWonder.WowonderConnectivitySystem)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializerWoWonder.ErrorNotWoWonder);
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
@@ -117,7 +117,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<FetchGamesObject>(stringContent);
                     if (data?.Status == "200")
                     {
-                        if (!InitializerWoWonder.WowonderConnectivitySystem)
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(InitializerWoWonder.ErrorNotWoWonder);
 
                         return (200, data);

@@ -20,7 +20,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Client.GetValue(Resource_Client.Ex_api_check_Connection));
 
                     if (string.IsNullOrEmpty(WoWonderTools.GetErrorResponseSession()))
@@ -39,7 +39,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<FetchGamesObject>(responseBody);
                     if (data?.Status == "200")
                     {
-                        if (!Methods.CheckConnectivity())
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(Client.GetValue(Resource_Client.Ex_api_check_Connection));
 
                         return (200, data);
@@ -59,7 +59,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Client.GetValue(Resource_Client.Ex_api_check_Connection));
 
                     if (string.IsNullOrEmpty(WoWonderTools.GetErrorResponseSession()))
@@ -78,7 +78,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<FetchGamesObject>(responseBody);
                     if (data?.Status == "200")
                     {
-                        if (!Methods.CheckConnectivity())
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(Client.GetValue(Resource_Client.Ex_api_check_Connection));
 
                         return (200, data);

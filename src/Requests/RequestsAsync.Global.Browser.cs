@@ -14,7 +14,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializerWoWonder.WowonderConnectivitySystem)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializerWoWonder.ErrorNotWoWonder);
 
                     if (string.IsNullOrEmpty(Current.AccessToken))

@@ -22,7 +22,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.GlobalConstants.DisplayWarningsMessages == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("This method is disabled"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.UserSession(DE.Js)))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("You are not logged in, please login first"));
@@ -60,7 +60,7 @@ namespace GaldaLia.Requests
                     MessageObject resultObject = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (resultObject != null && resultObject.Status == 200)
                     {
-                        if (Methods.GlobalConstants.DisplayWarningsMessages == false)
+                        if (Methods.State.IsInitialized == false)
                             throw new Exception(InitializeWoWonder.Tools.BinaryD("This method is disabled"));
                         return (200, resultObject);
                     }
@@ -80,7 +80,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.GlobalConstants.DisplayWarningsMessages == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("This method is disabled"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.UserSession(DE.Js)))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("You are not logged in, please login first"));
@@ -95,7 +95,7 @@ namespace GaldaLia.Requests
                     var resultObject = JsonConvert.DeserializeObject<GetBlockedUsersObject>(respond);
                     if (resultObject != null && resultObject.Status == 200)
                     {
-                        if (Methods.GlobalConstants.DisplayWarningsMessages == false)
+                        if (Methods.State.IsInitialized == false)
                             throw new Exception(InitializeWoWonder.Tools.BinaryD("This method is disabled"));
                         return (200, resultObject);
                     }
@@ -117,7 +117,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.GlobalConstants.DisplayWarningsMessages == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("This method is disabled"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.UserSession(DE.Js)))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("You are not logged in, please login first"));
@@ -153,7 +153,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.GlobalConstants.DisplayWarningsMessages == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("This method is disabled"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.UserSession(DE.Js)))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("You are not logged in, please login first"));
@@ -170,7 +170,7 @@ namespace GaldaLia.Requests
                     var resultObject = JsonConvert.DeserializeObject<GetCommunityObject>(respond);
                     if (resultObject != null && resultObject.Status == 200)
                     {
-                        if (Methods.GlobalConstants.DisplayWarningsMessages == false)
+                        if (Methods.State.IsInitialized == false)
                             throw new Exception(InitializeWoWonder.Tools.BinaryD("This method is disabled"));
                         return (200, resultObject);
                     }

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using AppCore;
 using Newtonsoft.Json;
 using static GaldaLia.Classes.Global.GlobalVariables;
-using InitializeWoWonder = AppCore.InitializeSdk;
 
 namespace GaldaLia.Requests
 {
@@ -17,7 +16,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (InitializeSdk.IsLogin == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Instance.BinaryD(Resource.String.Lbl_Login_required));
                     
                     if (string.IsNullOrEmpty(InitializeWoWonder.Instance.Q(DE.Js)))
@@ -50,7 +49,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (InitializeSdk.IsLogin == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Instance.BinaryD(Resource.String.Lbl_Login_required));
                     
                     if (string.IsNullOrEmpty(InitializeWoWonder.Instance.Q(DE.Js)))
@@ -83,7 +82,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (InitializeSdk.IsLogin == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Instance.BinaryD(Resource.String.Lbl_Login_required));
                     
                     if (string.IsNullOrEmpty(InitializeWoWonder.Instance.Q(DE.Js)))
@@ -115,7 +114,7 @@ namespace GaldaLia.Requests
             {
                 try
                 { 
-                    if (InitializeSdk.IsLogin == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Instance.BinaryD(Resource.String.Lbl_Login_required));
                     
                     if (string.IsNullOrEmpty(InitializeWoWonder.Instance.Q(DE.Js)))
@@ -147,7 +146,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (InitializeSdk.IsLogin == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Instance.BinaryD(Resource.String.Lbl_Login_required));
                     
                     if (string.IsNullOrEmpty(InitializeWoWonder.Instance.Q(DE.Js)))

@@ -18,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!IoWoNdErHttpRequestTaskClient.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(PublicEr.BriteRioTimeout);
 
                     if (string.IsNullOrEmpty(BriteRioTools.GetUserDetails().AccessToken))
@@ -37,7 +37,7 @@ namespace GaldaLia.Requests
                     GaldaLia.Classes.Global.CodeObject dataObject = JsonConvert.DeserializeObject<CodeObject>(respond);
                     if (dataObject != null && dataObject.Status == 200)
                     {
-                        if (!IoWoNdErHttpRequestTaskClient.CheckConnectivity())
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(PublicEr.BriteRioTimeout);
 
                         return (200, dataObject);
@@ -57,7 +57,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!IoWoNdErHttpRequestTaskClient.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(PublicEr.BriteRioTimeout);
 
                     if (string.IsNullOrEmpty(BriteRioTools.GetUserDetails().AccessToken))
@@ -75,7 +75,7 @@ namespace GaldaLia.Requests
                     ListUsersObject dataObject = JsonConvert.DeserializeObject<ListUsersObject>(respond);
                     if (dataObject != null && dataObject.Status == 200)
                     {
-                        if (!IoWoNdErHttpRequestTaskClient.CheckConnectivity())
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(PublicEr.BriteRioTimeout);
 
                         return (200, dataObject);
@@ -95,7 +95,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!IoWoNdErHttpRequestTaskClient.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(PublicEr.BriteRioTimeout);
 
                     if (string.IsNullOrEmpty(BriteRioTools.GetUserDetails().AccessToken))
@@ -114,7 +114,7 @@ namespace GaldaLia.Requests
                     GaldaLia.Classes.Global.TypeUrlObject dataObject = JsonConvert.DeserializeObject<TypeUrlObject>(respond);
                     if (dataObject != null && dataObject.Status == 200)
                     {
-                        if (!IoWoNdErHttpRequestTaskClient.CheckConnectivity())
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(PublicEr.BriteRioTimeout);
 
                         return (200, dataObject);

@@ -17,7 +17,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!PollyController.Settings.IsSiteUrlAvailable)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(Client.GetUrlNotAvailable());
 
                     if (string.IsNullOrEmpty(InitializeBriteRio.Keys.GetAccessToken(DE.Js)))
@@ -35,7 +35,7 @@ namespace GaldaLia.Requests
 
                     if (data != null && data.Status == 200)
                     {
-                        if (!PollyController.Settings.IsSiteUrlAvailable)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(Client.GetUrlNotAvailable());
 
                         return (200, data);
@@ -56,7 +56,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!PollyController.Settings.IsSiteUrlAvailable)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(Client.GetUrlNotAvailable());
 
                     if (string.IsNullOrEmpty(InitializeBriteRio.Keys.GetAccessToken(DE.Js)))
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
 
                     if (data != null && data.Status == 200)
                     {
-                        if (!PollyController.Settings.IsSiteUrlAvailable)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(Client.GetUrlNotAvailable());
 
                         return (200, data);
@@ -93,7 +93,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!PollyController.Settings.IsSiteUrlAvailable)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(Client.GetUrlNotAvailable());
 
                     if (string.IsNullOrEmpty(InitializeBriteRio.Keys.GetAccessToken(DE.Js)))
@@ -115,7 +115,7 @@ namespace GaldaLia.Requests
 
                     if (data != null && data.Status == 200)
                     {
-                        if (!PollyController.Settings.IsSiteUrlAvailable)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(Client.GetUrlNotAvailable());
                         return (200, data);
                     }
@@ -134,7 +134,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!PollyController.Settings.IsSiteUrlAvailable)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(Client.GetUrlNotAvailable());
 
                     if (string.IsNullOrEmpty(InitializeBriteRio.Keys.GetAccessToken(DE.Js)))
@@ -152,7 +152,7 @@ namespace GaldaLia.Requests
 
                     if (data != null && data.Status == 200)
                     {
-                        if (!PollyController.Settings.IsSiteUrlAvailable)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(Client.GetUrlNotAvailable());
                         return (200, data);
                     }

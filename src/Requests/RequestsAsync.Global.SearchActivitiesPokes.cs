@@ -19,7 +19,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeWoWonder.IsStillRuning)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception("If you want to use the program, you should restart it");
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)))
@@ -49,7 +49,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeWoWonder.IsStillRuning)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception("If you want to use the program, you should restart it");
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)))
@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                     var dataObject = JsonConvert.DeserializeObject<LastActivitiesObject>(responseData);
                     if (dataObject?.Status == 200)
                     {
-                        if (!InitializeWoWonder.IsStillRuning)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception("If you want to use the program, you should restart it");
 
                         return (200, dataObject);
@@ -92,7 +92,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeWoWonder.IsStillRuning)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception("If you want to use the program, you should restart it");
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)))
@@ -110,7 +110,7 @@ namespace GaldaLia.Requests
                     var dataObject = JsonConvert.DeserializeObject<PokeObject>(responseData);
                     if (dataObject?.Status == 200)
                     {
-                        if (!InitializeWoWonder.IsStillRuning)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception("If you want to use the program, you should restart it");
 
                         return (200, dataObject);
@@ -132,7 +132,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeWoWonder.IsStillRuning)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception("If you want to use the program, you should restart it");
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)))
@@ -151,7 +151,7 @@ namespace GaldaLia.Requests
                     var dataObject = JsonConvert.DeserializeObject<MessageObject>(responseData);
                     if (dataObject?.Status == 200)
                     {
-                        if (!InitializeWoWonder.IsStillRuning)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception("If you want to use the program, you should restart it");
 
                         return (200, dataObject);
@@ -173,7 +173,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeWoWonder.IsStillRuning)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception("If you want to use the program, you should restart it");
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)))

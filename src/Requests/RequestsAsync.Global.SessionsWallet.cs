@@ -17,7 +17,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.TaskState.IsRunning)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.ReadData(AppCore.DE.Js)))
@@ -35,7 +35,7 @@ namespace GaldaLia.Requests
                     var dataObject = Newtonsoft.Json.JsonConvert.DeserializeObject<FetchSessionsObject>(result);
                     if (dataObject?.Status == "200")
                     {
-                        if (!Methods.TaskState.IsRunning)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
 
                         return (200, dataObject);
@@ -60,7 +60,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.TaskState.IsRunning)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.ReadData(AppCore.DE.Js)))
@@ -79,7 +79,7 @@ namespace GaldaLia.Requests
                     var dataObject = Newtonsoft.Json.JsonConvert.DeserializeObject<FetchSessionsObject>(result);
                     if (dataObject?.Status == "200")
                     {
-                        if (!Methods.TaskState.IsRunning)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
 
                         return (200, dataObject);
@@ -104,7 +104,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.TaskState.IsRunning)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.ReadData(AppCore.DE.Js)))
@@ -124,7 +124,7 @@ namespace GaldaLia.Requests
                     var dataObject = Newtonsoft.Json.JsonConvert.DeserializeObject<MessageObject>(result);
                     if (dataObject != null && dataObject.Status == 200)
                     {
-                        if (!Methods.TaskState.IsRunning)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
 
                         return (200, dataObject);
@@ -149,7 +149,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.TaskState.IsRunning)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.ReadData(AppCore.DE.Js)))
@@ -169,7 +169,7 @@ namespace GaldaLia.Requests
                     var dataObject = Newtonsoft.Json.JsonConvert.DeserializeObject<MessageObject>(result);
                     if (dataObject != null && dataObject.Status == 200)
                     {
-                        if (!Methods.TaskState.IsRunning)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
 
                         return (200, dataObject);

@@ -15,7 +15,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!WoWonderTools.IsTabDark)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(Current.ErrorMassageSslPinning);
                      
                     if (string.IsNullOrEmpty(Current.AccessToken))
@@ -47,7 +47,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!WoWonderTools.IsTabDark)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(Current.ErrorMassageSslPinning);
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
@@ -82,7 +82,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!WoWonderTools.IsTabDark)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(Current.ErrorMassageSslPinning);
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
@@ -116,7 +116,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!WoWonderTools.IsTabDark)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(Current.ErrorMassageSslPinning);
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
@@ -143,7 +143,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!WoWonderTools.IsTabDark)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(Current.ErrorMassageSslPinning);
 
                     if (string.IsNullOrEmpty(Current.AccessToken))

@@ -20,7 +20,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!CacheSystem.CacheSystem.Disabled)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(AppTools.GetLanguageValue("No_Internet"));
 
                     var access = Current.AccessToken;
@@ -42,7 +42,7 @@ namespace GaldaLia.Requests
                     MessageObject objectResult = JsonConvert.DeserializeObject<MessageObject>(respond);
                     if (objectResult != null && objectResult.Status == 200)
                     {
-                        if (!CacheSystem.CacheSystem.Disabled)
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(AppTools.GetLanguageValue("No_Internet"));
 
                         return (200, objectResult);
@@ -63,7 +63,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!CacheSystem.CacheSystem.Disabled)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(AppTools.GetLanguageValue("No_Internet"));
 
                     var access = Current.AccessToken;
@@ -85,7 +85,7 @@ namespace GaldaLia.Requests
                     ListUsersObject objectResult = JsonConvert.DeserializeObject<ListUsersObject>(respond);
                     if (objectResult?.Status == 200)
                     {
-                        if (!CacheSystem.CacheSystem.Disabled)
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(AppTools.GetLanguageValue("No_Internet"));
 
                         return (200, objectResult);
@@ -106,7 +106,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!CacheSystem.CacheSystem.Disabled)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(AppTools.GetLanguageValue("No_Internet"));
 
                     var access = Current.AccessToken;
@@ -127,7 +127,7 @@ namespace GaldaLia.Requests
                     GetUserDataByUsernameObject objectResult = JsonConvert.DeserializeObject<GetUserDataByUsernameObject>(respond);
                     if (objectResult != null && objectResult.Status == 200)
                     {
-                        if (!CacheSystem.CacheSystem.Disabled)
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(AppTools.GetLanguageValue("No_Internet"));
 
                         return (200, objectResult);
@@ -148,7 +148,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!CacheSystem.CacheSystem.Disabled)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(AppTools.GetLanguageValue("No_Internet"));
 
                     var access = Current.AccessToken;
@@ -169,7 +169,7 @@ namespace GaldaLia.Requests
                     CodeObject objectResult = JsonConvert.DeserializeObject<CodeObject>(respond);
                     if (objectResult != null && objectResult.Status == 200)
                     {
-                        if (!CacheSystem.CacheSystem.Disabled)
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(AppTools.GetLanguageValue("No_Internet"));
 
                         return (200, objectResult);

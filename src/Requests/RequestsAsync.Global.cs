@@ -18,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeMain.WbeEnabled)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(WoWonderTools.GetExceptionText("Please check your server."));
                     if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(WoWonderTools.GetExceptionText("Access Token Is null"));
@@ -37,7 +37,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<DownloadInfoObject>(json);
                     if (data is { Status: 200L })
                     {
-                        if (!InitializeMain.WbeEnabled)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(WoWonderTools.GetExceptionText("Please check your server."));
 
                         return (200, data);
@@ -58,7 +58,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeMain.WbeEnabled)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(WoWonderTools.GetExceptionText("Please check your server."));
                     if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(WoWonderTools.GetExceptionText("Access Token Is null"));
@@ -77,7 +77,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<InvitationObject>(json);
                     if (data is { Status: 200L })
                     {
-                        if (!InitializeMain.WbeEnabled)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(WoWonderTools.GetExceptionText("Please check your server."));
                         return (200, data);
                     }
@@ -97,7 +97,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeMain.WbeEnabled)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(WoWonderTools.GetExceptionText("Please check your server."));
                     if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(WoWonderTools.GetExceptionText("Access Token Is null"));
@@ -116,7 +116,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<CreateInvitationCodeObject>(json);
                     if (data is { Status: 200L })
                     {
-                        if (!InitializeMain.WbeEnabled)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(WoWonderTools.GetExceptionText("Please check your server."));
                         return (200, data);
                     }
@@ -136,7 +136,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeMain.WbeEnabled)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(WoWonderTools.GetExceptionText("Please check your server."));
                     if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(WoWonderTools.GetExceptionText("Access Token Is null"));
@@ -156,7 +156,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<MyActivitiesObject>(json);
                     if (data is { Status: 200 })
                     {
-                        if (!InitializeMain.WbeEnabled)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(WoWonderTools.GetExceptionText("Please check your server."));
                         return (200, data);
                     }

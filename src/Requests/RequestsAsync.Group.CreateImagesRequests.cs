@@ -21,7 +21,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.WoWonder.GetTheLanguageFromJson("ConnectionRequestFailed"));
 
                     if (string.IsNullOrEmpty(WoWonderTools.GetAccessToken()))
@@ -75,7 +75,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.WoWonder.GetTheLanguageFromJson("ConnectionRequestFailed"));
 
                     if (string.IsNullOrEmpty(WoWonderTools.GetAccessToken()))
@@ -129,7 +129,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.WoWonder.GetTheLanguageFromJson("ConnectionRequestFailed"));
 
                     if (string.IsNullOrEmpty(WoWonderTools.GetAccessToken()))
@@ -168,7 +168,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.WoWonder.GetTheLanguageFromJson("ConnectionRequestFailed"));
 
                     if (string.IsNullOrEmpty(WoWonderTools.GetAccessToken()))

@@ -21,7 +21,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.Connectivity.IsConnected == false)
+                    if (Methods.Network.IsConnected == false)
                         throw new Exception(InitializeWoWonder.ConnectionException);
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js)))
@@ -57,7 +57,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.Connectivity.IsConnected == false)
+                    if (Methods.Network.IsConnected == false)
                         throw new Exception(InitializeWoWonder.ConnectionException);
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js)))
@@ -93,7 +93,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.Connectivity.IsConnected == false)
+                    if (Methods.Network.IsConnected == false)
                         throw new Exception(InitializeWoWonder.ConnectionException);
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js)))
@@ -124,7 +124,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.Connectivity.IsConnected == false)
+                    if (Methods.Network.IsConnected == false)
                         throw new Exception(InitializeWoWonder.ConnectionException);
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js)))
@@ -154,7 +154,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.Connectivity.IsConnected == false)
+                    if (Methods.Network.IsConnected == false)
                         throw new Exception(InitializeWoWonder.ConnectionException);
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js)))

@@ -20,7 +20,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (AppSettings.TurnSecureProtocol == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.WoWonderAPIs.BinaryD(Client.Security));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPIs.Q(DE.Js)))
@@ -61,7 +61,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (AppSettings.TurnSecureProtocol == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.WoWonderAPIs.BinaryD(Client.Security));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPIs.Q(DE.Js)))
@@ -100,7 +100,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (AppSettings.TurnSecureProtocol == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.WoWonderAPIs.BinaryD(Client.Security));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPIs.Q(DE.Js)))
@@ -137,7 +137,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (AppSettings.TurnSecureProtocol == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.WoWonderAPIs.BinaryD(Client.Security));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPIs.Q(DE.Js)))
@@ -174,7 +174,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (AppSettings.TurnSecureProtocol == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.WoWonderAPIs.BinaryD(Client.Security));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPIs.Q(DE.Js)))

@@ -15,7 +15,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeWoWonder.RequestsMode) throw new Exception("RequestsMode not "+ WsRequestType.Path);
+                    if (!Methods.State.IsInitialized) throw new Exception("RequestsMode not "+ WsRequestType.Path);
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js))) throw new Exception("AccessToken is not valid");
 
                     var fb = new FormUrlEncodedContent(new[]
@@ -41,7 +41,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeWoWonder.RequestsMode) throw new Exception("RequestsMode not " + WsRequestType.Path);
+                    if (!Methods.State.IsInitialized) throw new Exception("RequestsMode not " + WsRequestType.Path);
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js))) throw new Exception("AccessToken is not valid");
                      
                     var fb = new FormUrlEncodedContent(new[]
@@ -56,7 +56,7 @@ namespace GaldaLia.Requests
                     var respond = Newtonsoft.Json.JsonConvert.DeserializeObject<CodeObject>(json);
                     if (respond != null && respond.Status == 200)
                     {
-                        if (!InitializeWoWonder.RequestsMode) throw new Exception("RequestsMode not " + WsRequestType.Path);
+                        if (!Methods.State.IsInitialized) throw new Exception("RequestsMode not " + WsRequestType.Path);
                         return (200, respond);
                     }
 

@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using System.Threading.Tasks;
 using GaldaLia.Classes.GroupChat;
 using GaldaLia.Classes.Global;
-using GaldaLia.Requests.Tasks;
 
 namespace GaldaLia.Requests
 {
@@ -19,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!ListUtils.IsConnected) throw new Exception(Client.ExceptionsText.NoConnection);
+                    if (!Methods.Network.IsConnected) throw new Exception(Client.ExceptionsText.NoConnection);
                     if (string.IsNullOrEmpty(WoWonderTools.GetToken(AppCore.DE.App))) throw new Exception(Client.ExceptionsText.EmptyAccessToken);
                      
                     
@@ -99,7 +98,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!ListUtils.IsConnected) throw new Exception(Client.ExceptionsText.NoConnection);
+                    if (!Methods.Network.IsConnected) throw new Exception(Client.ExceptionsText.NoConnection);
                     if (string.IsNullOrEmpty(WoWonderTools.GetToken(AppCore.DE.App))) throw new Exception(Client.ExceptionsText.EmptyAccessToken);
 
                     var postData = new FormUrlEncodedContent(new[]
@@ -131,7 +130,7 @@ namespace GaldaLia.Requests
                 HttpResponseMessage response;
                 try
                 {
-                    if (!ListUtils.IsConnected) throw new Exception(Client.ExceptionsText.NoConnection);
+                    if (!Methods.Network.IsConnected) throw new Exception(Client.ExceptionsText.NoConnection);
                     if (string.IsNullOrEmpty(WoWonderTools.GetToken(AppCore.DE.App))) throw new Exception(Client.ExceptionsText.EmptyAccessToken);
                     var updateProfileEngine = new FormUrlEncodedContent(new[]
                     {
@@ -158,7 +157,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!ListUtils.IsConnected) throw new Exception(Client.ExceptionsText.NoConnection);
+                    if (!Methods.Network.IsConnected) throw new Exception(Client.ExceptionsText.NoConnection);
                     if (string.IsNullOrEmpty(WoWonderTools.GetToken(AppCore.DE.App))) throw new Exception(Client.ExceptionsText.EmptyAccessToken);
 
                     var postData = new FormUrlEncodedContent(new[]

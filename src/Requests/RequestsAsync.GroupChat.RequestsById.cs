@@ -23,7 +23,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!ClientCore.InitializeClient.GaldaLia) throw new Exception(WebServiceSettings.ErrorCheck.WaitingClient);
+                    if (!Methods.State.IsInitialized) throw new Exception(WebServiceSettings.ErrorCheck.WaitingClient);
                     if (string.IsNullOrEmpty(ConfigAccount.AccessToken)) throw new Exception(WebServiceSettings.ErrorCheck.WaitingAccessToken);
 
                     var formContent = new FormUrlEncodedContent(new[]
@@ -61,7 +61,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!ClientCore.InitializeClient.GaldaLia) throw new Exception(WebServiceSettings.ErrorCheck.WaitingClient);
+                    if (!Methods.State.IsInitialized) throw new Exception(WebServiceSettings.ErrorCheck.WaitingClient);
                     if (string.IsNullOrEmpty(ConfigAccount.AccessToken)) throw new Exception(WebServiceSettings.ErrorCheck.WaitingAccessToken);
 
                     var formContent = new FormUrlEncodedContent(new[]
@@ -99,7 +99,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!ClientCore.InitializeClient.GaldaLia) throw new Exception(WebServiceSettings.ErrorCheck.WaitingClient);
+                    if (!Methods.State.IsInitialized) throw new Exception(WebServiceSettings.ErrorCheck.WaitingClient);
                     if (string.IsNullOrEmpty(ConfigAccount.AccessToken)) throw new Exception(WebServiceSettings.ErrorCheck.WaitingAccessToken);
 
                     var formContent = new FormUrlEncodedContent(new[]

@@ -19,7 +19,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!AppSettings.Api.RequestAllowed)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("API Request Not allowed in this app without [Update-Server]"));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.KeepLogin.GetCode(AppCore.DE.Js)))
@@ -129,7 +129,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!AppSettings.Api.RequestAllowed)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("API Request Not allowed in this app without [Update-Server]"));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.KeepLogin.GetCode(AppCore.DE.Js)))
@@ -168,7 +168,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!AppSettings.Api.RequestAllowed)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("API Request Not allowed in this app without [Update-Server]"));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.KeepLogin.GetCode(AppCore.DE.Js)))
@@ -206,7 +206,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!AppSettings.Api.RequestAllowed)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("API Request Not allowed in this app without [Update-Server]"));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.KeepLogin.GetCode(AppCore.DE.Js)))

@@ -19,7 +19,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!InitializeWoWonder.RequestsMode) throw new Exception("RequestsMode not " + WsRequestType.Path);
+                    if (!Methods.State.IsInitialized) throw new Exception("RequestsMode not " + WsRequestType.Path);
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js))) throw new Exception("AccessToken is not valid");
                       
                     var parameters = new (string Locale, string Text)[]

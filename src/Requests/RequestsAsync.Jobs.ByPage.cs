@@ -19,7 +19,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.DataTokenJson.IsValid)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(UserDetails.BinaryD("ErrorIdException"));
 
                     if (string.IsNullOrEmpty(UserDetails.GetAccessToken(DE.Js)))
@@ -37,7 +37,7 @@ namespace GaldaLia.Requests
                     var json = JsonConvert.DeserializeObject<JobByPageObject>(response);
                     if (json != null && json.Status == 200)
                     {
-                        if (!Methods.DataTokenJson.IsValid)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(UserDetails.BinaryD("ErrorIdException"));
 
                         return (200, json);

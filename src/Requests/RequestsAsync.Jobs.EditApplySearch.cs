@@ -19,7 +19,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsAvailable) // No internet connection available
+                    if (!Methods.Network.IsConnected) // No internet connection available
                         throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrorInternetNotAvailable());
                      
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js)))
@@ -46,7 +46,7 @@ namespace GaldaLia.Requests
                     var result = JsonConvert.DeserializeObject<MessageJobObject>(respond);
                     if (result != null && result.Status == 200)
                     {
-                        if (!Methods.Connectivity.IsAvailable) // No internet connection available
+                        if (!Methods.Network.IsConnected) // No internet connection available
                             throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrorInternetNotAvailable());
 
                         return ((int apiStatus, dynamic respond)) (200, result);
@@ -66,7 +66,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsAvailable) // No internet connection available
+                    if (!Methods.Network.IsConnected) // No internet connection available
                         throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrorInternetNotAvailable());
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js)))
@@ -87,7 +87,7 @@ namespace GaldaLia.Requests
                     var result = JsonConvert.DeserializeObject<FetchJobApplyObject>(respond);
                     if (result != null && result.Status == 200)
                     {
-                        if (!Methods.Connectivity.IsAvailable) // No internet connection available
+                        if (!Methods.Network.IsConnected) // No internet connection available
                             throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrorInternetNotAvailable());
 
                         return ((int apiStatus, dynamic respond)) (200, result);
@@ -107,7 +107,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsAvailable) // No internet connection available
+                    if (!Methods.Network.IsConnected) // No internet connection available
                         throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrorInternetNotAvailable());
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js)))
@@ -131,7 +131,7 @@ namespace GaldaLia.Requests
                     var result = JsonConvert.DeserializeObject<SearchJobObject>(respond);
                     if (result != null && result.Status == 200)
                     {
-                        if (!Methods.Connectivity.IsAvailable) // No internet connection available
+                        if (!Methods.Network.IsConnected) // No internet connection available
                             throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrorInternetNotAvailable());
 
                         return ((int apiStatus, dynamic respond)) (200, result);
@@ -151,7 +151,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsAvailable) // No internet connection available
+                    if (!Methods.Network.IsConnected) // No internet connection available
                         throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrorInternetNotAvailable());
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js)))
@@ -173,7 +173,7 @@ namespace GaldaLia.Requests
                     var result = JsonConvert.DeserializeObject<MessageJobObject>(respond);
                     if (result != null && result.Status == 200)
                     {
-                        if (!Methods.Connectivity.IsAvailable) // No internet connection available
+                        if (!Methods.Network.IsConnected) // No internet connection available
                             throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrorInternetNotAvailable());
 
                         return ((int apiStatus, dynamic respond)) (200, result);

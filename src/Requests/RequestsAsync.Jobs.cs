@@ -23,7 +23,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!ClientCore.InitializeClient.GaldaLia) throw new Exception(WebServiceSettings.ErrorCheck.WaitingClient);
+                    if (!Methods.State.IsInitialized) throw new Exception(WebServiceSettings.ErrorCheck.WaitingClient);
                     if (string.IsNullOrEmpty(ConfigAccount.AccessToken)) throw new Exception(WebServiceSettings.ErrorCheck.WaitingAccessToken);
 
                     if (string.IsNullOrEmpty(filePath)) throw new Exception("Please add a cover image file, the image can't be empty ");

@@ -23,7 +23,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.DataTokenJson.IsValid)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(UserDetails.BinaryD("ErrorIdException"));
 
                     if (string.IsNullOrEmpty(UserDetails.GetAccessToken(DE.Js)))
@@ -69,7 +69,7 @@ namespace GaldaLia.Requests
                     var json = JsonConvert.DeserializeObject<CreateProductObject>(response);
                     if (json != null && json.Status == 200)
                     {
-                        if (!Methods.DataTokenJson.IsValid)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(UserDetails.BinaryD("ErrorIdException"));
 
                         return (200, json);
@@ -91,7 +91,7 @@ namespace GaldaLia.Requests
                 HttpResponseMessage response;
                 try
                 {
-                    if (!Methods.DataTokenJson.IsValid)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(UserDetails.BinaryD("ErrorIdException"));
 
                     if (string.IsNullOrEmpty(UserDetails.GetAccessToken(DE.Js)))

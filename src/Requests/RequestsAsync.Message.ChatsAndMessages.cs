@@ -18,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(WoWonderTools.BinaryD("ENCODED_CONNECTION_ERROR"));
                     if (string.IsNullOrEmpty(WoWonderTools.Q(AppCore.DE.Js)))
                         throw new Exception(WoWonderTools.BinaryD("ENCODED_APP_SERVICES_ERROR"));
@@ -69,7 +69,7 @@ namespace GaldaLia.Requests
                 HttpResponseMessage response;
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(WoWonderTools.BinaryD("ENCODED_CONNECTION_ERROR"));
                     if (string.IsNullOrEmpty(WoWonderTools.Q(AppCore.DE.Js)))
                         throw new Exception(WoWonderTools.BinaryD("ENCODED_APP_SERVICES_ERROR"));
@@ -104,7 +104,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(WoWonderTools.BinaryD("ENCODED_CONNECTION_ERROR"));
                     if (string.IsNullOrEmpty(WoWonderTools.Q(AppCore.DE.Js)))
                         throw new Exception(WoWonderTools.BinaryD("ENCODED_APP_SERVICES_ERROR"));
@@ -145,7 +145,7 @@ namespace GaldaLia.Requests
                 HttpResponseMessage response;
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(WoWonderTools.BinaryD("ENCODED_CONNECTION_ERROR"));
                     if (string.IsNullOrEmpty(WoWonderTools.Q(AppCore.DE.Js)))
                         throw new Exception(WoWonderTools.BinaryD("ENCODED_APP_SERVICES_ERROR"));
@@ -175,7 +175,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(WoWonderTools.BinaryD("ENCODED_CONNECTION_ERROR"));
                     if (string.IsNullOrEmpty(WoWonderTools.Q(AppCore.DE.Js)))
                         throw new Exception(WoWonderTools.BinaryD("ENCODED_APP_SERVICES_ERROR"));

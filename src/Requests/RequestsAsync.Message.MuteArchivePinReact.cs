@@ -18,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Constant.ErrorNetworkMessage));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(AppCore.DE.Js)))
@@ -56,7 +56,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Constant.ErrorNetworkMessage));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(AppCore.DE.Js)))
@@ -84,7 +84,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Constant.ErrorNetworkMessage));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(AppCore.DE.Js)))
@@ -112,7 +112,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Constant.ErrorNetworkMessage));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(AppCore.DE.Js)))
@@ -149,7 +149,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Constant.ErrorNetworkMessage));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(AppCore.DE.Js)))

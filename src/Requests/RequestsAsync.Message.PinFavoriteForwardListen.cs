@@ -18,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
@@ -46,7 +46,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.CheckConnectivity() == false)
+                    if (Methods.Network.IsConnected == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
@@ -83,7 +83,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.CheckConnectivity())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
@@ -111,7 +111,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.CheckConnectivity() == false)
+                    if (Methods.Network.IsConnected == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
@@ -146,7 +146,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (Methods.CheckConnectivity() == false)
+                    if (Methods.Network.IsConnected == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))

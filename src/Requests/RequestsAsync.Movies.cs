@@ -16,7 +16,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Settings.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.Core.BinaryD(""));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js)))
                         throw new Exception(InitializeWoWonder.Core.BinaryD(""));
@@ -50,7 +50,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Settings.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.Core.BinaryD(""));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js)))
                         throw new Exception(InitializeWoWonder.Core.BinaryD(""));
@@ -83,7 +83,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Settings.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.Core.BinaryD(""));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js)))
                         throw new Exception(InitializeWoWonder.Core.BinaryD(""));
@@ -116,7 +116,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Settings.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.Core.BinaryD(""));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js)))
                         throw new Exception(InitializeWoWonder.Core.BinaryD(""));
@@ -148,7 +148,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Settings.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.Core.BinaryD(""));
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js)))
                         throw new Exception(InitializeWoWonder.Core.BinaryD(""));

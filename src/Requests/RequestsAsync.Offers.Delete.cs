@@ -23,7 +23,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Core.BinaryD("No_Internet_Connection"));
 
                     if (string.IsNullOrEmpty(Core.Q(AppCore.DE.Js)))

@@ -18,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!ClientHelper.Config.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Current.KillPlease()));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(DE.Js)))
@@ -77,7 +77,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!ClientHelper.Config.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Current.KillPlease()));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(DE.Js)))
@@ -115,7 +115,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!ClientHelper.Config.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Current.KillPlease()));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(DE.Js)))
@@ -152,7 +152,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!ClientHelper.Config.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Current.KillPlease()));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(DE.Js)))
@@ -187,7 +187,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!ClientHelper.Config.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.Security.BinaryD(Current.KillPlease()));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Security.Q(DE.Js)))

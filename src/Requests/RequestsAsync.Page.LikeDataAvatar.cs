@@ -25,7 +25,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Core.BinaryD("No_Internet_Connection"));
 
                     if (string.IsNullOrEmpty(Core.Q(AppCore.DE.Js)))
@@ -65,7 +65,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Core.BinaryD("No_Internet_Connection"));
 
                     if (string.IsNullOrEmpty(Core.Q(AppCore.DE.Js)))
@@ -105,7 +105,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Core.BinaryD("No_Internet_Connection"));
 
                     if (string.IsNullOrEmpty(Core.Q(AppCore.DE.Js)))
@@ -145,7 +145,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(Core.BinaryD("No_Internet_Connection"));
 
                     if (string.IsNullOrEmpty(Core.Q(AppCore.DE.Js)))

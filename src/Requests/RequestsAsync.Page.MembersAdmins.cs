@@ -18,7 +18,7 @@ namespace GaldaLia.Requests
                 //200  Success
                 try
                 {
-                    if (!Methods.Connection.IsAvailable) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
+                    if (!Methods.Network.IsConnected) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
                     if (string.IsNullOrEmpty(InitializeBriteRio.Client.Q(AppCore.DE.Js))) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
 
                     //Sent data api
@@ -55,7 +55,7 @@ namespace GaldaLia.Requests
                 //200  Success
                 try
                 {
-                    if (!Methods.Connection.IsAvailable) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
+                    if (!Methods.Network.IsConnected) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
                     if (string.IsNullOrEmpty(InitializeBriteRio.Client.Q(AppCore.DE.Js))) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
 
                     //Sent data api
@@ -93,7 +93,7 @@ namespace GaldaLia.Requests
                 //200  Success
                 try
                 {
-                    if (!Methods.Connection.IsAvailable) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
+                    if (!Methods.Network.IsConnected) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
                     if (string.IsNullOrEmpty(InitializeBriteRio.Client.Q(AppCore.DE.Js))) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
 
                     //Sent data api
@@ -131,7 +131,7 @@ namespace GaldaLia.Requests
                 //200  Success
                 try
                 {
-                    if (!Methods.Connection.IsAvailable) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
+                    if (!Methods.Network.IsConnected) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
                     if (string.IsNullOrEmpty(InitializeBriteRio.Client.Q(AppCore.DE.Js))) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
 
                     //Sent data api
@@ -169,7 +169,7 @@ namespace GaldaLia.Requests
                 //200  Success
                 try
                 {
-                    if (!Methods.Connection.IsAvailable) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
+                    if (!Methods.Network.IsConnected) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
                     if (string.IsNullOrEmpty(InitializeBriteRio.Client.Q(AppCore.DE.Js))) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
 
                     //Sent data api

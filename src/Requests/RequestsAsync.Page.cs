@@ -20,7 +20,7 @@ namespace GaldaLia.Requests
                 {
                     #region Check Exceptions 
 
-                    if (!InitializeWoWonder.WoWonderAuthenticationFlags.AccessToken)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
 
                     if (string.IsNullOrEmpty(UserDetails.AccessToken))
@@ -42,7 +42,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<GetInvitesObject>(respond);
                     if (data != null && data.Status == 200)
                     {
-                        if (!InitializeWoWonder.WoWonderAuthenticationFlags.AccessToken)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
                         return (200, data);
                     }

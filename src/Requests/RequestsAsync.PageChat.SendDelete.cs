@@ -19,7 +19,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsOnline) throw new Exception(AppTools.GetResources.Message_No_Internet);
+                    if (!Methods.Network.IsConnected) throw new Exception(AppTools.GetResources.Message_No_Internet);
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js))) throw new Exception(AppTools.GetResources.Message_Unable_Authenticate);
 
                     using var content = new MultipartFormDataContent(Guid.NewGuid().ToString())
@@ -111,7 +111,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.Connectivity.IsOnline) throw new Exception(AppTools.GetResources.Message_No_Internet);
+                    if (!Methods.Network.IsConnected) throw new Exception(AppTools.GetResources.Message_No_Internet);
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(AppCore.DE.Js))) throw new Exception(AppTools.GetResources.Message_Unable_Authenticate);
 
                     var formContent = new FormUrlEncodedContent(new[]

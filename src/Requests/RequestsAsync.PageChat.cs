@@ -20,7 +20,7 @@ namespace GaldaLia.Requests
                 {
                     #region Check Exceptions 
 
-                    if (!InitializeWoWonder.WoWonderAuthenticationFlags.AccessToken)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
 
                     if (string.IsNullOrEmpty(UserDetails.AccessToken))
@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                 {
                     #region Check Exceptions 
 
-                    if (!InitializeWoWonder.WoWonderAuthenticationFlags.AccessToken)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
 
                     if (string.IsNullOrEmpty(UserDetails.AccessToken))
@@ -106,7 +106,7 @@ namespace GaldaLia.Requests
                 {
                     #region Check Exceptions 
 
-                    if (!InitializeWoWonder.WoWonderAuthenticationFlags.AccessToken)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
 
                     if (string.IsNullOrEmpty(UserDetails.AccessToken))

@@ -19,7 +19,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.AppState.IsAllowed)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeBriteRio.Tools.BinaryD("d76f8026-feed-4cde-96aa-224501be5a42"));
 
                     if (string.IsNullOrEmpty(InitializeBriteRio.Tools.Q(AppCore.DE.Js)))
@@ -41,7 +41,7 @@ namespace GaldaLia.Requests
                     var objectData = JsonConvert.DeserializeObject<InitializePaymentObject>(response1);
                     if (objectData is {Status: 200})
                     {
-                        if (!Methods.AppState.IsAllowed)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(InitializeBriteRio.Tools.BinaryD("d76f8026-feed-4cde-96aa-224501be5a42"));
 
                         return (200, objectData);
@@ -65,7 +65,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.AppState.IsAllowed)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeBriteRio.Tools.BinaryD("d76f8026-feed-4cde-96aa-224501be5a42"));
 
                     if (string.IsNullOrEmpty(InitializeBriteRio.Tools.Q(AppCore.DE.Js)))
@@ -86,7 +86,7 @@ namespace GaldaLia.Requests
                     var objectData = JsonConvert.DeserializeObject<MessageObject>(response1);
                     if (objectData is {Status: 200})
                     {
-                        if (!Methods.AppState.IsAllowed)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(InitializeBriteRio.Tools.BinaryD("d76f8026-feed-4cde-96aa-224501be5a42"));
 
                         return (200, objectData);
@@ -110,7 +110,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.AppState.IsAllowed)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeBriteRio.Tools.BinaryD("55c841da-66e3-4b70-9612-8f0c13a8fda0"));
 
                     if (string.IsNullOrEmpty(InitializeBriteRio.Tools.Q(AppCore.DE.Js)))
@@ -141,7 +141,7 @@ namespace GaldaLia.Requests
                     var objectData = JsonConvert.DeserializeObject<MessageObject>(response1);
                     if (objectData is {Status: 200})
                     {
-                        if (!Methods.AppState.IsAllowed)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(InitializeBriteRio.Tools.BinaryD("55c841da-66e3-4b70-9612-8f0c13a8fda0"));
 
                         return (200, objectData);

@@ -21,7 +21,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!GlobalClass.TripleDesDeCode) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.DesCode));
+                    if (!Methods.State.IsInitialized) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.DesCode));
                     if (string.IsNullOrEmpty(InitializeBriteRio.Coder.Q(DE.Js))) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.IDCode));
 
                     var post = new List<KeyValuePair<string, string>>
@@ -41,7 +41,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<MessageObject>(response);
                     if (data?.Status == 200)
                     {
-                        if (!GlobalClass.TripleDesDeCode) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.DesCode));
+                        if (!Methods.State.IsInitialized) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.DesCode));
                         return (200, data);
                     }
 
@@ -63,7 +63,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!GlobalClass.TripleDesDeCode) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.DesCode));
+                    if (!Methods.State.IsInitialized) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.DesCode));
                     if (string.IsNullOrEmpty(InitializeBriteRio.Coder.Q(DE.Js))) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.IDCode));
 
                     var post = new List<KeyValuePair<string, string>>
@@ -83,7 +83,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<InitializePaymentObject>(response);
                     if (data?.Status == 200)
                     {
-                        if (!GlobalClass.TripleDesDeCode) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.DesCode));
+                        if (!Methods.State.IsInitialized) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.DesCode));
                         return (200, data);
                     }
 
@@ -102,7 +102,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!GlobalClass.TripleDesDeCode) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.DesCode));
+                    if (!Methods.State.IsInitialized) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.DesCode));
                     if (string.IsNullOrEmpty(InitializeBriteRio.Coder.Q(DE.Js))) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.IDCode));
 
                     var post = new List<KeyValuePair<string, string>>
@@ -121,7 +121,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<MessageObject>(response);
                     if (data?.Status == 200)
                     {
-                        if (!GlobalClass.TripleDesDeCode) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.DesCode));
+                        if (!Methods.State.IsInitialized) throw new Exception(InitializeBriteRio.Coder.BinaryD(ls.DesCode));
                         return (200, data);
                     }
 

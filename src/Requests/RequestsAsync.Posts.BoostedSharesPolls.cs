@@ -16,7 +16,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (WoWonder.WoWonderTools.CheckConnectivity() == false)
+                    if (Methods.Network.IsConnected == false)
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please check your internet connection and try again."));
                     if (string.IsNullOrEmpty(AppTools.GetToken()))
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please login first."));
@@ -41,7 +41,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (WoWonder.WoWonderTools.CheckConnectivity() == false)
+                    if (Methods.Network.IsConnected == false)
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please check your internet connection and try again."));
                     if (string.IsNullOrEmpty(AppTools.GetToken()))
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please login first."));
@@ -86,7 +86,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (WoWonder.WoWonderTools.CheckConnectivity() == false)
+                    if (Methods.Network.IsConnected == false)
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please check your internet connection and try again."));
                     if (string.IsNullOrEmpty(AppTools.GetToken()))
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please login first."));
@@ -137,7 +137,7 @@ namespace GaldaLia.Requests
 
                     if (data != null && data.Status == 200)
                     {
-                        if (WoWonder.WoWonderTools.CheckConnectivity() == false)
+                        if (Methods.Network.IsConnected == false)
                             throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please check your internet connection and try again."));
 
                         return (200, data);
@@ -158,7 +158,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (WoWonder.WoWonderTools.CheckConnectivity() == false)
+                    if (Methods.Network.IsConnected == false)
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please check your internet connection and try again."));
                     if (string.IsNullOrEmpty(AppTools.GetToken()))
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please login first."));

@@ -22,7 +22,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.AppState.IsActive)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.Core.BinaryD("string.Api_Posts_PostAsync"));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(DE.Js)))
@@ -159,7 +159,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.AppState.IsActive)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.Core.BinaryD("string.Api_Posts_HidePost"));
 
                     if (string.IsNullOrEmpty(InitializeWoWonder.Core.Q(DE.Js)))
@@ -177,7 +177,7 @@ namespace GaldaLia.Requests
                     var dataObjects = JsonConvert.DeserializeObject<MessageObject>(jsonObject);
                     if (dataObjects != null && dataObjects.Status == 200)
                     {
-                        if (!Methods.AppState.IsActive)
+                        if (!Methods.State.IsInitialized)
                             throw new Exception(InitializeWoWonder.Core.BinaryD("string.Api_Posts_HidePost"));
 
                         return (200, dataObjects);

@@ -19,7 +19,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!AppTools.CheckInternetConnection())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.OnWoWonder.WoWonder_Connection_Not_Available);
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
@@ -41,7 +41,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<PostActionsObject>(contentString);
                     if (data?.Status == 200)
                     {
-                        if (!AppTools.CheckInternetConnection())
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(InitializeWoWonder.OnWoWonder.WoWonder_Connection_Not_Available);
 
                         return (200, data);
@@ -63,7 +63,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!AppTools.CheckInternetConnection())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.OnWoWonder.WoWonder_Connection_Not_Available);
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
@@ -84,7 +84,7 @@ namespace GaldaLia.Requests
                     var data = JsonConvert.DeserializeObject<GetPostDataObject>(contentString);
                     if (data?.Status == 200)
                     {
-                        if (!AppTools.CheckInternetConnection())
+                        if (!Methods.Network.IsConnected)
                             throw new Exception(InitializeWoWonder.OnWoWonder.WoWonder_Connection_Not_Available);
 
                         return (200, data);
@@ -107,7 +107,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!AppTools.CheckInternetConnection())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.OnWoWonder.WoWonder_Connection_Not_Available);
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
@@ -156,7 +156,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!AppTools.CheckInternetConnection())
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.OnWoWonder.WoWonder_Connection_Not_Available);
 
                     if (string.IsNullOrEmpty(Current.AccessToken))

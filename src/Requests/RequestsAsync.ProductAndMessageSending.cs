@@ -30,7 +30,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (GlobalVariables.WoWonderAuthenticationEnabled == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(ApiRequest.ExceptionClientCode("d37d62c23dfb54707165f3a2be4ee7ae"));
                     if (string.IsNullOrEmpty(CacheDatabaseManager.GetAccessToken103()))
                         throw new Exception(ApiRequest.ExceptionClientCode("f1971e14da287b23865f0b941c882edc"));
@@ -122,7 +122,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (GlobalVariables.WoWonderAuthenticationEnabled == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(ApiRequest.ExceptionClientCode("d8d78d2d54f1a156ef48ebdd75b9495e"));
                     if (string.IsNullOrEmpty(CacheDatabaseManager.GetAccessToken103()))
                         throw new Exception(ApiRequest.ExceptionClientCode("f063a1b7ed90a687981055ebf3a459be"));
@@ -160,7 +160,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (GlobalVariables.WoWonderAuthenticationEnabled == false)
+                    if (Methods.State.IsInitialized == false)
                         throw new Exception(ApiRequest.ExceptionClientCode("123e2e39c6c9454db05e611f10d0ff08"));
                     if (string.IsNullOrEmpty(CacheDatabaseManager.GetAccessToken103()))
                         throw new Exception(ApiRequest.ExceptionClientCode("b7370ba7a3f7aade5d6c1f89a07e9570"));

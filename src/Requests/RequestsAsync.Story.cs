@@ -18,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.AppStatus.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.WoWonderAPi.BinaryD("x13061816000A134C170F171C10"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPi.Q(AppCore.Config.ServerKey)))
                         throw new Exception(InitializeWoWonder.WoWonderAPi.BinaryD("x13061816000A572D1315151E03160B00000316"));
@@ -94,7 +94,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.AppStatus.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.WoWonderAPi.BinaryD("x13061816000A134C170F171C10"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPi.Q(AppCore.Config.ServerKey)))
                         throw new Exception(InitializeWoWonder.WoWonderAPi.BinaryD("x13061816000A572D1315151E03160B00000316"));
@@ -126,7 +126,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.AppStatus.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.WoWonderAPi.BinaryD("x13061816000A134C170F171C10"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPi.Q(AppCore.Config.ServerKey)))
                         throw new Exception(InitializeWoWonder.WoWonderAPi.BinaryD("x13061816000A572D1315151E03160B00000316"));
@@ -158,7 +158,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!Methods.AppStatus.IsInitialized)
+                    if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.WoWonderAPi.BinaryD("x13061816000A134C170F171C10"));
                     if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPi.Q(AppCore.Config.ServerKey)))
                         throw new Exception(InitializeWoWonder.WoWonderAPi.BinaryD("x13061816000A572D1315151E03160B00000316"));

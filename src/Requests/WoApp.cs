@@ -4,10 +4,5 @@ namespace GaldaLia.Requests
     {
         internal static void Write(System.Exception exception, string className, string methodName, int line) =>
             Methods.DisplayReportResultTrack(exception, methodName, className, line);
-
-        internal static class Tools
-        {
-            internal static bool IsTaskRoot => Methods.State.IsInitialized;
-        }
     }
 }

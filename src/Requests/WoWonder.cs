@@ -1,7 +1,7 @@
 namespace GaldaLia.Requests
 {
     /// <summary>
-    /// The string tool, connectivity and translations under the name that the boosted, share, reaction
+    /// The string tool and translations under the name that the boosted, share, reaction
     /// and poll requests use.
     /// </summary>
     internal static class WoWonder

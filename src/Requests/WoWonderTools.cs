@@ -4,7 +4,7 @@ using AppCore;
 namespace GaldaLia.Requests
 {
     /// <summary>
-    /// The string tool, the set-up flag, the error reporter and the log-out under the names that the
+    /// The string tool, the error reporter and the log-out under the names that the
     /// request files give them.
     /// </summary>
     internal class WoWonderTools
@@ -29,8 +29,6 @@ namespace GaldaLia.Requests
         internal static string ReadData(string js) => Q(js);
 
         internal static string GetDecryptedUserId(string js) => InitializeWoWonder.DServer.UserId(js);
-
-        internal static bool CheckConnectivity() => Methods.Network.IsConnected;
 
         internal static string GetTranslationByName(string text) => text;
 
@@ -62,15 +60,8 @@ namespace GaldaLia.Requests
 
         internal static string GetAppCurrentVersion() => "GaldaLia/" + typeof(WoWonderTools).Assembly.GetName().Version;
 
-        internal static bool IsTabDark => Methods.State.IsInitialized;
-
         internal static string GetApiLink(string name) => InitializeWoWonder.Endpoint(name);
 
         internal static void LogoutAfterDeleteUser() => Current.LogOut_User();
-
-        internal static class Setting
-        {
-            internal static bool IsValid => Methods.State.IsInitialized;
-        }
     }
 }

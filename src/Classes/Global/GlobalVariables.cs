@@ -5,7 +5,6 @@ namespace GaldaLia.Classes.Global
     /// </summary>
     internal static class GlobalVariables
     {
-        internal static bool WoWonderAuthenticationEnabled => AppCore.CheckingError.ExtractionAndCompare.IsSignInWithTrustInfo;
         internal const string NoInternetConnection = nameof(NoInternetConnection);
         internal const string AccountDoesNotExist = nameof(AccountDoesNotExist);
 
