@@ -60,7 +60,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    WoWonderTools.StartErrorActivity(e, "RequestsAsync",  "CreateAccountAsync");
+                    Methods.DisplayReportResultTrack(e, "CreateAccountAsync", "RequestsAsync");
                     return (404, "Error •" + e.Message);
                 }
             }
@@ -96,7 +96,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    WoWonderTools.StartErrorActivity(e, "RequestsAsync",  "ResetPasswordEmailAsync");
+                    Methods.DisplayReportResultTrack(e, "ResetPasswordEmailAsync", "RequestsAsync");
                     return (404, "Error •" + e.Message);
                 }
             }
@@ -132,7 +132,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    WoWonderTools.StartErrorActivity(e, "RequestsAsync",  "TwoFactorAsync");
+                    Methods.DisplayReportResultTrack(e, "TwoFactorAsync", "RequestsAsync");
                     return (400, e.Message);
                 } 
             }
@@ -168,7 +168,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    WoWonderTools.StartErrorActivity(e, "RequestsAsync",  "ActiveAccountSmsAsync");
+                    Methods.DisplayReportResultTrack(e, "ActiveAccountSmsAsync", "RequestsAsync");
                     return (400, e.Message);
                 }
             }

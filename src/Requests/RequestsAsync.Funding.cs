@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
                  }
                  catch (Exception e)
                  {
-                     WoApp.Write(e, MethodBase.GetCurrentMethod()?.DeclaringType?.Name, MethodBase.GetCurrentMethod()?.Name, 165);
+                     Methods.DisplayReportResultTrack(e, MethodBase.GetCurrentMethod()?.Name, MethodBase.GetCurrentMethod()?.DeclaringType?.Name, 165);
                      return (404, "Can't to load data. ErrorMessage:" + e.Message);
                  }
              }
@@ -112,7 +112,7 @@ namespace GaldaLia.Requests
                  }
                  catch (Exception e)
                  {
-                     WoApp.Write(e, MethodBase.GetCurrentMethod()?.DeclaringType?.Name, MethodBase.GetCurrentMethod()?.Name, 216);
+                     Methods.DisplayReportResultTrack(e, MethodBase.GetCurrentMethod()?.Name, MethodBase.GetCurrentMethod()?.DeclaringType?.Name, 216);
                      return (404, "Can't to load data. ErrorMessage:" + e.Message);
                  }
              }
@@ -149,7 +149,7 @@ namespace GaldaLia.Requests
                  }
                  catch (Exception e)
                  {
-                     WoApp.Write(e, MethodBase.GetCurrentMethod()?.DeclaringType?.Name, MethodBase.GetCurrentMethod()?.Name, 265);
+                     Methods.DisplayReportResultTrack(e, MethodBase.GetCurrentMethod()?.Name, MethodBase.GetCurrentMethod()?.DeclaringType?.Name, 265);
                      return (404, "Can't to load data. ErrorMessage:" + e.Message);
                  }
              }

@@ -46,7 +46,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    PollyController.RetryPolicyNoInternet(e, nameof(FetchCommonThingsAsync), "FetchCommonThingsAsync", 1096);
+                    Methods.DisplayReportResultTrack(e, nameof(FetchCommonThingsAsync), "FetchCommonThingsAsync", 1096);
                     return (404, "Error: " + e.Message);
                 }
             }
@@ -84,7 +84,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    PollyController.RetryPolicyNoInternet(e, nameof(SetProAsync), "SetProAsync", 1140);
+                    Methods.DisplayReportResultTrack(e, nameof(SetProAsync), "SetProAsync", 1140);
                     return (404, "Error: " + e.Message);
                 }
             }
@@ -125,7 +125,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    PollyController.RetryPolicyNoInternet(e, nameof(UpdateTwoFactorAsync), "UpdateTwoFactorAsync", 1187);
+                    Methods.DisplayReportResultTrack(e, nameof(UpdateTwoFactorAsync), "UpdateTwoFactorAsync", 1187);
                     return (404, "Error: " + e.Message);
                 }
             }
@@ -162,7 +162,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    PollyController.RetryPolicyNoInternet(e, nameof(UpdateTwoFactorAsync), "UpdateTwoFactorAsync", 1233);
+                    Methods.DisplayReportResultTrack(e, nameof(UpdateTwoFactorAsync), "UpdateTwoFactorAsync", 1233);
                     return (404, "Error: " + e.Message);
                 }
             }

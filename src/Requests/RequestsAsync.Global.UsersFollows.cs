@@ -38,7 +38,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    WoWonderTools.This_is_Error_Exception(e, "RequestsAsync", "GetManyUsersDataAsync");
+                    Methods.DisplayReportResultTrack(e, "GetManyUsersDataAsync", "RequestsAsync");
                     return (404, "Users/Get_Many_Users_Data" + "  Error Code: " + e.Message);
                 }
             }
@@ -73,7 +73,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    WoWonderTools.This_is_Error_Exception(e, "RequestsAsync", "FollowRequestActionAsync");
+                    Methods.DisplayReportResultTrack(e, "FollowRequestActionAsync", "RequestsAsync");
                     return (404, "Users/Follow_Request" + "  Error Code: " + e.Message);
                 }
             }
@@ -107,7 +107,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    WoWonderTools.This_is_Error_Exception(e, "RequestsAsync", "GetGeneralDataAsync");
+                    Methods.DisplayReportResultTrack(e, "GetGeneralDataAsync", "RequestsAsync");
                     return (404, "Users/Get_Notifications" + "  Error Code: " + e.Message);
                 }
             }
@@ -134,7 +134,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    WoWonderTools.This_is_Error_Exception(e, "RequestsAsync", "GetUserDataAsync");
+                    Methods.DisplayReportResultTrack(e, "GetUserDataAsync", "RequestsAsync");
                     return (404, "Users/Get_User_Data" + "  Error Code: " + e.Message);
                 }
             }
@@ -166,7 +166,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    WoWonderTools.This_is_Error_Exception(e, "RequestsAsync", "FollowUserAsync");
+                    Methods.DisplayReportResultTrack(e, "FollowUserAsync", "RequestsAsync");
                     return (404, "Users/Follow_User" + "  Error Code: " + e.Message);
                 }
             }

@@ -119,7 +119,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    AppSettings.TrackException(e, nameof(InitializeWoWonder.WoWonderAPIRequest), nameof(Send_MessageToGroupChatAsync));
+                    Methods.DisplayReportResultTrack(e, nameof(Send_MessageToGroupChatAsync), nameof(InitializeWoWonder.WoWonderAPIRequest));
                     return (404, "Error: " + e.Message);
                 }
             }
@@ -158,7 +158,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    AppSettings.TrackException(e, nameof(InitializeWoWonder.WoWonderAPIRequest), nameof(AddOrRemoveUserToGroupAsync));
+                    Methods.DisplayReportResultTrack(e, nameof(AddOrRemoveUserToGroupAsync), nameof(InitializeWoWonder.WoWonderAPIRequest));
                     return (404, "Error: " + e.Message);
                 }
             }
@@ -196,7 +196,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    AppSettings.TrackException(e, nameof(InitializeWoWonder.WoWonderAPIRequest), nameof(ExitGroupChatAsync));
+                    Methods.DisplayReportResultTrack(e, nameof(ExitGroupChatAsync), nameof(InitializeWoWonder.WoWonderAPIRequest));
                     return (404, "Error: " + e.Message);
                 }
             }
@@ -234,7 +234,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    AppSettings.TrackException(e, nameof(InitializeWoWonder.WoWonderAPIRequest), nameof(DeleteGroupChatAsync));
+                    Methods.DisplayReportResultTrack(e, nameof(DeleteGroupChatAsync), nameof(InitializeWoWonder.WoWonderAPIRequest));
                     return (404, "Error: " + e.Message);
                 }
             }

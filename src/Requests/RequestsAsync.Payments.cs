@@ -51,7 +51,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    GlobalFunctionCore.ExitApp(e, "RequestsAsync", nameof(RazorPayAsync), 167);
+                    Methods.DisplayReportResultTrack(e, nameof(RazorPayAsync), "RequestsAsync", 167);
                     return (404, "Error may the website down or no have internet => " + e.Message);
                 }
             }
@@ -92,7 +92,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    GlobalFunctionCore.ExitApp(e, "RequestsAsync", nameof(InitializePayStackAsync), 216);
+                    Methods.DisplayReportResultTrack(e, nameof(InitializePayStackAsync), "RequestsAsync", 216);
                     return (404, "Error may the website down or no have internet => " + e.Message);
                 }
             }
@@ -131,7 +131,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception e)
                 {
-                    GlobalFunctionCore.ExitApp(e, "RequestsAsync", nameof(PayStackAsync), 264);
+                    Methods.DisplayReportResultTrack(e, nameof(PayStackAsync), "RequestsAsync", 264);
                     return (404, "Error may the website down or no have internet => " + e.Message);
                 }
             }

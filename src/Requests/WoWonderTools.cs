@@ -1,11 +1,10 @@
 using System;
-using AppCore;
 
 namespace GaldaLia.Requests
 {
     /// <summary>
-    /// The string tool, the error reporter and the log-out under the names that the
-    /// request files give them.
+    /// The string tool, endpoints, messages and the log-out under the names that the request files
+    /// give them.
     /// </summary>
     internal class WoWonderTools
     {
@@ -14,12 +13,6 @@ namespace GaldaLia.Requests
         internal static string Q(string js) => InitializeWoWonder.DServer.Q(js);
 
         internal static string A(string js) => InitializeWoWonder.DServer.A(js);
-
-        internal static void StartErrorActivity(Exception exception, string className, string methodName) =>
-            CheckingError.Ex(exception, methodName, className);
-
-        internal static void This_is_Error_Exception(Exception exception, string className, string methodName) =>
-            StartErrorActivity(exception, className, methodName);
 
         internal static string GetExceptionText(string text) => text;
 
