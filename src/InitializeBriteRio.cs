@@ -14,12 +14,6 @@ namespace GaldaLia
         internal static DE GlobalMethodsDE => InitializeWoWonder.DServer;
         internal static string WebsiteUrl => InitializeWoWonder.WebsiteUrl;
 
-        internal static class Keys
-        {
-            internal static string GetAccessToken(string js) => Current.AccessToken;
-            internal static string GetUserId(string js) => InitializeWoWonder.DServer.UserId(js);
-        }
-
         internal static class Endpoints
         {
             internal static string FetchCommonThings => InitializeWoWonder.Endpoint("fetch-common-things");

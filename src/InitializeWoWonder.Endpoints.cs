@@ -50,8 +50,6 @@ namespace GaldaLia
 
         internal static class WoWonderAPI
         {
-            internal static string AccessToken(string js) => Current.AccessToken;
-
             internal static class ApiLinks
             {
                 internal static string GlobalSearch => Endpoint("global-search");

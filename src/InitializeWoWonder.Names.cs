@@ -51,24 +51,17 @@ namespace GaldaLia
             internal static string Server_Api_Movies => Endpoint("movies");
         }
 
-        /// <summary>The connection messages, the session and the user's id under the name that the nearby and movie requests use.</summary>
+        /// <summary>The connection messages under the name that the nearby and movie requests use.</summary>
         internal static class GaldaLia
         {
             internal const string TestConnection = "No connection to the internet";
             internal const string TestConnectionToken = "The access token is empty: sign in first";
-            internal static string GetAccessToken(string js) => DServer.UserSession(js);
-            internal static string GetIDUser(string js) => DServer.UserId(js);
         }
 
         internal static class IoLogs
         {
             internal static void Error(Exception exception, string className, string methodName, int line) =>
                 Requests.Methods.DisplayReportResultTrack(exception, methodName, className, line);
-
-            internal static class Network
-            {
-                internal static bool IsConnected => Requests.Methods.Network.IsConnected;
-            }
         }
 
         internal static class WTokenKeys

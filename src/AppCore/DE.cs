@@ -37,22 +37,6 @@ namespace AppCore
             return Task.FromResult((address, JObject.Parse(Js).Value<bool?>("is_extended") == true));
         }
 
-        internal string AccessToken => GaldaLia.Current.AccessToken;
-
-        /// <summary>The user's session.</summary>
-        internal string UserSession(string js) => GaldaLia.Current.AccessToken;
-
-        internal string CheckAccount(string js) => UserSession(js);
-
-        internal string GetCode(string js) => UserSession(js);
-
-        internal string GetUserId(string js) => UserId(js);
-
-        internal string GetAccount(string js) => UserId(js);
-
-        /// <summary>The signed-in user's id.</summary>
-        internal string UserId(string js) => GaldaLia.Current.UserId;
-
         private static string Field(string js, string name) => string.IsNullOrEmpty(js) ? "" : JObject.Parse(js).Value<string>(name) ?? "";
     }
 }

@@ -14,8 +14,6 @@ namespace GaldaLia.Requests
         internal static Task<HttpResponseMessage> PostData(string requestName, string accessToken, string url, HttpContent content) =>
             HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(url, content));
 
-        internal static string GetTokenKey() => Current.AccessToken;
-
         internal static string ExceptionClientCode(string code) => code;
     }
 }

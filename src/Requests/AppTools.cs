@@ -8,8 +8,6 @@ namespace GaldaLia.Requests
         internal const string ErrorFoundDevice = "The library is not set up on this device";
         internal const string NotTokenFound = "The access token is empty: sign in first";
 
-        internal static string GetToken() => Current.AccessToken;
-
         internal static string GetLanguageValue(string key) => key;
 
         internal static class ErrorCode

@@ -143,7 +143,7 @@ namespace GaldaLia.Requests
                             Method = HttpMethod.Post,
                             Content = multiPartContent
                         };
-                        request.Headers.Add("access_token", new List<string> { UserDetails.AccessToken });
+                        request.Headers.Add("access_token", new List<string> { Current.AccessToken });
                         var response = await HttpClientHelper.Client.SendAsync(request);
                         var stringContent = await response.Content.ReadAsStringAsync();
                     
@@ -224,7 +224,7 @@ namespace GaldaLia.Requests
                             Method = HttpMethod.Post,
                             Content = multiPartContent
                         };
-                        request.Headers.Add("access_token", new List<string> { UserDetails.AccessToken });
+                        request.Headers.Add("access_token", new List<string> { Current.AccessToken });
                         var response = await HttpClientHelper.Client.SendAsync(request);
                         var stringContent = await response.Content.ReadAsStringAsync();
                     

@@ -29,12 +29,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(AppTools.ErrorCode.ERROR_100);
 
-                    if (string.IsNullOrEmpty(ApiRequest.GetTokenKey()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(AppTools.ErrorCode.ERROR_101);
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", ApiRequest.GetTokenKey()),
+                        new KeyValuePair<string, string>("user_id", Current.AccessToken),
                         new KeyValuePair<string, string>("type", type),
                         new KeyValuePair<string, string>("article_id", articleId),
                         new KeyValuePair<string, string>("comment_id", commentId)
@@ -74,12 +74,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(AppTools.ErrorCode.ERROR_100);
 
-                    if (string.IsNullOrEmpty(ApiRequest.GetTokenKey()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(AppTools.ErrorCode.ERROR_101);
 
                     var list = new List<KeyValuePair<string, string>>
                     {
-                        new KeyValuePair<string, string>("user_id", ApiRequest.GetTokenKey()),
+                        new KeyValuePair<string, string>("user_id", Current.AccessToken),
                         new KeyValuePair<string, string>("article_id", articleId),
                         new KeyValuePair<string, string>("type", type),
                         new KeyValuePair<string, string>("reaction", reaction),
@@ -131,12 +131,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(AppTools.ErrorCode.ERROR_100);
 
-                    if (string.IsNullOrEmpty(ApiRequest.GetTokenKey()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(AppTools.ErrorCode.ERROR_101);
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", ApiRequest.GetTokenKey()),
+                        new KeyValuePair<string, string>("user_id", Current.AccessToken),
                         new KeyValuePair<string, string>("article_id", articleId),
                         new KeyValuePair<string, string>("comment_id", commentId),
                         new KeyValuePair<string, string>("type", type),
@@ -176,12 +176,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(AppTools.ErrorCode.ERROR_100);
 
-                    if (string.IsNullOrEmpty(ApiRequest.GetTokenKey()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(AppTools.ErrorCode.ERROR_101);
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", ApiRequest.GetTokenKey()),
+                        new KeyValuePair<string, string>("user_id", Current.AccessToken),
                         new KeyValuePair<string, string>("article_id", articleId),
                         new KeyValuePair<string, string>("comment_id", commentId),
                         new KeyValuePair<string, string>("type", type),

@@ -18,12 +18,12 @@ namespace GaldaLia.Requests
                 {
                     if (!Methods.State.IsInitialized)
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
-                    if (string.IsNullOrEmpty(AppCore.CredentialsLog.AccessTokenBriteRio))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id" , AppCore.CredentialsLog.UserIdBriteRio),
+                        new KeyValuePair<string, string>("user_id" , Current.UserId),
                         new KeyValuePair<string, string>("article_id" , articleId),
                     });
 
@@ -52,12 +52,12 @@ namespace GaldaLia.Requests
                 {
                     if (!Methods.State.IsInitialized)
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
-                    if (string.IsNullOrEmpty(AppCore.CredentialsLog.AccessTokenBriteRio))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id" , AppCore.CredentialsLog.UserIdBriteRio),
+                        new KeyValuePair<string, string>("user_id" , Current.UserId),
                         new KeyValuePair<string, string>("type" , "fetch"),
                         new KeyValuePair<string, string>("article_id" , articleId),
                         new KeyValuePair<string, string>("limit" , limit),
@@ -88,12 +88,12 @@ namespace GaldaLia.Requests
                 {
                     if (!Methods.State.IsInitialized)
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
-                    if (string.IsNullOrEmpty(AppCore.CredentialsLog.AccessTokenBriteRio))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id" , AppCore.CredentialsLog.UserIdBriteRio),
+                        new KeyValuePair<string, string>("user_id" , Current.UserId),
                         new KeyValuePair<string, string>("type" , "fetch_replys"),
                         new KeyValuePair<string, string>("comment_id" , commentId),
                         new KeyValuePair<string, string>("limit" , limit),
@@ -125,12 +125,12 @@ namespace GaldaLia.Requests
                 {
                     if (!Methods.State.IsInitialized)
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
-                    if (string.IsNullOrEmpty(AppCore.CredentialsLog.AccessTokenBriteRio))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id" , AppCore.CredentialsLog.UserIdBriteRio),
+                        new KeyValuePair<string, string>("user_id" , Current.UserId),
                         new KeyValuePair<string, string>("type" , "comment"),
                         new KeyValuePair<string, string>("article_id" , articleId),
                         new KeyValuePair<string, string>("text" , text),
@@ -160,12 +160,12 @@ namespace GaldaLia.Requests
                 {
                     if (!Methods.State.IsInitialized)
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
-                    if (string.IsNullOrEmpty(AppCore.CredentialsLog.AccessTokenBriteRio))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(ErrorMessage.BriteRioErrorLogin);
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id" , AppCore.CredentialsLog.UserIdBriteRio),
+                        new KeyValuePair<string, string>("user_id" , Current.UserId),
                         new KeyValuePair<string, string>("type" , "comment_reply"),
                         new KeyValuePair<string, string>("article_id" , articleId),
                         new KeyValuePair<string, string>("comment_id" , commentId),

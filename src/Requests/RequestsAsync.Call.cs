@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
                     {
                         new KeyValuePair<string, string>("access_token", InitializeWoWonder.WoWonderTools.A(AppCore.DE.Js)),
                         new KeyValuePair<string, string>("to_user_id", toUserid),
-                        new KeyValuePair<string, string>("from_user_id", UserDetails.UserId),
+                        new KeyValuePair<string, string>("from_user_id", Current.UserId),
                         new KeyValuePair<string, string>("call_type", typeCall == Classes.Call.TypeCall.Audio ? "audio" : "video"),
                         new KeyValuePair<string, string>("access_token2", "")
                     });

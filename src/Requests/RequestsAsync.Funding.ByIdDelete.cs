@@ -23,12 +23,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(Client.GetValue(Resource_Client.Ex_api_check_Connection));
 
-                    if (string.IsNullOrEmpty(WoWonderTools.GetErrorResponseSession()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(Client.GetValue(Resource_Client.Ex_User_not_logged));
 
                     var formUrlEncodedContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
                     {
-                        new("access_token", WoWonderTools.GetAccessToken()),
+                        new("access_token", Current.AccessToken),
                         new("type", "delete"),
                         new("id", id)
                     });
@@ -62,12 +62,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(Client.GetValue(Resource_Client.Ex_api_check_Connection));
 
-                    if (string.IsNullOrEmpty(WoWonderTools.GetErrorResponseSession()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(Client.GetValue(Resource_Client.Ex_User_not_logged));
 
                     var formUrlEncodedContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
                     {
-                        new("access_token", WoWonderTools.GetAccessToken()),
+                        new("access_token", Current.AccessToken),
                         new("type", "get_funding"),
                         new("id", id)
                     });

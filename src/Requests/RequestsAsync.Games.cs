@@ -23,12 +23,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(Client.GetValue(Resource_Client.Ex_api_check_Connection));
 
-                    if (string.IsNullOrEmpty(WoWonderTools.GetErrorResponseSession()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(Client.GetValue(Resource_Client.Ex_User_not_logged));
 
                     var formUrlEncodedContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("access_token", WoWonderTools.GetAccessToken()),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("type", "get_games"),
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset) // last items
@@ -62,12 +62,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(Client.GetValue(Resource_Client.Ex_api_check_Connection));
 
-                    if (string.IsNullOrEmpty(WoWonderTools.GetErrorResponseSession()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(Client.GetValue(Resource_Client.Ex_User_not_logged));
 
                     var formUrlEncodedContent = new FormUrlEncodedContent(new[]
                     {
-                    new KeyValuePair<string, string>("access_token", WoWonderTools.GetAccessToken()),
+                    new KeyValuePair<string, string>("access_token", Current.AccessToken),
                     new KeyValuePair<string, string>("type", "populargames"),
                     new KeyValuePair<string, string>("limit", limit),
                     new KeyValuePair<string, string>("offset", offset) // last items

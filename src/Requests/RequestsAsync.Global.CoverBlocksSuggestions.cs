@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
-using AppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Group;
@@ -24,12 +23,12 @@ namespace GaldaLia.Requests
                 {
                     if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("This method is disabled"));
-                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.UserSession(DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("You are not logged in, please login first"));
 
                     KeyValuePair<string, string>[] formList =
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.UserId(DE.Js))
+                        new KeyValuePair<string, string>("user_id", Current.UserId)
                     };
                      
 
@@ -82,12 +81,12 @@ namespace GaldaLia.Requests
                 {
                     if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("This method is disabled"));
-                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.UserSession(DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("You are not logged in, please login first"));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.UserId(DE.Js))
+                        new KeyValuePair<string, string>("user_id", Current.UserId)
                     });
                     var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WowonderAPI.BlockedUsersApi + Current.AccessToken, formContent), 4);
                     var respond = await response.Content.ReadAsStringAsync();
@@ -119,12 +118,12 @@ namespace GaldaLia.Requests
                 {
                     if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("This method is disabled"));
-                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.UserSession(DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("You are not logged in, please login first"));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.UserId(DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("contacts", contacts),
                     });
                     var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WowonderAPI.GetSuggestionApi + Current.AccessToken, formContent), 4);
@@ -155,12 +154,12 @@ namespace GaldaLia.Requests
                 {
                     if (Methods.State.IsInitialized == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("This method is disabled"));
-                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.UserSession(DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD("You are not logged in, please login first"));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.UserId(DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("profile_id", userId),
                         new KeyValuePair<string, string>("fetch", fetch),
                     });

@@ -21,12 +21,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(PublicEr.BriteRioTimeout);
 
-                    if (string.IsNullOrEmpty(BriteRioTools.GetUserDetails().AccessToken))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(PublicEr.BriteRioTimeout);
 
                     var formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
                     {
-                        new KeyValuePair<string, string>("access_token", BriteRioTools.GetUserDetails().AccessToken),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("uid", userId)
                     });
 
@@ -60,12 +60,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(PublicEr.BriteRioTimeout);
 
-                    if (string.IsNullOrEmpty(BriteRioTools.GetUserDetails().AccessToken))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(PublicEr.BriteRioTimeout);
 
                     var formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
                     {
-                        new KeyValuePair<string, string>("access_token", BriteRioTools.GetUserDetails().AccessToken),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                     });
 
                     var response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(API_Request.s_get_friends_birthday + Current.AccessToken, formContent), 4);
@@ -98,12 +98,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(PublicEr.BriteRioTimeout);
 
-                    if (string.IsNullOrEmpty(BriteRioTools.GetUserDetails().AccessToken))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(PublicEr.BriteRioTimeout);
 
                     var formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
                     {
-                        new KeyValuePair<string, string>("access_token", BriteRioTools.GetUserDetails().AccessToken),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("username", username)
                     });
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
-using AppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.GroupChat;
@@ -20,12 +19,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception(Client.GetUrlNotAvailable());
 
-                    if (string.IsNullOrEmpty(InitializeBriteRio.Keys.GetAccessToken(DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(Client.GetAccessTokenUnavailable());
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeBriteRio.Keys.GetUserId(DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
                     });
@@ -59,12 +58,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception(Client.GetUrlNotAvailable());
 
-                    if (string.IsNullOrEmpty(InitializeBriteRio.Keys.GetAccessToken(DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(Client.GetAccessTokenUnavailable());
 
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeBriteRio.Keys.GetUserId(DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("type", type),
                     });
 
@@ -96,12 +95,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception(Client.GetUrlNotAvailable());
 
-                    if (string.IsNullOrEmpty(InitializeBriteRio.Keys.GetAccessToken(DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(Client.GetAccessTokenUnavailable());
 
                     var list = new List<KeyValuePair<string, string>>()
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeBriteRio.Keys.GetUserId(DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                     };
 
                     if (!string.IsNullOrEmpty(phoneNumber))
@@ -137,12 +136,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception(Client.GetUrlNotAvailable());
 
-                    if (string.IsNullOrEmpty(InitializeBriteRio.Keys.GetAccessToken(DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(Client.GetAccessTokenUnavailable());
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeBriteRio.Keys.GetUserId(DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("type",type ),
                         new KeyValuePair<string, string>("code", code),
                     });

@@ -22,12 +22,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception("If you want to use the program, you should restart it");
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception("Stop, Interception");
 
                     var list = dict.Select(p => new KeyValuePair<string, string>(p.Key, p.Value)).ToList();
 
-                    list.Add(new KeyValuePair<string, string>("access_token", InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)));
+                    list.Add(new KeyValuePair<string, string>("access_token", Current.AccessToken));
 
                     var formContent = new FormUrlEncodedContent(list);
 
@@ -52,12 +52,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception("If you want to use the program, you should restart it");
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception("Stop, Interception");
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("access_token", InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset)
                     });
@@ -95,12 +95,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception("If you want to use the program, you should restart it");
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception("Stop, Interception");
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("access_token", InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("type6", "fetch_event_pok"),
                     });
 
@@ -135,12 +135,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception("If you want to use the program, you should restart it");
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception("Stop, Interception");
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("access_token", InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("type6", "remove_event_pok"),
                         new KeyValuePair<string, string>("poke_id", pokeId),
                     });
@@ -176,12 +176,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception("If you want to use the program, you should restart it");
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception("Stop, Interception");
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("access_token", InitializeWoWonder.WoWonderAPI.AccessToken(Client.Json)),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("type6", "create_event_poke"),
                         new KeyValuePair<string, string>("user_id", userId),
                     });

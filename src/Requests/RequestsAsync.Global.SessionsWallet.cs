@@ -25,7 +25,7 @@ namespace GaldaLia.Requests
 
                     var dictionary = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.WoWonderTools.GetDecryptedUserId(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("hash", Current.AccessToken),
                     });
 
@@ -68,7 +68,7 @@ namespace GaldaLia.Requests
 
                     var dictionary = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.WoWonderTools.GetDecryptedUserId(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("type", "one"),
                         new KeyValuePair<string, string>("session_id", session)
                     });
@@ -112,7 +112,7 @@ namespace GaldaLia.Requests
 
                     var dictionary = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.WoWonderTools.GetDecryptedUserId(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("type", "charge-balance"),
                         new KeyValuePair<string, string>("target_user_id", userId),
                         new KeyValuePair<string, string>("amount", amount)
@@ -157,7 +157,7 @@ namespace GaldaLia.Requests
 
                     var dictionary = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.WoWonderTools.GetDecryptedUserId(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("type", "send-money"),
                         new KeyValuePair<string, string>("target_user_id", userId),
                         new KeyValuePair<string, string>("amount", amount)

@@ -24,12 +24,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.WoWonder.GetTheLanguageFromJson("ConnectionRequestFailed"));
 
-                    if (string.IsNullOrEmpty(WoWonderTools.GetAccessToken()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.WoWonder.GetTheLanguageFromJson("SessionIsNotAvailable"));
 
                     var dictionary = new[]
                     {
-                        new KeyValuePair<string, string>("access_token", WoWonderTools.GetAccessToken()),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("group_id", groupId),
                     };
                     using var stream = File.OpenRead(filePath);
@@ -78,12 +78,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.WoWonder.GetTheLanguageFromJson("ConnectionRequestFailed"));
 
-                    if (string.IsNullOrEmpty(WoWonderTools.GetAccessToken()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.WoWonder.GetTheLanguageFromJson("SessionIsNotAvailable"));
 
                     var dictionary = new[]
                     {
-                        new KeyValuePair<string, string>("access_token", WoWonderTools.GetAccessToken()),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("group_id", groupId),
                     };
 					
@@ -132,13 +132,13 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.WoWonder.GetTheLanguageFromJson("ConnectionRequestFailed"));
 
-                    if (string.IsNullOrEmpty(WoWonderTools.GetAccessToken()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.WoWonder.GetTheLanguageFromJson("SessionIsNotAvailable"));
                      
                     // POST
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("access_token", WoWonderTools.GetAccessToken()),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("group_name", groupName),
                         new KeyValuePair<string, string>("group_title", groupTitle),
                         new KeyValuePair<string, string>("about", about),
@@ -171,13 +171,13 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.WoWonder.GetTheLanguageFromJson("ConnectionRequestFailed"));
 
-                    if (string.IsNullOrEmpty(WoWonderTools.GetAccessToken()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.WoWonder.GetTheLanguageFromJson("SessionIsNotAvailable"));
 
                     // POST
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("access_token", WoWonderTools.GetAccessToken()),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("group_id", groupId),
                         new KeyValuePair<string, string>("user_id", userId),
                         requestAction ? new KeyValuePair<string, string>("type", "accept") : new KeyValuePair<string, string>("type", "decline")

@@ -19,12 +19,12 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.Network.IsConnected) throw new Exception(Client.ExceptionsText.NoConnection);
-                    if (string.IsNullOrEmpty(WoWonderTools.GetToken(AppCore.DE.App))) throw new Exception(Client.ExceptionsText.EmptyAccessToken);
+                    if (string.IsNullOrEmpty(Current.AccessToken)) throw new Exception(Client.ExceptionsText.EmptyAccessToken);
                      
                     
                     var dictionary = new KeyValuePair<string, string>[]
                     {
-                        new KeyValuePair<string, string>("access_token", WoWonderTools.GetToken(AppCore.DE.App)),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("type", "edit"),
                         new KeyValuePair<string, string>("group_name", groupName),
                         new KeyValuePair<string, string>("group_id", chatId)
@@ -72,7 +72,7 @@ namespace GaldaLia.Requests
                     {
                         var updateProfileEngine = new FormUrlEncodedContent(new[]
                         {
-                            new KeyValuePair<string, string>("access_token", WoWonderTools.GetToken(AppCore.DE.App)),
+                            new KeyValuePair<string, string>("access_token", Current.AccessToken),
                             new KeyValuePair<string, string>("type", "edit"),
                             new KeyValuePair<string, string>("group_name", groupName),
                             new KeyValuePair<string, string>("group_id", chatId)
@@ -99,11 +99,11 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.Network.IsConnected) throw new Exception(Client.ExceptionsText.NoConnection);
-                    if (string.IsNullOrEmpty(WoWonderTools.GetToken(AppCore.DE.App))) throw new Exception(Client.ExceptionsText.EmptyAccessToken);
+                    if (string.IsNullOrEmpty(Current.AccessToken)) throw new Exception(Client.ExceptionsText.EmptyAccessToken);
 
                     var postData = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("access_token", WoWonderTools.GetToken(AppCore.DE.App)),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("type", "get_list"),
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
@@ -131,10 +131,10 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.Network.IsConnected) throw new Exception(Client.ExceptionsText.NoConnection);
-                    if (string.IsNullOrEmpty(WoWonderTools.GetToken(AppCore.DE.App))) throw new Exception(Client.ExceptionsText.EmptyAccessToken);
+                    if (string.IsNullOrEmpty(Current.AccessToken)) throw new Exception(Client.ExceptionsText.EmptyAccessToken);
                     var updateProfileEngine = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("access_token", WoWonderTools.GetToken(AppCore.DE.App)),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("type", "get_messages"),
                         new KeyValuePair<string, string>("group_id", groupId),
                         new KeyValuePair<string, string>("limit", limit),
@@ -158,11 +158,11 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.Network.IsConnected) throw new Exception(Client.ExceptionsText.NoConnection);
-                    if (string.IsNullOrEmpty(WoWonderTools.GetToken(AppCore.DE.App))) throw new Exception(Client.ExceptionsText.EmptyAccessToken);
+                    if (string.IsNullOrEmpty(Current.AccessToken)) throw new Exception(Client.ExceptionsText.EmptyAccessToken);
 
                     var postData = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("access_token", WoWonderTools.GetToken(AppCore.DE.App)),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("type", "get_message"),
                         new KeyValuePair<string, string>("group_id", groupId),
                         new KeyValuePair<string, string>("message_id", messageId),

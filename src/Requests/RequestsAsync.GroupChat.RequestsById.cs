@@ -24,11 +24,11 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.State.IsInitialized) throw new Exception(WebServiceSettings.ErrorCheck.WaitingClient);
-                    if (string.IsNullOrEmpty(ConfigAccount.AccessToken)) throw new Exception(WebServiceSettings.ErrorCheck.WaitingAccessToken);
+                    if (string.IsNullOrEmpty(Current.AccessToken)) throw new Exception(WebServiceSettings.ErrorCheck.WaitingAccessToken);
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("s", ConfigAccount.AccessToken),
+                        new KeyValuePair<string, string>("s", Current.AccessToken),
                         new KeyValuePair<string, string>("type", "accept_request"),
                         new KeyValuePair<string, string>("group_id", groupId)
                     });
@@ -62,11 +62,11 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.State.IsInitialized) throw new Exception(WebServiceSettings.ErrorCheck.WaitingClient);
-                    if (string.IsNullOrEmpty(ConfigAccount.AccessToken)) throw new Exception(WebServiceSettings.ErrorCheck.WaitingAccessToken);
+                    if (string.IsNullOrEmpty(Current.AccessToken)) throw new Exception(WebServiceSettings.ErrorCheck.WaitingAccessToken);
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("s", ConfigAccount.AccessToken),
+                        new KeyValuePair<string, string>("s", Current.AccessToken),
                         new KeyValuePair<string, string>("type", "reject_request"),
                         new KeyValuePair<string, string>("group_id", groupId)
                     });
@@ -100,11 +100,11 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.State.IsInitialized) throw new Exception(WebServiceSettings.ErrorCheck.WaitingClient);
-                    if (string.IsNullOrEmpty(ConfigAccount.AccessToken)) throw new Exception(WebServiceSettings.ErrorCheck.WaitingAccessToken);
+                    if (string.IsNullOrEmpty(Current.AccessToken)) throw new Exception(WebServiceSettings.ErrorCheck.WaitingAccessToken);
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("s", ConfigAccount.AccessToken),
+                        new KeyValuePair<string, string>("s", Current.AccessToken),
                         new KeyValuePair<string, string>("type", "group_data"),
                         new KeyValuePair<string, string>("group_id", groupId)
                     });

@@ -22,13 +22,13 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("API Request Not allowed in this app without [Update-Server]"));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.KeepLogin.GetCode(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("Code is Empty"));
 
                     //Sent data by MultipartFormDataContent
                     using var formContent = new MultipartFormDataContent(Guid.NewGuid().ToString())
                     {
-                        { new StringContent(InitializeWoWonder.KeepLogin.GetUserId(AppCore.DE.Js)), "user_id" },
+                        { new StringContent(Current.UserId), "user_id" },
                         { new StringContent("send_group_chat_message"), "type"},
                         { new StringContent(groupId), "group_id"},
                         { new StringContent(messageHashId), "message_hash_id"},
@@ -132,12 +132,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("API Request Not allowed in this app without [Update-Server]"));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.KeepLogin.GetCode(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("Code is Empty"));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.KeepLogin.GetUserId(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("type", type),
                         new KeyValuePair<string, string>("group_id", groupId),
                         new KeyValuePair<string, string>("parts", parts),
@@ -171,12 +171,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("API Request Not allowed in this app without [Update-Server]"));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.KeepLogin.GetCode(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("Code is Empty"));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.KeepLogin.GetUserId(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("type", "exit_group_chat"),
                         new KeyValuePair<string, string>("group_id", groupId),
                     });
@@ -209,12 +209,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("API Request Not allowed in this app without [Update-Server]"));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.KeepLogin.GetCode(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("Code is Empty"));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.KeepLogin.GetUserId(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("type", "delete_group_chat"),
                         new KeyValuePair<string, string>("group_id", groupId),
                     });

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using InitializeBriteRio;
-using AppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Jobs;
@@ -22,12 +21,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception(UserDetails.BinaryD("ErrorIdException"));
 
-                    if (string.IsNullOrEmpty(UserDetails.GetAccessToken(DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(UserDetails.BinaryD("ErrorIdException"));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("hash", UserDetails.GetHash(DE.Js)),
+                        new KeyValuePair<string, string>("hash", Current.AccessToken),
                         new KeyValuePair<string, string>("fetch", "job_by_page"),
                         new KeyValuePair<string, string>("page_id", pageId),
                         new KeyValuePair<string, string>("limit", limit),

@@ -24,14 +24,14 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.State.IsInitialized) throw new Exception(WebServiceSettings.ErrorCheck.WaitingClient);
-                    if (string.IsNullOrEmpty(ConfigAccount.AccessToken)) throw new Exception(WebServiceSettings.ErrorCheck.WaitingAccessToken);
+                    if (string.IsNullOrEmpty(Current.AccessToken)) throw new Exception(WebServiceSettings.ErrorCheck.WaitingAccessToken);
 
                     if (string.IsNullOrEmpty(filePath)) throw new Exception("Please add a cover image file, the image can't be empty ");
 
                     var data = new List<KeyValuePair<string, string>>
                     {
                         //Add  up Post parameters
-                        new("s", ConfigAccount.AccessToken),
+                        new("s", Current.AccessToken),
                         new("type", "create_job")
                     };
 

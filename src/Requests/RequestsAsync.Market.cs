@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using InitializeBriteRio;
-using AppCore;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Posts;
@@ -26,13 +25,13 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception(UserDetails.BinaryD("ErrorIdException"));
 
-                    if (string.IsNullOrEmpty(UserDetails.GetAccessToken(DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(UserDetails.BinaryD("ErrorIdException"));
 
                     var boundary = Guid.NewGuid();
                     using var multipartContent = new MultipartFormDataContent(boundary + "")
                     {
-                        {new StringContent(UserDetails.GetHash(DE.Js)), "hash" },
+                        {new StringContent(Current.AccessToken), "hash" },
                         {new StringContent(productTitle), "product_title" },
                         {new StringContent(productDescription), "product_description" },
                         {new StringContent(productLocation), "product_location" },
@@ -94,12 +93,12 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception(UserDetails.BinaryD("ErrorIdException"));
 
-                    if (string.IsNullOrEmpty(UserDetails.GetAccessToken(DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(UserDetails.BinaryD("ErrorIdException"));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("hash", UserDetails.GetHash(DE.Js)),
+                        new KeyValuePair<string, string>("hash", Current.AccessToken),
                         new KeyValuePair<string, string>("user_id", userId),
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),

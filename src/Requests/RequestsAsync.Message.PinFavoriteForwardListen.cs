@@ -21,12 +21,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.AccountDoesNotExist));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.GetAccount(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("chat_id", chatId)
                     });
 
@@ -49,13 +49,13 @@ namespace GaldaLia.Requests
                     if (Methods.Network.IsConnected == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.AccountDoesNotExist));
 
                     //Sent Api
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.GetAccount(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("msg_id", messageId),
                         new KeyValuePair<string, string>("in_group", chatId),
                         new KeyValuePair<string, string>("fav", fav),
@@ -86,12 +86,12 @@ namespace GaldaLia.Requests
                     if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.AccountDoesNotExist));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.GetAccount(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("chat_id", chatId)
                     });
 
@@ -114,13 +114,13 @@ namespace GaldaLia.Requests
                     if (Methods.Network.IsConnected == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.AccountDoesNotExist));
 
                     //Sent Api
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.GetAccount(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("msg_id",p0),
                         new KeyValuePair<string, string>("to_id", recipientId)
                     });
@@ -149,13 +149,13 @@ namespace GaldaLia.Requests
                     if (Methods.Network.IsConnected == false)
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.NoInternetConnection));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.Tools.CheckAccount(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.Tools.BinaryD(GlobalVariables.AccountDoesNotExist));
 
                     //Sent Api
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.Tools.GetAccount(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", Current.UserId),
                         new KeyValuePair<string, string>("chat_id",p0),
                         new KeyValuePair<string, string>("type","get_messages")
                     });

@@ -25,13 +25,13 @@ namespace GaldaLia.Requests
                     // ---------------- Don't Edit This ------------
                     if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.GaldaLia.TestConnection);
-                    if (string.IsNullOrEmpty(InitializeWoWonder.GaldaLia.GetAccessToken(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.GaldaLia.TestConnectionToken);
 
                     //=============================== Json Send Data ==============================
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id",InitializeWoWonder.GaldaLia.GetIDUser(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id",Current.UserId),
                         new KeyValuePair<string, string>("type", type),
                         new KeyValuePair<string, string>("id", movieId),
                         new KeyValuePair<string, string>("comment_id", commentId),
@@ -71,13 +71,13 @@ namespace GaldaLia.Requests
                     // ---------------- Don't Edit This ------------
                     if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.GaldaLia.TestConnection);
-                    if (string.IsNullOrEmpty(InitializeWoWonder.GaldaLia.GetAccessToken(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.GaldaLia.TestConnectionToken);
 
                     //=============================== Json Send Data ==============================
                     var formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
                     {
-                        new KeyValuePair<string, string>("user_id",InitializeWoWonder.GaldaLia.GetIDUser(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id",Current.UserId),
                         new KeyValuePair<string, string>("id", movieId),
                         new KeyValuePair<string, string>("comment_id", commentId),
                         new KeyValuePair<string, string>("type", type),
@@ -118,13 +118,13 @@ namespace GaldaLia.Requests
                     // ---------------- Don't Edit This ------------
                     if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.GaldaLia.TestConnection);
-                    if (string.IsNullOrEmpty(InitializeWoWonder.GaldaLia.GetAccessToken(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.GaldaLia.TestConnectionToken);
 
                     //=============================== Json Send Data ==============================
                     var formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
                     {
-                        new KeyValuePair<string, string>("user_id",InitializeWoWonder.GaldaLia.GetIDUser(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id",Current.UserId),
                         new KeyValuePair<string, string>("id",movieId),
                         new KeyValuePair<string, string>("comment_id",commentId),
                         new KeyValuePair<string, string>("type",type),

@@ -37,12 +37,12 @@ namespace GaldaLia.Requests
                     // ---------------- Don't Edit This ------------
                     if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.GaldaLia.TestConnection);
-                    if (string.IsNullOrEmpty(InitializeWoWonder.GaldaLia.GetAccessToken(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.GaldaLia.TestConnectionToken);
 
                     //=============================== Json Send Data ==============================
                     var dictionary = dict.Select(p => new KeyValuePair<string, string>(p.Key, p.Value)).ToList();
-                    dictionary.Add(new KeyValuePair<string, string>("user_id", InitializeWoWonder.GaldaLia.GetIDUser(AppCore.DE.Js)));
+                    dictionary.Add(new KeyValuePair<string, string>("user_id", Current.UserId));
 
                     var formContent = new FormUrlEncodedContent(dictionary);
 
@@ -81,14 +81,14 @@ namespace GaldaLia.Requests
                     // ---------------- Don't Edit This ------------
                     if (!Methods.Network.IsConnected)
                         throw new Exception(InitializeWoWonder.GaldaLia.TestConnection);
-                    if (string.IsNullOrEmpty(InitializeWoWonder.GaldaLia.GetAccessToken(AppCore.DE.Js)))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(InitializeWoWonder.GaldaLia.TestConnectionToken);
 
 
                     //=============================== Json Send Data ==============================
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id",InitializeWoWonder.GaldaLia.GetIDUser(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id",Current.UserId),
                         new KeyValuePair<string, string>("fetch","get_interested_users,users_nearby"),
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),

@@ -23,14 +23,14 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
 
-                    if (string.IsNullOrEmpty(UserDetails.AccessToken))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
 
                     #endregion
 
                     var values = new List<KeyValuePair<string, string>>
                     {
-                        new KeyValuePair<string, string>("access_token", UserDetails.AccessToken),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
                     };

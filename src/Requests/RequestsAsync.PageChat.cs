@@ -23,14 +23,14 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
 
-                    if (string.IsNullOrEmpty(UserDetails.AccessToken))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
 
                     #endregion
 
                     var values = new List<KeyValuePair<string, string>>
                     {
-                        new KeyValuePair<string, string>("access_token", UserDetails.AccessToken),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("type", "get_list"),
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
@@ -71,14 +71,14 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
 
-                    if (string.IsNullOrEmpty(UserDetails.AccessToken))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
 
                     #endregion
 
                     var values = new List<KeyValuePair<string, string>>
                     {
-                        new KeyValuePair<string, string>("access_token", UserDetails.AccessToken),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("type", "get_user_messages"),
                         new KeyValuePair<string, string>("recipient_id", recipientId),
                         new KeyValuePair<string, string>("page_id", pageId),
@@ -109,14 +109,14 @@ namespace GaldaLia.Requests
                     if (!Methods.State.IsInitialized)
                         throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
 
-                    if (string.IsNullOrEmpty(UserDetails.AccessToken))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception($"{InitializeWoWonder.WoWonderResourcesText.Please_login_first}");
 
                     #endregion
 
                     var values = new List<KeyValuePair<string, string>>
                     {
-                        new KeyValuePair<string, string>("access_token", UserDetails.AccessToken),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("type", "get_user_message_by_id"),
                         new KeyValuePair<string, string>("recipient_id", pageId),
                         new KeyValuePair<string, string>("id", messageId)

@@ -18,12 +18,12 @@ namespace GaldaLia.Requests
                 {
                     if (Methods.Network.IsConnected == false)
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please check your internet connection and try again."));
-                    if (string.IsNullOrEmpty(AppTools.GetToken()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please login first."));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("access_token", AppTools.GetToken()),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("timezone", WoWonder.WoWonderTools.GetTimeZone())
                     });
 
@@ -43,12 +43,12 @@ namespace GaldaLia.Requests
                 {
                     if (Methods.Network.IsConnected == false)
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please check your internet connection and try again."));
-                    if (string.IsNullOrEmpty(AppTools.GetToken()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please login first."));
 
                     var d = new List<KeyValuePair<string, string>>
                     {
-                        new KeyValuePair<string, string>("access_token", AppTools.GetToken()),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("type", type),
                         new KeyValuePair<string, string>("post_id", postId),
                         new KeyValuePair<string, string>("text", text)
@@ -88,12 +88,12 @@ namespace GaldaLia.Requests
                 {
                     if (Methods.Network.IsConnected == false)
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please check your internet connection and try again."));
-                    if (string.IsNullOrEmpty(AppTools.GetToken()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please login first."));
 
                     var list = new List<KeyValuePair<string, string>>
                     {
-                        new KeyValuePair<string, string>("access_token", AppTools.GetToken()),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("s", "get-reactions-users"),
                         new KeyValuePair<string, string>("post_id", postId),
                         new KeyValuePair<string, string>("fetch", fetch),
@@ -160,12 +160,12 @@ namespace GaldaLia.Requests
                 {
                     if (Methods.Network.IsConnected == false)
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please check your internet connection and try again."));
-                    if (string.IsNullOrEmpty(AppTools.GetToken()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(WoWonder.WoWonderTools.GetTranslationByName("Please login first."));
 
                     var formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
                     {
-                        new KeyValuePair<string, string>("access_token", AppTools.GetToken()),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("poll_id", pollId)
                     });
                     HttpResponseMessage response = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(Global.Add_Poll_Post + Current.AccessToken, formContent), 4);

@@ -18,7 +18,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!IoLogs.Network.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(WoWonderToolsFactory.BinaryD("NotConnected"));
 
                     if (string.IsNullOrEmpty(WoWonderToolsFactory.GetValue(WTokenKeys.UserId)))
@@ -45,7 +45,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!IoLogs.Network.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(WoWonderToolsFactory.BinaryD("NotConnected"));
 
                     if (string.IsNullOrEmpty(WoWonderToolsFactory.GetValue(WTokenKeys.UserId)))
@@ -76,7 +76,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!IoLogs.Network.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(WoWonderToolsFactory.BinaryD("NotConnected"));
 
                     if (string.IsNullOrEmpty(WoWonderToolsFactory.GetValue(WTokenKeys.UserId)))
@@ -113,7 +113,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!IoLogs.Network.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(WoWonderToolsFactory.BinaryD("NotConnected"));
 
                     if (string.IsNullOrEmpty(WoWonderToolsFactory.GetValue(WTokenKeys.UserId)))
@@ -150,7 +150,7 @@ namespace GaldaLia.Requests
             {
                 try
                 {
-                    if (!IoLogs.Network.IsConnected)
+                    if (!Methods.Network.IsConnected)
                         throw new Exception(WoWonderToolsFactory.BinaryD("NotConnected"));
 
                     if (string.IsNullOrEmpty(WoWonderToolsFactory.GetValue(WTokenKeys.UserId)))

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
-using InitializeWoWonder;
 using Newtonsoft.Json;
 using GaldaLia.Classes.Global;
 using GaldaLia.Classes.Message;
@@ -32,14 +31,14 @@ namespace GaldaLia.Requests
                 {
                     if (Methods.State.IsInitialized == false)
                         throw new Exception(ApiRequest.ExceptionClientCode("d37d62c23dfb54707165f3a2be4ee7ae"));
-                    if (string.IsNullOrEmpty(CacheDatabaseManager.GetAccessToken103()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(ApiRequest.ExceptionClientCode("f1971e14da287b23865f0b941c882edc"));
 
                     var id = Guid.NewGuid().ToString();
                     // Create the multipart data list
                     using var multiPartFormData = new MultipartFormDataContent(id)
                     {
-                        {new StringContent(CacheDatabaseManager.GetAccessToken103()), "access_token"},
+                        {new StringContent(Current.AccessToken), "access_token"},
                         {new StringContent(productId), "product_id"},
                         {new StringContent(productTitle), "product_title"},
                         {new StringContent(productDescription), "product_description"},
@@ -124,12 +123,12 @@ namespace GaldaLia.Requests
                 {
                     if (Methods.State.IsInitialized == false)
                         throw new Exception(ApiRequest.ExceptionClientCode("d8d78d2d54f1a156ef48ebdd75b9495e"));
-                    if (string.IsNullOrEmpty(CacheDatabaseManager.GetAccessToken103()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(ApiRequest.ExceptionClientCode("f063a1b7ed90a687981055ebf3a459be"));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("access_token", CacheDatabaseManager.GetAccessToken103()),
+                        new KeyValuePair<string, string>("access_token", Current.AccessToken),
                         new KeyValuePair<string, string>("to_user_id", userId),
                         new KeyValuePair<string, string>("type", status)
                     });
@@ -162,12 +161,12 @@ namespace GaldaLia.Requests
                 {
                     if (Methods.State.IsInitialized == false)
                         throw new Exception(ApiRequest.ExceptionClientCode("123e2e39c6c9454db05e611f10d0ff08"));
-                    if (string.IsNullOrEmpty(CacheDatabaseManager.GetAccessToken103()))
+                    if (string.IsNullOrEmpty(Current.AccessToken))
                         throw new Exception(ApiRequest.ExceptionClientCode("b7370ba7a3f7aade5d6c1f89a07e9570"));
 
                     // Create the multipart data list
                     using var multiPartFormData = new MultipartFormDataContent(Guid.NewGuid().ToString()) {
-                        { new StringContent(CacheDatabaseManager.GetAccessToken103() ), "access_token" },
+                        { new StringContent(Current.AccessToken ), "access_token" },
                         { new StringContent(userId), "user_id" },
                         { new StringContent(messageHashId), "message_hash_id" }
                     };

@@ -21,8 +21,6 @@ namespace GaldaLia.Requests
 
         internal static string ReadData(string js) => Q(js);
 
-        internal static string GetDecryptedUserId(string js) => InitializeWoWonder.DServer.UserId(js);
-
         internal static string GetTranslationByName(string text) => text;
 
         internal static string GetTimeZone() => TimeZoneInfo.Local.Id;
@@ -33,21 +31,15 @@ namespace GaldaLia.Requests
 
         internal static string GetAddProductApi() => InitializeWoWonder.Endpoint("add-product");
 
-        internal static string GetToken(string packageName) => Current.AccessToken;
-
         internal static string GetApiV1() => InitializeWoWonder.Endpoint("v1");
 
         internal static string GetExceptionErrorInternetNotAvailable() => "No connection to the internet, or the library is not set up";
-
-        internal static string GetErrorResponseSession() => Current.AccessToken;
 
         internal static string GetEndpointUrl(Client.E_RequestApi api) => InitializeWoWonder.Endpoint(api.ToString().ToLowerInvariant());
 
         internal static string GetEventByIdUrl => InitializeWoWonder.Endpoint("get-event-by-id");
         internal static string EventsUrl => InitializeWoWonder.Endpoint("events");
         internal static string FundingUrl => InitializeWoWonder.Endpoint("funding");
-
-        internal static string GetAccessToken() => Current.AccessToken;
 
         internal static string GetMainApiDomain() => InitializeWoWonder.WebsiteUrl + "/api/";
 
