@@ -51,8 +51,6 @@ namespace GaldaLia.Requests
                 Methods.DisplayReportResultTrack(exception, methodName, className);
         }
 
-        internal static string Json => AppCore.DE.Js;
-
         internal static string GetUrlNotAvailable() => "The site is not available: set the library up first";
         internal static string GetAccessTokenUnavailable() => "The access token is empty: sign in first";
     }

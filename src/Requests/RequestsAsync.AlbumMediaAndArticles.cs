@@ -60,7 +60,7 @@ namespace GaldaLia.Requests
                         Headers = { { "User-Agent", "87\u007f|jg\\,^,-6 S|g'{~okx f~rficz{FJRamyu\u007fJYd', \u0004!\u0004.t\u0003\u0004" } }
                     };
 
-                    var response = await HttpClientHelper.Client.SendAsync(myContent).Configure();
+                    var response = await HttpClientHelper.Client.SendAsync(myContent).ConfigureAwait(false);
                     var result = await response.Content.ReadAsStringAsync();
 
                     var json = JsonConvert.DeserializeObject<CreateAlbumObject>(result);
@@ -121,7 +121,7 @@ namespace GaldaLia.Requests
                         Headers = { { "User-Agent", "GaldaLia" } }
                     };
 
-                    var response = await HttpClientHelper.Client.SendAsync(myContent).Configure();
+                    var response = await HttpClientHelper.Client.SendAsync(myContent).ConfigureAwait(false);
                     var result = await response.Content.ReadAsStringAsync();
 
                     var json = JsonConvert.DeserializeObject<CreateAlbumObject>(result);
@@ -170,7 +170,7 @@ namespace GaldaLia.Requests
                     });
 
                     var respond = await HttpClientHelper.Client.PostAsync(InitializeWoWonder.Endpoints.GetArticles
-                        + Current.AccessToken, formContent).Configure();
+                        + Current.AccessToken, formContent).ConfigureAwait(false);
 
                     var result = await respond.Content.ReadAsStringAsync();
 

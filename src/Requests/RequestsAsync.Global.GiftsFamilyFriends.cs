@@ -131,8 +131,7 @@ namespace GaldaLia.Requests
                     });
 
                     var task = await HttpClientHelper.Client.PostAsync(WoWonder_Endpoints.GetFriends_Api_Url + Current.AccessToken, formContent);
-                    var (status, data) = await Task.Run(() => HttpClientHelper.ReadFriendsAsync(task));
-                    return (status, data);
+                    return await Task.Run(() => HttpClientHelper.ReadFriendsAsync(task));
                 }
                 catch (Exception e)
                 {

@@ -33,8 +33,7 @@ namespace GaldaLia.Requests
 
                     var respond = await HttpClientHelper.ExecuteWithRetryAsync(() => HttpClientHelper.Client.PostAsync(InitializeWoWonder.WoWonderAPI.ApiLinks.GlobalSearch + Current.AccessToken, formContent));
 
-                    var (apiStatus, respondTwo) = await Task.Run(() => HttpClientHelper.ReadSearchAsync(respond));
-                    return (apiStatus, respondTwo);
+                    return await Task.Run(() => HttpClientHelper.ReadSearchAsync(respond));
                 }
                 catch (Exception e)
                 {
