@@ -8,7 +8,6 @@ namespace GaldaLia
     internal static class InitializeBriteRio
     {
         internal static DE Core => InitializeWoWonder.DServer;
-        internal static DE Client => InitializeWoWonder.DServer;
         internal static DE Coder => InitializeWoWonder.DServer;
         internal static DE Tools => InitializeWoWonder.DServer;
         internal static DE GlobalMethodsDE => InitializeWoWonder.DServer;

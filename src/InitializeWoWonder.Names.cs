@@ -15,8 +15,6 @@ namespace GaldaLia
         internal static DE WoWonderAPi => DServer;
         internal static DE CoreTools => DServer;
         internal static DE Security => DServer;
-        internal static DE KeepLogin => DServer;
-        internal static DE AppTools => DServer;
 
         /// <summary>The name under which the group chat requests report their errors.</summary>
         internal static class WoWonderAPIRequest

@@ -23,12 +23,12 @@ namespace GaldaLia.Requests
                      if (!Methods.State.IsInitialized)
                          throw new Exception(AppTools.ErrorFoundDevice);
 
-                     if (string.IsNullOrEmpty(InitializeWoWonder.AppTools.Q(AppCore.DE.Js)))
+                     if (string.IsNullOrEmpty(InitializeWoWonder.DServer.Q(AppCore.DE.Js)))
                          throw new Exception(AppTools.NotTokenFound);
 
                      var formContent = new[]
                      {
-                         new KeyValuePair<string, string>("{ ServerKeyApi.ServerKey }",InitializeWoWonder.AppTools.A(AppCore.DE.Js)),
+                         new KeyValuePair<string, string>("{ ServerKeyApi.ServerKey }",InitializeWoWonder.DServer.A(AppCore.DE.Js)),
                          new KeyValuePair<string, string>("{" + ApiRequest.ServerApiName + "}","create_raise"),
                          new KeyValuePair<string, string>("{fundraise_title}",title),
                          new KeyValuePair<string, string>("{fundraise_description}",description),
@@ -85,12 +85,12 @@ namespace GaldaLia.Requests
                      if (!Methods.State.IsInitialized)
                          throw new Exception(AppTools.ErrorFoundDevice);
 
-                     if (string.IsNullOrEmpty(InitializeWoWonder.AppTools.Q(AppCore.DE.Js)))
+                     if (string.IsNullOrEmpty(InitializeWoWonder.DServer.Q(AppCore.DE.Js)))
                          throw new Exception(AppTools.NotTokenFound);
 
                      var values = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
                      {
-                         new KeyValuePair<string, string>("{ ServerKeyApi.ServerKey }",InitializeWoWonder.AppTools.A(AppCore.DE.Js)),
+                         new KeyValuePair<string, string>("{ ServerKeyApi.ServerKey }",InitializeWoWonder.DServer.A(AppCore.DE.Js)),
                          new KeyValuePair<string, string>("{fund_category}","change"),
                          new KeyValuePair<string, string>("{fund_id}",p0),
                          new KeyValuePair<string, string>("{fund_title}",title),
@@ -124,12 +124,12 @@ namespace GaldaLia.Requests
                      if (!Methods.State.IsInitialized)
                          throw new Exception(AppTools.ErrorFoundDevice);
 
-                     if (string.IsNullOrEmpty(InitializeWoWonder.AppTools.Q(AppCore.DE.Js)))
+                     if (string.IsNullOrEmpty(InitializeWoWonder.DServer.Q(AppCore.DE.Js)))
                          throw new Exception(AppTools.NotTokenFound);
 
                      var values = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
                      {
-                         new KeyValuePair<string, string>("{ ServerKeyApi.ServerKey }",InitializeWoWonder.AppTools.A(AppCore.DE.Js)),
+                         new KeyValuePair<string, string>("{ ServerKeyApi.ServerKey }",InitializeWoWonder.DServer.A(AppCore.DE.Js)),
                          new KeyValuePair<string, string>("{" + ApiRequest.ServerApiName + "}","fund_pay"),
                          new KeyValuePair<string, string>("{fund_id}",p0),
                          new KeyValuePair<string, string>("{amount}",amount),

@@ -20,10 +20,10 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.State.IsInitialized)
-                        throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("API Request Not allowed in this app without [Update-Server]"));
+                        throw new Exception(InitializeWoWonder.DServer.BinaryD("API Request Not allowed in this app without [Update-Server]"));
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
-                        throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("Code is Empty"));
+                        throw new Exception(InitializeWoWonder.DServer.BinaryD("Code is Empty"));
 
                     //Sent data by MultipartFormDataContent
                     using var formContent = new MultipartFormDataContent(Guid.NewGuid().ToString())
@@ -130,10 +130,10 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.State.IsInitialized)
-                        throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("API Request Not allowed in this app without [Update-Server]"));
+                        throw new Exception(InitializeWoWonder.DServer.BinaryD("API Request Not allowed in this app without [Update-Server]"));
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
-                        throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("Code is Empty"));
+                        throw new Exception(InitializeWoWonder.DServer.BinaryD("Code is Empty"));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
@@ -169,10 +169,10 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.State.IsInitialized)
-                        throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("API Request Not allowed in this app without [Update-Server]"));
+                        throw new Exception(InitializeWoWonder.DServer.BinaryD("API Request Not allowed in this app without [Update-Server]"));
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
-                        throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("Code is Empty"));
+                        throw new Exception(InitializeWoWonder.DServer.BinaryD("Code is Empty"));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {
@@ -207,10 +207,10 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.State.IsInitialized)
-                        throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("API Request Not allowed in this app without [Update-Server]"));
+                        throw new Exception(InitializeWoWonder.DServer.BinaryD("API Request Not allowed in this app without [Update-Server]"));
 
                     if (string.IsNullOrEmpty(Current.AccessToken))
-                        throw new Exception(InitializeWoWonder.KeepLogin.BinaryD("Code is Empty"));
+                        throw new Exception(InitializeWoWonder.DServer.BinaryD("Code is Empty"));
 
                     var formContent = new FormUrlEncodedContent(new[]
                     {

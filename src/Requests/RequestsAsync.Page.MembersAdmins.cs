@@ -18,13 +18,13 @@ namespace GaldaLia.Requests
                 //200  Success
                 try
                 {
-                    if (!Methods.Network.IsConnected) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
-                    if (string.IsNullOrEmpty(InitializeBriteRio.Client.Q(AppCore.DE.Js))) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
+                    if (!Methods.Network.IsConnected) throw new Exception(InitializeWoWonder.DServer.BinaryD(""));
+                    if (string.IsNullOrEmpty(InitializeWoWonder.DServer.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.DServer.BinaryD(""));
 
                     //Sent data api
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeBriteRio.Client.A(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.DServer.A(AppCore.DE.Js)),
                         new KeyValuePair<string, string>("page_id", pageId),
                     });
 
@@ -55,13 +55,13 @@ namespace GaldaLia.Requests
                 //200  Success
                 try
                 {
-                    if (!Methods.Network.IsConnected) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
-                    if (string.IsNullOrEmpty(InitializeBriteRio.Client.Q(AppCore.DE.Js))) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
+                    if (!Methods.Network.IsConnected) throw new Exception(InitializeWoWonder.DServer.BinaryD(""));
+                    if (string.IsNullOrEmpty(InitializeWoWonder.DServer.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.DServer.BinaryD(""));
 
                     //Sent data api
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("server_key", InitializeBriteRio.Client.A(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("server_key", InitializeWoWonder.DServer.A(AppCore.DE.Js)),
                         new KeyValuePair<string, string>("page_id", pageId),
                         new KeyValuePair<string, string>("password", password),
                     });
@@ -93,13 +93,13 @@ namespace GaldaLia.Requests
                 //200  Success
                 try
                 {
-                    if (!Methods.Network.IsConnected) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
-                    if (string.IsNullOrEmpty(InitializeBriteRio.Client.Q(AppCore.DE.Js))) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
+                    if (!Methods.Network.IsConnected) throw new Exception(InitializeWoWonder.DServer.BinaryD(""));
+                    if (string.IsNullOrEmpty(InitializeWoWonder.DServer.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.DServer.BinaryD(""));
 
                     //Sent data api
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeBriteRio.Client.A(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.DServer.A(AppCore.DE.Js)),
                         new KeyValuePair<string, string>("page_id", pageId),
                         new KeyValuePair<string, string>("user_page", userId),
                     });
@@ -131,13 +131,13 @@ namespace GaldaLia.Requests
                 //200  Success
                 try
                 {
-                    if (!Methods.Network.IsConnected) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
-                    if (string.IsNullOrEmpty(InitializeBriteRio.Client.Q(AppCore.DE.Js))) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
+                    if (!Methods.Network.IsConnected) throw new Exception(InitializeWoWonder.DServer.BinaryD(""));
+                    if (string.IsNullOrEmpty(InitializeWoWonder.DServer.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.DServer.BinaryD(""));
 
                     //Sent data api
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeBriteRio.Client.A(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.DServer.A(AppCore.DE.Js)),
                         new KeyValuePair<string, string>("page_id", pageId),
                         new KeyValuePair<string, string>("member_id", userId),
                     });
@@ -169,13 +169,13 @@ namespace GaldaLia.Requests
                 //200  Success
                 try
                 {
-                    if (!Methods.Network.IsConnected) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
-                    if (string.IsNullOrEmpty(InitializeBriteRio.Client.Q(AppCore.DE.Js))) throw new Exception(InitializeBriteRio.Client.BinaryD(""));
+                    if (!Methods.Network.IsConnected) throw new Exception(InitializeWoWonder.DServer.BinaryD(""));
+                    if (string.IsNullOrEmpty(InitializeWoWonder.DServer.Q(AppCore.DE.Js))) throw new Exception(InitializeWoWonder.DServer.BinaryD(""));
 
                     //Sent data api
                     var formContent = new FormUrlEncodedContent(new[]
                     {
-                        new KeyValuePair<string, string>("user_id", InitializeBriteRio.Client.A(AppCore.DE.Js)),
+                        new KeyValuePair<string, string>("user_id", InitializeWoWonder.DServer.A(AppCore.DE.Js)),
                         new KeyValuePair<string, string>("type", "my_pages"),
                         new KeyValuePair<string, string>("limit", limit),
                         new KeyValuePair<string, string>("offset", offset),
