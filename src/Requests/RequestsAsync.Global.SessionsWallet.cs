@@ -18,10 +18,10 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.State.IsInitialized)
-                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
+                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(RequestErrorType.PostRequest));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.ReadData(AppCore.DE.Js)))
-                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.NullStringValue));
+                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js)))
+                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(RequestErrorType.NullStringValue));
 
                     var dictionary = new FormUrlEncodedContent(new[]
                     {
@@ -36,7 +36,7 @@ namespace GaldaLia.Requests
                     if (dataObject?.Status == "200")
                     {
                         if (!Methods.State.IsInitialized)
-                            throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
+                            throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(RequestErrorType.PostRequest));
 
                         return (200, dataObject);
                     }
@@ -61,10 +61,10 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.State.IsInitialized)
-                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
+                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(RequestErrorType.PostRequest));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.ReadData(AppCore.DE.Js)))
-                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.NullStringValue));
+                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js)))
+                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(RequestErrorType.NullStringValue));
 
                     var dictionary = new FormUrlEncodedContent(new[]
                     {
@@ -80,7 +80,7 @@ namespace GaldaLia.Requests
                     if (dataObject?.Status == "200")
                     {
                         if (!Methods.State.IsInitialized)
-                            throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
+                            throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(RequestErrorType.PostRequest));
 
                         return (200, dataObject);
                     }
@@ -105,10 +105,10 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.State.IsInitialized)
-                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
+                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(RequestErrorType.PostRequest));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.ReadData(AppCore.DE.Js)))
-                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.NullStringValue));
+                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js)))
+                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(RequestErrorType.NullStringValue));
 
                     var dictionary = new FormUrlEncodedContent(new[]
                     {
@@ -125,7 +125,7 @@ namespace GaldaLia.Requests
                     if (dataObject != null && dataObject.Status == 200)
                     {
                         if (!Methods.State.IsInitialized)
-                            throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
+                            throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(RequestErrorType.PostRequest));
 
                         return (200, dataObject);
                     }
@@ -150,10 +150,10 @@ namespace GaldaLia.Requests
                 try
                 {
                     if (!Methods.State.IsInitialized)
-                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
+                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(RequestErrorType.PostRequest));
 
-                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.ReadData(AppCore.DE.Js)))
-                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.NullStringValue));
+                    if (string.IsNullOrEmpty(InitializeWoWonder.WoWonderTools.Q(AppCore.DE.Js)))
+                        throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(RequestErrorType.NullStringValue));
 
                     var dictionary = new FormUrlEncodedContent(new[]
                     {
@@ -170,7 +170,7 @@ namespace GaldaLia.Requests
                     if (dataObject != null && dataObject.Status == 200)
                     {
                         if (!Methods.State.IsInitialized)
-                            throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest));
+                            throw new Exception(InitializeWoWonder.WoWonderTools.GetExceptionErrors(RequestErrorType.PostRequest));
 
                         return (200, dataObject);
                     }

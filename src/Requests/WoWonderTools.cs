@@ -16,10 +16,8 @@ namespace GaldaLia.Requests
 
         internal static string GetExceptionText(string text) => text;
 
-        internal static string GetExceptionErrors(PollyWebAPIType type) =>
-            type == PollyWebAPIType.PostRequest ? "The request can't be sent: the library is not set up" : "A required value is empty";
-
-        internal static string ReadData(string js) => Q(js);
+        internal static string GetExceptionErrors(RequestErrorType type) =>
+            type == RequestErrorType.PostRequest ? "The request can't be sent: the library is not set up" : "A required value is empty";
 
         internal static string GetTranslationByName(string text) => text;
 

@@ -268,7 +268,7 @@ namespace GaldaLia.Tests
 
             Assert.Equal((404, "If you want to use the program, you should restart it"), await RequestsAsync.Global.FetchPokeAsync());
             Assert.Equal((404, "Error: " + Client.GetUrlNotAvailable()), await RequestsAsync.Global.SetProAsync("1"));
-            Assert.Equal((404, "Please try again later " + WoWonderTools.GetExceptionErrors(PollyWebAPIType.PostRequest)), await RequestsAsync.Global.GetSessionsAsync());
+            Assert.Equal((404, "Please try again later " + WoWonderTools.GetExceptionErrors(RequestErrorType.PostRequest)), await RequestsAsync.Global.GetSessionsAsync());
             Assert.Equal((404, "Invitation error: Please check your server."), await RequestsAsync.Global.InvitationAsync());
         }
 

@@ -3,7 +3,7 @@ namespace GaldaLia.Requests
     /// <summary>
     /// What went wrong before a request was sent, for WoWonderTools.GetExceptionErrors.
     /// </summary>
-    internal enum PollyWebAPIType
+    internal enum RequestErrorType
     {
         PostRequest,
         NullStringValue
