@@ -52,7 +52,7 @@ namespace GaldaLia.Requests
                         }
                         catch (Exception e)
                         {
-                            ExceptionError.ExceptionsController(e, ExceptionsController.Api, ExceptionsController.Call, 59);
+                            Methods.DisplayReportResultTrack(e, ExceptionsController.Api, ExceptionsController.Call, 59);
                             token = "";
                         }
 
@@ -80,7 +80,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception exception)
                 {
-                    ExceptionError.ExceptionsController(exception, ExceptionsController.Api, ExceptionsController.Call, 87);
+                    Methods.DisplayReportResultTrack(exception, ExceptionsController.Api, ExceptionsController.Call, 87);
                     data = (Api_status : 404, "Error Message: " + exception.Message);
                     return data;
                 }
@@ -121,7 +121,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception exception)
                 {
-                    ExceptionError.ExceptionsController(exception, ExceptionsController.Api, ExceptionsController.Call, 133);
+                    Methods.DisplayReportResultTrack(exception, ExceptionsController.Api, ExceptionsController.Call, 133);
                     data = (Api_status : 404, "Error Message: " + exception.Message);
                     return data;
                 }
@@ -164,7 +164,7 @@ namespace GaldaLia.Requests
                 }
                 catch (Exception exception)
                 {
-                    ExceptionError.ExceptionsController(exception, ExceptionsController.Api, ExceptionsController.Call, 174);
+                    Methods.DisplayReportResultTrack(exception, ExceptionsController.Api, ExceptionsController.Call, 174);
                     data = (Api_status : 404, "Error Message: " + exception.Message);
                     return data;
                 }
